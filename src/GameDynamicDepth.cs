@@ -1,0 +1,117 @@
+/*
+ * Sets a sprite's z from its y every frame, so objects whose base sits higher on screen get a
+ * larger z and sort in depth by height. The half height of the first MeshRenderer, BoxCollider2D
+ * or SpriteRenderer found stands for the distance from the position down to the base. That base
+ * height is shifted by m_floorHeight, scaled by the tangent and offset by m_floorZ.
+ */
+using UnityEngine;
+
+public class GameDynamicDepth : MonoBehaviour
+{
+   
+
+   
+    /// <summary>
+    /// Tangent of 36 degrees, about 0.7265, used as the z change per unit of base height.
+    /// </summary>
+    private readonly float m_tan30 = Mathf.Tan(Mathf.Deg2Rad * 36);
+    public float m_floorHeight = 0;
+    public float m_floorZ = 0;
+    float m_spriteLowerBound;
+    float m_spriteHalfWidth;
+
+    MeshRenderer _box;
+    MeshRenderer box {
+        get {
+            // Unity's null check means an absent component is looked up again on every access.
+            if (_box == null) {
+                _box = GetComponent<MeshRenderer>();
+            }
+            return _box;
+        }
+    }
+    BoxCollider2D _box1;
+    BoxCollider2D box1 {
+        get {
+            if (_box1 == null) {
+                _box1 = GetComponent<BoxCollider2D>();
+            }
+            return _box1;
+        }
+    }
+    SpriteRenderer _box2;
+    SpriteRenderer box2 {
+        get {
+            if (_box2 == null) {
+                _box2 = GetComponent<SpriteRenderer>();
+            }
+            return _box2;
+        }
+    }
+    // Use this for initialization
+    void Start()
+    {
+        MeshRenderer tempPos = GetComponent<MeshRenderer>();
+        if (tempPos != null)
+        {
+            m_spriteLowerBound = tempPos.bounds.size.y * 0.5f;
+            m_spriteHalfWidth = tempPos.bounds.size.x * 0.5f;
+        }
+        else
+        {
+            BoxCollider2D tempPos1 = GetComponent<BoxCollider2D>();
+            if (tempPos1 != null)
+            {
+                m_spriteLowerBound = tempPos1.bounds.size.y * 0.5f;
+                m_spriteHalfWidth = tempPos1.bounds.size.x * 0.5f;
+            }
+        }
+    }
+    /// <summary>
+    /// Priority order is MeshRenderer, then BoxCollider2D, then SpriteRenderer; Start skips the
+    /// SpriteRenderer case, but this runs again in every LateUpdate.
+    /// </summary>
+    void ShowPos() {
+        if (box != null) {
+            m_spriteLowerBound = box.bounds.size.y * 0.5f;
+            m_spriteHalfWidth = box.bounds.size.x * 0.5f;
+        } else if (box1 != null) {
+            m_spriteLowerBound = box1.bounds.size.y * 0.5f;
+            m_spriteHalfWidth = box1.bounds.size.x * 0.5f;
+        } else if (box2 != null) {
+            m_spriteLowerBound = box2.bounds.size.y * 0.5f;
+            m_spriteHalfWidth = box2.bounds.size.x * 0.5f;
+        }
+    }
+    public void RefreshPos() {
+        ShowPos();
+        transform.position = new Vector3(
+            transform.position.x,
+            transform.position.y,
+            ((transform.position.y - m_spriteLowerBound + m_floorHeight) * m_tan30) + m_floorZ);
+    }
+    // Update is called once per frame
+    void LateUpdate()
+    {
+        ShowPos();
+        // Runs after Update movement each frame; y 2, bounds height 2 and both floor values 0 give
+        // z = (2 - 1) * 0.7265 = 0.7265.
+        transform.position = new Vector3(
+            transform.position.x,
+            transform.position.y,
+            ((transform.position.y - m_spriteLowerBound + m_floorHeight) * m_tan30) + m_floorZ);
+       
+        
+    }
+    private void OnDrawGizmos()
+    {
+        // Marks in the editor the base height that feeds the depth formula, drawn across the full
+        // bounds width.
+        Vector3 tempCenter = new Vector3(
+         transform.position.x,
+         transform.position.y - m_spriteLowerBound + m_floorHeight,
+         transform.position.z);
+        Gizmos.color = Color.magenta;
+        Gizmos.DrawLine(tempCenter + Vector3.left * m_spriteHalfWidth, tempCenter + Vector3.right * m_spriteHalfWidth);
+    }
+}

@@ -1,0 +1,14 @@
+using UnityEngine;
+using PathologicalGames;
+
+namespace HotFix_Project
+{
+    public class CreepManager : ManagerBase<CreepManager>
+    {
+        public override void Init()
+        {
+            base.Init();
+        }
+
+    }
+}

@@ -1,0 +1,94 @@
+using DG.Tweening;
+using ILRuntimeDemo;
+using System;
+using UnityEngine;
+using UnityEngine.Events;
+using UnityEngine.UI;
+
+namespace HotFix_Project
+{
+    public class ItemTopRoleData : MonoBehaviour
+    {
+     
+        public Text text_sumGold;
+        public Text text_sumCoin;
+        public  Text powerCircleText;
+        public Text text_sumZhanLi;
+
+        public Role role;
+
+        private int powerCircleValue;
+        private int EndPowerCircleValue;
+        private int powerAddNum = 0;
+
+        public void Awake()
+        {
+            text_sumCoin = GameExtra.GetUIObject<Text>(this, "trs/text_sumCoin");
+            text_sumGold = GameExtra.GetUIObject<Text>(this, "trs/text_sumGold");
+            text_sumZhanLi= GameExtra.GetUIObject<Text>(this, "trs/text_sumZhanLi");
+            powerCircleText= GameExtra.GetUIObject<Text>(this, "trs/powerCircle/powerCircleText");
+
+            EventManager.instance.AddEvent(Enum_eventID.EVENT_UPDATEPOWERVALUE, UpdatePowerCircleValue, false);
+
+
+        }
+
+  
+        public void Start()
+        {
+          
+            float notchHeight = Screen.height - UIManager.instance.notchHeight;
+            if(notchHeight != 0)
+            {
+                transform.rectTransform().sizeDelta = new Vector2(GameRoot.uiroot.showWidth, UIManager.instance.notchHeight);
+                transform.rectTransform().anchoredPosition = new Vector2(transform.rectTransform().anchoredPosition.x, -notchHeight / 2);
+            }
+            role = RoleManager.instance.localData.dictRole[RoleManager.instance.localData.lastUserName];
+
+            text_sumCoin.text = GameCommon.IntToString(PropManager.instance.GetPropCount(Enum_Prop.Coin));
+            text_sumGold.text = GameCommon.IntToString(PropManager.instance.GetPropCount(Enum_Prop.Gold));
+            text_sumZhanLi.text = GameCommon.IntToString(role.roleOperateData.roleZhanLi);
+            Debug.Log("role.roleOperateData.roleZhanLi: " + role.roleOperateData.roleZhanLi);
+
+            PropManager.instance.AddCountChangedEvent(Enum_Prop.Coin, (coin) => {
+                text_sumCoin.text = GameCommon.IntToString(coin);
+            });
+            PropManager.instance.AddCountChangedEvent(Enum_Prop.Gold, (gold) => {
+                text_sumGold.text = GameCommon.IntToString(gold);
+            });
+
+
+            role.roleOperateData.OnZhanLiChanged += (zhanli)=> {
+                text_sumZhanLi.text = GameCommon.IntToString(zhanli);
+                GameCommon.ShowTip(new object[] { 0, "战力提升！" });
+            };
+        }
+
+        void UpdatePowerCircleValue(object[] obj)
+        {
+            if (obj[0] == null)
+            {
+                return;
+            }
+            EndPowerCircleValue = (int)(float.Parse(obj[0].ToString()) *100);
+            Sequence seq = DOTween.Sequence();
+            seq.SetAutoKill(false);
+            seq.Append(DOTween.To((value) =>
+            {
+                //我们的ui层用此方法计算每次的变化就好了
+                double doubleValue = Math.Floor(value);
+                if(doubleValue> 100)
+                {
+                    doubleValue = 100;
+                }
+                this.powerCircleText.text = string.Format("占领地图 {0}%", doubleValue);
+            }, powerCircleValue, EndPowerCircleValue, 2f)).SetEase(Ease.Linear);
+
+            powerCircleValue = EndPowerCircleValue;
+        }
+       
+
+
+
+    }
+}
