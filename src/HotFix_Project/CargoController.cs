@@ -22,7 +22,7 @@ namespace HotFix_Project
 
         public override void Dispose()
         {
-            Destroy(this.gameObject);
+            UnityEngine.Object.Destroy(this.gameObject);
         }
 
         protected override void Init()

@@ -64,7 +64,7 @@ namespace HotFix_Project
         }
         public override void Check()
         {
-            if (m_FSM.enum_FightOrWork == Enum_FightOrWork.Work) return;
+            if (m_FSM.enum_FightOrWork == Enum_FightOrWork.work) return;
 
             if (m_FSM.hp <= 0)
             {

@@ -45,6 +45,7 @@ namespace HotFix_Project
             UIDrawingPanelCtrl drawingPanelCtrl = new UIDrawingPanelCtrl();
             UIKillerInfoPanelCtrl killerInfoPanelCtrl = new UIKillerInfoPanelCtrl();
             UITuzhiPanelCtrl tuzhiPanelCtrl = new UITuzhiPanelCtrl();
+            UIStrongLegendPanelCtrl strongLegendPanelCtrl = new UIStrongLegendPanelCtrl();
             UIRankPanelCtrl rankPanelCtrl = new UIRankPanelCtrl();
             UIBattleEndPanelCtrl battleEndPanelCtrl = new UIBattleEndPanelCtrl();
             UIADPanelCtrl adPanelCtrl = new UIADPanelCtrl();
@@ -99,6 +100,7 @@ namespace HotFix_Project
             dict_ctrl.Add(Enum_ui.UIDrawingPanel, drawingPanelCtrl);
             dict_ctrl.Add(Enum_ui.UIKillerInfoPanel, killerInfoPanelCtrl);
             dict_ctrl.Add(Enum_ui.UITuzhiPanel, tuzhiPanelCtrl);
+            dict_ctrl.Add(Enum_ui.UIStrongLegendPanel, strongLegendPanelCtrl);
             dict_ctrl.Add(Enum_ui.UIRankPanel, rankPanelCtrl);
             dict_ctrl.Add(Enum_ui.UIBattleEndPanel, battleEndPanelCtrl);
             dict_ctrl.Add(Enum_ui.UIADPanel, adPanelCtrl);

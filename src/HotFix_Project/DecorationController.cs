@@ -1,4 +1,3 @@
-using DP;
 using Spine.Unity;
 using UnityEngine;
 

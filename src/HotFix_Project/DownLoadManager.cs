@@ -178,7 +178,7 @@ namespace HotFix_Project {
         /// </summary>
         /// <param name="dn">资源相对路径 assets\...</param>
         /// <param name="dh">完成回调，返回资源加载</param>
-        public void AddDown(string dn,Enum_abType _type,Action<object[]> dh) {
+        public void AddDown(string dn,Enum_abType _type,Action<object[]> dh = null) {
             // For a null or empty name the method returns without ever calling dh.
             if(dn==null||dn=="") {
                 return;

@@ -53,7 +53,8 @@ namespace HotFix_Project
         /// <summary>
         /// 最高层 子弹时间
         /// </summary>
-        order3000
+        order3000,
+        order0,
     }
 
     /// <summary>
@@ -242,6 +243,8 @@ namespace HotFix_Project
         Skill_Boss1,
         Skill_Penhuo,
         banhuo, //搬货
+        WuHui,
+        Pose,
     }
 
     /// <summary>
@@ -718,6 +721,7 @@ namespace HotFix_Project
         Down,
         Up,
         Now,
+        Press,
     }
 
     //一级详情界面
@@ -797,7 +801,8 @@ namespace HotFix_Project
         /// <summary>
         /// 欢呼
         /// </summary>
-        cheer
+        cheer,
+        None,
     }
     /// <summary>
     /// main is pinned to 1, so 0, the default, matches no member.
@@ -869,5 +874,112 @@ namespace UnityEngine.UI.Extensions
     {
         Global,
         Local
+    }
+}
+
+namespace HotFix_Project
+{
+    /// <summary>
+    /// Post types of a building, as the Stronghold_Config postType numbers.
+    /// </summary>
+    public enum Enum_OperateType
+    {
+        None = 0,
+        DiZi = 1000,
+        Truck = 2000,
+        YunHuo = 3000,
+        FangZi = 4000,
+        XiaKe = 5000,
+        LuHuo = 6100,
+        YaoCai = 6200,
+        JiuGang = 7100,
+        GuWu = 7200,
+        LuoGu = 8100,
+        WuQiJia = 8200,
+        TieZhan = 9100,
+        KuangShi = 9200,
+    }
+
+    /// <summary>
+    /// Legend post types, as the LegendBuilding_Config legType numbers.
+    /// </summary>
+    public enum Enum_LegendType
+    {
+        LegendModuleOne = 1000,
+        LegendModuleTwo = 1500,
+        LegendModuleThree = 1600,
+        LegendModuleFour = 1700,
+        LegendModuleFive = 2000,
+        LegendModuleSix = 2500,
+        LegendModuleSeven = 2600,
+        LegendModuleEight = 2700,
+        LegendModuleNight = 3000,
+        LegendModuleTenAddOne = 3500,
+        LegendModuleTenAddTwo = 3600,
+        LegendModuleTenAddThree = 3700,
+    }
+
+    /// <summary>
+    /// Sprite names in altas_Operate.
+    /// </summary>
+    public enum Enum_Operate
+    {
+        Operate_btn_button_3,
+        Operate_btn_button_4,
+        Operate_btn_button_5,
+        Operate_btn_button_6,
+        Operate_btn_button_8,
+    }
+
+    /// <summary>
+    /// Sprite names in altas_Common.
+    /// </summary>
+    public enum Enum_Common
+    {
+        Common_img_lv_1,
+        Common_img_lv_2,
+        Common_img_lvup,
+        Common_img_plus,
+    }
+
+    /// <summary>
+    /// Sprite names in altas_Killer.
+    /// </summary>
+    public enum Enum_Killer
+    {
+        Killer_img_weizhi,
+    }
+
+    /// <summary>
+    /// UI prefab names.
+    /// </summary>
+    public enum Enum_UIAsset
+    {
+        ItemOperateUI,
+    }
+
+    /// <summary>
+    /// Const_Config row IDs. AmmoForKillerCount is 1: the tokens one recruit costs.
+    /// </summary>
+    public enum Enum_ConstConfigItem
+    {
+        AmmoForKillerCount = 1,
+    }
+
+    /// <summary>
+    /// Items_Config type codes. Disciple is 4: a reward that unlocks a hero.
+    /// </summary>
+    public enum PropType
+    {
+        Disciple = 4,
+    }
+
+    /// <summary>
+    /// Treasure_Config type codes: goods is 1, box is 2.
+    /// </summary>
+    public enum Enum_GoodType
+    {
+        goods = 1,
+        box = 2,
     }
 }

@@ -54,7 +54,7 @@ namespace HotFix_Project
             }
         }
         public Enum_anim defaultAnim = Enum_anim.Stand;
-        public Enum_anim atkAnim = Enum_anim.None;
+        public Enum_anim atkAnim = Enum_anim.none;
         public Enum_anim victoryAnim = Enum_anim.WuHui;
         public Enum_anim deathAnim = Enum_anim.Pose;
 
@@ -645,52 +645,52 @@ namespace HotFix_Project
         float GetAngle(Vector3 a, Vector3 b)
         {
             b.x -= a.x;
-            b.z -= a.z;
+            b.y -= a.y;
 
             //中间量，用于调整角度值
             float t = 0;
 
-            //两个X，Z都为0时，夹角为0
-            if (b.x == 0 && b.z == 0)
+            //两个X，Y都为0时，夹角为0
+            if (b.x == 0 && b.y == 0)
             {
                 return 0;
             }
-            //X为正，Z为正时
-            else if (b.x > 0 && b.z > 0)
+            //X为正，Y为正时
+            else if (b.x > 0 && b.y > 0)
             {
                 t = 0;
             }
-            //X为正，Z为0时
-            else if (b.x > 0 && b.z == 0)
+            //X为正，Y为0时
+            else if (b.x > 0 && b.y == 0)
             {
                 return 90;
             }
-            //X为正，Z为负时
-            else if (b.x > 0 && b.z < 0)
+            //X为正，Y为负时
+            else if (b.x > 0 && b.y < 0)
             {
                 t = 180;
             }
-            //X为0，Z为负时
-            else if (b.x == 0 && b.z < 0)
+            //X为0，Y为负时
+            else if (b.x == 0 && b.y < 0)
             {
                 return 180;
             }
-            //X为负，Z为负时
-            else if (b.x < 0 && b.z < 0)
+            //X为负，Y为负时
+            else if (b.x < 0 && b.y < 0)
             {
                 t = -180;
             }
-            //X为负，Z为0时
-            else if (b.x < 0 && b.z == 0)
+            //X为负，Y为0时
+            else if (b.x < 0 && b.y == 0)
             {
                 return -90;
             }
-            //X为负，Z为正时
-            else if (b.x < 0 && b.z > 0)
+            //X为负，Y为正时
+            else if (b.x < 0 && b.y > 0)
             {
                 t = 0;
             }
-            return Mathf.Atan(b.x / b.z) * Mathf.Rad2Deg + t;
+            return Mathf.Atan(b.x / b.y) * Mathf.Rad2Deg + t;
         }
 
         public float GetDistance(Vector3 _v3A, Vector3 _v3B)

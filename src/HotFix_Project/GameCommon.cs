@@ -7,11 +7,9 @@
  * full item count, then creates only enough cells to cover the viewport and hands them to a
  * ToolLoopScroll that recycles them.
  */
-using ILRuntime.Runtime.Adapt;
 using ILRuntime.Runtime;
 using DG.Tweening;
 using DG.Tweening.Core;
-using Unity.Collections.LowLevel.Unsafe;
 using System;
 using System.Collections.Generic;
 using UnityEngine;

@@ -214,5 +214,13 @@ public static class GameExtra//扩展方法的类，必须是静态的
             trs.GetChild(i).gameObject.SetActive(false);
         }
     }
+
+    /// <summary>
+    /// The component's transform as the RectTransform that UI objects have
+    /// </summary>
+    public static RectTransform rectTransform(this Component c)
+    {
+        return c.transform as RectTransform;
+    }
 }
 }

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using HedgehogTeam.EasyTouch;
 using UnityEngine;
 using UnityEngine.EventSystems;
-using UnityEngine.Serialization;
 namespace HotFix_Project
 {
     /// <summary>
@@ -271,12 +270,5 @@ namespace HotFix_Project
         private void OnDestroy()
         {
         }
-    }
-
-    public enum Enum_KeyboardStatus
-    {
-        Down,
-        Up,
-        Now,
     }
 }

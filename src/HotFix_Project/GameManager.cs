@@ -594,7 +594,7 @@ namespace HotFix_Project
                     map.Value.ReleaseInFactory();
                     continue;
                 }
-                map.Value.ShowEnemyMask(r);
+                map.Value.ShowEnemyMask(r, mapMask.transform.position);
             }
         }
 

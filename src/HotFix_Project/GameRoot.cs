@@ -1,5 +1,4 @@
 using System;
-using HotFix_Project.Events;
 using DG.Tweening;
 using ILRuntimeDemo.Hotfix.Factory;
 using UnityEngine;
@@ -71,6 +70,7 @@ namespace HotFix_Project
 
             ManagerBase<CirculationLoadingGreenBarManager>.instance.Init();//【28】CirculationLoading管理器
             ((UIMaskPanelCtrl)ManagerBase<CtrlManager>.instance.GetCtrl(Enum_ui.UIMaskPanel)).Init(Enum_uiOpenApi.forward);//【29】UIMask管理器
+            ManagerBase<GMManager>.instance.Init();//【30】GM管理
         }
     }
 }

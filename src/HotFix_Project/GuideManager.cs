@@ -69,6 +69,7 @@ namespace HotFix_Project
                             presentGuideAction.ReleaseInFactory();
                         }
                         presentGuide = entity;
+                        presentGuideAction = action;
                         action.Enter();
 
                         _guides.RemoveAt(i);

@@ -20,7 +20,7 @@ namespace HotFix_Project
         public override void OnEnter()
         {
             m_FSM.ChangeNormalSkin();
-            if (m_FSM.defaultAnim == Enum_anim.None)
+            if (m_FSM.defaultAnim == Enum_anim.none)
                 m_FSM.PlayAnim(Enum_anim.Stand, true);
             else
                 m_FSM.PlayAnim(m_FSM.defaultAnim, true);

@@ -1,4 +1,3 @@
-using cfg.main;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -5,13 +5,6 @@ using UnityEngine;
 
 namespace HotFix_Project
 {
-    public enum EnumItemLegendMono
-    {
-        Left,
-        Middle,
-        Right,
-    }
-
     public class ItemLegendMono : MonoBehaviour
     {
         public Image img_selectframeM;

@@ -5,13 +5,6 @@ using UnityEngine;
 
 namespace HotFix_Project
 {
-    public enum EItemOperateUIPos
-    {
-        Left,
-        Middle,
-        Right,
-    }
-
     public class ItemOperateUI : MonoBehaviour
     {
         public Image img_selectframe;

@@ -1,6 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
-using static UIRankPanelCtrl;
+using static HotFix_Project.UIRankPanelCtrl;
 
 namespace HotFix_Project
 {

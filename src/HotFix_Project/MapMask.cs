@@ -1,5 +1,4 @@
 using DG.Tweening;
-using ILRuntime.CLR.TypeSystem;
 using ILRuntime.Runtime.Enviorment;
 using System;
 using UnityEngine;
@@ -129,13 +128,13 @@ namespace HotFix_Project
         {
             return (mask.sprite.bounds.size.x * scale) / 2;
         }
-        public void ShowEnemyMask(float mapMaskR)
+        public void ShowEnemyMask(float mapMaskR, Vector3 mapMaskPos)
         {
             if (this.isDownLoadDone)
             {
                 order = 3;
                 float maskR = GetMaskR();
-                float dis = Vector3.Distance(transform.position, transform.position);
+                float dis = Vector3.Distance(transform.position, mapMaskPos);
                 if (maskR + mapMaskR >= dis)
                 {
                     Transform child = transform.GetChild(1);
@@ -151,7 +150,7 @@ namespace HotFix_Project
                 {
                     order = 3;
                     float maskR = GetMaskR();
-                    float dis = Vector3.Distance(transform.position, transform.position);
+                    float dis = Vector3.Distance(transform.position, mapMaskPos);
                     if (maskR + mapMaskR >= dis)
                     {
                         Transform child = transform.GetChild(1);

@@ -129,7 +129,7 @@ namespace HotFix_Project
 						return false;
 					}
 					//定时查询概率释放
-					int index = UnityEngine.Random.Range(0, cfgs.Count - 1);
+					int index = UnityEngine.Random.Range(0, cfgs.Count);
 
 					BubbleTalk_Config cfg = cfgs[index] as BubbleTalk_Config;
 

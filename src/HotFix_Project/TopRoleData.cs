@@ -1,5 +1,4 @@
 using DG.Tweening;
-using SimpleJSON;
 using System;
 using UnityEngine;
 using UnityEngine.EventSystems;

@@ -540,7 +540,7 @@ namespace HotFix_Project
                             List<int> ids = new List<int>();
                             for (int i = 0; i < roleDance.Count; i++) {
                                 DiscipleController dc = roleDance[i];
-                                if (ids.Contains(dc.discipleID)) {
+                                if (ids.Contains(dc.strongID)) {
                                     continue;
                                 }
                                 TransportAI transportAI = ManagerBase<GameManager>.instance._transportAis[dc.strongID];

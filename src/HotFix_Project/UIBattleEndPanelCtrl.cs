@@ -137,13 +137,13 @@ namespace HotFix_Project
                 {
                     switch (state)
                     {
-                        case Enum_BattleEnd.Win:
+                        case Enum_BattleEnd.victory:
                             Debug.Log("胜利");
                             panel.trs_0.gameObject.SetActive(true);
                             panel.trs_1.gameObject.SetActive(false);
                             ManagerBase<CoroutineManager>.instance.StartCor("VictoryImgChange", ChangeVictoryImg());
                             break;
-                        case Enum_BattleEnd.Lose:
+                        case Enum_BattleEnd.fail:
                             Debug.Log("失败");
                             panel.trs_0.gameObject.SetActive(false);
                             panel.trs_1.gameObject.SetActive(true);
@@ -166,7 +166,7 @@ namespace HotFix_Project
                 {
                     switch (state)
                     {
-                        case Enum_BattleEnd.Win:
+                        case Enum_BattleEnd.victory:
                             ManagerBase<CoroutineManager>.instance.StopCor("VictoryImgChange");
                             break;
                         default:

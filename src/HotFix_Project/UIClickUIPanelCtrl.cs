@@ -82,7 +82,7 @@ namespace HotFix_Project{
         var uicom = GameRoot.uiroot.transform.Find (cfg.uiPath) as RectTransform;
         if (uicom != null) {
             lastPos = CalPositionAt (uicom.rectTransform (), panel.rectTransform ());
-            cfgPos = cfg.arrowDistance.ParsePos ();
+            cfgPos = StringUtils.ParsePos (cfg.arrowDistance);
             startPos = lastPos + cfgPos;
             // 1:从上往下  2:从下往上  3:从左往右  4:从右往左
             switch (cfg.arrowDirection) {

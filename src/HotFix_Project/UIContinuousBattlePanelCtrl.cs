@@ -127,6 +127,7 @@ namespace HotFix_Project
                 }
             }
 
+            if (doneNotCfgs.Count == 0) return;
             GameObject itemGo;
             Fuben_Config cfg = doneNotCfgs[0];
             if (items.Count >= itemIndex + 1 && items.Count != 0)

@@ -301,6 +301,7 @@ namespace HotFix_Project
                     //消耗道具
                     ManagerBase<PropManager>.instance.Add(item.config.item1_Id, -item.config.item1_Num);
                     ManagerBase<PropManager>.instance.Add(item.config.item2_Id, -item.config.item2_Num);
+                    ManagerBase<PropManager>.instance.Add(Enum_Prop.Coin, -item.config.cost);
                     Dictionary<string, StrongLegendItem> dict = role.strongLegendData.dict_strongLegend;
                     string key = nowBuildID.ToString();
                     if (!dict.ContainsKey(key))

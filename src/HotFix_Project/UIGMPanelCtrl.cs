@@ -101,8 +101,8 @@ namespace HotFix_Project
         public override void SetTextContent()
         {
             panel.input_val1.transform.Find("Placeholder").GetComponent<UnityEngine.UI.Text>().text = "val1";
-            panel.input_val1.transform.Find("Placeholder").GetComponent<UnityEngine.UI.Text>().text = "val2";
-            panel.input_val1.transform.Find("Placeholder").GetComponent<UnityEngine.UI.Text>().text = "val3";
+            panel.input_val2.transform.Find("Placeholder").GetComponent<UnityEngine.UI.Text>().text = "val2";
+            panel.input_val3.transform.Find("Placeholder").GetComponent<UnityEngine.UI.Text>().text = "val3";
         }
 
         public void OnClickBtn(GameObject sender)

@@ -1,6 +1,4 @@
 using System;
-using Config;
-using Game;
 using ILRuntime.Runtime;
 using UnityEngine;
 using UnityEngine.Events;

@@ -1,7 +1,5 @@
 using System;
-using Config;
 using DG.Tweening;
-using Game;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -1,6 +1,4 @@
 using System;
-using Config;
-using Game;
 using UnityEngine;
 
 namespace HotFix_Project

@@ -266,14 +266,12 @@ namespace HotFix_Project
                 key.Patrol();
                 ManagerBase<UIManager>.instance.CloseUI(this);
                 
-                var loopIndex = 0;
                 foreach (var rankItem in listItemLoop)
                 {
                     if (rankItem.id == selectedKillerID)
                     {
-                        rankItem.ChangeIndexID(loopIndex); 
+                        rankItem.ChangeIndexID(rankItem.index); 
                     }
-                    loopIndex++;
                 }
             });
         }

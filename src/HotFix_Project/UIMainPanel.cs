@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using ILRuntime.CLR.Method;
 
 namespace HotFix_Project
 {

@@ -4,7 +4,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using DG.Tweening;
 using System.Linq;
-using NorraVia.Activity;
 using ILRuntimeDemo.Hotfix.Factory;
 using ILRuntime.Runtime;
 using UnityEngine.EventSystems;

@@ -1,15 +1,11 @@
 using UnityEngine;
 using UnityEngine.UI;
-using UnityEngine.Experimental.Rendering;
 using System.Collections.Generic;
 using System;
 using DG.Tweening;
-using ILRuntime.CLR;
-using ILRuntime.Reflection;
 using ILRuntime.Mono.Cecil;
 using ILRuntime.Runtime;
 using ILRuntime.Runtime.Enviorment;
-using ILRuntime.CLR.Method;
 using HotFix_Project;
 using ByteDance.Union;
 

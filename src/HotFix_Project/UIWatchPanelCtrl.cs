@@ -1,7 +1,4 @@
-using Battlehub.Dispatcher;
 using DG.Tweening;
-using GameUitl;
-using ILRuntime.CLR.TypeSystem;
 using ILRuntime.Runtime;
 using ILRuntime.Runtime.Enviorment;
 using System;

@@ -37,6 +37,9 @@ namespace HotFix_Project
              "Post_LegendBuilding_Config",
              "MapClick_Config",
               "PreLoadResources_Config",
+            "String_cn_Config",
+            "BreakThrough_Config",
+            "Camera_Config",
         };//xml列表
         public override void Init()
         {
@@ -98,6 +101,13 @@ namespace HotFix_Project
                 }
             }
             return config_t;
+        }
+        /// <summary>
+        ///  First row of a one-row table.
+        /// </summary>
+        public T GetConfigData<T>() where T : class, IConfig
+        {
+            return GetConfigList<T>()[0] as T;
         }
         /// <summary>
         ///  All configs of a type.

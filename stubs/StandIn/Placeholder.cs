@@ -1,7 +1,8 @@
 // Part of the engine stand-in: reads an asset placeholder, the plainest form of what an asset bundle
 // (or a Resources file) holds. One asset per header line, then its lines:
 //   prefab <Name>            then one line per object: [!]<path>: <Component>[(<member>=<value>; ...)], ...
-//                            ('!' = inactive; the first line is the root; paths are relative to the bundle root)
+//                            ('!' = inactive; the first line is the root; paths are relative to the bundle root;
+//                            a member that holds an object or component takes a path in the prefab, "." = the root)
 //   sprites <atlas>          then one sprite name per line
 //   sprite|texture|clip|video|material <name> [length=<seconds>]
 //   text <name>              the rest of the file is its text
@@ -27,6 +28,7 @@ namespace StandIn
             GameObject prefab = null;
             List<string> names = null;
             AssetBundleManifest manifest = null;
+            links.Clear();
             for (int i = 0; i < lines.Length; i++)
             {
                 string line = lines[i].Trim();
@@ -55,6 +57,7 @@ namespace StandIn
                 }
                 if (prefab != null) AddObject(prefab, line);
             }
+            foreach (Action link in links) link();
             return assets;
         }
 
@@ -119,7 +122,7 @@ namespace StandIn
             return c;
         }
 
-        static Component Transform(GameObject go, Type t)
+        internal static Component Transform(GameObject go, Type t)
         {
             if (t.IsInstanceOfType(go.transform)) return go.transform;
             var rt = (Transform)Activator.CreateInstance(t, true);
@@ -175,15 +178,38 @@ namespace StandIn
             return list;
         }
 
+        static readonly List<Action> links = new List<Action>();
+
         static void Set(object target, string member, string value)
+        {
+            if (target is Component owner && Linked(target.GetType(), member) is Type lt)
+            {
+                links.Add(() =>
+                {
+                    Transform root = owner.transform.root, t = value == "." ? root : root.Find(value) ?? throw new Exception("placeholder: no object at " + value);
+                    SetValue(target, member, lt == typeof(GameObject) ? t.gameObject : (object)(typeof(Transform).IsAssignableFrom(lt) ? t : t.gameObject.GetComponent(lt)));
+                });
+                return;
+            }
+            SetValue(target, member, (object)value);
+        }
+
+        static Type Linked(Type t, string member)
+        {
+            const BindingFlags F = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
+            Type m = t.GetProperty(member, F)?.PropertyType ?? t.GetField(member, F)?.FieldType;
+            return m != null && (typeof(Component).IsAssignableFrom(m) || m == typeof(GameObject)) ? m : null;
+        }
+
+        static void SetValue(object target, string member, object value)
         {
             for (Type t = target.GetType(); t != null; t = t.BaseType)
             {
                 const BindingFlags F = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
                 PropertyInfo p = t.GetProperty(member, F);
-                if (p != null && p.CanWrite) { p.SetValue(target, Convert(value, p.PropertyType)); return; }
+                if (p != null && p.CanWrite) { p.SetValue(target, value is string s ? Convert(s, p.PropertyType) : value); return; }
                 FieldInfo f = t.GetField(member, F);
-                if (f != null) { f.SetValue(target, Convert(value, f.FieldType)); return; }
+                if (f != null) { f.SetValue(target, value is string s2 ? Convert(s2, f.FieldType) : value); return; }
             }
             throw new Exception($"placeholder: {target.GetType().Name} has no member {member}");
         }

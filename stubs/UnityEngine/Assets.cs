@@ -54,6 +54,7 @@ namespace UnityEngine
         public Shader shader { get; set; }
         public Color color { get; set; } = Color.white;
         public Texture mainTexture { get; set; }
+        public int renderQueue { get; set; } = 2000;
         public Material(Shader shader) { this.shader = shader; name = shader?.name; }
         public Material(Material source) { name = source.name; shader = source.shader; color = source.color; props = new Dictionary<string, object>(source.props); }
         internal Material() { }

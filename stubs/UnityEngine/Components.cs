@@ -88,6 +88,16 @@ namespace UnityEngine
         public int[] triangles = new int[0];
         public Vector2[] uv = new Vector2[0];
         public Color[] colors = new Color[0];
+        public Bounds bounds
+        {
+            get
+            {
+                if (vertices.Length == 0) return new Bounds(Vector3.zero, Vector3.zero);
+                var b = new Bounds(vertices[0], Vector3.zero);
+                foreach (Vector3 v in vertices) b.Encapsulate(v);
+                return b;
+            }
+        }
         public void Clear() { vertices = new Vector3[0]; triangles = new int[0]; uv = new Vector2[0]; }
         public void RecalculateNormals() { }
         public void RecalculateBounds() { }
@@ -125,8 +135,29 @@ namespace UnityEngine
         public void Pause() => isPlaying = false;
         public void Clear() { }
         public void Simulate(float t) { }
-        public MainModule main => new MainModule();
-        public struct MainModule { public float duration => 1; public bool loop { get; set; } public float simulationSpeed { get; set; } }
+        MainModule mainModule = new MainModule { duration = 1, startLifetimeMultiplier = 1 };
+        public MainModule main => mainModule;
+        public class MainModule
+        {
+            public float duration { get; set; }
+            public bool loop { get; set; }
+            public float simulationSpeed { get; set; } = 1;
+            public float startLifetimeMultiplier { get; set; }
+            public ParticleSystemStopAction stopAction { get; set; }
+        }
+    }
+
+    public enum ParticleSystemStopAction { None, Disable, Destroy, Callback }
+
+    /// <summary>Editor drawing: nothing is drawn here.</summary>
+    public static class Gizmos
+    {
+        public static Color color { get; set; }
+        public static void DrawLine(Vector3 a, Vector3 b) { }
+        public static void DrawWireSphere(Vector3 c, float r) { }
+        public static void DrawWireCube(Vector3 c, Vector3 s) { }
+        public static void DrawCube(Vector3 c, Vector3 s) { }
+        public static void DrawSphere(Vector3 c, float r) { }
     }
 
     public class Animator : Behaviour

@@ -127,7 +127,7 @@ namespace UnityEngine
 
         public Component AddComponent(Type type)
         {
-            if (typeof(Transform).IsAssignableFrom(type)) return transform;
+            if (typeof(Transform).IsAssignableFrom(type)) return type.IsInstanceOfType(transform) ? transform : Placeholder.Transform(this, type);
             var c = (Component)Activator.CreateInstance(type, true);
             Attach(c);
             if (inScene && activeInHierarchy) Player.Wake(c);

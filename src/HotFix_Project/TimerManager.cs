@@ -1,0 +1,111 @@
+/*
+ * Keeps the live Timer, TimerLoop and Timewait objects, made through EntityFactory, and ticks them
+ * from GameCtrl.FixedUpdate. An object that has ended (isEnd) is released to the factory, and one
+ * released from outside (ReleaseInFactory) is dropped without another tick.
+ */
+using System;
+using System.Collections.Generic;
+using ILRuntimeDemo.Hotfix.Factory;
+
+namespace HotFix_Project
+{
+    /// <summary>
+    /// 计时器管理
+    /// </summary>
+    public class TimerManager : ManagerBase<TimerManager>
+    {
+        private List<Timer> timerList;
+        private List<TimerLoop> timerLoopList;
+        private List<Timewait> timewaitList;
+
+        public override void Init()
+        {
+            base.Init();
+            timerList = new List<Timer>();
+            timerLoopList = new List<TimerLoop>();
+            timewaitList = new List<Timewait>();
+        }
+
+        /// <summary>
+        /// Calls callBack once, seconds from now.
+        /// </summary>
+        public Timer AddTimer(float seconds, Action callBack)
+        {
+            Timer timer = EntityFactory.InstanceEntity<Timer>(Enum_Entity.Timer.ToString());
+            timer.isEnd = false;
+            timer.time = seconds;
+            timer.callback = callBack;
+            timerList.Add(timer);
+            return timer;
+        }
+
+        /// <summary>
+        /// Calls cb every interval seconds until it returns true.
+        /// </summary>
+        public TimerLoop AddTimerLoop(float interval, TimerLoop._callback cb)
+        {
+            TimerLoop timerLoop = EntityFactory.InstanceEntity<TimerLoop>(Enum_Entity.TimerLoop.ToString());
+            timerLoop.isEnd = false;
+            timerLoop.time = interval;
+            timerLoop.callback = cb;
+            timerLoopList.Add(timerLoop);
+            return timerLoop;
+        }
+
+        /// <summary>
+        /// A stopwatch that counts while started, until its Destroy.
+        /// </summary>
+        public Timewait AddTimewait()
+        {
+            Timewait timewait = EntityFactory.InstanceEntity<Timewait>(Enum_Entity.Timewait.ToString());
+            timewait.isEnd = false;
+            timewaitList.Add(timewait);
+            return timewait;
+        }
+
+        public void EnterFrame()
+        {
+            // Callbacks can add or release timers, so each list is ticked from a copy.
+            foreach (var timer in timerList.ToArray())
+            {
+                if (!timer.IsReleased && !timer.isEnd)
+                    timer.EnterFrame();
+            }
+            foreach (var timerLoop in timerLoopList.ToArray())
+            {
+                if (!timerLoop.IsReleased && !timerLoop.isEnd)
+                    timerLoop.EnterFrame();
+            }
+            foreach (var timewait in timewaitList.ToArray())
+            {
+                if (!timewait.IsReleased && !timewait.isEnd)
+                    timewait.EnterFrame();
+            }
+
+            for (int i = timerList.Count - 1; i >= 0; i--)
+            {
+                if (timerList[i].IsReleased || timerList[i].isEnd)
+                {
+                    timerList[i].ReleaseInFactory();
+                    timerList.RemoveAt(i);
+                }
+            }
+            for (int i = timerLoopList.Count - 1; i >= 0; i--)
+            {
+                if (timerLoopList[i].IsReleased || timerLoopList[i].isEnd)
+                {
+                    timerLoopList[i].ReleaseInFactory();
+                    timerLoopList.RemoveAt(i);
+                }
+            }
+            for (int i = timewaitList.Count - 1; i >= 0; i--)
+            {
+                if (timewaitList[i].IsReleased || timewaitList[i].isEnd)
+                {
+                    timewaitList[i].ReleaseInFactory();
+                    timewaitList.RemoveAt(i);
+                }
+            }
+        }
+    }
+}

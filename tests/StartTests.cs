@@ -1,0 +1,31 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
+using HotFix_Project;
+using Xunit;
+
+public class StartTests
+{
+    [Fact]
+    public void J1_StartLoadsTablesOpensLoginAndSavesTheNewAccount()
+    {
+        string data = Play.NewData();
+        Play.Start(data, () => File.Exists(Path.Combine(data, "LocalData.txt")) && File.ReadAllText(Path.Combine(data, "LocalData.txt")).Contains("userName"));
+
+        var xml = ManagerBase<XmlManager>.instance;
+        var files = (string[])typeof(XmlManager).GetField("filesToRead", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(xml);
+        var tables = (IDictionary)typeof(XmlManager).GetField("configDic", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(xml);
+        foreach (string name in files)
+        {
+            Type t = typeof(XmlManager).Assembly.GetType("HotFix_Project." + name);
+            Assert.True(((IDictionary)tables[t]).Count > 0, name + " has no rows");
+        }
+        CtrlBase login = ManagerBase<CtrlManager>.instance.GetCtrl(Enum_ui.UILoginPanel);
+        Assert.NotNull(login.go);
+        LocalData saved = LitJson.JsonMapper.ToObject<LocalData>(File.ReadAllText(Path.Combine(data, "LocalData.txt")));
+        Assert.Equal(saved.lastUserName, ManagerBase<RoleManager>.instance.role.userName);
+        Assert.Contains(saved.lastUserName, saved.dictRole.Keys);
+    }
+}
