@@ -1,6 +1,6 @@
 // The Unity player's part, and nothing of the game's logic: the scene objects that the game finds by
 // name, the UIRoot component with its inspector settings, then the frame loop driven by typed lines.
-//   dotnet run --project host [--data <persistent folder>] [field=value ...]   (e.g. isLocal=false)
+//   dotnet run --project host [--data <persistent folder>] [--scene <start scene>] [field=value ...]   (e.g. isLocal=false)
 using System;
 using System.IO;
 using System.Reflection;
@@ -15,6 +15,8 @@ public static class Host
         Application.persistentDataPath = persistentDataPath;
         Directory.CreateDirectory(persistentDataPath);
         PlayerPrefs.SetString("IP", "127.0.0.1");   // the GM tool and the game server run on this machine
+        PlayerPrefs.SetString("ServerIP", "127.0.0.1");
+        PlayerPrefs.SetInt("ServerPort", 7777);
 
         var gameRoot = new GameObject("GameRoot");
         var mainCamera = new GameObject("MainCamera", typeof(Camera), typeof(AudioListener)) { tag = "MainCamera" };
@@ -44,10 +46,15 @@ public static class Host
     {
         string data = Path.Combine(Directory.GetCurrentDirectory(), "run", "persistent");
         var settings = new System.Collections.Generic.List<string>();
+        string scene = null;   // the scene the player starts in (default "Main")
         for (int i = 0; i < args.Length; i++)
             if (args[i] == "--data") data = Path.GetFullPath(args[++i]);
+            else if (args[i] == "--scene") scene = args[++i];
             else settings.Add(args[i]);
+        StandIn.GmTool.Start(6060);
+        StandIn.GameServer.Start(7777);
         Start(data, settings.ToArray());
+        if (scene != null) UnityEngine.SceneManagement.SceneManager.SetStartScene(scene);
         StandIn.Player.Run(1);
         string line;
         while ((line = Console.ReadLine()) != null)

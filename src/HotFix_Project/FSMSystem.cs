@@ -899,11 +899,11 @@ namespace HotFix_Project
         {
             if (isEnemy == true)
             {
-                ManagerBase<UIManager>.instance.ForwardUI(ManagerBase<CtrlManager>.instance.GetCtrl(Enum_ui.UIBattleEndPanel), new object[] { Enum_BattleEnd.victory });
+                ManagerBase<UIManager>.instance.ForwardUI(ManagerBase<CtrlManager>.instance.GetCtrl(Enum_ui.UIBattleEndPanel), new object[] { Enum_BattleEnd.victory }, null, true);
             }
             else
             {
-                ManagerBase<UIManager>.instance.ForwardUI(ManagerBase<CtrlManager>.instance.GetCtrl(Enum_ui.UIBattleEndPanel), new object[] { Enum_BattleEnd.fail });
+                ManagerBase<UIManager>.instance.ForwardUI(ManagerBase<CtrlManager>.instance.GetCtrl(Enum_ui.UIBattleEndPanel), new object[] { Enum_BattleEnd.fail }, null, true);
             }
 
             yield return new WaitForSeconds(2f);
@@ -997,8 +997,8 @@ namespace HotFix_Project
                             {
                                 tempOperateBuildingItem.buildingActDic = new Dictionary<string, int>();
                             }
-                            ManagerBase<TaskManager>.instance.AddCurrentTaskProgress(15, 1);
                             tempOperateBuildingItem.buildingActDic.Add(tempOperateBuildingItem.buildingActID.ToString(), 1);
+                            ManagerBase<TaskManager>.instance.AddCurrentTaskProgress(15, 1);
                         }
                         break;
                     default:

@@ -132,7 +132,7 @@ namespace HotFix_Project {
             }
             try {
                 //获取消息
-                msg = Encoding.UTF8.GetString(buffer);
+                msg = Encoding.UTF8.GetString(buffer, 0, socketSend.EndReceive(ar));
                 isUpdate = true;
 
                 if (msg.Contains("Exit")) {

@@ -76,7 +76,7 @@ namespace HotFix_Project
         {
             if (Input.GetKeyUp(KeyCode.F1))
             {
-                UIManager.instance.ForwardUI(CtrlManager.instance.GetCtrl(Enum_ui.UIDrawingPanel),new object[] { 1 });
+                UIManager.instance.ForwardUI(CtrlManager.instance.GetCtrl(Enum_ui.UIDrawingPanel),new object[] { 1000 });
             }
             if (Input.GetKeyUp(KeyCode.F2))
             {

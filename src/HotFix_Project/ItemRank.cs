@@ -47,6 +47,7 @@ namespace HotFix_Project
         {
             text_rankName.text = PowerCfg.powCfg.name;
             text_rankNum.text = PowerCfg.zanLi.ToString();
+            img_frame_name_topzhezao.gameObject.SetActive(false);
 
             if (rank == 1)
             {

@@ -37,8 +37,8 @@ namespace HotFix_Project
             base.Init();
             queue_net = new Queue<NetA>();
             queue_netIng = new Queue<NetA>();
-            IP = "192.168.76.70";
-            PORT = 7777;
+            IP = PlayerPrefs.GetString("ServerIP", "192.168.76.70");
+            PORT = PlayerPrefs.GetInt("ServerPort", 7777);
             msg = new Message();
             clientSocket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
         }
@@ -88,6 +88,7 @@ namespace HotFix_Project
                     return;
                 }
                 int count = clientSocket.EndReceive(ar);
+                if (count == 0) { clientSocket.Close(); return; }
                 msg.ReadMessage(count, OnProcessDataCallback);
                 //再次接收数据
                 clientSocket.BeginReceive(msg.Data, msg.StartIndex, msg.RemainSize, SocketFlags.None, ReceiveCallback, null);

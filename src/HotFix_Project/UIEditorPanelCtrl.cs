@@ -157,6 +157,8 @@ namespace HotFix_Project {
             CreateMap();
             ChangeEditorMode(Enum_editorMode.none);
 
+            if (ManagerBase<RoleManager>.instance.role == null)   //测试场景不经登录：弟子的属性要一个空角色
+                ManagerBase<RoleManager>.instance.role = new Role("", "", new RoleRes(), new RoleOperateData(), new TaskData(), new KillerListData(), new ILRuntimeDemo.GuideData(), new ShopBoxData(), new PropData(), new ItemLegendMonoData(), new StrongLegendData());
             DiscipleController disciple = ManagerBase<GameManager>.instance.CreateDisciple(10021000);
             ManagerBase<DownLoadManager>.instance.AddDown("spine_ptDiZi", Enum_abType.Spine, (obj) => {
                 Debug.Log("弟子加载完成：" + obj.Length);

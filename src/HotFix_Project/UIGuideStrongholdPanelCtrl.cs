@@ -155,8 +155,9 @@ namespace HotFix_Project
 
             if (callBack != null) //完成回调
             {
-                callBack.Invoke(null);
+                Action<object[]> done = callBack;
                 callBack = null;
+                done.Invoke(null);
             }
         }
 

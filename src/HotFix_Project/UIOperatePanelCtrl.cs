@@ -2942,6 +2942,7 @@ namespace HotFix_Project
                    new object[] { crtBldID }, null, false);
 
             });
+            OpenStrongHold();
             panel.btn_return.onClick.AddListener(delegate ()
             {
                 ManagerBase<GameManager>.instance.ResetCamera();

@@ -41,7 +41,7 @@ namespace StandIn
                 if (listener == null) return;
                 listener.Stop();
                 listener = null;
-                foreach (TcpClient c in clients) c.Close();
+                foreach (TcpClient c in clients) { c.LingerState = new LingerOption(true, 0); c.Close(); }   // a reset: no TIME_WAIT holds the port after the run
                 clients.Clear();
                 running = threads.ToArray();
                 threads.Clear();

@@ -43,7 +43,7 @@ namespace StandIn
             Socket s;
             lock (gate) s = game;
             if (s == null) { Console.WriteLine("GM tool: no game is connected"); return; }
-            try { s.Send(Encoding.UTF8.GetBytes(command.Contains(':') ? command : command + ":")); }
+            try { s.Send(Encoding.UTF8.GetBytes(command.Contains(':') ? command : command + ":")); Thread.Sleep(100); }   // the game's reader takes it before the next frames
             catch (Exception ex) when (ex is SocketException || ex is ObjectDisposedException) { Console.WriteLine("GM tool: send failed: " + ex.Message); }
         }
 
@@ -58,7 +58,7 @@ namespace StandIn
                 listener = null;
                 if (game != null)
                 {
-                    try { game.Send(Encoding.UTF8.GetBytes("Exit")); game.Shutdown(SocketShutdown.Send); }
+                    try { game.Send(Encoding.UTF8.GetBytes("Exit")); }   // the game closes first, so port 6060 is left free at once (no TIME_WAIT here)
                     catch (Exception ex) when (ex is SocketException || ex is ObjectDisposedException) { }
                 }
                 running = threads.ToArray();

@@ -143,6 +143,9 @@ namespace Spine.Unity
         public float timeScale = 1;
         public bool disableRenderingOnOverride = true;
         public bool fixDrawOrder;
+        /// <summary>Stand-in: the extent (units) that the skeleton draws; Initialize puts it in the MeshFilter's mesh,
+        /// as spine-unity's mesh generator does, so that the mesh's bounds can size a collider.</summary>
+        public Vector2 size = Vector2.one;
         [NonSerialized] public Skeleton skeleton;
         [NonSerialized] public Spine.AnimationState state;
 
@@ -165,7 +168,8 @@ namespace Spine.Unity
 
         void Awake()
         {
-            // spine-unity's renderer requires a MeshRenderer (Unity adds it with the component)
+            // spine-unity's renderer requires a MeshFilter and a MeshRenderer (Unity adds them with the component)
+            if (GetComponent<MeshFilter>() == null) gameObject.AddComponent<MeshFilter>();
             if (GetComponent<MeshRenderer>() == null) gameObject.AddComponent<MeshRenderer>();
             Initialize(false);
         }
@@ -181,6 +185,7 @@ namespace Spine.Unity
             state = new Spine.AnimationState(skeletonDataAsset.GetAnimationStateData());
             Spine.Animation a = string.IsNullOrEmpty(_animationName) ? null : data.FindAnimation(_animationName);
             if (a != null) state.SetAnimation(0, a, loop);
+            if (GetComponent<MeshFilter>() is MeshFilter mf) mf.mesh.vertices = new[] { new Vector3(-size.x / 2, 0), new Vector3(size.x / 2, size.y) };
         }
 
         void Update() => state?.Update(Time.deltaTime * timeScale);

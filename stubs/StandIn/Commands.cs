@@ -35,8 +35,9 @@ namespace StandIn
                 case "screen": Console.WriteLine(UiInput.Screen()); return;
                 case "click":
                     {
-                        GameObject go = Find(w[1]);
-                        if (go == null) Console.WriteLine("! nothing active at " + w[1]);
+                        string path = line.Substring(w[0].Length).Trim();   // a path may hold spaces ("Scroll View")
+                        GameObject go = Find(path);
+                        if (go == null) Console.WriteLine("! nothing active at " + path);
                         else UiInput.Click(go);
                         Player.Frame();
                         return;

@@ -2,7 +2,8 @@
 // (or a Resources file) holds. One asset per header line, then its lines:
 //   prefab <Name>            then one line per object: [!]<path>: <Component>[(<member>=<value>; ...)], ...
 //                            ('!' = inactive; the first line is the root; paths are relative to the bundle root;
-//                            a member that holds an object or component takes a path in the prefab, "." = the root)
+//                            a member that holds an object or component takes a path in the prefab, "." = the root;
+//                            a sprite member takes "<name>" or "<name> <width>x<height>" in pixels)
 //   sprites <atlas>          then one sprite name per line
 //   sprite|texture|clip|video|material <name> [length=<seconds>]
 //   text <name>              the rest of the file is its text
@@ -225,7 +226,12 @@ namespace StandIn
             if (type == typeof(Vector3)) { var a = n(); return new Vector3(a[0], a[1], a.Length > 2 ? a[2] : 0); }
             if (type == typeof(Color)) { var a = n(); return new Color(a[0], a[1], a[2], a.Length > 3 ? a[3] : 1); }
             if (type == typeof(Quaternion)) { var a = n(); return Quaternion.Euler(a[0], a[1], a[2]); }
-            if (type == typeof(Sprite)) return Sprite.Create(new Texture2D { name = v }, new Rect(0, 0, 64, 64), new Vector2(0.5f, 0.5f)).Named(v);
+            if (type == typeof(Sprite))
+            {
+                // "<name>" or "<name> <width>x<height>" in pixels (100 pixels a unit)
+                string[] s = v.Split(' '), wh = s.Length > 1 ? s[1].Split('x') : new[] { "64", "64" };
+                return Sprite.Create(new Texture2D { name = s[0] }, new Rect(0, 0, F(wh[0]), F(wh[1])), new Vector2(0.5f, 0.5f)).Named(s[0]);
+            }
             if (typeof(Object).IsAssignableFrom(type) && !typeof(Component).IsAssignableFrom(type) && type != typeof(GameObject))
             {
                 var o = (Object)Activator.CreateInstance(type, true);

@@ -1,0 +1,136 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+using HotFix_Project;
+using UnityEngine;
+using Xunit;
+
+public class NetworkTests
+{
+    static bool MainShown() => Play.Active("UIMainPanel");
+
+    /// <summary>Runs frames until the condition holds, giving the sockets (other threads) wall time.</summary>
+    static bool SocketUntil(Func<bool> condition, double seconds = 5)
+    {
+        var clock = Stopwatch.StartNew();
+        while (!condition())
+        {
+            if (clock.Elapsed.TotalSeconds > seconds) return false;
+            StandIn.Player.Frame();
+            Thread.Sleep(5);
+        }
+        return true;
+    }
+
+    static int FreePort()
+    {
+        var l = new TcpListener(IPAddress.Loopback, 0);
+        l.Start();
+        int port = ((IPEndPoint)l.LocalEndpoint).Port;
+        l.Stop();
+        return port;
+    }
+
+    [Fact]
+    public void J19a_RequestIsAnsweredByServerManagerAndRaisedAsItsEvent()
+    {
+        Play.Start(Play.NewData(), MainShown);
+        CtrlBase connect = ManagerBase<CtrlManager>.instance.GetCtrl(Enum_ui.UIConnectPanel);
+        var replies = new List<object[]>();
+        ManagerBase<EventManager>.instance.AddEvent(Enum_netApi.EVENT_LOGIN_REQ, objs => replies.Add(objs));
+
+        ManagerBase<NetManager>.instance.Send(new netReq(Enum_netApi.EVENT_LOGIN_REQ, new object[] { "hero" }));
+        ManagerBase<NetManager>.instance.Send(new netReq(Enum_netApi.EVENT_LOGIN_REQ, new object[] { "again" }));   // already queued: dropped
+        Assert.True(Play.Until(() => connect.isShow(), 1), "the connect panel did not open");
+        Assert.Empty(replies);
+
+        Assert.True(Play.Until(() => replies.Count > 0, 1), "no reply was raised");
+        Play.Do("wait 1");
+        Assert.Equal("hero", Assert.Single(replies)[0]);
+        Assert.False(connect.isShow());
+        Assert.Empty(ManagerBase<NetManager>.instance.queue_netIng);
+    }
+
+    [Fact]
+    public void J19a_UnansweredRequestIsRetriedEveryThreeSecondsAndDroppedAfterTheThirdTry()
+    {
+        Play.Start(Play.NewData(), MainShown);
+        NetManager net = ManagerBase<NetManager>.instance;
+        int tries = 0;
+        Application.LogCallback count = (text, trace, type) => { if (text == "发送请求:" + Enum_netApi.Event_test2) tries++; };
+        Application.logMessageReceived += count;
+        try
+        {
+            net.Send(new netReq(Enum_netApi.Event_test2, null));   // ServerManager does not handle this id
+            Play.Do("wait 8.8");
+            Assert.Equal(3, tries);
+            Assert.Single(net.queue_netIng);
+
+            Play.Do("wait 0.5");
+            Assert.Empty(net.queue_netIng);
+            Play.Do("wait 4");
+            Assert.Equal(3, tries);
+        }
+        finally { Application.logMessageReceived -= count; }
+    }
+
+    [Fact]
+    public void J19b_NetworkManagerSendsAFrameAndRaisesTheServersReplyAsItsActionCode()
+    {
+        int port = FreePort();
+        StandIn.GameServer.Start(port);
+        try
+        {
+            Host.Start(Play.NewData());
+            PlayerPrefs.SetInt("ServerPort", port);   // read by NetworkManager.Init at the game's start
+            Assert.True(Play.Until(MainShown));
+            NetworkManager net = ManagerBase<NetworkManager>.instance;
+            CtrlBase connect = ManagerBase<CtrlManager>.instance.GetCtrl(Enum_ui.UIConnectPanel);
+            Assert.False(net.isConnect());
+
+            net.Connect();
+            Assert.True(SocketUntil(() => net.isConnect()), "no connection to the game server");
+            string reply = null;
+            ManagerBase<EventManager>.instance.AddEvent(ActionCode.Login, objs => reply = (string)objs[0]);
+            net.Send(new NetA(ActionCode.Login, "{\"userName\":\"侠客\"}"));
+            Assert.True(SocketUntil(() => reply != null), "no reply frame");
+            Assert.Equal("{\"userName\":\"侠客\"}", reply);
+            Assert.True(Play.Until(() => !connect.isShow(), 1), "the connect panel stayed open");
+            Assert.Empty(net.queue_netIng);
+        }
+        finally { StandIn.GameServer.Stop(); }
+    }
+
+    [Fact]
+    public void J20_GmToolSetsTheCoinGetsThePropListAndTheGmPanelOpensAndCloses()
+    {
+        lock (StandIn.GmTool.Received) StandIn.GmTool.Received.Clear();
+        StandIn.GmTool.Start(6060);
+        try
+        {
+            Play.Start(Play.NewData(), MainShown);
+            Func<string, string> sent = prefix => { lock (StandIn.GmTool.Received) return StandIn.GmTool.Received.FirstOrDefault(m => m.StartsWith(prefix)); };
+            Assert.True(SocketUntil(() => sent("DeviceInfo:") != null), "the game did not connect to the GM tool");
+
+            StandIn.GmTool.Send("Coin:500");
+            Assert.True(SocketUntil(() => ManagerBase<PropManager>.instance.GetPropCount(Enum_Prop.Coin) == 500));
+            StandIn.GmTool.Send("GetProp");
+            Assert.True(SocketUntil(() => sent("propinfo") != null), "no prop list");
+            Assert.Contains((int)Enum_Prop.Coin + ":铜币:500_", sent("propinfo"));
+
+            var gm = (UIGMPanelCtrl)ManagerBase<CtrlManager>.instance.GetCtrl(Enum_ui.UIGMPanel);
+            ManagerBase<UIManager>.instance.ForwardUI(gm);
+            Assert.True(Play.Until(() => gm.isShow(), 2), "the GM panel did not open");
+            var drop = StandIn.Commands.Find("UIGMPanel/Center/drop_name").GetComponent<UnityEngine.UI.Dropdown>();
+            Assert.Equal(new[] { "添加英雄", "添加物品" }, drop.options.Select(o => o.text));
+            Assert.Equal("val3", StandIn.Commands.Find("UIGMPanel/Center/input_val3/Placeholder").GetComponent<UnityEngine.UI.Text>().text);
+            Play.Do("click UIGMPanel/Center/btn_exit");
+            Assert.False(gm.isShow());
+        }
+        finally { StandIn.GmTool.Stop(); }
+    }
+}
