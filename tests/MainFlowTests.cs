@@ -35,6 +35,20 @@ public class MainFlowTests
     }
 
     [Fact]
+    public void J4_SavedEnemyMaskScalesReadBackOnTheNextStart()
+    {
+        string data = Play.NewData();
+        StartToMain(data);
+        Role role = ManagerBase<RoleManager>.instance.role;
+        role.guideData.DoneGuideID.Add(ManagerBase<XmlManager>.instance.GetConfigData<Guide_Config>(1).endId);   // kept at login
+        role.roleOperateData.SetExpansionEnemyMask(1002, 3f);
+        ManagerBase<RoleManager>.instance.Save();
+
+        StartToMain(data);
+        Assert.Equal(3f, ManagerBase<RoleManager>.instance.role.roleOperateData.GetExpansionEnemyMask(1002));
+    }
+
+    [Fact]
     public void J4_SavedLoginWithWrongPasswordOrUnknownNameDoesNotEnter()
     {
         string data = Play.NewData();

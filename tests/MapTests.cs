@@ -106,4 +106,141 @@ public class MapTests
         Assert.NotNull(GameObject.Find("GameRoot/1000").GetComponent<GameDynamicDepth>());
         Assert.Contains("\"legendBuildID\":1301", File.ReadAllText(Path.Combine(data, "LocalData.txt")));
     }
+
+    // ---- hB2: rule branches of the operate screen, clickable decorations, the legend panels ----
+
+    /// <summary>The player taps that post button of the operate screen (the buttons all bear one name).</summary>
+    static void ClickPost(int i)
+    {
+        StandIn.UiInput.Click(StandIn.Commands.Find(Operate + "trs_items").transform.GetChild(i).Find("btn_diZi").gameObject);
+        Play.Do("wait 1");
+    }
+
+    [Fact]
+    public void J7_ALockedPostTellsHowManyBuildingsOpenItAndNextAndPreviousSwitchBuildings()
+    {
+        StartOnMap();
+        Play.Do("tap GameRoot/1000", "wait 1");
+        ClickPost(4);   // 炉火 needs 2 buildings (Post_Config 10006100 unLock)
+        Assert.Equal("占领2个据点后解锁!", Text("UITipPanel/0/text_tip"));
+        Assert.Equal("弟子", Text(Operate + "text_describeType"));
+
+        ManagerBase<StrongholdManager>.instance.UnlockStronghold(1001);
+        Play.Do("wait 2", "click " + Operate + "btn_nextBld", "wait 1");
+        Assert.Equal("青龙寨", Text(Operate + "text_buildingName"));
+        Play.Do("click " + Operate + "btn_prevBld", "wait 1");
+        Assert.Equal("斧头帮总舵", Text(Operate + "text_buildingName"));
+        ClickPost(4);
+        Assert.Equal("炉火", Text(Operate + "text_describeType"));
+        Assert.Equal("60", Text(Operate + "btn_zhaoMu/text_zhaomuCoin"));
+    }
+
+    [Fact]
+    public void J7_APostAtItsMaxLevelHidesTheUpgradeButtonAndShowsMax()
+    {
+        StartOnMap();
+        ManagerBase<PropManager>.instance.Add(Enum_Prop.Coin, 150 + 400 + 900);
+        Play.Do("tap GameRoot/1000", "wait 1");
+        ClickPost(1);   // 镖车, max level 3
+        for (int i = 0; i < 3; i++) Play.Do("click " + Operate + "btn_zhaoMu", "wait 1");
+        Assert.Equal(3, Operated.dictBulidingID_Operate["1000"].buildingTruck);
+        Assert.Equal("3/3", Text(Operate + "text_describeGrade"));
+        Assert.False(Play.Active(Operate + "btn_zhaoMu"));
+        Assert.True(Play.Active(Operate + "img_zhaoMuMaxLv"));
+        Assert.True(StandIn.Commands.Find(Operate + "trs_items").transform.GetChild(1).Find("img_lvmax").gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void J8_AClickableDecorationPaysOnEachTapUntilItsClickCountThenRests()
+    {
+        StartOnMap();
+        ManagerBase<PropManager>.instance.Add(Enum_Prop.Coin, 20);
+        // the first disciple brings the treasure chest (Decorate 10004 -> MapClick 1: +20, 3 taps, shows after 3 s)
+        Play.Do("tap GameRoot/1000", "wait 1", "click " + Operate + "btn_zhaoMu", "wait 1", "click " + Operate + "btn_return", "wait 4");
+        GameObject chest = GameObject.Find("spine_baoxiang10004");
+        Vector2 at = Camera.main.WorldToScreenPoint(chest.transform.position);
+        for (int i = 0; i < 4; i++)
+        {
+            int before = Coin;
+            StandIn.Touches.Tap(at);   // what `tap spine_baoxiang10004` does, read before the next frame's income
+            Assert.Equal(i < 3 ? before + 20 : before, Coin);
+            Play.Do("wait 0.5");
+            if (i == 0) Assert.Contains(UnityEngine.Object.FindObjectsOfType<TMPro.TextMeshPro>(), t => t.text == "+20");
+        }
+    }
+
+    [Fact]
+    public void J9_LegendPostsOfABlueprintBuildingUpgradeForCoinToTheirMaxAndAreSaved()
+    {
+        string data = StartOnMap();
+        ManagerBase<StrongholdManager>.instance.UnlockStronghold(1001);
+        var props = ManagerBase<PropManager>.instance;
+        props.Add(1004, 1); props.Add(1003, 5); props.Add(Enum_Prop.Coin, 3400 + 500 + 200 + 500);
+        Play.Do("wait 1", "tap GameRoot/1001", "wait 1");
+        ClickPost(3);   // 据点 to level 5: the blueprint button shows
+        for (int i = 0; i < 4; i++) Play.Do("click " + Operate + "btn_zhaoMu", "wait 1");
+        Play.Do("click " + Operate + "btn_Legend", "wait 1");
+        const string item = "UIDrawingPanel/trs_full/Center/Scroll_drawing/Viewport/trs_grid/1301/";
+        Play.Do("click " + item + "imgIcon", "wait 1");
+        Assert.Equal("黄鹤楼", Text("UIDrawingDetailPanel/trs_full/Center/text_name"));
+        Play.Do("click UIDrawingDetailPanel/trs_full/Center/btn_close", "click " + item + "btnChoose", "wait 2");
+
+        Play.Do("click " + Operate + "trs_legends/1000/btn_diZi", "wait 1");
+        Assert.Equal("账房", Text(Operate + "text_describeType"));
+        Assert.Equal("200", Text(Operate + "btn_zhaoMu/text_zhaomuCoin"));
+        int coin = Coin;
+        Play.Do("click " + Operate + "btn_zhaoMu", "wait 2");
+        Assert.Equal(coin - 200, Coin);
+        Assert.Equal("1/2", Text(Operate + "text_describeGrade"));
+        Play.Do("click " + Operate + "btn_zhaoMu", "wait 2");
+        Assert.Equal("2/2", Text(Operate + "text_describeGrade"));
+        Assert.False(Play.Active(Operate + "btn_zhaoMu"));
+        Assert.True(Play.Active(Operate + "img_zhaoMuMaxLv"));
+        Role role = ManagerBase<RoleManager>.instance.role;
+        Assert.Equal(new[] { 1002, 1500, 1600 }, role.strongLegendData.dict_strongLegend["1001"].listConfig);
+        Assert.Contains("\"listConfig\":[1002,1500,1600]", File.ReadAllText(Path.Combine(data, "LocalData.txt")));
+    }
+
+    [Fact]
+    public void J9_TheStrongLegendPanelOfTheOperateScreenShowsALegendsDetailAndBuysItWithCoin()
+    {
+        StartOnMap();
+        ManagerBase<StrongholdManager>.instance.UnlockStronghold(1001);
+        ManagerBase<PropManager>.instance.Add(Enum_Prop.Coin, 3400);
+        Play.Do("wait 1", "tap GameRoot/1001", "wait 1");
+        ClickPost(3);
+        for (int i = 0; i < 4; i++) Play.Do("click " + Operate + "btn_zhaoMu", "wait 1");
+        Play.Do("click " + Operate + "btn_select", "wait 1");
+        Transform list = StandIn.Commands.Find("UIStrongLegendPanel/ScrollView_legend/Viewport/trs_legend").transform;
+        Assert.Equal(2, list.childCount);
+        Transform huanghelou = list.GetChild(1);
+        Assert.Equal("黄鹤楼", huanghelou.Find("text_name").GetComponent<Text>().text);
+
+        StandIn.UiInput.Click(huanghelou.Find("img_icon").gameObject); Play.Do("wait 1");
+        Assert.Equal("天下江山第一楼", Text("UITuzhiPanel/trs_main/img_bg/text_bottominfo"));
+        Play.Do("click UITuzhiPanel/trs_main/img_bg/btn_close", "wait 2");
+
+        StandIn.UiInput.Click(huanghelou.Find("btn_select").gameObject); Play.Do("wait 1");   // 500 coin, none yet
+        Assert.Equal("铜币不足!", Text("UITipPanel/0/text_tip"));
+        ManagerBase<PropManager>.instance.Add(Enum_Prop.Coin, 500);
+        int coin = Coin;
+        StandIn.UiInput.Click(huanghelou.Find("btn_select").gameObject); Play.Do("wait 1");
+        Assert.Equal(coin - 500, Coin);
+        Assert.NotNull(GameObject.Find("GameRoot/1001").GetComponent<GameDynamicDepth>());
+        Assert.False(Play.Active("UIStrongLegendPanel/trs_main"));
+    }
+
+    [Fact]
+    public void J9_KeyF2ShowsOneBlueprintDetailAndF3GivesTheHomeBuildingItsLegendPosts()
+    {
+        string data = StartOnMap();
+        Play.Do("key F2", "wait 1");
+        Assert.Equal("大雁塔", Text("UIDrawingDetailPanel/trs_full/Center/text_name"));
+        Play.Do("click UIDrawingDetailPanel/trs_full/Center/btn_close", "wait 1");
+        Assert.False(Play.Active("UIDrawingDetailPanel/trs_full"));
+
+        Play.Do("key F3", "wait 1", "tap GameRoot/1000", "wait 1");
+        Assert.True(Play.Active(Operate + "trs_legends/1500/btn_diZi"));
+        Assert.Contains("\"legendBuildID\":1301", File.ReadAllText(Path.Combine(data, "LocalData.txt")));
+    }
 }

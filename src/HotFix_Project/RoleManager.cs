@@ -1,4 +1,5 @@
 using LitJson;
+using System.Collections;
 using System.IO;
 using UnityEngine;
 namespace HotFix_Project
@@ -39,7 +40,18 @@ namespace HotFix_Project
             {
                 string str = File.ReadAllText(filePath);
                 Debug.Log("--- 本地存档数据已读取");
-                localData = JsonMapper.ToObject<LocalData>(str);
+                // LitJson reads no dictionary with int keys: the enemy-mask scales are taken out and put back by hand
+                JsonData json = JsonMapper.ToObject(str), masks = new JsonData();
+                foreach (string name in json["dictRole"].Keys)
+                    if (((IDictionary)json["dictRole"][name]["roleOperateData"]).Contains("expansionEnemyMaskDictionary"))
+                    {
+                        masks[name] = json["dictRole"][name]["roleOperateData"]["expansionEnemyMaskDictionary"];
+                        ((IDictionary)json["dictRole"][name]["roleOperateData"]).Remove("expansionEnemyMaskDictionary");
+                    }
+                localData = JsonMapper.ToObject<LocalData>(json.ToJson());
+                foreach (string name in masks.Keys)
+                    foreach (string id in masks[name].Keys)
+                        localData.dictRole[name].roleOperateData.expansionEnemyMaskDictionary[int.Parse(id)] = double.Parse(masks[name][id].ToString(), System.Globalization.CultureInfo.InvariantCulture);
             }
             else
             {

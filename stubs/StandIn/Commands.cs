@@ -3,7 +3,8 @@
 //   key <KeyCode> | keydown <KeyCode> | keyup <KeyCode> | mouse <x> <y> [down|up|click <button>] | scroll <dy>
 //   tap <x> <y> | tap <world object path> | swipe <x> <y> <dx> <dy> | pinch <delta>
 //   ad watch|skip|fail | gm <command>
-// A path is a scene path ("UIRoot/UILoginPanel/btn_login"); "UIRoot/" may be left out.
+// A path is a scene path ("UIRoot/UILoginPanel/btn_login"); "UIRoot/" may be left out; "name#2" is the
+// second active object of that name among its siblings.
 using System;
 using System.Globalization;
 using System.Linq;
@@ -15,7 +16,19 @@ namespace StandIn
     {
         static float F(string s) => float.Parse(s, CultureInfo.InvariantCulture);
 
-        public static GameObject Find(string path) => GameObject.Find(path) ?? GameObject.Find("UIRoot/" + path);
+        public static GameObject Find(string path)
+        {
+            if (!path.Contains("#")) return GameObject.Find(path) ?? GameObject.Find("UIRoot/" + path);
+            string[] parts = (path.StartsWith("UIRoot/") ? path : "UIRoot/" + path).Split('/');
+            GameObject go = GameObject.Find(parts[0]);
+            foreach (string part in parts.Skip(1))
+            {
+                string[] nk = part.Split('#');
+                int k = nk.Length > 1 ? int.Parse(nk[1]) : 1;
+                go = go?.transform.Cast<Transform>().Where(t => t.gameObject.activeSelf && t.name == nk[0]).Skip(k - 1).FirstOrDefault()?.gameObject;
+            }
+            return go;
+        }
 
         /// <summary>Runs one typed line; what it shows goes to standard output.</summary>
         public static void Run(string line)
