@@ -109,19 +109,15 @@ public class MapTests
 
     // ---- hB2: rule branches of the operate screen, clickable decorations, the legend panels ----
 
-    /// <summary>The player taps that post button of the operate screen (the buttons all bear one name).</summary>
-    static void ClickPost(int i)
-    {
-        StandIn.UiInput.Click(StandIn.Commands.Find(Operate + "trs_items").transform.GetChild(i).Find("btn_diZi").gameObject);
-        Play.Do("wait 1");
-    }
+    /// <summary>The player taps the n-th post button of the operate screen (the buttons all bear one name).</summary>
+    static void ClickPost(int n) => Play.Do("click " + Operate + "trs_items/ItemOperateUI(Clone)#" + n + "/btn_diZi", "wait 1");
 
     [Fact]
     public void J7_ALockedPostTellsHowManyBuildingsOpenItAndNextAndPreviousSwitchBuildings()
     {
         StartOnMap();
         Play.Do("tap GameRoot/1000", "wait 1");
-        ClickPost(4);   // 炉火 needs 2 buildings (Post_Config 10006100 unLock)
+        ClickPost(5);   // 炉火 needs 2 buildings (Post_Config 10006100 unLock)
         Assert.Equal("占领2个据点后解锁!", Text("UITipPanel/0/text_tip"));
         Assert.Equal("弟子", Text(Operate + "text_describeType"));
 
@@ -130,7 +126,7 @@ public class MapTests
         Assert.Equal("青龙寨", Text(Operate + "text_buildingName"));
         Play.Do("click " + Operate + "btn_prevBld", "wait 1");
         Assert.Equal("斧头帮总舵", Text(Operate + "text_buildingName"));
-        ClickPost(4);
+        ClickPost(5);
         Assert.Equal("炉火", Text(Operate + "text_describeType"));
         Assert.Equal("60", Text(Operate + "btn_zhaoMu/text_zhaomuCoin"));
     }
@@ -141,13 +137,13 @@ public class MapTests
         StartOnMap();
         ManagerBase<PropManager>.instance.Add(Enum_Prop.Coin, 150 + 400 + 900);
         Play.Do("tap GameRoot/1000", "wait 1");
-        ClickPost(1);   // 镖车, max level 3
+        ClickPost(2);   // 镖车, max level 3
         for (int i = 0; i < 3; i++) Play.Do("click " + Operate + "btn_zhaoMu", "wait 1");
         Assert.Equal(3, Operated.dictBulidingID_Operate["1000"].buildingTruck);
         Assert.Equal("3/3", Text(Operate + "text_describeGrade"));
         Assert.False(Play.Active(Operate + "btn_zhaoMu"));
         Assert.True(Play.Active(Operate + "img_zhaoMuMaxLv"));
-        Assert.True(StandIn.Commands.Find(Operate + "trs_items").transform.GetChild(1).Find("img_lvmax").gameObject.activeSelf);
+        Assert.True(Play.Active(Operate + "trs_items/ItemOperateUI(Clone)#2/img_lvmax"));
     }
 
     [Fact]
@@ -177,7 +173,7 @@ public class MapTests
         var props = ManagerBase<PropManager>.instance;
         props.Add(1004, 1); props.Add(1003, 5); props.Add(Enum_Prop.Coin, 3400 + 500 + 200 + 500);
         Play.Do("wait 1", "tap GameRoot/1001", "wait 1");
-        ClickPost(3);   // 据点 to level 5: the blueprint button shows
+        ClickPost(4);   // 据点 to level 5: the blueprint button shows
         for (int i = 0; i < 4; i++) Play.Do("click " + Operate + "btn_zhaoMu", "wait 1");
         Play.Do("click " + Operate + "btn_Legend", "wait 1");
         const string item = "UIDrawingPanel/trs_full/Center/Scroll_drawing/Viewport/trs_grid/1301/";
@@ -208,23 +204,23 @@ public class MapTests
         ManagerBase<StrongholdManager>.instance.UnlockStronghold(1001);
         ManagerBase<PropManager>.instance.Add(Enum_Prop.Coin, 3400);
         Play.Do("wait 1", "tap GameRoot/1001", "wait 1");
-        ClickPost(3);
+        ClickPost(4);
         for (int i = 0; i < 4; i++) Play.Do("click " + Operate + "btn_zhaoMu", "wait 1");
         Play.Do("click " + Operate + "btn_select", "wait 1");
-        Transform list = StandIn.Commands.Find("UIStrongLegendPanel/ScrollView_legend/Viewport/trs_legend").transform;
-        Assert.Equal(2, list.childCount);
-        Transform huanghelou = list.GetChild(1);
-        Assert.Equal("黄鹤楼", huanghelou.Find("text_name").GetComponent<Text>().text);
+        const string list = "UIStrongLegendPanel/ScrollView_legend/Viewport/trs_legend/";
+        Assert.Equal(2, StandIn.Commands.Find(list).transform.childCount);
+        const string huanghelou = list + "ItemLegend(Clone)#2/";
+        Assert.Equal("黄鹤楼", Text(huanghelou + "text_name"));
 
-        StandIn.UiInput.Click(huanghelou.Find("img_icon").gameObject); Play.Do("wait 1");
+        Play.Do("click " + huanghelou + "img_icon", "wait 1");
         Assert.Equal("天下江山第一楼", Text("UITuzhiPanel/trs_main/img_bg/text_bottominfo"));
         Play.Do("click UITuzhiPanel/trs_main/img_bg/btn_close", "wait 2");
 
-        StandIn.UiInput.Click(huanghelou.Find("btn_select").gameObject); Play.Do("wait 1");   // 500 coin, none yet
+        Play.Do("click " + huanghelou + "btn_select", "wait 1");   // 500 coin, none yet
         Assert.Equal("铜币不足!", Text("UITipPanel/0/text_tip"));
         ManagerBase<PropManager>.instance.Add(Enum_Prop.Coin, 500);
         int coin = Coin;
-        StandIn.UiInput.Click(huanghelou.Find("btn_select").gameObject); Play.Do("wait 1");
+        Play.Do("click " + huanghelou + "btn_select", "wait 1");
         Assert.Equal(coin - 500, Coin);
         Assert.NotNull(GameObject.Find("GameRoot/1001").GetComponent<GameDynamicDepth>());
         Assert.False(Play.Active("UIStrongLegendPanel/trs_main"));

@@ -28,4 +28,17 @@ public class StartTests
         Assert.Equal(saved.lastUserName, ManagerBase<RoleManager>.instance.role.userName);
         Assert.Contains(saved.lastUserName, saved.dictRole.Keys);
     }
+
+    [Fact]
+    public void TaskProgressCountsOnlyForTheCurrentTasksRequireType()
+    {
+        Play.Start(Play.NewData(), () => Play.Active("UIMainPanel/Bottom/btn_task"), "isExecuteGuide=false");
+        TaskDataItem task = ManagerBase<TaskManager>.instance.GetCurrentTask();
+        int counted = 0;
+        task.OnTaskDataChanged += t => counted++;
+        ManagerBase<TaskManager>.instance.AddCurrentTaskProgress(task.requireType + 1, 1);
+        Assert.Equal(0, counted);
+        ManagerBase<TaskManager>.instance.AddCurrentTaskProgress(task.requireType, 1);
+        Assert.Equal(1, counted);
+    }
 }
