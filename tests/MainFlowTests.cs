@@ -69,6 +69,46 @@ public class MainFlowTests
     }
 
     [Fact]
+    public void J4_LoginFormEmptyNameSwitchesPanelsTogglesPasswordAndRegisters()
+    {
+        string data = Play.NewData();
+        StartToMain(data);
+        string file = Path.Combine(data, "LocalData.txt");
+        LocalData local = Saved(data);
+        local.lastPassWord = "wrong";   // the saved login fails: the form stays (hidden on Android, as the code has it)
+        File.WriteAllText(file, JsonMapper.ToJson(local));
+        Play.Start(data, () => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "Flow_login", NoGuide);
+        Play.Do("wait 1");
+        CtrlBase login = ManagerBase<CtrlManager>.instance.GetCtrl(Enum_ui.UILoginPanel);
+        var form = (UILoginPanel)login.ui;
+
+        form.input_userNameLogin.text = "";
+        form.btn_login.onClick.Invoke();   // empty name: logged, nothing else
+        Play.Do("wait 1");
+        Assert.Equal(Enum_scene.Flow_login, GameData.CurrentScene);
+        Assert.True(form.trs_loginPanel.gameObject.activeSelf);
+
+        form.btn_quickRegister.onClick.Invoke();
+        Assert.True(form.trs_registerPanel.gameObject.activeSelf);
+        Assert.False(form.trs_loginPanel.gameObject.activeSelf);
+        form.btn_back.onClick.Invoke();
+        Assert.True(form.trs_loginPanel.gameObject.activeSelf);
+
+        InputField.ContentType shown = form.input_passWordRegister.contentType;
+        form.btn_passWordState.onClick.Invoke();
+        Assert.NotEqual(shown, form.input_passWordRegister.contentType);
+        form.btn_passWordState.onClick.Invoke();
+        Assert.Equal(shown, form.input_passWordRegister.contentType);
+
+        form.input_userNameRegister.text = "newplayer";
+        form.input_passWordRegister.text = "pw";
+        form.btn_register.onClick.Invoke();
+        Assert.True(Play.Until(() => !string.IsNullOrEmpty(Coin)));
+        Assert.Equal("newplayer", Saved(data).lastUserName);
+        Assert.Equal(2, Saved(data).dictRole.Count);
+    }
+
+    [Fact]
     public void J5_MainScreenShowsTaskTopBarMusicTimedAdsAndOpensPanels()
     {
         string data = Play.NewData();
