@@ -66,44 +66,38 @@ namespace HotFix_Project
         public void EnterFrame()
         {
             // Callbacks can add or release timers, so each list is ticked from a copy.
-            foreach (var timer in timerList.ToArray())
-            {
-                if (!timer.IsReleased && !timer.isEnd)
-                    timer.EnterFrame();
-            }
-            foreach (var timerLoop in timerLoopList.ToArray())
-            {
-                if (!timerLoop.IsReleased && !timerLoop.isEnd)
-                    timerLoop.EnterFrame();
-            }
-            foreach (var timewait in timewaitList.ToArray())
-            {
-                if (!timewait.IsReleased && !timewait.isEnd)
-                    timewait.EnterFrame();
-            }
+            Tick(timerList, timer => timer.isEnd, timer => timer.EnterFrame());
+            Tick(timerLoopList, timerLoop => timerLoop.isEnd, timerLoop => timerLoop.EnterFrame());
+            Tick(timewaitList, timewait => timewait.isEnd, timewait => timewait.EnterFrame());
 
-            for (int i = timerList.Count - 1; i >= 0; i--)
+            Sweep(timerList, timer => timer.isEnd);
+            Sweep(timerLoopList, timerLoop => timerLoop.isEnd);
+            Sweep(timewaitList, timewait => timewait.isEnd);
+        }
+
+        /// <summary>
+        /// Ticks each one that is neither released nor ended.
+        /// </summary>
+        private static void Tick<T>(List<T> list, Func<T, bool> isEnd, Action<T> enterFrame) where T : EntityObject
+        {
+            foreach (var item in list.ToArray())
             {
-                if (timerList[i].IsReleased || timerList[i].isEnd)
-                {
-                    timerList[i].ReleaseInFactory();
-                    timerList.RemoveAt(i);
-                }
+                if (!item.IsReleased && !isEnd(item))
+                    enterFrame(item);
             }
-            for (int i = timerLoopList.Count - 1; i >= 0; i--)
+        }
+
+        /// <summary>
+        /// Releases to the factory and drops each one that is released or ended.
+        /// </summary>
+        private static void Sweep<T>(List<T> list, Func<T, bool> isEnd) where T : EntityObject
+        {
+            for (int i = list.Count - 1; i >= 0; i--)
             {
-                if (timerLoopList[i].IsReleased || timerLoopList[i].isEnd)
+                if (list[i].IsReleased || isEnd(list[i]))
                 {
-                    timerLoopList[i].ReleaseInFactory();
-                    timerLoopList.RemoveAt(i);
-                }
-            }
-            for (int i = timewaitList.Count - 1; i >= 0; i--)
-            {
-                if (timewaitList[i].IsReleased || timewaitList[i].isEnd)
-                {
-                    timewaitList[i].ReleaseInFactory();
-                    timewaitList.RemoveAt(i);
+                    list[i].ReleaseInFactory();
+                    list.RemoveAt(i);
                 }
             }
         }

@@ -1,6 +1,6 @@
 // Stand-in for the Spine runtime (spine-csharp: Spine) and spine-unity (Spine.Unity): skeleton data with
-// its animations' names and durations, an AnimationState whose tracks run by elapsed time and raise
-// Start/Complete/End, and the SkeletonAnimation component that drives it each frame. Nothing is drawn.
+// its animations' names and durations, an AnimationState that keeps the animation set on each track,
+// and the SkeletonAnimation component that holds it. Nothing is drawn.
 // The data comes from a placeholder-friendly string "name:seconds,name:seconds" (see SkeletonDataAsset).
 using System;
 using System.Collections.Generic;
@@ -30,8 +30,6 @@ namespace Spine
 
     public class Skeleton
     {
-        public Skeleton(SkeletonData data) { Data = data; }
-        public SkeletonData Data { get; }
         /// <summary>The skeleton's colour alpha.</summary>
         public float A { get; set; } = 1;
         internal string skinName;
@@ -42,17 +40,10 @@ namespace Spine
     {
         public Animation Animation { get; internal set; }
         public bool Loop { get; set; }
-        public float TrackTime { get; set; }
-        public float TimeScale { get; set; } = 1;
-        public event AnimationState.TrackEntryDelegate Complete, End;
-        internal void OnComplete() => Complete?.Invoke(this);
-        internal void OnEnd() => End?.Invoke(this);
     }
 
     public class AnimationState
     {
-        public delegate void TrackEntryDelegate(TrackEntry trackEntry);
-        public event TrackEntryDelegate Start, Complete, End;
         readonly Dictionary<int, TrackEntry> tracks = new Dictionary<int, TrackEntry>();
 
         public AnimationState(AnimationStateData data) { Data = data; }
@@ -69,37 +60,12 @@ namespace Spine
 
         public TrackEntry SetAnimation(int trackIndex, Animation animation, bool loop)
         {
-            ClearTrack(trackIndex);
             var entry = new TrackEntry { Animation = animation, Loop = loop };
             tracks[trackIndex] = entry;
-            Start?.Invoke(entry);
             return entry;
         }
 
-        public void ClearTrack(int trackIndex)
-        {
-            TrackEntry old = GetCurrent(trackIndex);
-            if (old == null) return;
-            tracks.Remove(trackIndex);
-            old.OnEnd();
-            End?.Invoke(old);
-        }
-
-        /// <summary>Runs each track's time on; Complete each time an animation reaches its end (each loop).</summary>
-        public void Update(float delta)
-        {
-            foreach (TrackEntry e in new List<TrackEntry>(tracks.Values))
-            {
-                float before = e.TrackTime, d = e.Animation.Duration;
-                e.TrackTime += delta * e.TimeScale;
-                bool completed = d <= 0 ? before == 0 && e.TrackTime > 0
-                    : e.Loop ? Math.Floor(e.TrackTime / d) > Math.Floor(before / d)
-                    : before < d && e.TrackTime >= d;
-                if (!completed) continue;
-                e.OnComplete();
-                Complete?.Invoke(e);
-            }
-        }
+        public void ClearTrack(int trackIndex) => tracks.Remove(trackIndex);
     }
 }
 
@@ -129,7 +95,7 @@ namespace Spine.Unity
         }
     }
 
-    /// <summary>Plays a skeleton's animations by time: `state` advances each frame by deltaTime * timeScale.
+    /// <summary>Plays a skeleton's animations: `state` holds the one on each track.
     /// In a prefab placeholder: SkeletonAnimation(animations=Stand:1,Walk:0.8; AnimationName=Stand; loop=true).</summary>
     public class SkeletonAnimation : MonoBehaviour
     {
@@ -180,15 +146,13 @@ namespace Spine.Unity
             if (skeletonDataAsset == null || string.IsNullOrEmpty(skeletonDataAsset.animations) && !string.IsNullOrEmpty(animations))
                 skeletonDataAsset = new SkeletonDataAsset { name = skeletonDataAsset != null ? skeletonDataAsset.name : name + "_SkeletonData", animations = animations };
             SkeletonData data = skeletonDataAsset.GetSkeletonData(quiet);
-            skeleton = new Skeleton(data);
+            skeleton = new Skeleton();
             if (!string.IsNullOrEmpty(initialSkinName)) skeleton.SetSkin(initialSkinName);
             state = new Spine.AnimationState(skeletonDataAsset.GetAnimationStateData());
             Spine.Animation a = string.IsNullOrEmpty(_animationName) ? null : data.FindAnimation(_animationName);
             if (a != null) state.SetAnimation(0, a, loop);
             if (GetComponent<MeshFilter>() is MeshFilter mf) mf.mesh.vertices = new[] { new Vector3(-size.x / 2, 0), new Vector3(size.x / 2, size.y) };
         }
-
-        void Update() => state?.Update(Time.deltaTime * timeScale);
 
         protected internal override string ScreenText() => string.IsNullOrEmpty(AnimationName) ? null : "anim:" + AnimationName;
     }

@@ -1,6 +1,6 @@
 // The engine stand-in's frame loop (Unity's player loop): scene roots, the lifecycle messages
 // (Awake, OnEnable, Start, FixedUpdate, Update, LateUpdate, OnDisable, OnDestroy), coroutines,
-// Invoke, per-frame hooks (DOTween), end-of-frame destroys. Deterministic: a fixed time step.
+// delayed destroys, per-frame hooks (DOTween), end-of-frame destroys. Deterministic: a fixed time step.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -74,7 +74,7 @@ namespace StandIn
             if (!b.awoken)
             {
                 b.awoken = true;
-                if (!live.Contains(b)) live.Add(b);
+                live.Add(b);
                 Call(b, "Awake");
             }
             if (b.enabledFlag && b.gameObject.activeInHierarchy && !b.destroyed) Call(b, "OnEnable");
@@ -89,7 +89,7 @@ namespace StandIn
                 if (nowActive) Wake(b);
                 else if (b.enabledFlag && b.awoken)
                 {
-                    StopCoroutines(b as MonoBehaviour, null);
+                    StopCoroutines(b as MonoBehaviour);
                     Call(b, "OnDisable");
                 }
             }
@@ -121,8 +121,7 @@ namespace StandIn
                 if (c is Behaviour b)
                 {
                     if (b.awoken && b.enabledFlag && b.gameObject.activeInHierarchy) Call(b, "OnDisable");
-                    StopCoroutines(b as MonoBehaviour, null);
-                    CancelInvoke(b as MonoBehaviour, null);
+                    StopCoroutines(b as MonoBehaviour);
                     if (b.awoken) Call(b, "OnDestroy");
                     live.Remove(b);
                 }
@@ -159,15 +158,15 @@ namespace StandIn
             return r.handle;
         }
 
-        internal static void StopCoroutine(MonoBehaviour owner, Coroutine c, IEnumerator e)
+        internal static void StopCoroutine(MonoBehaviour owner, IEnumerator e)
         {
-            foreach (Routine r in routines.Where(r => r.owner == owner && (r.handle == c || (e != null && r.first == e))).ToArray()) Finish(r);
+            foreach (Routine r in routines.Where(r => r.owner == owner && e != null && r.first == e).ToArray()) Finish(r);
         }
 
-        internal static void StopCoroutines(MonoBehaviour owner, string name)
+        internal static void StopCoroutines(MonoBehaviour owner)
         {
             if (owner == null) return;
-            foreach (Routine r in routines.Where(r => r.owner == owner && (name == null || r.first.GetType().Name.Contains("<" + name + ">"))).ToArray()) Finish(r);
+            foreach (Routine r in routines.Where(r => r.owner == owner).ToArray()) Finish(r);
         }
 
         static void Finish(Routine r) { r.done = true; r.handle.done = true; routines.Remove(r); }
@@ -178,11 +177,9 @@ namespace StandIn
             {
                 case null: return true;
                 case WaitForSeconds _: return Time.time >= r.until;
-                case WaitForSecondsRealtime _: return Time.realtimeSinceStartup >= r.until;
                 case WaitForEndOfFrame _: return r.endOfFrame;
                 case Coroutine c: return c.done;
                 case AsyncOperation op: return op.isDone;
-                case CustomYieldInstruction y: return !y.keepWaiting;
                 default: return true;
             }
         }
@@ -205,22 +202,14 @@ namespace StandIn
                 if (y is IEnumerator nested) { r.stack.Push(nested); continue; }
                 r.wait = y; r.endOfFrame = false;
                 if (y is WaitForSeconds w) r.until = Time.time + w.seconds;
-                if (y is WaitForSecondsRealtime wr) r.until = Time.realtimeSinceStartup + wr.seconds;
                 return;
             }
         }
 
-        // ---------- Invoke and timers ----------
-        sealed class Timed { public MonoBehaviour owner; public string method; public Action action; public float at, repeat; }
+        // ---------- timers ----------
+        sealed class Timed { public Action action; public float at; }
 
-        internal static void AddInvoke(MonoBehaviour owner, string method, float time, float repeat) =>
-            timed.Add(new Timed { owner = owner, method = method, at = Time.time + time, repeat = repeat });
-        internal static void After(float seconds, Action action) => timed.Add(new Timed { action = action, at = Time.time + seconds, repeat = -1 });
-        internal static void CancelInvoke(MonoBehaviour owner, string method)
-        {
-            if (owner != null) timed.RemoveAll(t => t.owner == owner && (method == null || t.method == method));
-        }
-        internal static bool IsInvoking(MonoBehaviour owner, string method) => timed.Any(t => t.owner == owner && (method == null || t.method == method));
+        internal static void After(float seconds, Action action) => timed.Add(new Timed { action = action, at = Time.time + seconds });
 
         // ---------- the frame ----------
         /// <summary>Runs one frame.</summary>
@@ -237,14 +226,9 @@ namespace StandIn
                 if (!r.done && (r.owner == null || r.owner.isActiveAndEnabled || r.owner.gameObject.activeInHierarchy) && !(r.wait is WaitForEndOfFrame) && Ready(r)) Step(r);
             foreach (Timed t in timed.Where(t => t.at <= Time.time).OrderBy(t => t.at).ToArray())
             {
-                if (t.repeat > 0) t.at += t.repeat; else timed.Remove(t);
-                try
-                {
-                    if (t.action != null) t.action();
-                    else if (t.owner != null && !t.owner.destroyed)
-                        Find(t.owner.GetType(), t.method)?.Invoke(t.owner, null);
-                }
-                catch (Exception ex) { Debug.LogException(ex is TargetInvocationException ti ? ti.InnerException : ex); }
+                timed.Remove(t);
+                try { t.action(); }
+                catch (Exception ex) { Debug.LogException(ex); }
             }
             foreach (Behaviour b in now) if (b.started && b.isActiveAndEnabled) Call(b, "LateUpdate");
             try { OnFrame?.Invoke(); } catch (Exception ex) { Debug.LogException(ex); }

@@ -48,7 +48,7 @@ namespace StandIn
                 switch (field)
                 {
                     case InputField input:
-                        input.Typed(text);
+                        input.text = text;
                         return true;
                     case Dropdown drop:
                         int i = drop.options.FindIndex(o => o.text == text);

@@ -13,22 +13,11 @@ namespace UnityEngine
     {
         public int width { get; set; } = 64;
         public int height { get; set; } = 64;
-        public FilterMode filterMode { get; set; }
-        public TextureWrapMode wrapMode { get; set; }
     }
-    public enum FilterMode { Point, Bilinear, Trilinear }
-    public enum TextureWrapMode { Repeat, Clamp }
-    public enum TextureFormat { RGBA32 = 4, ARGB32 = 5, RGB24 = 3 }
     public class Texture2D : Texture
     {
-        public Texture2D(int width, int height) { this.width = width; this.height = height; }
-        public Texture2D(int width, int height, TextureFormat format, bool mipChain) : this(width, height) { }
         internal Texture2D() { }
-        public void SetPixel(int x, int y, Color c) { }
-        public void Apply() { }
-        public bool LoadImage(byte[] data) => data != null;
     }
-    public class RenderTexture : Texture { public RenderTexture(int w, int h, int d) { width = w; height = h; } }
 
     public class Sprite : Object
     {
@@ -45,40 +34,26 @@ namespace UnityEngine
     public class Shader : Object
     {
         public static Shader Find(string name) => new Shader { name = name };
-        public static int PropertyToID(string name) => name.GetHashCode();
     }
 
     public class Material : Object
     {
-        readonly Dictionary<string, object> props = new Dictionary<string, object>();
         public Shader shader { get; set; }
-        public Color color { get; set; } = Color.white;
         public Texture mainTexture { get; set; }
         public int renderQueue { get; set; } = 2000;
         public Material(Shader shader) { this.shader = shader; name = shader?.name; }
-        public Material(Material source) { name = source.name; shader = source.shader; color = source.color; props = new Dictionary<string, object>(source.props); }
         internal Material() { }
-        public void SetInt(string name, int value) => props[name] = value;
-        public void SetFloat(string name, float value) => props[name] = value;
-        public void SetColor(string name, Color value) => props[name] = value;
-        public void SetVector(string name, Vector4 value) => props[name] = value;
-        public void SetTexture(string name, Texture value) => props[name] = value;
-        public int GetInt(string name) => props.TryGetValue(name, out object v) ? (int)v : 0;
-        public float GetFloat(string name) => props.TryGetValue(name, out object v) ? (float)v : 0;
-        public Color GetColor(string name) => props.TryGetValue(name, out object v) ? (Color)v : Color.white;
-        public bool HasProperty(string name) => true;
+        public void SetInt(string name, int value) { }
     }
 
     public class AudioClip : Object
     {
         public float length { get; internal set; } = 1;
-        public bool LoadAudioData() => true;
     }
 
     public class TextAsset : Object
     {
         public TextAsset(string text) { this.text = text; bytes = System.Text.Encoding.UTF8.GetBytes(text); }
-        internal TextAsset(byte[] bytes) { this.bytes = bytes; text = System.Text.Encoding.UTF8.GetString(bytes); }
         public string text { get; }
         public byte[] bytes { get; }
     }
@@ -88,7 +63,6 @@ namespace UnityEngine
         internal readonly Dictionary<string, string[]> deps = new Dictionary<string, string[]>(StringComparer.OrdinalIgnoreCase);
         public string[] GetAllDependencies(string assetBundleName) =>
             deps.TryGetValue(assetBundleName, out string[] d) ? d : new string[0];
-        public string[] GetAllAssetBundles() => deps.Keys.ToArray();
     }
 
     public class AssetBundle : Object
@@ -127,16 +101,10 @@ namespace UnityEngine
         public T LoadAsset<T>(string name) where T : Object => (T)LoadAsset(name, typeof(T));
         public Object LoadAsset(string name) => LoadAsset(name, typeof(Object));
         public Object LoadAsset(string name, Type type) => Placeholder.Pick(assets, name, type);
-        public T[] LoadAllAssets<T>() where T : Object => assets.OfType<T>().ToArray();
-        public Object[] LoadAllAssets() => assets.ToArray();
         public T[] LoadAssetWithSubAssets<T>(string name) where T : Object => assets.OfType<T>().ToArray();
-        public AssetBundleRequest LoadAssetAsync<T>(string name) where T : Object => new AssetBundleRequest { asset = LoadAsset<T>(name) };
-        public string[] GetAllAssetNames() => assets.Select(a => a.name).ToArray();
     }
 
     public class AssetBundleCreateRequest : AsyncOperation { public AssetBundle assetBundle { get; internal set; } }
-    public class AssetBundleRequest : AsyncOperation { public Object asset { get; internal set; } }
-    public class ResourceRequest : AsyncOperation { public Object asset { get; internal set; } }
 
     /// <summary>Reads placeholders from the repository's Resources/ folder (beside StreamingAssets/).</summary>
     public static class Resources
@@ -148,7 +116,6 @@ namespace UnityEngine
             return File.Exists(p) ? p : File.Exists(p + ".txt") ? p + ".txt" : null;
         }
         public static T Load<T>(string path) where T : Object => (T)Load(path, typeof(T));
-        public static Object Load(string path) => Load(path, typeof(Object));
         public static Object Load(string path, Type type)
         {
             string f = FileOf(path);
@@ -161,7 +128,5 @@ namespace UnityEngine
             string f = FileOf(path);
             return f == null ? new Object[0] : Placeholder.Read(f).ToArray();
         }
-        public static T[] LoadAll<T>(string path) where T : Object => LoadAll(path).OfType<T>().ToArray();
-        public static void UnloadUnusedAssets() { }
     }
 }

@@ -1,5 +1,6 @@
 // Stand-in for UnityEngine.Input: the player's hands, set by the host's typed lines
-// ("key", "mouse", "touch") for one frame, or held until released.
+// ("key", "mouse", "scroll") for one frame, or held until released. No line puts a finger on Input:
+// the fingers' gestures go to EasyTouch (StandIn.Touches).
 using System;
 using System.Collections.Generic;
 
@@ -20,26 +21,18 @@ namespace UnityEngine
 
     public struct Touch
     {
-        public int fingerId { get; set; }
         public Vector2 position { get; set; }
-        public Vector2 deltaPosition { get; set; }
         public TouchPhase phase { get; set; }
-        public int tapCount { get; set; }
     }
 
     public static class Input
     {
         static readonly HashSet<KeyCode> held = new HashSet<KeyCode>(), down = new HashSet<KeyCode>(), up = new HashSet<KeyCode>();
-        static readonly List<Touch> touches = new List<Touch>();
-        static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
 
         public static Vector3 mousePosition { get; set; }
         public static Vector2 mouseScrollDelta { get; set; }
-        public static bool anyKey => held.Count > 0;
-        public static bool anyKeyDown => down.Count > 0;
-        public static bool multiTouchEnabled { get; set; } = true;
-        public static int touchCount => touches.Count;
-        public static Touch GetTouch(int index) => touches[index];
+        public static int touchCount => 0;
+        public static Touch GetTouch(int index) => throw new ArgumentOutOfRangeException(nameof(index));
 
         public static bool GetKey(KeyCode key) => held.Contains(key);
         public static bool GetKeyDown(KeyCode key) => down.Contains(key);
@@ -47,26 +40,18 @@ namespace UnityEngine
         public static bool GetMouseButton(int button) => held.Contains(KeyCode.Mouse0 + button);
         public static bool GetMouseButtonDown(int button) => down.Contains(KeyCode.Mouse0 + button);
         public static bool GetMouseButtonUp(int button) => up.Contains(KeyCode.Mouse0 + button);
-        public static float GetAxis(string axisName) => axisName == "Mouse ScrollWheel" ? mouseScrollDelta.y * 0.1f : axes.TryGetValue(axisName, out float v) ? v : 0;
+        public static float GetAxis(string axisName) => axisName == "Mouse ScrollWheel" ? mouseScrollDelta.y * 0.1f : 0;
 
         // ---- set by the stand-in's typed input ----
         /// <summary>A key (or mouse button) goes down; it is held until <see cref="Release"/>.</summary>
         public static void Press(KeyCode key) { if (held.Add(key)) down.Add(key); }
         public static void Release(KeyCode key) { if (held.Remove(key)) up.Add(key); }
-        public static void SetAxis(string name, float value) => axes[name] = value;
-        public static void SetTouches(params Touch[] t) { touches.Clear(); touches.AddRange(t); }
 
         internal static void EndFrame()
         {
             down.Clear(); up.Clear();
             mouseScrollDelta = Vector2.zero;
-            axes.Clear();
-            for (int i = touches.Count - 1; i >= 0; i--)
-            {
-                if (touches[i].phase == TouchPhase.Ended || touches[i].phase == TouchPhase.Canceled) touches.RemoveAt(i);
-                else { Touch t = touches[i]; t.phase = TouchPhase.Stationary; t.deltaPosition = Vector2.zero; touches[i] = t; }
-            }
         }
-        internal static void Reset() { held.Clear(); EndFrame(); touches.Clear(); mousePosition = Vector3.zero; }
+        internal static void Reset() { held.Clear(); EndFrame(); mousePosition = Vector3.zero; }
     }
 }

@@ -5,12 +5,10 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using StandIn;
 
 namespace UnityEngine
 {
-    public enum HideFlags { None = 0, HideInHierarchy = 1, DontSave = 52, HideAndDontSave = 61 }
 
     public class Object
     {
@@ -19,7 +17,6 @@ namespace UnityEngine
         string objName = "";
         internal bool destroyed;
         public virtual string name { get => objName; set => objName = value; }
-        public HideFlags hideFlags { get; set; }
         public int GetInstanceID() => instanceId;
         public override string ToString() => $"{name} ({GetType().Name})";
         public override bool Equals(object other) => ReferenceEquals(this, other);
@@ -31,23 +28,6 @@ namespace UnityEngine
         public static implicit operator bool(Object o) => !IsNull(o);
 
         public static T Instantiate<T>(T original) where T : Object => (T)Copy(original, null, false);
-        public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Copy(original, parent, false);
-        public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object => (T)Copy(original, parent, worldPositionStays);
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
-        {
-            T copy = (T)Copy(original, null, false);
-            Transform t = (copy as GameObject)?.transform ?? (copy as Component)?.transform;
-            if (t != null) { t.position = position; t.rotation = rotation; }
-            return copy;
-        }
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object
-        {
-            T copy = Instantiate(original, parent);
-            Transform t = (copy as GameObject)?.transform ?? (copy as Component)?.transform;
-            if (t != null) { t.position = position; t.rotation = rotation; }
-            return copy;
-        }
-        public static Object Instantiate(Object original) => Copy(original, null, false);
 
         static Object Copy(Object original, Transform parent, bool stays)
         {
@@ -73,7 +53,6 @@ namespace UnityEngine
             else Player.QueueDestroy(obj);
         }
         public static void DestroyImmediate(Object obj) { if (obj != null) Player.DestroyNow(obj); }
-        public static void DestroyImmediate(Object obj, bool allowAssets) => DestroyImmediate(obj);
         public static void DontDestroyOnLoad(Object target)
         {
             GameObject go = target as GameObject ?? (target as Component)?.gameObject;
@@ -114,7 +93,6 @@ namespace UnityEngine
 
         public bool activeSelf => activeSelfFlag;
         public bool activeInHierarchy => activeSelfFlag && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
-        public UnityEngine.SceneManagement.Scene scene => UnityEngine.SceneManagement.SceneManager.GetActiveScene();
         public GameObject gameObject => this;
 
         public void SetActive(bool value)
@@ -138,12 +116,7 @@ namespace UnityEngine
         public Component GetComponent(Type type) => components.FirstOrDefault(c => !c.destroyed && type.IsInstanceOfType(c));
         public T GetComponent<T>() => (T)(object)components.FirstOrDefault(c => !c.destroyed && c is T);
         public Component GetComponent(string type) => components.FirstOrDefault(c => !c.destroyed && (c.GetType().Name == type || c.GetType().FullName == type));
-        public bool TryGetComponent<T>(out T component) { component = GetComponent<T>(); return component != null; }
         public T[] GetComponents<T>() => components.Where(c => !c.destroyed).OfType<T>().ToArray();
-        public Component[] GetComponents(Type type) => components.Where(c => !c.destroyed && type.IsInstanceOfType(c)).ToArray();
-        public T GetComponentInChildren<T>() => GetComponentsInChildren<T>(false).FirstOrDefault();
-        public T GetComponentInChildren<T>(bool includeInactive) => GetComponentsInChildren<T>(includeInactive).FirstOrDefault();
-        public Component GetComponentInChildren(Type type) => GetComponentsInChildren<Component>(false).FirstOrDefault(type.IsInstanceOfType);
         public T[] GetComponentsInChildren<T>() => GetComponentsInChildren<T>(false);
         public T[] GetComponentsInChildren<T>(bool includeInactive)
         {
@@ -156,26 +129,6 @@ namespace UnityEngine
             if (!includeInactive && !go.activeInHierarchy) return;
             list.AddRange(go.components.Where(c => !c.destroyed).OfType<T>());
             foreach (Transform child in go.transform.children.ToArray()) Collect(child.gameObject, includeInactive, list);
-        }
-        public T GetComponentInParent<T>()
-        {
-            for (Transform t = transform; t != null; t = t.parent)
-            {
-                T c = t.gameObject.GetComponent<T>();
-                if (c != null) return c;
-            }
-            return default;
-        }
-        public bool CompareTag(string t) => tag == t;
-
-        public void SendMessage(string methodName) => SendMessage(methodName, null);
-        public void SendMessage(string methodName, object value)
-        {
-            foreach (Component c in components.ToArray())
-            {
-                MethodInfo m = c.GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-                if (m != null) m.Invoke(c, m.GetParameters().Length == 0 ? null : new[] { value });
-            }
         }
 
         /// <summary>By name among the active objects of the scene, or by path ("a/b/c", "/a/b").</summary>
@@ -210,9 +163,6 @@ namespace UnityEngine
             }
             return null;
         }
-        public static GameObject FindWithTag(string tag) => FindGameObjectWithTag(tag);
-        public static GameObject FindGameObjectWithTag(string tag) =>
-            Player.Roots().SelectMany(r => r.transform.GetComponentsInChildren<Transform>()).Select(t => t.gameObject).FirstOrDefault(g => g.tag == tag);
 
         internal GameObject CloneTree(Transform parent, Dictionary<Object, Object> map)
         {
@@ -251,18 +201,9 @@ namespace UnityEngine
         public override string name { get => gameObject?.name; set { if (gameObject != null) gameObject.name = value; } }
         public string tag { get => gameObject.tag; set => gameObject.tag = value; }
         public T GetComponent<T>() => gameObject.GetComponent<T>();
-        public Component GetComponent(Type t) => gameObject.GetComponent(t);
-        public Component GetComponent(string t) => gameObject.GetComponent(t);
-        public bool TryGetComponent<T>(out T component) => gameObject.TryGetComponent(out component);
         public T[] GetComponents<T>() => gameObject.GetComponents<T>();
-        public T GetComponentInChildren<T>() => gameObject.GetComponentInChildren<T>();
-        public T GetComponentInChildren<T>(bool includeInactive) => gameObject.GetComponentInChildren<T>(includeInactive);
         public T[] GetComponentsInChildren<T>() => gameObject.GetComponentsInChildren<T>();
         public T[] GetComponentsInChildren<T>(bool includeInactive) => gameObject.GetComponentsInChildren<T>(includeInactive);
-        public T GetComponentInParent<T>() => gameObject.GetComponentInParent<T>();
-        public bool CompareTag(string t) => gameObject.CompareTag(t);
-        public void SendMessage(string methodName) => gameObject.SendMessage(methodName);
-        public void SendMessage(string methodName, object value) => gameObject.SendMessage(methodName, value);
 
         /// <summary>What `screen` prints for this component (a text, a sprite name, a value), or null.</summary>
         protected internal virtual string ScreenText() => null;
@@ -287,29 +228,13 @@ namespace UnityEngine
 
     public class MonoBehaviour : Behaviour
     {
-        public bool useGUILayout = true;
         public Coroutine StartCoroutine(IEnumerator routine)
         {
             if (routine == null) throw new ArgumentNullException(nameof(routine));
             return Player.StartCoroutine(this, routine);
         }
-        public Coroutine StartCoroutine(string methodName) => StartCoroutine(methodName, null);
-        public Coroutine StartCoroutine(string methodName, object value)
-        {
-            MethodInfo m = GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-            return StartCoroutine((IEnumerator)m.Invoke(this, m.GetParameters().Length == 0 ? null : new[] { value }));
-        }
-        public void StopCoroutine(Coroutine routine) => Player.StopCoroutine(this, routine, null);
-        public void StopCoroutine(IEnumerator routine) => Player.StopCoroutine(this, null, routine);
-        public void StopCoroutine(string methodName) => Player.StopCoroutines(this, methodName);
-        public void StopAllCoroutines() => Player.StopCoroutines(this, null);
-        public void Invoke(string methodName, float time) => Player.AddInvoke(this, methodName, time, -1);
-        public void InvokeRepeating(string methodName, float time, float repeatRate) => Player.AddInvoke(this, methodName, time, repeatRate);
-        public void CancelInvoke() => Player.CancelInvoke(this, null);
-        public void CancelInvoke(string methodName) => Player.CancelInvoke(this, methodName);
-        public bool IsInvoking(string methodName) => Player.IsInvoking(this, methodName);
-        public bool IsInvoking() => Player.IsInvoking(this, null);
-        public static void print(object message) => Debug.Log(message);
+        public void StopCoroutine(IEnumerator routine) => Player.StopCoroutine(this, routine);
+        public void StopAllCoroutines() => Player.StopCoroutines(this);
     }
 
     public class Transform : Component, IEnumerable
@@ -325,7 +250,6 @@ namespace UnityEngine
         public Transform root => parentT == null ? this : parentT.root;
         public Transform GetChild(int index) => children[index];
         public IEnumerator GetEnumerator() => children.ToList().GetEnumerator();
-        public bool hasChanged { get; set; }
 
         public void SetParent(Transform p) => SetParent(p, true);
         public void SetParent(Transform p, bool worldPositionStays)
@@ -365,26 +289,13 @@ namespace UnityEngine
         }
         public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
         public Vector3 lossyScale => parentT == null ? localScl : Vector3.Scale(parentT.lossyScale, localScl);
-        public Vector3 right { get => rotation * Vector3.right; set => rotation = Quaternion.LookRotation(Vector3.Cross(value, Vector3.up)); }
-        public Vector3 up => rotation * Vector3.up;
-        public Vector3 forward { get => rotation * Vector3.forward; set => rotation = Quaternion.LookRotation(value); }
 
         public Vector3 TransformPoint(Vector3 p) => position + rotation * Vector3.Scale(lossyScale, p);
-        public Vector3 TransformDirection(Vector3 d) => rotation * d;
         public Vector3 InverseTransformPoint(Vector3 p)
         {
             Vector3 s = lossyScale, v = Quaternion.Inverse(rotation) * (p - position);
             return new Vector3(Div(v.x, s.x), Div(v.y, s.y), Div(v.z, s.z));
         }
-        public void Translate(Vector3 d) => localPos += localRot * d;
-        public void Translate(Vector3 d, Space space) { if (space == Space.World) position += d; else Translate(d); }
-        public void Translate(float x, float y, float z) => Translate(new Vector3(x, y, z));
-        public void Rotate(Vector3 euler) => localRot = localRot * Quaternion.Euler(euler);
-        public void Rotate(float x, float y, float z) => Rotate(new Vector3(x, y, z));
-        public void Rotate(Vector3 axis, float angle) => localRot = localRot * Quaternion.AngleAxis(angle, axis);
-        public void LookAt(Transform target) => LookAt(target.position);
-        public void LookAt(Vector3 worldPosition) => rotation = Quaternion.LookRotation(worldPosition - position);
-        public void LookAt(Vector3 worldPosition, Vector3 up) => LookAt(worldPosition);
 
         public Transform Find(string path)
         {
@@ -397,8 +308,6 @@ namespace UnityEngine
             }
             return t;
         }
-        public Transform FindChild(string path) => Find(path);
-        public bool IsChildOf(Transform p) { for (Transform t = this; t != null; t = t.parentT) if (t == p) return true; return false; }
         public int GetSiblingIndex() => parentT == null ? 0 : parentT.children.IndexOf(this);
         public void SetSiblingIndex(int index)
         {
@@ -406,46 +315,25 @@ namespace UnityEngine
             parentT.children.Remove(this);
             parentT.children.Insert(Math.Max(0, Math.Min(index, parentT.children.Count)), this);
         }
-        public void SetAsFirstSibling() => SetSiblingIndex(0);
         public void SetAsLastSibling() => SetSiblingIndex(int.MaxValue);
-        public void DetachChildren() { foreach (Transform c in children.ToArray()) c.SetParent(null); }
     }
-
-    public enum Space { World, Self }
 
     public class RectTransform : Transform
     {
         [SerializeField] internal Vector2 size = new Vector2(100, 100);
-        public Vector2 anchorMin = new Vector2(0.5f, 0.5f), anchorMax = new Vector2(0.5f, 0.5f), pivot = new Vector2(0.5f, 0.5f);
-        public enum Axis { Horizontal, Vertical }
-        public enum Edge { Left, Right, Top, Bottom }
+        public Vector2 pivot = new Vector2(0.5f, 0.5f);
         public Vector2 anchoredPosition { get => new Vector2(localPos.x, localPos.y); set => localPos = new Vector3(value.x, value.y, localPos.z); }
-        public Vector3 anchoredPosition3D { get => localPos; set => localPos = value; }
         public Vector2 sizeDelta { get => size; set => size = value; }
         public Rect rect => new Rect(-pivot.x * size.x, -pivot.y * size.y, size.x, size.y);
-        public Vector2 offsetMin { get => anchoredPosition - Vector2.Scale(size, pivot); set { } }
-        public Vector2 offsetMax { get => anchoredPosition + Vector2.Scale(size, Vector2.one - pivot); set { } }
-        public void SetSizeWithCurrentAnchors(Axis axis, float s) { if (axis == Axis.Horizontal) size.x = s; else size.y = s; }
-        public void SetInsetAndSizeFromParentEdge(Edge edge, float inset, float s) => SetSizeWithCurrentAnchors(edge == Edge.Left || edge == Edge.Right ? Axis.Horizontal : Axis.Vertical, s);
         public void GetWorldCorners(Vector3[] corners)
         {
             Rect r = rect;
             corners[0] = TransformPoint(new Vector3(r.xMin, r.yMin)); corners[1] = TransformPoint(new Vector3(r.xMin, r.yMax));
             corners[2] = TransformPoint(new Vector3(r.xMax, r.yMax)); corners[3] = TransformPoint(new Vector3(r.xMax, r.yMin));
         }
-        public void ForceUpdateRectTransforms() { }
     }
-
 
     [AttributeUsage(AttributeTargets.Field)] public sealed class SerializeField : Attribute { }
     [AttributeUsage(AttributeTargets.Field)] public sealed class HideInInspector : Attribute { }
-    [AttributeUsage(AttributeTargets.Field)] public sealed class HeaderAttribute : Attribute { public HeaderAttribute(string h) { } }
-    [AttributeUsage(AttributeTargets.Field)] public sealed class TooltipAttribute : Attribute { public TooltipAttribute(string t) { } }
-    [AttributeUsage(AttributeTargets.Field)] public sealed class RangeAttribute : Attribute { public RangeAttribute(float a, float b) { } }
-    [AttributeUsage(AttributeTargets.Field)] public sealed class SpaceAttribute : Attribute { public SpaceAttribute() { } public SpaceAttribute(float h) { } }
-    [AttributeUsage(AttributeTargets.Class)] public sealed class AddComponentMenu : Attribute { public AddComponentMenu(string menu) { } public AddComponentMenu(string menu, int order) { } }
-    [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)] public sealed class RequireComponent : Attribute { public RequireComponent(Type t) { } }
-    [AttributeUsage(AttributeTargets.Class)] public sealed class DisallowMultipleComponent : Attribute { }
-    [AttributeUsage(AttributeTargets.Class)] public sealed class ExecuteInEditMode : Attribute { }
-    [AttributeUsage(AttributeTargets.Class)] public sealed class ExecuteAlways : Attribute { }
+    [AttributeUsage(AttributeTargets.Class)] public sealed class AddComponentMenu : Attribute { public AddComponentMenu(string menu) { } }
 }

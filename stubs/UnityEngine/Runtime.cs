@@ -12,20 +12,13 @@ namespace UnityEngine
     public static class Time
     {
         public static float time { get; private set; }
-        public static float unscaledTime { get; private set; }
         public static float deltaTime { get; private set; }
-        public static float unscaledDeltaTime { get; private set; }
-        public static float fixedDeltaTime { get => StandIn.Player.FrameTime; set { } }
-        public static float realtimeSinceStartup => unscaledTime;
-        public static float timeSinceLevelLoad => time;
-        public static int frameCount => StandIn.Player.FrameCount;
         public static float timeScale { get; set; } = 1;
         internal static void Advance(float dt)
         {
-            unscaledDeltaTime = dt; unscaledTime += dt;
             deltaTime = dt * timeScale; time += deltaTime;
         }
-        internal static void Reset() { time = unscaledTime = deltaTime = unscaledDeltaTime = 0; timeScale = 1; }
+        internal static void Reset() { time = deltaTime = 0; timeScale = 1; }
     }
 
     public enum LogType { Error, Assert, Warning, Log, Exception }
@@ -35,7 +28,6 @@ namespace UnityEngine
     public static class Debug
     {
         public static Logger unityLogger { get; } = new Logger();
-        public static bool isDebugBuild => true;
         static void Write(LogType type, object message)
         {
             if (!unityLogger.logEnabled) return;
@@ -44,24 +36,15 @@ namespace UnityEngine
             Application.RaiseLog(text, type);
         }
         public static void Log(object message) => Write(LogType.Log, message);
-        public static void Log(object message, Object context) => Write(LogType.Log, message);
         public static void LogFormat(string format, params object[] args) => Write(LogType.Log, string.Format(format, args));
         public static void LogWarning(object message) => Write(LogType.Warning, message);
-        public static void LogWarning(object message, Object context) => Write(LogType.Warning, message);
         public static void LogWarningFormat(string format, params object[] args) => Write(LogType.Warning, string.Format(format, args));
         public static void LogError(object message) => Write(LogType.Error, message);
-        public static void LogError(object message, Object context) => Write(LogType.Error, message);
         public static void LogErrorFormat(string format, params object[] args) => Write(LogType.Error, string.Format(format, args));
         public static void LogException(Exception exception) => Write(LogType.Exception, exception);
-        public static void LogException(Exception exception, Object context) => Write(LogType.Exception, exception);
-        public static void DrawLine(Vector3 start, Vector3 end) { }
         public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
-        public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration) { }
-        public static void DrawRay(Vector3 start, Vector3 dir) { }
-        public static void DrawRay(Vector3 start, Vector3 dir, Color color) { }
     }
 
-    public enum RuntimePlatform { WindowsPlayer = 2, WindowsEditor = 7, Android = 11, IPhonePlayer = 8, LinuxPlayer = 13 }
     public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
 
     public static class Application
@@ -71,21 +54,13 @@ namespace UnityEngine
         /// <summary>The folder that the host names for the player's data.</summary>
         public static string persistentDataPath { get; set; } = Path.Combine(Path.GetTempPath(), "game-persistent");
         public static string dataPath => Path.GetDirectoryName(streamingAssetsPath);
-        public static RuntimePlatform platform { get; set; } = RuntimePlatform.LinuxPlayer;
-        public static bool isMobilePlatform => platform == RuntimePlatform.Android || platform == RuntimePlatform.IPhonePlayer;
-        public static bool isEditor => false;
         public static int targetFrameRate { get; set; } = -1;
         public static bool runInBackground { get; set; }
-        public static string version => "1.0";
-        public static string productName => "Game";
         /// <summary>This machine has no network beyond loopback; a setting for tests and the host.</summary>
         public static NetworkReachability internetReachability { get; set; } = NetworkReachability.ReachableViaLocalAreaNetwork;
         public delegate void LogCallback(string condition, string stackTrace, LogType type);
         public static event LogCallback logMessageReceived;
         internal static void RaiseLog(string text, LogType type) => logMessageReceived?.Invoke(text, "", type);
-        public static bool isQuitting { get; private set; }
-        public static void Quit() { isQuitting = true; Debug.Log("Application.Quit"); }
-        public static void OpenURL(string url) => Debug.Log("OpenURL " + url);
 
         internal static string FindUp(string name)
         {
@@ -117,7 +92,7 @@ namespace UnityEngine
                         string[] p = line.Split(new[] { '\t' }, 3);
                         if (p.Length < 3) continue;
                         string v = Uri.UnescapeDataString(p[2]);
-                        values[Uri.UnescapeDataString(p[1])] = p[0] == "i" ? int.Parse(v) : p[0] == "f" ? float.Parse(v, CultureInfo.InvariantCulture) : (object)v;
+                        values[Uri.UnescapeDataString(p[1])] = p[0] == "i" ? int.Parse(v) : (object)v;
                     }
                 return values;
             }
@@ -127,18 +102,14 @@ namespace UnityEngine
         {
             Directory.CreateDirectory(Application.persistentDataPath);
             File.WriteAllLines(FilePath, Values.Select(kv =>
-                (kv.Value is int ? "i" : kv.Value is float ? "f" : "s") + "\t" + Uri.EscapeDataString(kv.Key) + "\t" +
+                (kv.Value is int ? "i" : "s") + "\t" + Uri.EscapeDataString(kv.Key) + "\t" +
                 Uri.EscapeDataString(Convert.ToString(kv.Value, CultureInfo.InvariantCulture))));
         }
         public static void SetInt(string key, int value) => Set(key, value);
-        public static void SetFloat(string key, float value) => Set(key, value);
         public static void SetString(string key, string value) => Set(key, value);
         public static int GetInt(string key, int defaultValue = 0) => Values.TryGetValue(key, out object v) && v is int i ? i : defaultValue;
-        public static float GetFloat(string key, float defaultValue = 0) => Values.TryGetValue(key, out object v) && v is float f ? f : defaultValue;
         public static string GetString(string key, string defaultValue = "") => Values.TryGetValue(key, out object v) && v is string s ? s : defaultValue;
         public static bool HasKey(string key) => Values.ContainsKey(key);
-        public static void DeleteKey(string key) { Values.Remove(key); Save(); }
-        public static void DeleteAll() { Values.Clear(); Save(); }
     }
 
     public enum ScreenOrientation { Unknown, Portrait, PortraitUpsideDown, LandscapeLeft, LandscapeRight, AutoRotation }
@@ -147,19 +118,13 @@ namespace UnityEngine
     {
         public static int width { get; set; } = 720;
         public static int height { get; set; } = 1280;
-        public static float dpi => 320;
         public static Rect safeArea => new Rect(0, 0, width, height);
         public static ScreenOrientation orientation { get; set; } = ScreenOrientation.Portrait;
         public static bool autorotateToPortrait { get; set; } = true;
         public static bool autorotateToPortraitUpsideDown { get; set; } = true;
         public static bool autorotateToLandscapeLeft { get; set; } = true;
         public static bool autorotateToLandscapeRight { get; set; } = true;
-        public static int sleepTimeout { get; set; }
-        public static bool fullScreen { get; set; }
-        public static void SetResolution(int w, int h, bool full) { width = w; height = h; fullScreen = full; }
     }
-
-    public static class SleepTimeout { public const int NeverSleep = -1; }
 
     public enum DeviceType { Unknown, Handheld, Console, Desktop }
 
@@ -171,27 +136,14 @@ namespace UnityEngine
         public static string operatingSystem => Environment.OSVersion.ToString();
         public static string processorType => "x86_64";
         public static string graphicsDeviceName => "none";
-        public static string deviceUniqueIdentifier => "standin-device";
-        public static int systemMemorySize => 24576;
     }
 
     public static class Caching { public static bool ready => true; }
 
     public class YieldInstruction { }
     public sealed class WaitForSeconds : YieldInstruction { internal readonly float seconds; public WaitForSeconds(float seconds) { this.seconds = seconds; } }
-    public sealed class WaitForSecondsRealtime : YieldInstruction { internal readonly float seconds; public WaitForSecondsRealtime(float seconds) { this.seconds = seconds; } }
     public sealed class WaitForEndOfFrame : YieldInstruction { }
-    public sealed class WaitForFixedUpdate : YieldInstruction { }
     public sealed class Coroutine : YieldInstruction { internal bool done; }
-    public abstract class CustomYieldInstruction : System.Collections.IEnumerator
-    {
-        public abstract bool keepWaiting { get; }
-        public object Current => null;
-        public bool MoveNext() => keepWaiting;
-        public void Reset() { }
-    }
-    public sealed class WaitUntil : CustomYieldInstruction { readonly Func<bool> p; public WaitUntil(Func<bool> p) { this.p = p; } public override bool keepWaiting => !p(); }
-    public sealed class WaitWhile : CustomYieldInstruction { readonly Func<bool> p; public WaitWhile(Func<bool> p) { this.p = p; } public override bool keepWaiting => p(); }
 
     /// <summary>Done on the frame after it was made unless something holds it (allowSceneActivation).</summary>
     public class AsyncOperation : YieldInstruction
@@ -200,16 +152,13 @@ namespace UnityEngine
         internal Action onDone;
         bool finished;
         public bool allowSceneActivation { get; set; } = true;
-        public int priority { get; set; }
         public bool isDone { get { Poll(); return finished; } }
         public float progress { get { Poll(); return finished ? 1f : 0.9f; } }
-        public event Action<AsyncOperation> completed;
         internal void Poll()
         {
             if (finished || !ready() || !allowSceneActivation) return;
             finished = true;
             onDone?.Invoke();
-            completed?.Invoke(this);
         }
     }
 }

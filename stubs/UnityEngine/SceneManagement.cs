@@ -10,9 +10,6 @@ namespace UnityEngine.SceneManagement
     public struct Scene
     {
         public string name { get; internal set; }
-        public int buildIndex => 0;
-        public bool isLoaded => true;
-        public bool IsValid() => name != null;
     }
 
     public static class SceneManager

@@ -1,6 +1,6 @@
 // Stand-in for UnityEngine.UI's controls: Selectable, Button (onClick on a click while interactable),
 // Slider (value kept in its inspector's min/max, whole numbers), InputField (text, content type, its
-// label and events) and Dropdown (options, value).
+// label) and Dropdown (options, value).
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
@@ -69,18 +69,12 @@ namespace UnityEngine.UI
     public class InputField : Selectable
     {
         public enum ContentType { Standard, Autocorrected, IntegerNumber, DecimalNumber, Alphanumeric, Name, EmailAddress, Password, Pin, Custom }
-        public class OnChangeEvent : UnityEvent<string> { }
-        public class SubmitEvent : UnityEvent<string> { }
 
         [SerializeField] string m_Text = "";
         public Text textComponent;
         [SerializeField] ContentType m_ContentType;
-        OnChangeEvent m_OnValueChanged = new OnChangeEvent();
-        SubmitEvent m_OnEndEdit = new SubmitEvent();
 
         public ContentType contentType { get => m_ContentType; set => m_ContentType = value; }
-        public OnChangeEvent onValueChanged { get => m_OnValueChanged; set => m_OnValueChanged = value; }
-        public SubmitEvent onEndEdit { get => m_OnEndEdit; set => m_OnEndEdit = value; }
 
         public string text
         {
@@ -90,7 +84,6 @@ namespace UnityEngine.UI
                 value = value ?? "";
                 if (m_Text == value) return;
                 m_Text = value;
-                m_OnValueChanged.Invoke(m_Text);
                 UpdateLabel();
             }
         }
@@ -106,13 +99,6 @@ namespace UnityEngine.UI
         }
 
         protected override void OnEnable() => UpdateLabel();
-
-        /// <summary>The player typed into the field and left it.</summary>
-        internal void Typed(string value)
-        {
-            text = value;
-            m_OnEndEdit.Invoke(m_Text);
-        }
 
         protected internal override string ScreenText() => "input:\"" + Shown + "\"";
     }

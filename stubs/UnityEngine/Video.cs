@@ -20,8 +20,6 @@ namespace UnityEngine.Video
         public double time { get; set; }
 
         public void Play() { isPlaying = clip != null; }
-        public void Pause() { isPlaying = false; }
-        public void Stop() { isPlaying = false; time = 0; }
 
         void Awake() { if (playOnAwake && !isPlaying) Play(); }
 
