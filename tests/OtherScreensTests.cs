@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.Globalization;
 using System.Linq;
 using System.Reflection;
 using HotFix_Project;
@@ -87,11 +86,7 @@ public class OtherScreensTests
         StartIn("jyk_2", () => Play.Active("UICaseAStar2DPanel/9*9"));
         var ctrl = (UICaseAStar2DPanelCtrl)Ctrl(Enum_ui.UICaseAStar2DPanel);
         Assert.Equal(100, ctrl.dictMap.Sum(col => col.Value.Count));
-        string At(string cell)
-        {
-            Vector3 p = Camera.main.WorldToScreenPoint(StandIn.Commands.Find("UICaseAStar2DPanel/" + cell).transform.position);
-            return p.x.ToString(CultureInfo.InvariantCulture) + " " + p.y.ToString(CultureInfo.InvariantCulture);
-        }
+        static string At(string cell) => "UICaseAStar2DPanel/" + cell;   // the pointer over that cell
 
         Play.Do($"mouse {At("2*3")} down", $"mouse {At("4*3")}", $"mouse {At("4*3")} up");   // held while it moves
         Assert.Equal(1, ctrl.dictMap[2][3].blockNum);

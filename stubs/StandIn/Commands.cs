@@ -1,6 +1,6 @@
 // The typed input of the stand-in (the player's hands and eyes), one line a command:
 //   wait <seconds> | frame [n] | screen | click <path> | type <path> <text> | drag <path> <dx> <dy>
-//   key <KeyCode> | keydown <KeyCode> | keyup <KeyCode> | mouse <x> <y> [down|up|click <button>] | scroll <dy>
+//   key <KeyCode> | keydown <KeyCode> | keyup <KeyCode> | mouse <x> <y>|<path> [down|up|click [button]] | scroll <dy>
 //   tap <x> <y> | tap <world object path> | swipe <x> <y> <dx> <dy> | pinch <delta>
 //   ad watch|skip|fail | gm <command>
 // A path is a scene path ("UIRoot/UILoginPanel/btn_login"); "UIRoot/" may be left out; "name#2" is the
@@ -83,9 +83,18 @@ namespace StandIn
                 case "keyup": Input.Release((KeyCode)Enum.Parse(typeof(KeyCode), w[1])); Player.Frame(); return;
                 case "mouse":
                     {
-                        Input.mousePosition = new Vector3(F(w[1]), F(w[2]), 0);
-                        KeyCode button = KeyCode.Mouse0 + (w.Length > 4 ? int.Parse(w[4]) : 0);
-                        string act = w.Length > 3 ? w[3] : "";
+                        // "mouse <x> <y> ..." or "mouse <path> ...": the pointer over that object
+                        bool atObject = !float.TryParse(w[1], NumberStyles.Float, CultureInfo.InvariantCulture, out _);
+                        if (atObject)
+                        {
+                            GameObject go = Find(w[1]);
+                            if (go == null) { Console.WriteLine("! nothing active at " + w[1]); return; }
+                            Input.mousePosition = Camera.main.WorldToScreenPoint(go.transform.position);
+                        }
+                        else Input.mousePosition = new Vector3(F(w[1]), F(w[2]), 0);
+                        int next = atObject ? 2 : 3;
+                        KeyCode button = KeyCode.Mouse0 + (w.Length > next + 1 ? int.Parse(w[next + 1]) : 0);
+                        string act = w.Length > next ? w[next] : "";
                         if (act == "down" || act == "click") Input.Press(button);
                         if (act == "up") Input.Release(button);
                         Player.Frame();
