@@ -39,6 +39,21 @@ public class MapTests
     }
 
     [Fact]
+    public void J7_CameraZoomsByPinchWithinItsBoundsAndPansByDrag()
+    {
+        StartOnMap();
+        Camera cam = GameCamera._camera;
+        for (int i = 0; i < 12; i++) Play.Do("pinch -50");   // fingers together: out, up to the table's widest
+        Assert.Equal(GameCamera.maxSize, cam.orthographicSize);
+        for (int i = 0; i < 12; i++) Play.Do("pinch 50");    // apart: in, down to the closest
+        Assert.Equal(GameCamera.minSize, cam.orthographicSize);
+
+        Vector3 before = cam.transform.position;
+        Play.Do("mouse 360 900 down", "mouse 260 800", "mouse 260 800 up", "wait 1");   // the ground follows the finger
+        Assert.True(cam.transform.position.x > before.x && cam.transform.position.y > before.y);
+    }
+
+    [Fact]
     public void J7_ABuildingOutsideTheFogCannotBeTapped()
     {
         StartOnMap();
