@@ -53,8 +53,7 @@ namespace HotFix_Project
         /// <summary>
         /// 最高层 子弹时间
         /// </summary>
-        order3000,
-        order0,
+        order3000
     }
 
     /// <summary>

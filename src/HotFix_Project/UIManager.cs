@@ -303,7 +303,7 @@ namespace HotFix_Project
             {
                 foreach (KeyValuePair<string, CtrlBase> KV in allUI)
                 {
-                    if (KV.Value.uiType == Enum_uiType.order0)
+                    if (KV.Value.uiType == Enum_uiType.main)
                         continue;
 
                     if (KV.Value != null && KV.Value.go != null)
@@ -344,7 +344,7 @@ namespace HotFix_Project
             Debuger.Log(this, UnityEngine.Color.green, "关闭所有UI");
             foreach (KeyValuePair<string, CtrlBase> KV in allUI)
             {
-                if (KV.Value.uiType == Enum_uiType.order0)
+                if (KV.Value.uiType == Enum_uiType.main)
                     continue;
 
                 if (KV.Value != null && KV.Value.go != null)
@@ -364,7 +364,7 @@ namespace HotFix_Project
             maskCtrl.ButtonClose();
             if (currentUI != null)
             {
-                if (setAtLast && currentUI.uiType != Enum_uiType.order0)
+                if (setAtLast && currentUI.uiType != Enum_uiType.main)
                     currentUI.trs.SetAsLastSibling();
                 int index = 1000;
                 int tran_count = UIParent.childCount;
@@ -402,7 +402,7 @@ namespace HotFix_Project
                         maskCtrl.SetCanvasOrder(currentUI.canvas.sortingOrder - 50);
                     }
                 }
-                else if ((currentUI.uiType == Enum_uiType.order0 || (currentUI.backUI != null && currentUI.uiType == currentUI.backUI.uiType)))
+                else if ((currentUI.uiType == Enum_uiType.main || (currentUI.backUI != null && currentUI.uiType == currentUI.backUI.uiType)))
                 {
                     maskCtrl.ButtonClose();
                 }
