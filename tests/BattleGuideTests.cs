@@ -201,11 +201,16 @@ public class BattleGuideTests
         Assert.Equal(new[] { 1, 2, 3, 4, 5, 6 }, Role.guideData.DoneGuideID);
         Assert.True(Role.guideData.IsDoneInitGuide());
 
-        ManagerBase<PropManager>.instance.Add(Enum_Prop.Coin, 20);
-        Play.Do("click UITaskPanel/Top/btn_close", "wait 1", "click " + Operate + "btn_zhaoMu", "wait 1");   // a recruit saves the role
-        Play.Start(data, MapReady, "isExecuteGuide=true");   // the next start keeps the role and runs no guide
+        ManagerBase<PropManager>.instance.Add(Enum_Prop.Coin, 200);
+        Play.Do("click UITaskPanel/Top/btn_close", "wait 1");
+        for (int i = 0; i < 3; i++) Play.Do("click " + Operate + "btn_zhaoMu", "wait 1");   // a recruit saves the role
+        Play.Do("click " + Operate + "btn_return", "wait 1", "click UIMainPanel/Bottom/btn_task", "wait 1");   // the main screen stayed up
+        Play.Do("click UITaskPanel/Top/scrollView_task/Viewport/Content/task0/Panel/btn_goto", "wait 1");   // task 1 claimed
+        Assert.True(Play.Until(() => Play.Active("UIDialogPanel/spikBtn"), 5));   // the second chain starts in the same session
+
+        Play.Start(data, MapReady, "isExecuteGuide=true");   // the next start keeps the role
         Play.Do("wait 2");
-        Assert.Equal(1, Building(1000).buildingDiZi);
+        Assert.Equal(3, Building(1000).buildingDiZi);
         Assert.Equal(new[] { 1, 2, 3, 4, 5, 6 }, Role.guideData.DoneGuideID);
         Assert.False(Play.Active("UIDialogPanel/spikBtn"));
     }
