@@ -62,6 +62,7 @@ public static class Host
             Console.WriteLine("> " + line);
             StandIn.Commands.Run(line);
         }
+        StandIn.Player.Quit();   // the player leaves the game: the game saves as it does when sent to the background
         StandIn.Commands.Stop();
     }
 }

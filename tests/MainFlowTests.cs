@@ -35,17 +35,21 @@ public class MainFlowTests
     }
 
     [Fact]
-    public void J4_SavedEnemyMaskScalesReadBackOnTheNextStart()
+    public void J4_LeavingTheGameSavesWhatChangedSinceTheLastSaveAndEnemyMaskScalesReadBack()
     {
         string data = Play.NewData();
         StartToMain(data);
         Role role = ManagerBase<RoleManager>.instance.role;
         role.guideData.DoneGuideID.Add(ManagerBase<XmlManager>.instance.GetConfigData<Guide_Config>(1).endId);   // kept at login
         role.roleOperateData.SetExpansionEnemyMask(1002, 3f);
-        ManagerBase<RoleManager>.instance.Save();
+        int coin = PropManager.instance.GetPropCount(Enum_Prop.Coin) + 123;
+        PropManager.instance.Add(Enum_Prop.Coin, 123);
+        StandIn.Player.Quit();   // the end of the host's input
+        Assert.True(PlayerPrefs.HasKey("ExitTime"));
 
         StartToMain(data);
         Assert.Equal(3f, ManagerBase<RoleManager>.instance.role.roleOperateData.GetExpansionEnemyMask(1002));
+        Assert.Equal(coin, PropManager.instance.GetPropCount(Enum_Prop.Coin));
     }
 
     [Fact]

@@ -46,24 +46,24 @@ namespace StandIn
         }
 
         // ---------- lifecycle ----------
-        static void Call(object target, string method)
+        static void Call(object target, string method, params object[] args)
         {
-            MethodInfo m = Find(target.GetType(), method);
+            MethodInfo m = Find(target.GetType(), method, args);
             if (m == null) return;
             try
             {
-                object r = m.Invoke(target, null);
+                object r = m.Invoke(target, args);
                 if (r is IEnumerator e && target is MonoBehaviour mb) StartCoroutine(mb, e);
             }
             catch (TargetInvocationException ex) { Debug.LogException(ex.InnerException); }
         }
 
         static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
-        static MethodInfo Find(Type t, string name)
+        static MethodInfo Find(Type t, string name, object[] args)
         {
             if (methods.TryGetValue((t, name), out MethodInfo m)) return m;
             for (Type x = t; x != null && m == null && x != typeof(MonoBehaviour); x = x.BaseType)
-                m = x.GetMethod(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, Type.EmptyTypes, null);
+                m = x.GetMethod(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, args.Select(a => a.GetType()).ToArray(), null);
             return methods[(t, name)] = m;
         }
 
@@ -237,6 +237,15 @@ namespace StandIn
             foreach (Object o in toDestroy.ToArray()) DestroyNow(o);
             toDestroy.Clear();
             Input.EndFrame();
+        }
+
+        /// <summary>The player leaves the game (the end of input), as a phone game sent to the background and closed:
+        /// every active MonoBehaviour gets OnApplicationFocus(false), OnApplicationPause(true), then OnApplicationQuit; a frame runs what they start.</summary>
+        public static void Quit()
+        {
+            foreach (var (method, args) in new[] { ("OnApplicationFocus", new object[] { false }), ("OnApplicationPause", new object[] { true }), ("OnApplicationQuit", new object[0]) })
+                foreach (MonoBehaviour b in live.OfType<MonoBehaviour>().Where(b => b.isActiveAndEnabled).ToArray()) Call(b, method, args);
+            Frame();
         }
 
         /// <summary>Runs frames for that many seconds of game time.</summary>
