@@ -79,12 +79,17 @@ public class UpdateTests
     }
 
     [Fact]
-    public void J3_HotFixModeLoadsTheAssemblyFromStreamingAssetsAndInvokesGameStart()
+    public void J3_HotFixModeLoadsTheAssemblyFromStreamingAssetsOrItsBundleAndInvokesGameStart()
     {
         string data = Play.NewData();
         UIRoot root = Play.Start(data, () => Started(UIRoot.uiRootInstance, data), "enum_scripts=hotfix");
 
         Assert.Equal(typeof(GameRoot).Assembly, Assert.Single(root.appdomain.LoadedAssemblies));
         Assert.Equal(new[] { "LitJson.JsonMapper", "ManualBinding_UnityEngine_GameObject", "CLRBindings" }, root.appdomain.Bindings);
+
+        data = Play.NewData();   // isLocal off: the dll comes from the hot-fix bundle that the first run copied
+        root = Play.Start(data, () => Play.Active("UIMainPanel"), "enum_scripts=hotfix", "isLocal=false");
+        Assert.Equal(typeof(GameRoot).Assembly, Assert.Single(root.appdomain.LoadedAssemblies));
+        Assert.True(File.Exists(Path.Combine(data, Bundles, "assets/hotupdateresources/dll/hotfix_project.ab")));
     }
 }

@@ -7,6 +7,7 @@
 //   sprites <atlas>          then one sprite name per line
 //   sprite|texture|clip|video|material <name> [length=<seconds>]
 //   text <name>              the rest of the file is its text
+//   bytes <name> <file>      a TextAsset whose bytes are those of that file under StreamingAssets/ (a built one)
 //   manifest                 then "<bundle>: <dependency>, ..." per line
 // Lines starting with '#' are comments.
 using System;
@@ -44,6 +45,11 @@ namespace StandIn
                     case "text":
                         assets.Add(new TextAsset(string.Join("\n", lines.Skip(i + 1))) { name = rest });
                         return assets;
+                    case "bytes":
+                        prefab = null; names = null; manifest = null;
+                        string[] nf = rest.Split(' ');
+                        assets.Add(new TextAsset(File.ReadAllBytes(Path.Combine(Application.streamingAssetsPath, nf[1]))) { name = nf[0] });
+                        continue;
                     case "sprite": case "texture": case "clip": case "video": case "material":
                         prefab = null; names = null; manifest = null;
                         assets.Add(Simple(head[0], rest));

@@ -54,6 +54,8 @@ namespace UnityEngine
     public class TextAsset : Object
     {
         public TextAsset(string text) { this.text = text; bytes = System.Text.Encoding.UTF8.GetBytes(text); }
+        /// <summary>A binary asset (.bytes); here its text is the bytes read as UTF-8 up to their first NUL (a logged dll stays short).</summary>
+        internal TextAsset(byte[] bytes) { this.bytes = bytes; text = System.Text.Encoding.UTF8.GetString(bytes.TakeWhile(b => b != 0).ToArray()); }
         public string text { get; }
         public byte[] bytes { get; }
     }
