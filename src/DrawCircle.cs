@@ -44,11 +44,12 @@ public class DrawCircle : MonoBehaviour
 
     void Update()
     {
-        // Runs every frame; the loop length follows the merged list, so nothing happens until a
-        // refresh has filled it.
-        for (int i = 0; i < xNewPoints.Count - 1; i++)
+        // Runs every frame and draws the merged outline, so nothing is drawn until a refresh has
+        // filled it.
+        lr.positionCount = xNewPoints.Count;
+        for (int i = 0; i < xNewPoints.Count; i++)
         {
-            lr.SetPosition(i, transform.position);
+            lr.SetPosition(i, new Vector3(xNewPoints[i], yNewPoints[i], Pos_Z));
         }
     }
 
