@@ -176,6 +176,7 @@ public class MainFlowTests
         Play.Do("click UIGameSettingObjPanel/trs_main/ButtonTwo/text_upb");
         Assert.Equal(1, PlayerPrefs.GetInt("MusicEvent"));
         Assert.False(listener.enabled);
+        Assert.Contains("UIRoot/AudioSource unheard:audio_main", StandIn.UiInput.Screen());
         Assert.True(Play.Active("UIGameSettingObjPanel/trs_main/ButtonTwo/Handleb") && !Play.Active("UIGameSettingObjPanel/trs_main/ButtonTwo/Handlea"));
         Play.Do("click UIGameSettingObjPanel/trs_main/btn_close");
         Assert.False(Play.Active("UIGameSettingObjPanel"));
@@ -187,6 +188,7 @@ public class MainFlowTests
         Play.Do("click UIGameSettingObjPanel/trs_main/ButtonTwo/text_upa");
         Assert.Equal(0, PlayerPrefs.GetInt("MusicEvent"));
         Assert.True(GameObject.Find("MainCamera").GetComponent<AudioListener>().enabled);
+        Assert.Contains("UIRoot/AudioSource playing:audio_main", StandIn.UiInput.Screen());
 
         ManagerBase<UIManager>.instance.OpenUI(ManagerBase<CtrlManager>.instance.GetCtrl(Enum_ui.UISettingPanel));
         Assert.True(Play.Until(() => Play.Active("UISettingPanel/trs_main/btn_close"), 3));

@@ -190,7 +190,9 @@ namespace UnityEngine
             time += Time.deltaTime * pitch;
             if (time >= clip.length) { if (loop) time %= clip.length; else { isPlaying = false; time = 0; } }
         }
-        protected internal override string ScreenText() => isPlaying ? "playing:" + clip?.name : null;
+        /// <summary>Unity hears a source only through an enabled AudioListener on an active object.</summary>
+        protected internal override string ScreenText() =>
+            !isPlaying ? null : (FindObjectsOfType<AudioListener>().Any(l => l.enabled) ? "playing:" : "unheard:") + clip?.name;
     }
 
     public class AudioListener : Behaviour { }
