@@ -18,8 +18,13 @@ public class OtherScreensTests
         return (T)t.GetField(name, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
     }
 
-    static void SetField(object o, string name, object value) =>
-        o.GetType().GetField(name, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance).SetValue(o, value);
+    /// <summary>The user's own placeholder file (prefab form) put into the running scene by the typed line `place`.</summary>
+    static void Place(string placeholder)
+    {
+        string file = Play.NewData() + ".txt";
+        System.IO.File.WriteAllText(file, placeholder);
+        Play.Do("place " + file);
+    }
 
     static CtrlBase Ctrl(Enum_ui ui) => ManagerBase<CtrlManager>.instance.GetCtrl(ui);
 
@@ -235,16 +240,8 @@ public class OtherScreensTests
     public void J22_TestDrawCircleRebuildsTheTwoCircleOutlineWhenZIsReleased()
     {
         StandIn.Player.Reset();
-        var go = new GameObject("circle", typeof(LineRenderer));
-        var draw = go.AddComponent<DrawCircle>();
-        draw.lr = go.GetComponent<LineRenderer>();
-        draw.lr.positionCount = 15;
-        draw.N = 4;
-        var test = new GameObject("test").AddComponent<Test_drawCircle>();
-        test.drawCircle = draw;
-        test.trs1 = new GameObject("a").transform;
-        test.trs2 = new GameObject("b").transform;
-        StandIn.Player.Frame();
+        Place("prefab circle\ncircle: LineRenderer, DrawCircle(lr=.; N=4)\ncircle/test: Test_drawCircle(drawCircle=.; trs1=a; trs2=b)\ncircle/a\ncircle/b\n");
+        var draw = GameObject.Find("circle").GetComponent<DrawCircle>();
         Assert.Empty(Field<List<float>>(draw, "xNewPoints"));
 
         Play.Do("key Z", "key Z");   // a second rebuild starts from empty lists
@@ -253,26 +250,20 @@ public class OtherScreensTests
         Assert.Equal(0f, ys[0], 3);
         Assert.Equal(1f, ys[5], 3);
         Assert.Equal(-1f, ys[9], 3);
+        Assert.Contains("circle points:-1.3,0,0 -0.8,0.87,0 -0.3,1,0 0.2,0.87,0 0.5,0.87,0 1,1,0 1.5,0.87,0 2,", StandIn.UiInput.Screen());
     }
 
     [Fact]
     public void J22_DropdownSampleShowsTheSelectionsOrTheError()
     {
         StandIn.Player.Reset();
-        var go = new GameObject("sample", typeof(RectTransform), typeof(TextMeshProUGUI));
-        var a = new GameObject("a", typeof(RectTransform), typeof(TMP_Dropdown)).GetComponent<TMP_Dropdown>();
-        var b = new GameObject("b", typeof(RectTransform), typeof(TMP_Dropdown)).GetComponent<TMP_Dropdown>();
-        var sample = go.AddComponent<DropdownSample>();
-        SetField(sample, "text", go.GetComponent<TextMeshProUGUI>());
-        SetField(sample, "dropdownWithoutPlaceholder", a);
-        SetField(sample, "dropdownWithPlaceholder", b);
-        a.value = 2;
-        b.value = 1;
-        sample.OnButtonClick();
-        Assert.Equal("Selected values:\n2 - 1", go.GetComponent<TextMeshProUGUI>().text);
-        b.value = -1;
-        sample.OnButtonClick();
-        Assert.Equal("Error: Please make a selection", go.GetComponent<TextMeshProUGUI>().text);
+        Place("prefab sample\nsample: DropdownSample(text=label; dropdownWithoutPlaceholder=a; dropdownWithPlaceholder=b)\n"
+            + "sample/label: TextMeshProUGUI\nsample/a: TMP_Dropdown\nsample/b: TMP_Dropdown\nsample/button: Image, Button(onClick=. OnButtonClick)\n");
+        string Label() => GameObject.Find("sample/label").GetComponent<TextMeshProUGUI>().text;
+        Play.Do("type sample/a 2", "type sample/b 1", "click sample/button");
+        Assert.Equal("Selected values:\n2 - 1", Label());
+        Play.Do("type sample/b -1", "click sample/button");
+        Assert.Equal("Error: Please make a selection", Label());
     }
 
     [Fact]

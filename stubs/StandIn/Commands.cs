@@ -2,7 +2,7 @@
 //   wait <seconds> | frame [n] | screen | click <path> | type <path> <text> | drag <path> <dx> <dy>
 //   key <KeyCode> | keydown <KeyCode> | keyup <KeyCode> | mouse <x> <y>|<path> [down|up|click [button]] | scroll <dy>
 //   tap <x> <y> | tap <world object path> | swipe <x> <y> <dx> <dy> | pinch <delta>
-//   ad watch|skip|fail | gm <command>
+//   ad watch|skip|fail | gm <command> | place <file>
 // A path is a scene path ("UIRoot/UILoginPanel/btn_login"); "UIRoot/" may be left out; "name#2" is the
 // second active object of that name among its siblings.
 using System;
@@ -123,6 +123,15 @@ namespace StandIn
                     Player.Frame();
                     return;
                 case "gm": GmTool.Send(line.Substring(3).Trim()); Player.Run(0.5f); return;
+                case "place":
+                    // the objects of a prefab placeholder file (the user's own) go into the running scene as its roots
+                    foreach (GameObject go in Placeholder.Read(line.Substring(w[0].Length).Trim()).OfType<GameObject>())
+                    {
+                        UiInput.Placed.Add(go);
+                        go.EnterScene();
+                    }
+                    Player.Frame();
+                    return;
                 default: Console.WriteLine("! unknown command " + w[0]); return;
             }
         }

@@ -3,6 +3,8 @@
 //   prefab <Name>            then one line per object: [!]<path>: <Component>[(<member>=<value>; ...)], ...
 //                            ('!' = inactive; the first line is the root; paths are relative to the bundle root;
 //                            a member that holds an object or component takes a path in the prefab, "." = the root;
+//                            an event (a Button's onClick) takes "<path> <Method>", a call of that public method of a
+//                            component there, as a scene's persistent call;
 //                            a sprite member takes "<name>" or "<name> <width>x<height>" in pixels)
 //   sprites <atlas>          then one sprite name per line
 //   sprite|texture|clip|video|material <name> [length=<seconds>]
@@ -193,19 +195,28 @@ namespace StandIn
             {
                 links.Add(() =>
                 {
-                    Transform root = owner.transform.root, t = value == "." ? root : root.Find(value) ?? throw new Exception("placeholder: no object at " + value);
-                    SetValue(target, member, lt == typeof(GameObject) ? t.gameObject : (object)(typeof(Transform).IsAssignableFrom(lt) ? t : t.gameObject.GetComponent(lt)));
+                    bool call = typeof(UnityEngine.Events.UnityEvent).IsAssignableFrom(lt);
+                    string path = call ? value.Substring(0, value.LastIndexOf(' ')) : value, method = value.Substring(path.Length).Trim();
+                    Transform root = owner.transform.root, t = path == "." ? root : root.Find(path) ?? throw new Exception("placeholder: no object at " + path);
+                    if (call)
+                    {
+                        Component on = t.gameObject.components.FirstOrDefault(c => c.GetType().GetMethod(method, Type.EmptyTypes) != null) ?? throw new Exception("placeholder: no method " + value);
+                        var ev = (UnityEngine.Events.UnityEvent)(target.GetType().GetProperty(member, Members)?.GetValue(target) ?? target.GetType().GetField(member, Members).GetValue(target));
+                        ev.AddListener((UnityEngine.Events.UnityAction)Delegate.CreateDelegate(typeof(UnityEngine.Events.UnityAction), on, method));
+                    }
+                    else SetValue(target, member, lt == typeof(GameObject) ? t.gameObject : (object)(typeof(Transform).IsAssignableFrom(lt) ? t : t.gameObject.GetComponent(lt)));
                 });
                 return;
             }
             SetValue(target, member, (object)value);
         }
 
+        const BindingFlags Members = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
+
         static Type Linked(Type t, string member)
         {
-            const BindingFlags F = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
-            Type m = t.GetProperty(member, F)?.PropertyType ?? t.GetField(member, F)?.FieldType;
-            return m != null && (typeof(Component).IsAssignableFrom(m) || m == typeof(GameObject)) ? m : null;
+            Type m = t.GetProperty(member, Members)?.PropertyType ?? t.GetField(member, Members)?.FieldType;
+            return m != null && (typeof(Component).IsAssignableFrom(m) || m == typeof(GameObject) || typeof(UnityEngine.Events.UnityEvent).IsAssignableFrom(m)) ? m : null;
         }
 
         static void SetValue(object target, string member, object value)

@@ -1,7 +1,7 @@
 // Part of the engine stand-in: the player's hands and eyes on the UI (what Unity's input module and
 // the display do). Click taps an object (pointer enter, down, up, click, exit, sent to the objects
 // that handle them as Unity's input module does), Type fills a field, Drag drags, Screen lists what
-// the active UI under "UIRoot" shows.
+// the active UI under "UIRoot" and the objects that `place` put into the scene show.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -40,7 +40,7 @@ namespace StandIn
         public static bool Type(GameObject go, string text)
         {
             if (!Usable(go, "type")) return false;
-            Selectable field = go.GetComponents<Selectable>().FirstOrDefault(c => c is InputField || c is Dropdown || c is Slider);
+            Selectable field = go.GetComponents<Selectable>().FirstOrDefault(c => c is InputField || c is Dropdown || c is TMPro.TMP_Dropdown || c is Slider);
             if (field == null) { Debug.Log("type: " + PathOf(go) + " has no InputField"); return false; }
             if (!field.isActiveAndEnabled || !field.IsInteractable()) { Debug.Log("type: " + PathOf(go) + " is not interactable"); return false; }
             try
@@ -54,6 +54,9 @@ namespace StandIn
                         int i = drop.options.FindIndex(o => o.text == text);
                         if (i < 0 && !int.TryParse(text, out i) || i < 0 || i >= drop.options.Count) { Debug.Log("type: " + PathOf(go) + " has no option " + text); return false; }
                         drop.value = i;
+                        return true;
+                    case TMPro.TMP_Dropdown tmp:
+                        tmp.value = int.Parse(text);
                         return true;
                     default:
                         if (!float.TryParse(text, NumberStyles.Float, CultureInfo.InvariantCulture, out float v)) { Debug.Log("type: " + text + " is not a number for the slider " + PathOf(go)); return false; }
@@ -80,13 +83,17 @@ namespace StandIn
             }
         }
 
-        /// <summary>The `screen` text: each active object under UIRoot that shows something, indented by depth, with its path.</summary>
+        /// <summary>The roots that `place` put into the scene.</summary>
+        internal static readonly List<GameObject> Placed = new List<GameObject>();
+
+        /// <summary>The `screen` text: each active object under UIRoot (then under each placed root) that shows something, indented by depth, with its path.</summary>
         public static string Screen()
         {
             GameObject root = GameObject.Find("UIRoot");
-            if (root == null) return "(no UIRoot)";
             var sb = new StringBuilder();
-            List(root.transform, 0, sb);
+            if (root == null) sb.AppendLine("(no UIRoot)");
+            else List(root.transform, 0, sb);
+            foreach (GameObject go in Placed) if (go != null) List(go.transform, 0, sb);
             return sb.ToString();
         }
 

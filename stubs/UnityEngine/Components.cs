@@ -1,6 +1,7 @@
 // Stand-in for Unity's built-in components that the game uses: Camera (orthographic mapping between
 // screen and world), renderers, colliders with Physics raycasts against their boxes, audio, canvas,
-// particles. Nothing is drawn or heard; the state the game sets and reads is kept.
+// particles. Nothing is drawn or heard; the state the game sets and reads is kept, and `screen` shows a
+// line's points and a playing sound (as unheard while no enabled AudioListener is active).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -85,6 +86,8 @@ namespace UnityEngine
         Vector3[] points = new Vector3[0];
         public int positionCount { get => points.Length; set => Array.Resize(ref points, value); }
         public void SetPosition(int index, Vector3 p) => points[index] = p;
+        protected internal override string ScreenText() => points.Length == 0 ? null : "points:" + string.Join(" ",
+            points.Select(p => string.Join(",", new[] { p.x, p.y, p.z }.Select(f => f.ToString("0.##", System.Globalization.CultureInfo.InvariantCulture)))));
     }
 
     public class ParticleSystem : Component
