@@ -215,7 +215,8 @@ public class MapTests
     [Fact]
     public void J9_TheStrongLegendPanelOfTheOperateScreenShowsALegendsDetailAndBuysItWithCoin()
     {
-        StartOnMap();
+        string data = StartOnMap();
+        ManagerBase<RoleManager>.instance.role.guideData.DoneGuideID.Add(ManagerBase<XmlManager>.instance.GetConfigData<Guide_Config>(1).endId);   // kept at login
         ManagerBase<StrongholdManager>.instance.UnlockStronghold(1001);
         ManagerBase<PropManager>.instance.Add(Enum_Prop.Coin, 3400);
         Play.Do("wait 1", "tap GameRoot/1001", "wait 1");
@@ -239,6 +240,13 @@ public class MapTests
         Assert.Equal(coin - 500, Coin);
         Assert.NotNull(GameObject.Find("GameRoot/1001").GetComponent<GameDynamicDepth>());
         Assert.False(Play.Active("UIStrongLegendPanel/trs_main"));
+        Assert.Equal(new[] { 1000, 1500, 1600 }, ManagerBase<RoleManager>.instance.role.strongLegendData.dict_strongLegend["1001"].listConfig);
+        Assert.Contains("\"legendBuildID\":1301", File.ReadAllText(Path.Combine(data, "LocalData.txt")));
+        Play.Do("tap GameRoot/1000", "wait 1", "click " + Operate + "btn_nextBld", "wait 1");   // the legend stands past the fog's edge
+        Assert.True(Play.Active(Operate + "trs_legends/1000/btn_diZi"));
+
+        Play.Start(data, () => GameObject.Find("GameRoot/1001")?.GetComponent<GameDynamicDepth>() != null, "isExecuteGuide=false");   // kept: the map puts it up again
+        Assert.Equal(1301, ManagerBase<RoleManager>.instance.role.strongLegendData.dict_strongLegend["1001"].legendBuildID);
     }
 
     [Fact]

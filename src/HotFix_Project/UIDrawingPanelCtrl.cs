@@ -302,42 +302,7 @@ namespace HotFix_Project
                     ManagerBase<PropManager>.instance.Add(item.config.item1_Id, -item.config.item1_Num);
                     ManagerBase<PropManager>.instance.Add(item.config.item2_Id, -item.config.item2_Num);
                     ManagerBase<PropManager>.instance.Add(Enum_Prop.Coin, -item.config.cost);
-                    Dictionary<string, StrongLegendItem> dict = role.strongLegendData.dict_strongLegend;
-                    string key = nowBuildID.ToString();
-                    if (!dict.ContainsKey(key))
-                    {
-                        dict.Add(key, null);
-                    }
-                    int preZhanLiValue = 0;
-                    StrongLegendItem legendItem = dict[key];
-                    if (legendItem != null)
-                    {
-                        for (int k = 0; k < legendItem.listConfig.Count; k++)
-                        {
-                            preZhanLiValue += ManagerBase<XmlManager>.instance.GetConfigData<Post_LegendBuilding_Config>(legendItem.listConfig[k]).zhanli;
-                        }
-                    }
-
-                    int legendBuildID = item.config.ID;
-                    StrongLegendItem legendBuild = new StrongLegendItem(legendBuildID);
-                    dict[key] = legendBuild;
-                    LegendBuilding_Config legendConfig = ManagerBase<XmlManager>.instance.GetConfigData<LegendBuilding_Config>(legendBuildID);
-
-                    for (int j = 0; j < legendConfig.arr_legType.Length; j++)
-                    {
-                        Post_LegendBuilding_Config legTypeConfig = ManagerBase<XmlManager>.instance.GetConfigData<Post_LegendBuilding_Config>(int.Parse(legendConfig.arr_legType[j]));
-                        dict[key].listConfig.Add(legTypeConfig.ID);
-                    }
-
-                    ManagerBase<GameManager>.instance.UpLegendStronghold(item.config.ID, nowBuildID);
-
-                    int zhanli = 0;
-                    for (int k = 0; k < dict[key].listConfig.Count; k++)
-                    {
-                        zhanli += ManagerBase<XmlManager>.instance.GetConfigData<Post_LegendBuilding_Config>(dict[key].listConfig[k]).zhanli;
-                    }
-                    role.roleOperateData.AddBuildingsZhanLi(zhanli - preZhanLiValue);
-                    ManagerBase<RoleManager>.instance.Save();
+                    RecordLegend(nowBuildID, item.config.ID);
 
                     //刷新操作界面显示
                     (ManagerBase<CtrlManager>.instance.GetCtrl(Enum_ui.UIOperatePanel) as UIOperatePanelCtrl)
@@ -356,6 +321,49 @@ namespace HotFix_Project
                 item.trs.gameObject.SetActive(true);
                 index++;
             }
+        }
+
+        /// <summary>
+        /// 记录据点建造的传奇建筑（图例ID、战力差），刷新地图显示并保存
+        /// </summary>
+        public static void RecordLegend(int nowBuildID, int legendBuildID)
+        {
+            Role role = ManagerBase<RoleManager>.instance.role;
+            Dictionary<string, StrongLegendItem> dict = role.strongLegendData.dict_strongLegend;
+            string key = nowBuildID.ToString();
+            if (!dict.ContainsKey(key))
+            {
+                dict.Add(key, null);
+            }
+            int preZhanLiValue = 0;
+            StrongLegendItem legendItem = dict[key];
+            if (legendItem != null)
+            {
+                for (int k = 0; k < legendItem.listConfig.Count; k++)
+                {
+                    preZhanLiValue += ManagerBase<XmlManager>.instance.GetConfigData<Post_LegendBuilding_Config>(legendItem.listConfig[k]).zhanli;
+                }
+            }
+
+            StrongLegendItem legendBuild = new StrongLegendItem(legendBuildID);
+            dict[key] = legendBuild;
+            LegendBuilding_Config legendConfig = ManagerBase<XmlManager>.instance.GetConfigData<LegendBuilding_Config>(legendBuildID);
+
+            for (int j = 0; j < legendConfig.arr_legType.Length; j++)
+            {
+                Post_LegendBuilding_Config legTypeConfig = ManagerBase<XmlManager>.instance.GetConfigData<Post_LegendBuilding_Config>(int.Parse(legendConfig.arr_legType[j]));
+                dict[key].listConfig.Add(legTypeConfig.ID);
+            }
+
+            ManagerBase<GameManager>.instance.UpLegendStronghold(legendBuildID, nowBuildID);
+
+            int zhanli = 0;
+            for (int k = 0; k < dict[key].listConfig.Count; k++)
+            {
+                zhanli += ManagerBase<XmlManager>.instance.GetConfigData<Post_LegendBuilding_Config>(dict[key].listConfig[k]).zhanli;
+            }
+            role.roleOperateData.AddBuildingsZhanLi(zhanli - preZhanLiValue);
+            ManagerBase<RoleManager>.instance.Save();
         }
 
         void ClearItems()

@@ -180,11 +180,8 @@ namespace HotFix_Project
                     _uiOperatePanelCtrl.OpenStrongHold();
                     
                     Debug.Log($"legendClick_CrtLegendID: {legendClick.CrtLegendID}");
-                    ManagerBase<GameManager>.instance.UpLegendStronghold(legendClick.CrtLegendID,_uiOperatePanelCtrl.crtBldID);
-                    if (ManagerBase<RoleManager>.instance.localData.dictRole[ManagerBase<RoleManager>.instance.localData.lastUserName].ItemLegend.dict_itemMono.ContainsKey(legendClick.CrtLegendID.ToString()))
-                    {
-                        ManagerBase<RoleManager>.instance.Save();
-                    }
+                    UIDrawingPanelCtrl.RecordLegend(_uiOperatePanelCtrl.crtBldID, legendClick.CrtLegendID);
+                    _uiOperatePanelCtrl.RefreshLegendBtns();
                     
                 });
 
