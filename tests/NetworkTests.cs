@@ -128,6 +128,11 @@ public class NetworkTests
             var drop = StandIn.Commands.Find("UIGMPanel/Center/drop_name").GetComponent<UnityEngine.UI.Dropdown>();
             Assert.Equal(new[] { "添加英雄", "添加物品" }, drop.options.Select(o => o.text));
             Assert.Equal("val3", StandIn.Commands.Find("UIGMPanel/Center/input_val3/Placeholder").GetComponent<UnityEngine.UI.Text>().text);
+            Play.Do("type UIGMPanel/Center/drop_name 添加物品", "type UIGMPanel/Center/input_val1 1001", "type UIGMPanel/Center/input_val2 500", "click UIGMPanel/Center/btn_send");
+            Assert.Equal(1000, ManagerBase<PropManager>.instance.GetPropCount(Enum_Prop.Coin));
+            Assert.False(KillerListController.instance.IsHaveKiller(1002));
+            Play.Do("type UIGMPanel/Center/drop_name 添加英雄", "type UIGMPanel/Center/input_val1 1002", "click UIGMPanel/Center/btn_send");
+            Assert.True(KillerListController.instance.IsHaveKiller(1002));
             Play.Do("click UIGMPanel/Center/btn_exit");
             Assert.False(gm.isShow());
         }

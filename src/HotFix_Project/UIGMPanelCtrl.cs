@@ -110,6 +110,15 @@ namespace HotFix_Project
             switch (sender.name)
             {
                 case "btn_send":
+                    switch ((Enum_GMID)panel.drop_name.value)
+                    {
+                        case Enum_GMID.添加英雄:
+                            KillerListController.instance.UnlockKiller(int.Parse(panel.input_val1.text));
+                            break;
+                        case Enum_GMID.添加物品:
+                            ManagerBase<PropManager>.instance.Add(int.Parse(panel.input_val1.text), int.Parse(panel.input_val2.text));
+                            break;
+                    }
                     break;
                 case "btn_exit":
                     ManagerBase<UIManager>.instance.CloseUI(this);
