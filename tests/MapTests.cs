@@ -235,9 +235,10 @@ public class MapTests
         Play.Do("click " + huanghelou + "btn_select", "wait 1");   // 500 coin, none yet
         Assert.Equal("铜币不足!", Text("UITipPanel/0/text_tip"));
         ManagerBase<PropManager>.instance.Add(Enum_Prop.Coin, 500);
-        int coin = Coin;
+        int coin = Coin, power = ManagerBase<RoleManager>.instance.role.roleOperateData.buildingsZhanLiSum;
         Play.Do("click " + huanghelou + "btn_select", "wait 1");
         Assert.Equal(coin - 500, Coin);
+        Assert.Equal(power + 15, ManagerBase<RoleManager>.instance.role.roleOperateData.buildingsZhanLiSum);   // three legend posts at level 0
         Assert.NotNull(GameObject.Find("GameRoot/1001").GetComponent<GameDynamicDepth>());
         Assert.False(Play.Active("UIStrongLegendPanel/trs_main"));
         Assert.Equal(new[] { 1000, 1500, 1600 }, ManagerBase<RoleManager>.instance.role.strongLegendData.dict_strongLegend["1001"].listConfig);
