@@ -162,6 +162,9 @@ public class BattleGuideTests
         Assert.True(Building(1002).buildingUnlock);
         Play.Do("wait 1");
         Assert.False(Play.Active("UIContinuousBattlePanel/title"));
+        Play.Do("tap GameRoot/1002", "wait 1", "click " + Operate + "trs_items/ItemOperateUI(Clone)#5/btn_diZi", "wait 1");   // its fifth post
+        Assert.Equal("白虎堂", Text(Operate + "text_buildingName"));
+        Assert.Equal("侠客入驻", Text(Operate + "text_describeType"));
     }
 
     static void UiInputClick(GameObject go) { StandIn.UiInput.Click(go); StandIn.Player.Frame(); }
