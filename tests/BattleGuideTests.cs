@@ -224,7 +224,8 @@ public class BattleGuideTests
         Assert.True(Play.Until(() => Play.Active("UIDialogPanel/spikBtn"), 5));
         Play.Do("click UIDialogPanel/spikBtn");
         Assert.Equal("大获全胜！地盘又扩大了。", Text("UIDialogPanel/dialogBg/Text"));
-        Assert.Contains(11, Role.guideData.DoneGuideID);
+        Play.Do("click UIDialogPanel/spikBtn", "wait 3");   // closed: the mask step follows
+        Assert.Contains(12, Role.guideData.DoneGuideID);
         Assert.DoesNotContain(7, Role.guideData.DoneGuideID);
         Assert.Equal(3.0, Role.roleOperateData.GetExpansionEnemyMask(1002), 3);
     }
