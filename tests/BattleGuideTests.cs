@@ -162,6 +162,9 @@ public class BattleGuideTests
         Assert.True(Building(1002).buildingUnlock);
         Play.Do("wait 1");
         Assert.False(Play.Active("UIContinuousBattlePanel/title"));
+        Play.Do("tap GameRoot/1002", "wait 1", "click " + Operate + "trs_items/ItemOperateUI(Clone)#5/btn_diZi", "wait 1");   // its fifth post
+        Assert.Equal("白虎堂", Text(Operate + "text_buildingName"));
+        Assert.Equal("侠客入驻", Text(Operate + "text_describeType"));
     }
 
     static void UiInputClick(GameObject go) { StandIn.UiInput.Click(go); StandIn.Player.Frame(); }
@@ -226,7 +229,8 @@ public class BattleGuideTests
         Assert.True(Play.Until(() => Play.Active("UIDialogPanel/spikBtn"), 5));
         Play.Do("click UIDialogPanel/spikBtn");
         Assert.Equal("大获全胜！地盘又扩大了。", Text("UIDialogPanel/dialogBg/Text"));
-        Assert.Contains(11, Role.guideData.DoneGuideID);
+        Play.Do("click UIDialogPanel/spikBtn", "wait 3");   // closed: the mask step follows
+        Assert.Contains(12, Role.guideData.DoneGuideID);
         Assert.DoesNotContain(7, Role.guideData.DoneGuideID);
         Assert.Equal(3.0, Role.roleOperateData.GetExpansionEnemyMask(1002), 3);
     }
