@@ -51,14 +51,16 @@ public class AudioManager : HotFix_Project.ManagerBase<AudioManager> {
         string audioName = audio.ToString();
 
         if (isBackGround) {
-            // Every previously used background track other than this one is stopped; names are
-            // never removed from the list, so it grows by one per distinct track.
+            // Every previously used background track other than this one is stopped, and then an
+            // earlier instance of this one; names are never removed from the list, so it grows by
+            // one per distinct track.
             for (int i = 0; i < list_BGMusic.Count; i++) {
                 if (list_BGMusic[i] != audioName) {
                     StopMusic((HotFix_Project.Enum_audio)System.Enum.Parse(typeof(HotFix_Project.Enum_audio), list_BGMusic[i]));
                 }
             }
             if (!list_BGMusic.Contains(audioName)) list_BGMusic.Add(audioName);
+            StopMusic(audio);
         } else {
             StopMusic(audio);
         }

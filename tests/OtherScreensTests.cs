@@ -237,6 +237,17 @@ public class OtherScreensTests
     }
 
     [Fact]
+    public void J22_AudioManagerRestartsAPlayingBackgroundTrackWithoutACopy()
+    {
+        Play.Start(Play.NewData(), MainShown);
+        AudioSource[] Playing() => GameObject.Find("UIRoot/AudioSource").GetComponents<AudioSource>().Where(s => s.isPlaying).ToArray();
+
+        Assert.True(Play.Until(() => Playing().Any(), 5));
+        ManagerBase<AudioManager>.instance.PlayMusic(Enum_audio.audio_main, true, true);   // the same background track again
+        Assert.Equal("audio_main", Playing().Single().clip.name);
+    }
+
+    [Fact]
     public void J22_TestDrawCircleRebuildsTheTwoCircleOutlineWhenZIsReleased()
     {
         StandIn.Player.Reset();
