@@ -518,6 +518,11 @@ public class UIRoot : MonoBehaviour
                     File.WriteAllBytes(Application.persistentDataPath +
                                          "/StreamingAssets/AB/" + platForm + "/" + platForm
                                          , dH.data);
+                    List<string> list_localCrc = new List<string>();
+                    foreach (CrcInfo info in dict_localCrc.Values)
+                        list_localCrc.Add(info.abName + "," + info.crc + "," + info.size);
+                    File.WriteAllLines(Application.persistentDataPath + "/StreamingAssets/AB/" + platForm + "/files.txt", list_localCrc);
+                    File.WriteAllText(Application.persistentDataPath + "/StreamingAssets/AB/" + platForm + "/version.txt", serVersion);
 
                     text_tip.text = serVersion + "更新完成";
 

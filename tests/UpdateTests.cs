@@ -64,6 +64,11 @@ public class UpdateTests
         Assert.True(Play.Until(() => Started(root, data)));
         foreach (string name in new[] { Login + ".ab", "assets/hotupdateresources/texture/update_new.ab", "Android" })
             Assert.Equal(File.ReadAllText(Path.Combine(server, name)), File.ReadAllText(Path.Combine(data, Bundles, name)));
+
+        // The next launch finds the update recorded and starts without asking again.
+        root = Play.Start(data, () => true, "isLocal=false", "serVersion=10001");
+        Assert.True(Play.Until(() => Play.Active("UIVersionPanel/image_update/btn_confirm") || Started(root, data)));
+        Assert.True(Started(root, data));
     }
 
     [Fact]
