@@ -3,9 +3,9 @@
  * in-game reward after the player closes it. Loading follows the same pattern as the full-screen
  * helper: a load request sets isLoadingAd and installs handlers on the service's static fields.
  * The load, cached and error handlers clear the flag, and the load and cached handlers keep the
- * returned ad. The cached handler wires up the interaction handlers, and lookComplete is set when
- * the ad shows and cleared when it is skipped. When the ad closes, lookComplete decides whether a
- * reward reaches whichever of two panels is on screen.
+ * returned ad. The cached handler wires up the interaction handlers, and lookComplete is cleared when
+ * the ad shows or is skipped and takes the reward verification's result. When the ad closes,
+ * lookComplete decides whether a reward reaches whichever of two panels is on screen.
  */
 using System;
 using UnityEngine;
@@ -28,8 +28,8 @@ namespace ByteDance.Union
         private bool isLoadingAd;
 
         /// <summary>
-        /// Written only by the show handler (true) and the skip handler (false) and read when the
-        /// ad closes; it is not reset after a reward is granted.
+        /// Cleared by the show and skip handlers, set by the reward-verify handler to its result,
+        /// and read when the ad closes.
         /// </summary>
         private bool lookComplete;  //广告是否看完
         
@@ -145,9 +145,8 @@ namespace ByteDance.Union
         private void onRewardedAdShow()
         {
             PrintD("onRewardedAdShow");
-            // Because the flag is set when the ad starts, a close with no skip before it counts as
-            // watched; Android_onSkippedVideo is the only place that clears it.
-            lookComplete = true;
+            // Each ad starts unwatched; only a positive reward verification counts it as watched.
+            lookComplete = false;
             ToastManager.Instance.ShowToast("onRewardedAdShow");
         }
 
@@ -200,8 +199,8 @@ namespace ByteDance.Union
         
         private void onRewardVerify(bool rewardVerify, float rewardAmount, string rewardName)
         {
-            // This only logs and toasts the verification values and releases the ad; the reward
-            // itself is granted in onRewardedAdClosed based on lookComplete, not on rewardVerify.
+            // The reward itself is granted in onRewardedAdClosed when rewardVerify was true.
+            lookComplete = rewardVerify;
             String msg = "onFullVideoAdShow : rewardVerify = " + rewardVerify + "--rewardAmount = " + rewardAmount + "--rewardName = " + rewardName;
             PrintD(msg);
             ToastManager.Instance.ShowToast(msg);
