@@ -88,10 +88,10 @@ namespace HotFix_Project
             UILoadingPanelCtrl ctrl = ManagerBase<CtrlManager>.instance.GetCtrl(Enum_ui.UILoadingPanel) as UILoadingPanelCtrl;
             while (op.progress < 0.9f)
             {
-                toProgress = (int)op.progress * 100;
+                toProgress = (int)(op.progress * 100);
                 while (displayProgress < toProgress)
                 {
-                    curLoadedPecent = Mathf.Min(displayProgress, isDataLoaded);
+                    curLoadedPecent = Mathf.Min(toProgress, isDataLoaded);
                     if (displayProgress < curLoadedPecent)
                     {
                         displayProgress += 20;
@@ -99,6 +99,7 @@ namespace HotFix_Project
                     ctrl.SetLoadingPercentage(displayProgress);
                     yield return new WaitForEndOfFrame();
                 }
+                yield return new WaitForEndOfFrame();
             }
 
             int maxCount = ManagerBase<DownLoadManager>.instance.DownCount;
