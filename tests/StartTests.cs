@@ -30,6 +30,27 @@ public class StartTests
     }
 
     [Fact]
+    public void J1_ATableRowWithAnExtraTrailingTabStillLoads()
+    {
+        Play.Start(Play.NewData(), () => Play.Active("UIMainPanel/Bottom/btn_task"), "isExecuteGuide=false");
+        string[] lines = File.ReadAllText(Path.Combine(UnityEngine.Application.streamingAssetsPath, "CEHUA/Config/Const_Config.txt")).Split('\n');
+        lines[3] += "\t";   // one field more than the header
+        TextConverter.GetOneConfig("Const_Config", string.Join("\n", lines), out var rows, out _);
+        Assert.Equal(ManagerBase<XmlManager>.instance.GetConfigList<Const_Config>().Count, rows.Count);
+    }
+
+    [Fact]
+    public void J1_AMissingBundleStillAnswersItsCallerAndFreesItsSlot()
+    {
+        Play.Start(Play.NewData(), () => Play.Active("UIMainPanel/Bottom/btn_task"), "isExecuteGuide=false");
+        var down = ManagerBase<DownLoadManager>.instance;
+        object[] answer = null;
+        down.AddDown("itemMissing", Enum_abType.Item, objs => answer = objs);
+        Assert.True(Play.Until(() => answer != null && !down.isDownloading(), 2));
+        Assert.Null(answer[0]);
+    }
+
+    [Fact]
     public void TaskProgressCountsOnlyForTheCurrentTasksRequireType()
     {
         Play.Start(Play.NewData(), () => Play.Active("UIMainPanel/Bottom/btn_task"), "isExecuteGuide=false");

@@ -315,7 +315,7 @@ namespace HotFix_Project {
             AssetBundleCreateRequest www = AssetBundle.LoadFromFileAsync(GameData.ABPath+dn);
             yield return www;
 
-            if(www.isDone) {
+            if(www.assetBundle != null) {
                 NowDown++;
                 AssetBundle assetBundle = www.assetBundle;
                 // Sprites and textures are registered before the bundle is saved and before any

@@ -61,7 +61,7 @@ public class TextConverter
             // it are ignored.
             if (perLineContents.Length == 1)
                         break;
-                    for(int j = 0; j < perLineContents.Length; j++)
+                    for(int j = 0; j < perLineContents.Length && j < nameLine.Length; j++)
                     {
                         try
                         {
