@@ -6,7 +6,8 @@
  * or it queues the bundle and starts a Download coroutine when no dependency is pending and fewer
  * than DOWNCOUNT_MAX loads are running. A finished Download stores the bundle, registers its atlas
  * sprites and textures, runs its callbacks, and then either hands its slot to the next queued
- * bundle or, when the queue and in-flight list are both empty, fires EVENT_DOWNLOAD_COMPLETE.
+ * bundle whose dependencies are done or, when the queue and in-flight list are both empty, fires
+ * EVENT_DOWNLOAD_COMPLETE.
  * Clear unloads everything except the bundles UIManager asks to keep, plus their dependencies.
  */
 using System;
@@ -48,8 +49,8 @@ namespace HotFix_Project {
         public List<string> errorList;
 
         /// <summary>
-        /// Slots in use. A slot is released only when a Download ends with an empty queue;
-        /// otherwise the slot passes straight to the next queued bundle and the count stays the
+        /// Slots in use. A slot is released only when a Download ends with no queued bundle ready
+        /// to start; otherwise the slot passes straight to that bundle and the count stays the
         /// same.
         /// </summary>
         private int _nowDownCount;
@@ -337,14 +338,11 @@ namespace HotFix_Project {
             downloadingList.Remove(dn);//结束下载
 
 
-            // Starts only the first key in dictionary enumeration order and gives it this
-            // coroutine's slot. The started bundle is not checked for dependencies that are still
-            // loading.
-            if(downloadList.Count != 0) {
-                foreach(var item in downloadList.Keys) {
-                    StartCoroutine(Download(item,downloadList[item]));//开启下一个下载
-                    break;
-                }
+            // Starts only the first queued bundle, in dictionary enumeration order, that has no
+            // dependency still queued or loading, and gives it this coroutine's slot.
+            string next = downloadList.Keys.FirstOrDefault(item => !manifest.GetAllDependencies(item).Any(d => downloadList.ContainsKey(d) || downloadingList.ContainsKey(d)));
+            if(next != null) {
+                StartCoroutine(Download(next,downloadList[next]));//开启下一个下载
             } else {
                 nowDownCount--;//队列下载数减少
                 // The event fires only when no other load is still in flight. It then logs the
