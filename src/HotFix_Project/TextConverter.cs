@@ -126,6 +126,7 @@ public class TextConverter
                         AssetBundle ab = AssetBundle.LoadFromFile(GameData.ABPath + "assets/hotupdateresources/config/" + fileName.ToLower() + ".ab");
                         TextAsset textAsset = ab.LoadAsset<TextAsset>(fileName);
                         content = textAsset.text;
+                        ab.Unload(true);
                     }
                 }
                 Dictionary<int, IConfig> dict = new Dictionary<int, IConfig>();
