@@ -60,6 +60,7 @@ namespace HotFix_Project
                 if (dict_pool[goName].Count == 1)
                 {
                     GameObject tempGo = GameObject.Instantiate(dict_pool[goName][0]);
+                    tempGo.name = goName;
                     dict_pool[goName].Add(tempGo);
                 }
                 GameObject tempGO = dict_pool[goName][0];
