@@ -61,7 +61,7 @@ public class TextConverter
             // it are ignored.
             if (perLineContents.Length == 1)
                         break;
-                    for(int j = 0; j < perLineContents.Length; j++)
+                    for(int j = 0; j < perLineContents.Length && j < nameLine.Length; j++)
                     {
                         try
                         {
@@ -126,6 +126,7 @@ public class TextConverter
                         AssetBundle ab = AssetBundle.LoadFromFile(GameData.ABPath + "assets/hotupdateresources/config/" + fileName.ToLower() + ".ab");
                         TextAsset textAsset = ab.LoadAsset<TextAsset>(fileName);
                         content = textAsset.text;
+                        ab.Unload(true);
                     }
                 }
                 Dictionary<int, IConfig> dict = new Dictionary<int, IConfig>();
