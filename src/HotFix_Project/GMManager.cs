@@ -135,7 +135,7 @@ namespace HotFix_Project {
                 msg = Encoding.UTF8.GetString(buffer, 0, socketSend.EndReceive(ar));
                 isUpdate = true;
 
-                if (msg.Contains("Exit")) {
+                if (msg.Length == 0 || msg.Contains("Exit")) {
                     Clear();
                     return;
                 }
@@ -306,7 +306,7 @@ namespace HotFix_Project {
             if (type == null || script == null) {
                 return;
             }
-            MethodInfo method = type.GetMethod(fun, BindingFlags.IgnoreCase | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance);
+            MethodInfo method = type.GetMethod(fun, BindingFlags.IgnoreCase | BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly);
             if (method == null) {
                 Debug.Log("没有获取到相应的函数！！");
                 return;
