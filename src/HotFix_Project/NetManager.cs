@@ -75,7 +75,7 @@ namespace HotFix_Project
         public void Receive(netResponse response)
         {
             Debug.Log("收到请求:" + response.id);
-            if (queue_netIng.Peek().id == response.id)
+            if (queue_netIng.Count > 0 && queue_netIng.Peek().id == response.id)
             {
                 queue_netIng.Clear();
                 nowNetApi = null;
@@ -140,6 +140,11 @@ namespace HotFix_Project
                             netTime = 0;
                             nowNetApi = null;
                             Debug.Log("连接3次异常,客户端主动断线");
+                            DisConnect();
+                            if (CtrlManager.instance.GetCtrl(Enum_ui.UIConnectPanel).isShow())
+                            {
+                                UIManager.instance.BackUI();
+                            }
 
                         }
                         else
