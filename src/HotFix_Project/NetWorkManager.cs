@@ -96,26 +96,30 @@ namespace HotFix_Project
             catch (Exception ex)
             {
                 Debug.Log(ex);
+                clientSocket.Close();
             }
 
         }
         private void OnProcessDataCallback(ActionCode actionCode, string data)
         {
-            if (queue_netIng.Peek().actionCode == actionCode)
+            lock (queue_netIng)
             {
-                queue_netIng.Clear();
-                nowNetApi = null;
-                netCount = 0;
-                netTime = 0;
-            }
-            if (CheckQueue(queue_net, actionCode))
-            {
-                List<NetA> tempList = new List<NetA>(queue_net.ToArray());
-                queue_net.Clear();
-                for (int i = 0; i < tempList.Count; i++)
+                if (queue_netIng.Count > 0 && queue_netIng.Peek().actionCode == actionCode)
                 {
-                    if (tempList[i].actionCode != actionCode)
-                        queue_net.Enqueue(tempList[i]);
+                    queue_netIng.Clear();
+                    nowNetApi = null;
+                    netCount = 0;
+                    netTime = 0;
+                }
+                if (CheckQueue(queue_net, actionCode))
+                {
+                    List<NetA> tempList = new List<NetA>(queue_net.ToArray());
+                    queue_net.Clear();
+                    for (int i = 0; i < tempList.Count; i++)
+                    {
+                        if (tempList[i].actionCode != actionCode)
+                            queue_net.Enqueue(tempList[i]);
+                    }
                 }
             }
             EventManager.instance.DoEvent(actionCode, data);
@@ -132,13 +136,16 @@ namespace HotFix_Project
                 GameCommon.ShowTip(new object[] { 0, "socket未正常连接,请检查您的网络" });
                 return;
             }
-            if (CheckQueue(queue_net, netA.actionCode) || CheckQueue(queue_netIng, netA.actionCode))
+            lock (queue_netIng)
             {
-                Debug.Log("已经在net队列里了");
-                return;
-            }
+                if (CheckQueue(queue_net, netA.actionCode) || CheckQueue(queue_netIng, netA.actionCode))
+                {
+                    Debug.Log("已经在net队列里了");
+                    return;
+                }
 
-            queue_net.Enqueue(netA);
+                queue_net.Enqueue(netA);
+            }
         }
         private bool CheckQueue(Queue<NetA> _queen, ActionCode actionCode)
         {
@@ -153,52 +160,59 @@ namespace HotFix_Project
 
         public void Update()
         {
-            if (queue_netIng.Count == 0)
+            lock (queue_netIng)
             {
-                if (queue_net.Count > 0)
+                if (queue_netIng.Count == 0)
                 {
-                    queue_netIng.Enqueue(queue_net.Dequeue());
-                    nowNetApi = queue_netIng.Peek();
+                    if (queue_net.Count > 0)
+                    {
+                        queue_netIng.Enqueue(queue_net.Dequeue());
+                        nowNetApi = queue_netIng.Peek();
 
-                    netCount++;
-                    UIManager.instance.ForwardUI(CtrlManager.instance.GetCtrl(Enum_ui.UIConnectPanel));
+                        netCount++;
+                        UIManager.instance.ForwardUI(CtrlManager.instance.GetCtrl(Enum_ui.UIConnectPanel));
 
-                    //发送请求
-                    byte[] bytes = Message.PackData(nowNetApi.actionCode, nowNetApi.data);
-                    clientSocket.Send(bytes);
+                        //发送请求
+                        byte[] bytes = Message.PackData(nowNetApi.actionCode, nowNetApi.data);
+                        clientSocket.Send(bytes);
+                    }
+                    else
+                    {
+                        netCount = 0;
+                        netTime = 0;
+                        nowNetApi = null;
+                    }
                 }
                 else
                 {
-                    netCount = 0;
-                    netTime = 0;
-                    nowNetApi = null;
-                }
-            }
-            else
-            {
-                if (nowNetApi.actionCode == queue_netIng.Peek().actionCode)
-                {
-                    netTime += Time.deltaTime;
-                    if (netTime > 3)
+                    if (nowNetApi.actionCode == queue_netIng.Peek().actionCode)
                     {
-                        netCount++;
-                        if (netCount > 3)
+                        netTime += Time.deltaTime;
+                        if (netTime > 3)
                         {
-                            queue_net.Clear();
-                            queue_netIng.Clear();
-                            netCount = 0;
-                            netTime = 0;
-                            nowNetApi = null;
-                            Debug.Log("连接3次异常,客户端主动断线");
+                            netCount++;
+                            if (netCount > 3)
+                            {
+                                queue_net.Clear();
+                                queue_netIng.Clear();
+                                netCount = 0;
+                                netTime = 0;
+                                nowNetApi = null;
+                                Debug.Log("连接3次异常,客户端主动断线");
+                                if (CtrlManager.instance.GetCtrl(Enum_ui.UIConnectPanel).isShow())
+                                {
+                                    UIManager.instance.BackUI();
+                                }
 
-                        }
-                        else
-                        {
-                            netTime = 0;
-                            Debug.Log("超时3秒计数+1,并再次请求");
-                            UIManager.instance.ForwardUI(CtrlManager.instance.GetCtrl(Enum_ui.UIConnectPanel));
-                            byte[] bytes = Message.PackData(nowNetApi.actionCode, nowNetApi.data);
-                            clientSocket.Send(bytes);
+                            }
+                            else
+                            {
+                                netTime = 0;
+                                Debug.Log("超时3秒计数+1,并再次请求");
+                                UIManager.instance.ForwardUI(CtrlManager.instance.GetCtrl(Enum_ui.UIConnectPanel));
+                                byte[] bytes = Message.PackData(nowNetApi.actionCode, nowNetApi.data);
+                                clientSocket.Send(bytes);
+                            }
                         }
                     }
                 }
