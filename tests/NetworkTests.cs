@@ -56,10 +56,22 @@ public class NetworkTests
     }
 
     [Fact]
+    public void J19a_ResponseWithNoRequestInFlightIsStillRaisedAsItsEvent()
+    {
+        Play.Start(Play.NewData(), MainShown);
+        object[] reply = null;
+        ManagerBase<EventManager>.instance.AddEvent(Enum_netApi.EVENT_LOGIN_REQ, objs => reply = objs);
+
+        ManagerBase<NetManager>.instance.Receive(new netResponse(Enum_netApi.EVENT_LOGIN_REQ, new object[] { "push" }));
+        Assert.Equal("push", reply?[0]);
+    }
+
+    [Fact]
     public void J19a_UnansweredRequestIsRetriedEveryThreeSecondsAndDroppedAfterTheThirdTry()
     {
         Play.Start(Play.NewData(), MainShown);
         NetManager net = ManagerBase<NetManager>.instance;
+        CtrlBase connect = ManagerBase<CtrlManager>.instance.GetCtrl(Enum_ui.UIConnectPanel);
         int tries = 0;
         Application.LogCallback count = (text, trace, type) => { if (text == "发送请求:" + Enum_netApi.Event_test2) tries++; };
         Application.logMessageReceived += count;
@@ -72,6 +84,7 @@ public class NetworkTests
 
             Play.Do("wait 0.5");
             Assert.Empty(net.queue_netIng);
+            Assert.False(connect.isShow(), "the connect panel stayed open after the request was dropped");
             Play.Do("wait 4");
             Assert.Equal(3, tries);
         }
@@ -103,6 +116,82 @@ public class NetworkTests
             Assert.Empty(net.queue_netIng);
         }
         finally { StandIn.GameServer.Stop(); }
+    }
+
+    [Fact]
+    public void J19b_FramesTheServerPushesWithNoRequestInFlightAreRaised()
+    {
+        int port = FreePort();
+        var server = new TcpListener(IPAddress.Loopback, port);
+        server.Start();
+        try
+        {
+            Host.Start(Play.NewData());
+            PlayerPrefs.SetInt("ServerPort", port);
+            Assert.True(Play.Until(MainShown));
+            ManagerBase<NetworkManager>.instance.Connect();
+            Assert.True(SocketUntil(() => server.Pending()), "no connection to the game server");
+            using Socket peer = server.AcceptSocket();
+            int pushes = 0;
+            ManagerBase<EventManager>.instance.AddEvent(ActionCode.Test, objs => Interlocked.Increment(ref pushes));
+
+            peer.Send(Message.PackData(ActionCode.Test, "news"));
+            Assert.True(SocketUntil(() => pushes == 1), "the pushed frame was not raised");
+            peer.Send(Message.PackData(ActionCode.Test, "more news"));
+            Assert.True(SocketUntil(() => pushes == 2), "receiving stopped after the push");
+        }
+        finally { server.Stop(); }
+    }
+
+    [Fact]
+    public void J20_GmCodeCallsAManagersPublicMethodButNoHiddenOne()
+    {
+        lock (StandIn.GmTool.Received) StandIn.GmTool.Received.Clear();
+        StandIn.GmTool.Start(6060);
+        try
+        {
+            Play.Start(Play.NewData(), MainShown);
+            Assert.True(SocketUntil(() => { lock (StandIn.GmTool.Received) return StandIn.GmTool.Received.Any(m => m.StartsWith("DeviceInfo:")); }), "the game did not connect to the GM tool");
+            PropManager props = ManagerBase<PropManager>.instance;
+
+            StandIn.GmTool.Send("Code:PropManager:AddAllProp:Int@7");
+            Assert.True(SocketUntil(() => props.GetPropCount(Enum_Prop.Coin) == 7), "the public method was not called");
+            StandIn.GmTool.Send("Code:GMManager:AddCoin:Int@500");   // private
+            Play.Do("wait 1");
+            Assert.Equal(7, props.GetPropCount(Enum_Prop.Coin));
+        }
+        finally { StandIn.GmTool.Stop(); }
+    }
+
+    [Fact]
+    public void J20_GmToolClosingWithoutExitIsLetGo()
+    {
+        var tool = new TcpListener(IPAddress.Loopback, 6060);
+        tool.Start();
+        int heard = 0;
+        Application.LogCallback count = (text, trace, type) => { if (text.StartsWith("从客户端接收到的消息:")) Interlocked.Increment(ref heard); };
+        Application.logMessageReceived += count;
+        try
+        {
+            Play.Start(Play.NewData(), MainShown);
+            Socket game = null;
+            var buffer = new byte[1024];
+            Assert.True(SocketUntil(() =>
+            {
+                if (!tool.Pending()) return false;
+                Socket s = tool.AcceptSocket();
+                if (s.Receive(buffer) > 0) { game = s; return true; }   // the game's connection probe closes at once
+                s.Close();
+                return false;
+            }), "the game did not connect to the GM tool");
+            game.Send(System.Text.Encoding.UTF8.GetBytes("Coin:5"));
+            Assert.True(SocketUntil(() => ManagerBase<PropManager>.instance.GetPropCount(Enum_Prop.Coin) == 5));
+
+            game.Close();   // the tool goes away without Exit
+            Thread.Sleep(300);
+            Assert.Equal(1, heard);
+        }
+        finally { Application.logMessageReceived -= count; tool.Stop(); }
     }
 
     [Fact]
