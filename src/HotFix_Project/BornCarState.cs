@@ -64,7 +64,7 @@ namespace HotFix_Project
         {
             if (m_FSM.enum_CCType == Enum_CCType.biaoche && m_Timer >= 3)
             {
-                m_FSM.ChangeState(Enum_StateID.Idle);
+                m_FSM.ChangeState(Enum_StateID.IdleCar);
             }
         }
 
