@@ -188,8 +188,8 @@ namespace HotFix_Project
         }
         public int CalculateAtk(int addAtk = 0)
         {
-            //敌方
-            if (isEnemy == true)
+            //敌方，或非弟子的角色
+            if (isEnemy == true || !(characterController is DiscipleController))
             {
                 return config.atkVal;
             }
@@ -218,8 +218,8 @@ namespace HotFix_Project
         }
         public int CalculateHP(int addHp = 0)
         {
-            //敌方
-            if (isEnemy == true)
+            //敌方，或非弟子的角色
+            if (isEnemy == true || !(characterController is DiscipleController))
             {
                 return config.hp;
             }
