@@ -615,9 +615,9 @@ namespace HotFix_Project
 
                 angle = angle + UnityEngine.Random.Range(-30, 30);
 
-                x = _centerX + _radius * Mathf.Cos(angle * 3.14f / 180);
+                x = _centerX + _radius * Mathf.Sin(angle * 3.14f / 180);
 
-                y = _round + _radius * Mathf.Sin(angle * 3.14f / 180);
+                y = _round + _radius * Mathf.Cos(angle * 3.14f / 180);
                 tempV3 = new Vector3(x, y, 0);
 
                 //检查该点：如果有障碍，或过渡点，则无需前进
