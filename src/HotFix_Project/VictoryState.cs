@@ -15,6 +15,8 @@ namespace HotFix_Project
         /// </summary>
         private bool isBack;
 
+        private Tween cheerTween;
+
         public VictoryState(FSMSystem fsm) : base(fsm)
         {
         }
@@ -29,7 +31,7 @@ namespace HotFix_Project
                 float naniamtion1Time = m_FSM.characterController.skeletonAnimation.skeletonDataAsset
                     .GetAnimationStateData().SkeletonData.FindAnimation(Enum_anim.Cheer.ToString()).Duration;
                 float timer = 0;
-                DOTween.To(()=> timer, x=> timer = x, 1, naniamtion1Time * 2).OnStepComplete(() =>
+                cheerTween = DOTween.To(()=> timer, x=> timer = x, 1, naniamtion1Time * 2).OnStepComplete(() =>
                 {
                     if (GameData.isFire)
                     {
@@ -73,6 +75,7 @@ namespace HotFix_Project
                             m_FSM.PlayAnim(Enum_anim.Run, true);
                             m_FSM.characterController.aiLerp.canMove = true;
                             m_FSM.characterController.PlayerNavigate(m_FSM.characterController.pos);
+                            isBack = true;
                         }
                     }
                 });
@@ -108,6 +111,10 @@ namespace HotFix_Project
         public override void OnExit()
         {
             isBack = false;
+            if (cheerTween != null)
+            {
+                cheerTween.Kill();
+            }
         }
     }
 }
