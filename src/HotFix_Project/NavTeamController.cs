@@ -115,11 +115,11 @@ namespace HotFix_Project
                         break;
                     case 3:
                         direction = 0;
-                        OnLeftAndRight(1);
+                        OnLeftAndRight(0);
                         break;
                     case 4:
                         direction = 0;
-                        OnLeftAndRight(0);
+                        OnLeftAndRight(1);
                         break;
                     default:
                         break;
