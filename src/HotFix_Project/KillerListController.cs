@@ -187,13 +187,13 @@ namespace HotFix_Project
                 //基础属性
                 var rank = ManagerBase<XmlManager>.instance.GetConfigData<RankList_Config>(id);
                 // Power is atk × hp × buildingsZhanLiSum × ratio × noWorkLiLiang, computed in
-                // double, cast to int and made positive; atk 10, hp 100, sum 5, ratio 1.3 and
-                // multiplier 2 give 13000.
+                // double, made positive and capped at int.MaxValue before the cast to int; atk 10,
+                // hp 100, sum 5, ratio 1.3 and multiplier 2 give 13000.
                 int killerAtk = rank.atk;
                 int killerHp = rank.hp;
                 //武力中心值
                 double center = (double)killerAtk * killerHp * buildingsZhanLi * ratio * noWorkLiLiang;
-                ha.killerZhanLi = Math.Abs((int)center);
+                ha.killerZhanLi = (int)Math.Min(Math.Abs(center), int.MaxValue);
             }
         }
 
