@@ -474,7 +474,7 @@ namespace HotFix_Project
 
             if (obj == 1)
             {
-                if (this.transform.rotation.y != 180)
+                if (this.transform.localEulerAngles.y != 180)
                     this.transform.DOLocalRotate(new Vector3(0, 180), 0);
             }
             else
@@ -488,7 +488,7 @@ namespace HotFix_Project
             base.OnUpAndDown(obj);
             if (obj == 1)
             {
-                if (this.transform.rotation.y != 180)
+                if (this.transform.localEulerAngles.y != 180)
                     this.transform.DOLocalRotate(new Vector3(0, 180), 0);
             }
             else
