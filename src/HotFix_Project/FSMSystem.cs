@@ -188,8 +188,8 @@ namespace HotFix_Project
         }
         public int CalculateAtk(int addAtk = 0)
         {
-            //敌方
-            if (isEnemy == true)
+            //敌方，或非弟子的角色
+            if (isEnemy == true || !(characterController is DiscipleController))
             {
                 return config.atkVal;
             }
@@ -218,8 +218,8 @@ namespace HotFix_Project
         }
         public int CalculateHP(int addHp = 0)
         {
-            //敌方
-            if (isEnemy == true)
+            //敌方，或非弟子的角色
+            if (isEnemy == true || !(characterController is DiscipleController))
             {
                 return config.hp;
             }
@@ -615,9 +615,9 @@ namespace HotFix_Project
 
                 angle = angle + UnityEngine.Random.Range(-30, 30);
 
-                x = _centerX + _radius * Mathf.Cos(angle * 3.14f / 180);
+                x = _centerX + _radius * Mathf.Sin(angle * 3.14f / 180);
 
-                y = _round + _radius * Mathf.Sin(angle * 3.14f / 180);
+                y = _round + _radius * Mathf.Cos(angle * 3.14f / 180);
                 tempV3 = new Vector3(x, y, 0);
 
                 //检查该点：如果有障碍，或过渡点，则无需前进
