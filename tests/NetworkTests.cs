@@ -55,6 +55,39 @@ public class NetworkTests
         Assert.Empty(ManagerBase<NetManager>.instance.queue_netIng);
     }
 
+    static void StaticListener(object[] objs) { }
+
+    [Fact]
+    public void J19a_ReplyReachesAListenerOnceBesideAStaticOne()
+    {
+        Play.Start(Play.NewData(), MainShown);
+        EventManager events = ManagerBase<EventManager>.instance;
+        int calls = 0;
+        events.AddEvent(Enum_netApi.EVENT_LOGIN_REQ, StaticListener);   // no Target: dropped, not called
+        events.AddEvent(Enum_netApi.EVENT_LOGIN_REQ, objs => calls++);
+
+        ManagerBase<NetManager>.instance.Send(new netReq(Enum_netApi.EVENT_LOGIN_REQ, new object[] { "hero" }));
+        Assert.True(Play.Until(() => calls > 0, 2), "no reply was raised");
+        Play.Do("wait 1");
+        Assert.Equal(1, calls);
+    }
+
+    [Fact]
+    public void J19a_ListenerThatRemovesALaterOneRunsOnce()
+    {
+        Play.Start(Play.NewData(), MainShown);
+        EventManager events = ManagerBase<EventManager>.instance;
+        int calls = 0;
+        Action<object[]> later = objs => { };
+        events.AddEvent(Enum_netApi.EVENT_LOGIN_REQ, objs => { calls++; events.RemoveEvent(Enum_netApi.EVENT_LOGIN_REQ, later); });
+        events.AddEvent(Enum_netApi.EVENT_LOGIN_REQ, later);
+
+        ManagerBase<NetManager>.instance.Send(new netReq(Enum_netApi.EVENT_LOGIN_REQ, new object[] { "hero" }));
+        Assert.True(Play.Until(() => calls > 0, 2), "no reply was raised");
+        Play.Do("wait 1");
+        Assert.Equal(1, calls);
+    }
+
     [Fact]
     public void J19a_UnansweredRequestIsRetriedEveryThreeSecondsAndDroppedAfterTheThirdTry()
     {

@@ -136,12 +136,13 @@ namespace HotFix_Project
                 {
                     // A handler whose Target is null, which in .NET is true for static methods, is
                     // removed rather than called.
-                    if (eventPool[id][i].Target != null)
+                    Action<object[]> eh = eventPool[id][i];
+                    if (eh.Target != null)
                     {
                         //如果委托的方法还未失效
                         try
                         {
-                            eventPool[id][i](objs);
+                            eh(objs);
                         }
                         catch (Exception e)
                         {
@@ -160,15 +161,18 @@ namespace HotFix_Project
                         }
 
                         //防止高频率添加移除方法
+                        // The index steps back only when the listener just called no longer sits at i.
                         if (count != eventPool[id].Count)
                         {
                             count = eventPool[id].Count;
-                            i--;
+                            if (i >= count || eventPool[id][i] != eh)
+                                i--;
                         }
                     }
                     else
                     {
                         eventPool[id].RemoveAt(i);
+                        count--;
                         i--;
                     }
 
