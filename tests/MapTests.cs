@@ -54,6 +54,41 @@ public class MapTests
     }
 
     [Fact]
+    public void J7_DragFromTheBottomButtonsOntoTheMapPansFromThePress()
+    {
+        StartOnMap();
+        Camera cam = GameCamera._camera;
+        Play.Do("mouse 360 900 down", "mouse 260 800", "mouse 260 800 up", "wait 1");
+        Vector3 before = cam.transform.position;
+        Play.Do("mouse 20 20 down", "mouse 120 120", "mouse 120 120 up", "wait 1");   // pressed on UI, dragged up-right
+        Assert.True(cam.transform.position.x < before.x && cam.transform.position.y < before.y);
+    }
+
+    [Fact]
+    public void J7_CameraPansToTheMapsSideEdge()
+    {
+        StartOnMap();
+        Camera cam = GameCamera._camera;
+        for (int i = 0; i < 4; i++) Play.Do("mouse 700 640 down", "mouse 100 640", "mouse 100 640 up", "wait 1");
+        Assert.True(cam.transform.position.x > 13, "x " + cam.transform.position.x);   // its view reaches 2.8 further; the 40-wide map ends at x 20
+        for (int i = 0; i < 4; i++) Play.Do("mouse 100 640 down", "mouse 700 640", "mouse 700 640 up", "wait 1");   // back, for the next start
+    }
+
+    [Fact]
+    public void J7_CameraFollowingADestroyedObjectPansAgain()
+    {
+        StartOnMap();
+        Camera cam = GameCamera._camera;
+        var followed = new GameObject("followed");
+        GameCamera.LookAt(followed.transform);
+        Object.Destroy(followed);
+        Play.Do("wait 1");
+        Vector3 before = cam.transform.position;
+        Play.Do("mouse 360 900 down", "mouse 260 800", "mouse 260 800 up", "wait 1");
+        Assert.True(cam.transform.position.x > before.x && cam.transform.position.y > before.y);
+    }
+
+    [Fact]
     public void J7_ABuildingOutsideTheFogCannotBeTapped()
     {
         StartOnMap();

@@ -162,14 +162,14 @@ public class GameCamera : MonoBehaviour
     {
 
         // A press over UI returns from Update entirely, so that frame also skips following, easing
-        // and clamping.
+        // and clamping. Its start point is still taken, so a drag that leaves the UI pans from it.
         if (Input.GetMouseButtonDown(0))
         {
+            startPostion = _camera.ScreenToWorldPoint(Input.mousePosition);
             if (IsPointerOverUIObject())
             {
                 return;
             }
-            startPostion = _camera.ScreenToWorldPoint(Input.mousePosition);
         }
 
         if (Input.GetMouseButton(0))
@@ -184,11 +184,12 @@ public class GameCamera : MonoBehaviour
             endPostion = -(_camera.ScreenToWorldPoint(Input.mousePosition) - startPostion) + transform.position;
         }
 
+        // A followed transform that was destroyed ends follow mode.
+        if (isLookTF && target == null)
+            ClearLookAt();
+
         if (isLookTF)
         {
-            if (target == null)
-                return;
-
             // The followed point sits 2 units below the target.
             endPostion = new Vector3(target.position.x, target.position.y-2);
             // Each frame covers a share of the remaining distance equal to deltaTime * speed,
@@ -224,9 +225,9 @@ public class GameCamera : MonoBehaviour
         if (map != null)
         {
             // The map edges are its centre plus or minus half its size. The view half-height is
-            // orthographicSize, kept 1 unit inside the edges. For the half-width, the map's aspect
-            // ratio is used. For example, with a 40 by 20 map at the origin and size 8, Y stays
-            // within ±1 and X within ±2.
+            // orthographicSize, kept 1 unit inside the edges. The half-width is that times the
+            // screen's aspect ratio. For example, with a 40 by 20 map at the origin, size 8 and a
+            // 720 by 1280 screen, Y stays within ±1 and X within ±14.9375.
             var maxSizeY = bounds.size.y / 2 + mapPos.y;
             var minSizeY = -bounds.size.y / 2 + mapPos.y;
             var maxSizeX = bounds.size.x / 2 + mapPos.x;
@@ -235,8 +236,7 @@ public class GameCamera : MonoBehaviour
             ClampMaxY = maxSizeY - (_camera.orthographicSize + 1);
             ClampMinY = minSizeY + (_camera.orthographicSize + 1);
 
-            var boundsSize = bounds.size;
-            var ratio = boundsSize.x / boundsSize.y;
+            var ratio = (float)Screen.width / Screen.height;
 
             ClampMaxX = maxSizeX - (_camera.orthographicSize + 1) * ratio;
             ClampMinX = minSizeX + (_camera.orthographicSize + 1) * ratio;
