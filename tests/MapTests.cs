@@ -89,6 +89,16 @@ public class MapTests
     }
 
     [Fact]
+    public void J7_KeyWReachesKeyboardListenersOncePerFrame()
+    {
+        StartOnMap();
+        var heard = new System.Collections.Generic.List<Enum_KeyboardStatus>();
+        GameInput.OnKeyboardEvent += (key, status) => { if (key == KeyCode.W) heard.Add(status); };
+        Play.Do("keydown W", "keyup W");
+        Assert.Equal(new[] { Enum_KeyboardStatus.Down, Enum_KeyboardStatus.Up }, heard);
+    }
+
+    [Fact]
     public void J7_ABuildingOutsideTheFogCannotBeTapped()
     {
         StartOnMap();

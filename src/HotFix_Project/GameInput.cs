@@ -91,6 +91,8 @@ namespace HotFix_Project
             Vector3 pos = Input.mousePosition;
 
             RaycastHit[] hits = Physics.RaycastAll(GameCamera._camera.ScreenPointToRay(pos));
+            // RaycastAll gives its hits in no set order; the nearest is the touched one.
+            Array.Sort(hits, (a, b) => a.distance.CompareTo(b.distance));
 
             if (hits.Length == 0)
             {
@@ -134,7 +136,6 @@ namespace HotFix_Project
             HandleKey(KeyCode.S);
             HandleKey(KeyCode.Space);
             HandleKey(KeyCode.Q);
-            HandleKey(KeyCode.W);
             HandleKey(KeyCode.E);
             HandleKey(KeyCode.R);
             HandleKey(KeyCode.X);
@@ -212,6 +213,8 @@ namespace HotFix_Project
                 Vector3 pos = Input.mousePosition;
 
                 RaycastHit[] hits = Physics.RaycastAll(GameCamera._camera.ScreenPointToRay(pos));
+                // RaycastAll gives its hits in no set order; the nearest is the touched one.
+                Array.Sort(hits, (a, b) => a.distance.CompareTo(b.distance));
 
                 if (hits.Length == 0)
                 {
