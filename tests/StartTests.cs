@@ -30,6 +30,25 @@ public class StartTests
     }
 
     [Fact]
+    public void J1_StartTimeIsSavedAsUnixTimeOutsideUtc()
+    {
+        string zone = Environment.GetEnvironmentVariable("TZ");
+        Environment.SetEnvironmentVariable("TZ", "Asia/Shanghai");
+        TimeZoneInfo.ClearCachedData();
+        try
+        {
+            Play.Start(Play.NewData(), () => UnityEngine.PlayerPrefs.HasKey("gamestart"));
+            long saved = long.Parse(UnityEngine.PlayerPrefs.GetString("gamestart"));
+            Assert.InRange(DateTimeOffset.UtcNow.ToUnixTimeSeconds() - saved, -1, 60);   // rounded to the nearest second
+        }
+        finally
+        {
+            Environment.SetEnvironmentVariable("TZ", zone);
+            TimeZoneInfo.ClearCachedData();
+        }
+    }
+
+    [Fact]
     public void TaskProgressCountsOnlyForTheCurrentTasksRequireType()
     {
         Play.Start(Play.NewData(), () => Play.Active("UIMainPanel/Bottom/btn_task"), "isExecuteGuide=false");

@@ -6,7 +6,7 @@ namespace HotFix_Project
     {
         public static long CurrentTimeStamp(bool isMinseconds = false)
         {
-            return Convert.ToInt64((DateTime.Now - new DateTime(1970, 1, 1, 0, 0, 0, 0)).TotalSeconds);
+            return Convert.ToInt64((DateTime.UtcNow - new DateTime(1970, 1, 1, 0, 0, 0, 0)).TotalSeconds);
         }
 
         /// <summary>
