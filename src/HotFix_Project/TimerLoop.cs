@@ -39,6 +39,7 @@ namespace HotFix_Project
             if (OnStart != null)
             {
                 OnStart();
+                OnStart = null;
             }
 
             if (OnProgress != null)
