@@ -190,12 +190,13 @@ public static class GameExtra//扩展方法的类，必须是静态的
     public static void Shuffle<T>(this List<T> list)
     {
         int count = list.Count;
-        int last = 1;
+        int last = 0;
         for (int i = 0; i < count - 1; ++i)
         {
-            // last is always i + 1 and Random.Range excludes its upper bound, so each element
-            // swaps with a strictly later one, never with itself. For a list of 3, i = 0 picks 1
-            // or 2, then i = 1 must pick 2. Lists of 0 or 1 items are left as they are.
+            // last is always i and Random.Range excludes its upper bound, so each element swaps
+            // with itself or a later one, and every order is equally likely. For a list of 3,
+            // i = 0 picks 0, 1 or 2, then i = 1 picks 1 or 2. Lists of 0 or 1 items are left as
+            // they are.
             int index = UnityEngine.Random.Range(last, count);
             T temp = list[i];
             list[i] = list[index];
