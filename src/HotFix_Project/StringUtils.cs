@@ -35,7 +35,7 @@ namespace HotFix_Project
                 Debug.LogException(new Exception("旋转值为空"));
                 return Quaternion.identity;
             }
-            return new Quaternion(float.Parse(ss[0]), float.Parse(ss[1]), 0, 0);
+            return Quaternion.Euler(float.Parse(ss[0]), float.Parse(ss[1]), 0);
         }
 
 
