@@ -86,7 +86,7 @@ namespace HotFix_Project
 			if (transform != null)
 			{
 				var h = _spriteRenderer.bounds.size.y * 0.5f;
-				transform.position = new Vector3(transform.position.x, transform.position.y, y - h * m_tan30);
+				transform.position = new Vector3(transform.position.x, transform.position.y, (y - h) * m_tan30);
 			}
 		}
 
