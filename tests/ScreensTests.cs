@@ -150,6 +150,25 @@ public class ScreensTests
     }
 
     [Fact]
+    public void J12_AGmTaskJumpWhileTheListIsShownListsEachTaskOnce()
+    {
+        lock (StandIn.GmTool.Received) StandIn.GmTool.Received.Clear();
+        StandIn.GmTool.Start(6060);
+        try
+        {
+            StartMain();
+            Play.Do("click UIMainPanel/Bottom/btn_task", "wait 1");
+            bool Connected() { lock (StandIn.GmTool.Received) return StandIn.GmTool.Received.Any(m => m.StartsWith("DeviceInfo:")); }
+            var clock = System.Diagnostics.Stopwatch.StartNew();
+            while (!Connected() && clock.Elapsed.TotalSeconds < 5) { StandIn.Player.Frame(); System.Threading.Thread.Sleep(5); }
+            Play.Do("gm GotoTask:3", "wait 1");
+            Transform content = StandIn.Commands.Find("UITaskPanel/Top/scrollView_task/Viewport/Content").transform;
+            Assert.Equal(new[] { "task0", "task1", "task2" }, content.Cast<Transform>().Select(t => t.name));
+        }
+        finally { StandIn.GmTool.Stop(); }
+    }
+
+    [Fact]
     public void J12_HeroRewardTaskUnlocksAndSpawnsTheHero()
     {
         StartMain();

@@ -81,6 +81,11 @@ namespace HotFix_Project
             }
             this.taskData = ManagerBase<RoleManager>.instance.role.taskData;
             this.listShowTask = taskData.GetNeedShowTask();
+            for (int i = 0; i < itemList.Count; i++)
+            {
+                GameObject.Destroy(itemList[i]);//移除已显示的任务
+            }
+            itemList.Clear();
             int num = this.listShowTask.Count;
             if (num > 0)
             {
