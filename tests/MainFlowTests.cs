@@ -228,4 +228,18 @@ public class MainFlowTests
         ManagerBase<UIManager>.instance.OpenUI(ManagerBase<CtrlManager>.instance.GetCtrl(Enum_ui.UIToolTipPanel));
         Assert.True(Play.Until(() => Play.Active("UIToolTipPanel"), 3));
     }
+
+    [Fact]
+    public void J18_AConfirmBoxShownAgainCallsBackOnceForOneConfirm()
+    {
+        StartToMain(Play.NewData());
+        int answers = 0;
+        for (int i = 0; i < 2; i++)
+        {
+            GameCommon.ShowTip(new object[] { 1, "sure?" }, a => answers++);
+            Assert.True(Play.Until(() => Play.Active("UITipPanel/1/btn_confirm"), 3));
+            Play.Do("click UITipPanel/1/btn_confirm");
+        }
+        Assert.Equal(2, answers);
+    }
 }

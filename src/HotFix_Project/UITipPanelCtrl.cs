@@ -74,6 +74,7 @@ namespace HotFix_Project
                     img_bg = trsTip.Find("img_bg").GetComponent<Image>();
                     //设置按钮事件
                     Button btn = trsTip.Find("btn_close").GetComponent<Button>();
+                    btn.onClick.RemoveAllListeners();
                     btn.onClick.AddListener(() =>
                     {
                         ManagerBase<UIManager>.instance.CloseUI(this);
@@ -86,11 +87,13 @@ namespace HotFix_Project
                     Text text = trsTip.Find("text_tip").GetComponent<Text>();
                     text.text = this.strTip;
                     Button btn_cancel = trsTip.Find("btn_cancel").GetComponent<Button>();//取消
+                    btn_cancel.onClick.RemoveAllListeners();
                     btn_cancel.onClick.AddListener(() =>
                     {
                         ManagerBase<UIManager>.instance.CloseUI(this);
                     });
                     Button btn_confirm = trsTip.Find("btn_confirm").GetComponent<Button>();//确定
+                    btn_confirm.onClick.RemoveAllListeners();
                     btn_confirm.onClick.AddListener(() =>
                     {
                         if (this.m_callBack != null)
@@ -100,6 +103,7 @@ namespace HotFix_Project
                         ManagerBase<UIManager>.instance.CloseUI(this);
                     });
                     Button btn_close = trsTip.Find("btn_close").GetComponent<Button>();//关闭
+                    btn_close.onClick.RemoveAllListeners();
                     btn_close.onClick.AddListener(() =>
                     {
                         ManagerBase<UIManager>.instance.CloseUI(this);
