@@ -213,6 +213,25 @@ public class MapTests
     }
 
     [Fact]
+    public void J9_ALegendPostPickedAfterAnUnaffordablePostUpgradesWhenItsPriceIsAtHand()
+    {
+        StartOnMap();
+        ManagerBase<StrongholdManager>.instance.UnlockStronghold(1001);
+        var props = ManagerBase<PropManager>.instance;
+        props.Add(1004, 1); props.Add(1003, 5); props.Add(Enum_Prop.Coin, 3400 + 500 + 150 + 200);
+        Play.Do("wait 1", "tap GameRoot/1001", "wait 1");
+        ClickPost(4);
+        for (int i = 0; i < 4; i++) Play.Do("click " + Operate + "btn_zhaoMu", "wait 1");
+        Play.Do("click " + Operate + "btn_Legend", "wait 1", "click UIDrawingPanel/trs_full/Center/Scroll_drawing/Viewport/trs_grid/1301/btnChoose", "wait 2");
+        ClickPost(2);   // 镖车 to level 1; level 2 costs 400, more than is left
+        Play.Do("click " + Operate + "btn_zhaoMu", "wait 1");
+        int coin = Coin;
+        Play.Do("click " + Operate + "trs_legends/1000/btn_diZi", "click " + Operate + "btn_zhaoMu");   // 账房 costs 200
+        Assert.Equal(coin - 200, Coin);
+        Assert.Equal("1/2", Text(Operate + "text_describeGrade"));
+    }
+
+    [Fact]
     public void J9_TheStrongLegendPanelOfTheOperateScreenShowsALegendsDetailAndBuysItWithCoin()
     {
         string data = StartOnMap();

@@ -472,6 +472,7 @@ namespace HotFix_Project
                 panel.text_zhaomu.text = "升级";
                 Post_LegendBuilding_Config config = ManagerBase<XmlManager>.instance.GetConfigData<Post_LegendBuilding_Config>(nowSelectLegendBtn.config.ID + 1);
                 panel.text_zhaomuCoin.text = GameCommon.IntToString(config.price);
+                canZhaomu = config.price > ManagerBase<PropManager>.instance.GetPropCount(Enum_Prop.Coin);
                 panel.text_describeCoin.text = Maketext_describeCoin(nowSelectLegendBtn.config.efficiency, config.efficiency - nowSelectLegendBtn.config.efficiency);
                 panel.text_describeZhanLi.text = Maketext_describeZhanLi(nowSelectLegendBtn.config.zhanli, config.zhanli - nowSelectLegendBtn.config.zhanli);
             }
