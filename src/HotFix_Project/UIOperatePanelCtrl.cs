@@ -374,6 +374,12 @@ namespace HotFix_Project
                         GameObject btnObj = UnityEngine.Object.Instantiate(panel.trs_legends.GetChild(0).gameObject);
                         GameExtra.Identity(btnObj.transform, panel.trs_legends);
                         btnObj.SetActive(false);
+                        LegendBtnClass newBtnClass = new LegendBtnClass(null, btnObj.transform);
+                        listLegendBtns.Add(newBtnClass);
+                        newBtnClass.btn_diZi.onClick.AddListener(delegate ()
+                        {
+                            OnClickLegendBtn(newBtnClass);
+                        });
                     }
                     LegendBtnClass legendBtnClass = null;
                     for (int i = 0; i < listLegendBtns.Count; i++)
