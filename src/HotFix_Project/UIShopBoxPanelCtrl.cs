@@ -111,6 +111,10 @@ namespace HotFix_Project
                 if (_config == null)
                 {
                     go.transform.localPosition = new Vector3(0, offsetY, 0);
+                    if (config.type == (int)Enum_GoodType.box)
+                    {
+                        countY++;
+                    }
                 }
                 else
                 {
