@@ -138,6 +138,7 @@ namespace HotFix_Project
                         {
                             offsetY -= 230;
                             go.transform.localPosition = new Vector3(0, offsetY, 0);
+                            countY = 0;
                         }
                         else if (config.type == (int)Enum_GoodType.box)
                         {
