@@ -167,6 +167,17 @@ public class BattleGuideTests
         Assert.Equal("侠客入驻", Text(Operate + "text_describeType"));
     }
 
+    [Fact]
+    public void J16_AChainedBattlePanelOpenedWithoutAStrongholdClosesAgain()
+    {
+        StartOnMap();
+        CtrlBase chain = ManagerBase<CtrlManager>.instance.GetCtrl(Enum_ui.UIContinuousBattlePanel);
+        ManagerBase<UIManager>.instance.OpenUI(chain, new object[] { 0 });
+        Assert.True(Play.Until(() => chain.isShow(), 3));
+        ManagerBase<UIManager>.instance.CloseUI(chain);
+        Assert.True(Play.Until(() => !chain.isShow(), 3));
+    }
+
     static void UiInputClick(GameObject go) { StandIn.UiInput.Click(go); StandIn.Player.Frame(); }
 
     /// <summary>A new player entering Flow_main with the tutorial on; plays its first chain as the player:

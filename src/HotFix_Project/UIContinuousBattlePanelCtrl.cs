@@ -316,7 +316,7 @@ namespace HotFix_Project
             }
             panel.closeBtn.onClick.RemoveAllListeners();
             panel.closeBtn_2.onClick.RemoveAllListeners();
-            timer.Dispose();
+            timer?.Dispose();
 
             ManagerBase<GameManager>.instance.SetActiveItemStrongholds(true);
             ManagerBase<EventManager>.instance.RemoveEvent("UIContinuousBattlePanelCtrlAddItem");
