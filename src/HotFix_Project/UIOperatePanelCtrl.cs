@@ -374,6 +374,12 @@ namespace HotFix_Project
                         GameObject btnObj = UnityEngine.Object.Instantiate(panel.trs_legends.GetChild(0).gameObject);
                         GameExtra.Identity(btnObj.transform, panel.trs_legends);
                         btnObj.SetActive(false);
+                        LegendBtnClass newBtnClass = new LegendBtnClass(null, btnObj.transform);
+                        listLegendBtns.Add(newBtnClass);
+                        newBtnClass.btn_diZi.onClick.AddListener(delegate ()
+                        {
+                            OnClickLegendBtn(newBtnClass);
+                        });
                     }
                     LegendBtnClass legendBtnClass = null;
                     for (int i = 0; i < listLegendBtns.Count; i++)
@@ -472,6 +478,7 @@ namespace HotFix_Project
                 panel.text_zhaomu.text = "升级";
                 Post_LegendBuilding_Config config = ManagerBase<XmlManager>.instance.GetConfigData<Post_LegendBuilding_Config>(nowSelectLegendBtn.config.ID + 1);
                 panel.text_zhaomuCoin.text = GameCommon.IntToString(config.price);
+                canZhaomu = config.price > ManagerBase<PropManager>.instance.GetPropCount(Enum_Prop.Coin);
                 panel.text_describeCoin.text = Maketext_describeCoin(nowSelectLegendBtn.config.efficiency, config.efficiency - nowSelectLegendBtn.config.efficiency);
                 panel.text_describeZhanLi.text = Maketext_describeZhanLi(nowSelectLegendBtn.config.zhanli, config.zhanli - nowSelectLegendBtn.config.zhanli);
             }
