@@ -141,6 +141,22 @@ public class MainFlowTests
     }
 
     [Fact]
+    public void J5_MainScreenWithEveryTaskClaimedStillShowsItsTimedAds()
+    {
+        string data = Play.NewData();
+        StartToMain(data);
+        foreach (TaskDataItem item in ManagerBase<RoleManager>.instance.role.taskData.dictTaskID_Task.Values)
+            item.isReach = item.isReceivedNormal = true;
+        ManagerBase<RoleManager>.instance.role.guideData.DoneGuideID.Add(ManagerBase<XmlManager>.instance.GetConfigData<Guide_Config>(1).endId);   // kept at login
+        ManagerBase<RoleManager>.instance.Save();
+
+        StartToMain(data);
+        Assert.Null(ManagerBase<TaskManager>.instance.GetCurrentTask());
+        int first = ManagerBase<XmlManager>.instance.GetConfigData<Adbutton_Config>(1).showTime;
+        Assert.True(Play.Until(() => Play.Active("UIMainPanel/RightTop/trs_adParent/btn_ad_1"), first + 1));
+    }
+
+    [Fact]
     public void J6_OfflineRewardPaysTheCappedTimeWhenTheGuideIsDone()
     {
         string data = Play.NewData();

@@ -265,6 +265,10 @@ namespace HotFix_Project
                 crtTask.OnTaskDataChanged -= RefreshTask;
             }
             crtTask = task;
+            if (crtTask == null)
+            {
+                return;
+            }
             crtTask.OnTaskDataChanged += RefreshTask;
             RefreshTask(crtTask);
         }
