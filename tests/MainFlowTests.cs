@@ -244,4 +244,16 @@ public class MainFlowTests
         ManagerBase<UIManager>.instance.OpenUI(ManagerBase<CtrlManager>.instance.GetCtrl(Enum_ui.UIToolTipPanel));
         Assert.True(Play.Until(() => Play.Active("UIToolTipPanel"), 3));
     }
+
+    [Fact]
+    public void J18_CommonTipRisesFromTheGivenWorldPosition()
+    {
+        StartToMain(Play.NewData());
+        Vector3 at = new Vector3(3, 2, 0);
+        ManagerBase<UIManager>.instance.OpenUI(ManagerBase<CtrlManager>.instance.GetCtrl(Enum_ui.UICommonTipPanel), new object[] { at });
+        Assert.True(Play.Until(() => Play.Active("UICommonTipPanel/text_coin"), 3));
+        Vector3 shown = StandIn.Commands.Find("UICommonTipPanel/text_coin").transform.position;
+        Assert.Equal(at.x, shown.x, 3);
+        Assert.InRange(shown.y, at.y, at.y + 0.5f);
+    }
 }

@@ -65,7 +65,7 @@ namespace HotFix_Project{
     public override void InitLogic () {
         Vector3 startPos = (mObjs[0] is Vector3) ? (Vector3) mObjs[0] : new Vector3 ();
         Debuger.Log (this, Color.cyan, startPos);
-        panel.text_coin.transform.position = GameCamera._cameraUI.WorldToViewportPoint (startPos);
+        panel.text_coin.transform.position = startPos;
         var tempDoMove = panel.text_coin.transform.DOMoveY (panel.text_coin.transform.position.y + 0.5f, 2);
         tempDoMove.onKill = () => {
             panel.text_coin.gameObject.SetActive (false);
