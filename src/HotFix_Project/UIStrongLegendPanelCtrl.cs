@@ -114,7 +114,6 @@ namespace HotFix_Project
 
         public override void SetBtnClick()
         {
-            panel.btn_close.onClick.AddListener(() => { ManagerBase<UIManager>.instance.CloseUI(this); });
         }
 
         public override void SetInfo(object[] objs = null, Action<object[]> callBack = null)
