@@ -224,7 +224,7 @@ namespace HotFix_Project
 
         private void PauseAnimImgTab()
         {
-            tweener?.Pause();
+            tweener?.Kill();
             img_tab.transform.localPosition = img_tabDefaultPos;
         }
 

@@ -20,6 +20,8 @@ namespace HotFix_Project
         private int powerCircleValue;
         private int EndPowerCircleValue;
         private int powerAddNum = 0;
+        private Action<int> coinChanged, goldChanged;
+        private RoleOperateData.ZhanLiChanded zhanLiChanged;
 
         public void Awake()
         {
@@ -50,18 +52,29 @@ namespace HotFix_Project
             text_sumZhanLi.text = GameCommon.IntToString(role.roleOperateData.roleZhanLi);
             Debug.Log("role.roleOperateData.roleZhanLi: " + role.roleOperateData.roleZhanLi);
 
-            PropManager.instance.AddCountChangedEvent(Enum_Prop.Coin, (coin) => {
+            PropManager.instance.AddCountChangedEvent(Enum_Prop.Coin, coinChanged = (coin) => {
                 text_sumCoin.text = GameCommon.IntToString(coin);
             });
-            PropManager.instance.AddCountChangedEvent(Enum_Prop.Gold, (gold) => {
+            PropManager.instance.AddCountChangedEvent(Enum_Prop.Gold, goldChanged = (gold) => {
                 text_sumGold.text = GameCommon.IntToString(gold);
             });
 
 
-            role.roleOperateData.OnZhanLiChanged += (zhanli)=> {
+            role.roleOperateData.OnZhanLiChanged += zhanLiChanged = (zhanli)=> {
                 text_sumZhanLi.text = GameCommon.IntToString(zhanli);
                 GameCommon.ShowTip(new object[] { 0, "战力提升！" });
             };
+        }
+
+        public void OnDestroy()
+        {
+            EventManager.instance.RemoveEvent(Enum_eventID.EVENT_UPDATEPOWERVALUE, UpdatePowerCircleValue);
+            if (role != null)
+            {
+                PropManager.instance.RemoveCountChangedEvent(Enum_Prop.Coin, coinChanged);
+                PropManager.instance.RemoveCountChangedEvent(Enum_Prop.Gold, goldChanged);
+                role.roleOperateData.OnZhanLiChanged -= zhanLiChanged;
+            }
         }
 
         void UpdatePowerCircleValue(object[] obj)
