@@ -137,7 +137,7 @@ namespace HotFix_Project{
         }
 
         private void OnClickBtnAdd() {
-            listID.Add(listID.Count + 1);
+            listID.Add(listID.Count > 0 ? listID[listID.Count - 1] + 1 : 1);
             toolA.itemCount++;
             toolA.UpdateItems();
             toolA.SetSizeDelta();

@@ -140,6 +140,11 @@ namespace HotFix_Project
         public void ShowNextText()
         {
             panel.text.text = "";
+            if (dotext == null && isShow())
+            {
+                ManagerBase<UIManager>.instance.CloseUI(this);
+                return;
+            }
             if (dotext != null)
             {
                 if (_timer != null)

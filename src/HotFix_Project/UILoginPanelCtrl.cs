@@ -108,7 +108,7 @@ namespace HotFix_Project
             //清除用户名
             this.panel.btn_clearUserName.onClick.AddListener(() =>
             {
-                ManagerBase<UIManager>.instance.ForwardUI(this);
+                this.panel.input_userNameLogin.text = "";
             });
             this.panel.btn_login.onClick.AddListener(() =>
             {

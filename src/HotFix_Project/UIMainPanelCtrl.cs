@@ -89,10 +89,10 @@ namespace HotFix_Project
                 Debug.Log("+++ btn_task.onClick 打开任务界面");
                 ManagerBase<UIManager>.instance.OpenUI(ManagerBase<CtrlManager>.instance.GetCtrl(Enum_ui.UITaskPanel));
             });
-            //点击任务冷图标
+            //点击排行图标
             panel.btn_taskIcon.onClick.AddListener(() =>
             {
-                Debug.Log("+++ btn_taskIcon.onClick 打开任务界面");
+                Debug.Log("+++ btn_taskIcon.onClick 打开排行界面");
                 ManagerBase<UIManager>.instance.OpenUI(ManagerBase<CtrlManager>.instance.GetCtrl(Enum_ui.UIRankPanel));
             });
             //点击刺客
