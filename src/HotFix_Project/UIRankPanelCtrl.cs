@@ -99,6 +99,11 @@ namespace HotFix_Project
             GameExtra.AutoScaleWithScreen(panel.transform, Enum_uiAutoScaleWith.all);
 
             ManagerBase<DownLoadManager>.instance.AddDown("ItemRank", Enum_abType.Item, CreateRankItem);
+            panel.btn_close.onClick.RemoveAllListeners();
+            panel.btn_close.onClick.AddListener(delegate
+            {
+                ManagerBase<UIManager>.instance.CloseUI(this);
+            });
         }
 
         //设置图片内容

@@ -69,6 +69,12 @@ namespace HotFix_Project
 		//初始化逻辑
 		public override void InitLogic() {
                this.SetAudioListener();
+          
+               panel.btn_close.onClick.RemoveAllListeners();
+               panel.btn_close.onClick.AddListener(delegate
+               {
+                ManagerBase<UIManager>.instance.CloseUI(this);
+               });
         }
 
         //设置图片内容

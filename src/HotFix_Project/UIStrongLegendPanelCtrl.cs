@@ -92,6 +92,7 @@ namespace HotFix_Project
         {
             posY = -81.5f;
             ManagerBase<DownLoadManager>.instance.AddDown("ItemLegend", Enum_abType.Item, CreateRankItemObj);
+            panel.btn_close.onClick.RemoveAllListeners();
             panel.btn_close.onClick.AddListener(() =>
             {
                 ManagerBase<UIManager>.instance.CloseUI(this);
@@ -114,6 +115,7 @@ namespace HotFix_Project
 
         public override void SetBtnClick()
         {
+            panel.btn_close.onClick.AddListener(() => { ManagerBase<UIManager>.instance.CloseUI(this); });
         }
 
         public override void SetInfo(object[] objs = null, Action<object[]> callBack = null)
