@@ -64,9 +64,9 @@ namespace ILRuntimeDemo
             else
             {
                 // Reached only when strongholdId is 0. Both conditions must hold, so the right
-                // task that is not yet received still fails.
+                // task that is not yet received still fails, and so does having no task left.
                 TaskDataItem item = TaskManager.instance.GetCurrentTask();
-                if (item.ID != cfg.taskId || !item.isReceivedNormal)
+                if (item == null || item.ID != cfg.taskId || !item.isReceivedNormal)
                 {
                     //表示进度不是该阶段
                     Debuger.Log(this, Color.red, "引导：当前任务id不符合" + cfg.taskId);
