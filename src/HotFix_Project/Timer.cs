@@ -43,6 +43,7 @@ namespace HotFix_Project
             if (OnStart != null)
             {
                 OnStart();
+                OnStart = null;
             }
             if (OnProgress != null)
             {
