@@ -138,4 +138,24 @@ public class NetworkTests
         }
         finally { StandIn.GmTool.Stop(); }
     }
+
+    [Fact]
+    public void J20_GmCoinSetToMoreCountsTheRiseTowardsTheCoinTask()
+    {
+        lock (StandIn.GmTool.Received) StandIn.GmTool.Received.Clear();
+        StandIn.GmTool.Start(6060);
+        try
+        {
+            Play.Start(Play.NewData(), MainShown);
+            Assert.True(SocketUntil(() => { lock (StandIn.GmTool.Received) return StandIn.GmTool.Received.Any(m => m.StartsWith("DeviceInfo:")); }), "the game did not connect to the GM tool");
+            StandIn.GmTool.Send("GotoTask:2");   // 累计获得500铜币
+            Assert.True(SocketUntil(() => ManagerBase<TaskManager>.instance.GetCurrentTask()?.ID == 2));
+            StandIn.GmTool.Send("Coin:300");
+            Assert.True(SocketUntil(() => ManagerBase<PropManager>.instance.GetPropCount(Enum_Prop.Coin) == 300));
+            StandIn.GmTool.Send("Coin:400");
+            Assert.True(SocketUntil(() => ManagerBase<PropManager>.instance.GetPropCount(Enum_Prop.Coin) == 400));
+            Assert.Equal(400, ManagerBase<TaskManager>.instance.GetCurrentTask().GetCompleteCount());
+        }
+        finally { StandIn.GmTool.Stop(); }
+    }
 }

@@ -73,19 +73,18 @@ namespace HotFix_Project
         /// <param name="num"></param>
         public override void Change(int num)
         {
+            int oldCount = count;
             base.Change(num);
             switch (ID)
             {
                 case 1001:
                     {
-                        // isAdd compares the count after the first base.Change above with num;
-                        // progress is credited only if that holds, a task is active and num is
-                        // positive.
-                        bool isAdd = count > num;
-                        base.Change(num);
+                        // num is the new total: a rise over the old count is credited to an
+                        // active task as progress.
+                        bool isAdd = num > oldCount;
                         if (isAdd && ManagerBase<TaskManager>.instance.GetCurrentTask() != null && num > 0)
                         {
-                            ManagerBase<TaskManager>.instance.AddCurrentTaskProgress(1, num);
+                            ManagerBase<TaskManager>.instance.AddCurrentTaskProgress(1, num - oldCount);
                         }
                         break;
                     }
