@@ -174,7 +174,7 @@ namespace HotFix_Project
         {
             if (ItemsDic.ContainsKey(propID))
             {
-                ItemsDic[propID].Add(num);
+                ItemsDic[propID].Cut(num);
             }
         }
         #endregion
