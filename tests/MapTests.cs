@@ -1,4 +1,5 @@
 using System.IO;
+using System.Linq;
 using HotFix_Project;
 using UnityEngine;
 using UnityEngine.UI;
@@ -97,6 +98,17 @@ public class MapTests
         int before = Coin;
         Play.Do("wait 30");
         Assert.True(Coin > before, "no income in 30 s: " + before + " -> " + Coin);
+    }
+
+    [Fact]
+    public void J8_ADisciplesTalkBubbleShownAgainAndAgainRunsOncePerFrame()
+    {
+        StartOnMap();
+        ManagerBase<PropManager>.instance.Add(Enum_Prop.Coin, 20);
+        Play.Do("tap GameRoot/1000", "wait 1", "click " + Operate + "btn_zhaoMu", "wait 1", "click " + Operate + "btn_return", "wait 90");
+        var bubbles = GameCtrl.OnUpdate.GetInvocationList().Where(d => d.Target is TalkBubble).GroupBy(d => d.Target);
+        Assert.NotEmpty(bubbles);
+        Assert.All(bubbles, b => Assert.Single(b));
     }
 
     [Fact]

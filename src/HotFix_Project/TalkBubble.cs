@@ -96,6 +96,7 @@ namespace HotFix_Project
 		{
 			if(_loop != null)
 			{
+				GameCtrl.OnUpdate -= Update;
 				GameCtrl.OnUpdate += Update;
 				isPlaying = true;
 				_loop.ReleaseInFactory();
@@ -147,6 +148,7 @@ namespace HotFix_Project
 							this.ReleaseInFactory();
 							return true;
 						}
+						GameCtrl.OnUpdate -= Update;
 						GameCtrl.OnUpdate += Update;
 						isPlaying = true;
 
