@@ -40,6 +40,17 @@ public class MapTests
     }
 
     [Fact]
+    public void J7_APostPreviewShownAgainKeepsItsDecorationsDepth()
+    {
+        StartOnMap();
+        Play.Do("tap GameRoot/1000", "wait 1");   // 弟子: the first disciple and his chest show as a preview
+        float z = GameObject.Find("GameRoot/spine_baoxiang").transform.position.z;
+        ClickPost(2);
+        ClickPost(1);   // the preview goes and comes back on the same objects
+        Assert.Equal(z, GameObject.Find("GameRoot/spine_baoxiang").transform.position.z);
+    }
+
+    [Fact]
     public void J7_CameraZoomsByPinchWithinItsBoundsAndPansByDrag()
     {
         StartOnMap();

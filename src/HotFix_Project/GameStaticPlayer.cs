@@ -47,9 +47,10 @@ namespace HotFix_Project
             if (gameObject != null)
             {
                 // Reuse keeps the same renderer and only changes its sprite, position and name;
-                // RefreshPos is not run again.
+                // RefreshPos sets the depth of the new position again.
                 ManagerBase<SpriteManager>.instance.SetSpriteRenderer(_spriteRenderer, enumAltas.ToString(), res);
                 this.transform.position = pos;
+                GameObjectUtils.RefreshPos(transform, _spriteRenderer);
                 this.transform.name = res;
                 Enter();
                 return;
@@ -68,6 +69,7 @@ namespace HotFix_Project
             {
                 ManagerBase<SpriteManager>.instance.SetSpriteRenderer(_spriteRenderer, enumAltas.ToString(), res);
                 this.transform.position = pos;
+                GameObjectUtils.RefreshPos(transform, _spriteRenderer);
                 this.transform.rotation = rot;
                 this.transform.name = res;
                 Enter();
