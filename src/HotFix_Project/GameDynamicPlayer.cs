@@ -142,6 +142,7 @@ namespace HotFix_Project
             // From here the object comes from a download, so CreateState 1 makes DownSpineBack run
             // Init when the prefab arrives.
             CreateState = 1;
+            GameCtrl.OnFixedUpdate -= Update;
             GameCtrl.OnFixedUpdate += Update;
             switch (type)
             {
