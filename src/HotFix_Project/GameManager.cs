@@ -312,7 +312,8 @@ namespace HotFix_Project
             }
             for (int i = 0; i < _strongholdItems.Count; i++)
             {
-                _strongholdItems[i].tf.gameObject.SetActive(b);
+                if (_strongholdItems[i].tf != null)
+                    _strongholdItems[i].tf.gameObject.SetActive(b);
             }
         }
 
