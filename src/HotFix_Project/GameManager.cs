@@ -848,7 +848,7 @@ namespace HotFix_Project
 
         public void UpStronghold(int id)
         {
-            if (_strongholds.ContainsKey(id + ""))
+            if (_strongholds.ContainsKey(id + "") && _strongholds[id + ""] != null)
             {
                 UnityEngine.Object.Destroy(_strongholds[id + ""].gameObject);
             }
