@@ -115,8 +115,9 @@ public class MapTests
     public void J8_ADisciplesTalkBubbleShownAgainAndAgainRunsOncePerFrame()
     {
         StartOnMap();
+        typeof(TalkBubble).GetField("bubbleCount", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, 0);   // as in a new process: earlier starts' bubbles not counted
         ManagerBase<PropManager>.instance.Add(Enum_Prop.Coin, 20);
-        Play.Do("tap GameRoot/1000", "wait 1", "click " + Operate + "btn_zhaoMu", "wait 1", "click " + Operate + "btn_return", "wait 90");
+        Play.Do("tap GameRoot/1000", "wait 1", "click " + Operate + "btn_zhaoMu", "wait 1", "click " + Operate + "btn_return", "wait 300");   // about 30 checks for a bubble
         var bubbles = GameCtrl.OnUpdate.GetInvocationList().Where(d => d.Target is TalkBubble).GroupBy(d => d.Target);
         Assert.NotEmpty(bubbles);
         Assert.All(bubbles, b => Assert.Single(b));
