@@ -1,4 +1,5 @@
 using System.IO;
+using System.Linq;
 using HotFix_Project;
 using UnityEngine;
 using UnityEngine.UI;
@@ -36,6 +37,17 @@ public class MapTests
 
         Play.Do("click " + Operate + "btn_return", "wait 1");
         Assert.False(Play.Active(Operate + "btn_return"));
+    }
+
+    [Fact]
+    public void J7_APostPreviewShownAgainKeepsItsDecorationsDepth()
+    {
+        StartOnMap();
+        Play.Do("tap GameRoot/1000", "wait 1");   // 弟子: the first disciple and his chest show as a preview
+        float z = GameObject.Find("GameRoot/spine_baoxiang").transform.position.z;
+        ClickPost(2);
+        ClickPost(1);   // the preview goes and comes back on the same objects
+        Assert.Equal(z, GameObject.Find("GameRoot/spine_baoxiang").transform.position.z);
     }
 
     [Fact]
@@ -142,6 +154,18 @@ public class MapTests
         int before = Coin;
         Play.Do("wait 30");
         Assert.True(Coin > before, "no income in 30 s: " + before + " -> " + Coin);
+    }
+
+    [Fact]
+    public void J8_ADisciplesTalkBubbleShownAgainAndAgainRunsOncePerFrame()
+    {
+        StartOnMap();
+        typeof(TalkBubble).GetField("bubbleCount", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, 0);   // as in a new process: earlier starts' bubbles not counted
+        ManagerBase<PropManager>.instance.Add(Enum_Prop.Coin, 20);
+        Play.Do("tap GameRoot/1000", "wait 1", "click " + Operate + "btn_zhaoMu", "wait 1", "click " + Operate + "btn_return", "wait 300");   // about 30 checks for a bubble
+        var bubbles = GameCtrl.OnUpdate.GetInvocationList().Where(d => d.Target is TalkBubble).GroupBy(d => d.Target);
+        Assert.NotEmpty(bubbles);
+        Assert.All(bubbles, b => Assert.Single(b));
     }
 
     [Fact]

@@ -312,7 +312,8 @@ namespace HotFix_Project
             }
             for (int i = 0; i < _strongholdItems.Count; i++)
             {
-                _strongholdItems[i].tf.gameObject.SetActive(b);
+                if (_strongholdItems[i].tf != null)
+                    _strongholdItems[i].tf.gameObject.SetActive(b);
             }
         }
 
@@ -847,7 +848,7 @@ namespace HotFix_Project
 
         public void UpStronghold(int id)
         {
-            if (_strongholds.ContainsKey(id + ""))
+            if (_strongholds.ContainsKey(id + "") && _strongholds[id + ""] != null)
             {
                 UnityEngine.Object.Destroy(_strongholds[id + ""].gameObject);
             }
