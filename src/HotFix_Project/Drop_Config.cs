@@ -25,18 +25,17 @@ public class Drop_Config : IConfig ,IConfigAfterInit
     {
         // Entries are separated by ';' and each has the form "id,weight,min,max". For example,
         // "5,10,1,3;6,30,2,2" gives cumulative weights 10 and 40.
-        var str = this.itemId.Split(';');
+        var entries = this.itemId.Split(';');
         listItemID = new List<ItemRewardClass>();
 
-        int num = 0;
-        int perfect = 0;
-        for (int i = 0; i < str.Length; i++)
+        int totalWeight = 0;
+        int itemWeight = 0;
+        for (int i = 0; i < entries.Length; i++)
         {
-            var strs = str[i].Split(',');
-            perfect = int.Parse(strs[1]);
-            num += perfect;
-            var ic = new ItemRewardClass(strs[0], perfect, strs[2], strs[3], num);
-            listItemID.Add(ic);
+            var fields = entries[i].Split(',');
+            itemWeight = int.Parse(fields[1]);
+            totalWeight += itemWeight;
+            listItemID.Add(new ItemRewardClass(fields[0], itemWeight, fields[2], fields[3], totalWeight));
         }
     }
 
@@ -47,7 +46,7 @@ public class Drop_Config : IConfig ,IConfigAfterInit
         for (int i = 0; i < listItemID.Count; i++)
         {
             listItemID[i].isShow = false;
-            weight += listItemID[i].perfect;
+            weight += listItemID[i].itemWeight;
         }
 
         // Random.Range with ints excludes the upper bound. With cumulative weights 10 and 40, an
@@ -67,17 +66,17 @@ public class Drop_Config : IConfig ,IConfigAfterInit
     public class ItemRewardClass
     {
         public int id;
-        public int perfect;
+        public int itemWeight;
         public int limitDown;
         public int limitUp;
         public int weight;
         public bool isShow;
         public int count;
 
-        public ItemRewardClass(string _id,int _perfect,string _limitDown,string _limitUp,int _weight)
+        public ItemRewardClass(string _id,int _itemWeight,string _limitDown,string _limitUp,int _weight)
         {
             this.id = int.Parse(_id);
-            this.perfect = _perfect;
+            this.itemWeight = _itemWeight;
             this.limitDown = int.Parse(_limitDown);
             this.limitUp = int.Parse(_limitUp);
             this.weight = _weight;
