@@ -27,11 +27,11 @@ public class BattleRange_Config : IConfig ,IConfigAfterInit
     /// </summary>
     public float IsThisRange(long playerZl, int maxID)
     {
-        var ab = battleVal.Split(',');
+        var bounds = battleVal.Split(',');
         // A single item means only an exact match counts.
-        if (ab.Length == 1)
+        if (bounds.Length == 1)
         {
-            if (playerZl == float.Parse(ab[0]))
+            if (playerZl == float.Parse(bounds[0]))
             {
                 return maskScale;
             }
@@ -42,8 +42,8 @@ public class BattleRange_Config : IConfig ,IConfigAfterInit
         }
         else
         {
-            float start = float.Parse(ab[0]);
-            float end = float.Parse(ab[1]);
+            float start = float.Parse(bounds[0]);
+            float end = float.Parse(bounds[1]);
             if (playerZl >= start && playerZl <= end)
             {
                 // Linear map onto [maskMin, maskScale]: with start 100, end 200, maskMin 0.5 and

@@ -65,8 +65,8 @@ public class FightTest_Config : IConfig ,IConfigAfterInit
     {
         // bornPos must hold at least two integers separated by a comma. For example, "3,-2" gives
         // (3, -2), and any parts after the second are ignored.
-        var ab = this.bornPos.Split(',');
-        this.v2Born = new Vector2Int(int.Parse(ab[0]), int.Parse(ab[1]));
+        var coords = this.bornPos.Split(',');
+        this.v2Born = new Vector2Int(int.Parse(coords[0]), int.Parse(coords[1]));
 
 
         // The check is against the text "null" written in the table, not against a null reference.
