@@ -41,7 +41,7 @@ public class Stronghold_Config : IConfig ,IConfigAfterInit
     public int fightNumPT;
     public int fightNumJY;
 
-    List<Vector2> imagePoss;
+    List<Vector2> imagePositions;
 
     public Vector2 GetImagePos(int lv)
     {
@@ -53,18 +53,18 @@ public class Stronghold_Config : IConfig ,IConfigAfterInit
             lv = 1;
         }
 
-        if (imagePoss == null)
+        if (imagePositions == null)
         {
-            imagePoss = new List<Vector2>();
+            imagePositions = new List<Vector2>();
             var lvPos = this.imagePos.Split(';');
             foreach (var item in lvPos)
             {
                 var v2 = StringUtils.ParsePos(item);
-                imagePoss.Add(v2);
+                imagePositions.Add(v2);
             }
         }
 
-        return imagePoss[lv];
+        return imagePositions[lv];
     }
 
     public float GetYAxisOffset(int lv)
