@@ -14,7 +14,7 @@ public class GameDynamicDepth : MonoBehaviour
     /// <summary>
     /// Tangent of 36 degrees, about 0.7265, used as the z change per unit of base height.
     /// </summary>
-    private readonly float m_tan30 = Mathf.Tan(Mathf.Deg2Rad * 36);
+    private readonly float m_tan36 = Mathf.Tan(Mathf.Deg2Rad * 36);
     public float m_floorHeight = 0;
     public float m_floorZ = 0;
     float m_spriteLowerBound;
@@ -88,7 +88,7 @@ public class GameDynamicDepth : MonoBehaviour
         transform.position = new Vector3(
             transform.position.x,
             transform.position.y,
-            ((transform.position.y - m_spriteLowerBound + m_floorHeight) * m_tan30) + m_floorZ);
+            ((transform.position.y - m_spriteLowerBound + m_floorHeight) * m_tan36) + m_floorZ);
     }
     // Update is called once per frame
     void LateUpdate()
@@ -99,7 +99,7 @@ public class GameDynamicDepth : MonoBehaviour
         transform.position = new Vector3(
             transform.position.x,
             transform.position.y,
-            ((transform.position.y - m_spriteLowerBound + m_floorHeight) * m_tan30) + m_floorZ);
+            ((transform.position.y - m_spriteLowerBound + m_floorHeight) * m_tan36) + m_floorZ);
        
         
     }
