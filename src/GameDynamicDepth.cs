@@ -20,32 +20,32 @@ public class GameDynamicDepth : MonoBehaviour
     float m_spriteLowerBound;
     float m_spriteHalfWidth;
 
-    MeshRenderer _box;
-    MeshRenderer box {
+    MeshRenderer _meshRenderer;
+    MeshRenderer meshRenderer {
         get {
             // Unity's null check means an absent component is looked up again on every access.
-            if (_box == null) {
-                _box = GetComponent<MeshRenderer>();
+            if (_meshRenderer == null) {
+                _meshRenderer = GetComponent<MeshRenderer>();
             }
-            return _box;
+            return _meshRenderer;
         }
     }
-    BoxCollider2D _box1;
-    BoxCollider2D box1 {
+    BoxCollider2D _boxCollider;
+    BoxCollider2D boxCollider {
         get {
-            if (_box1 == null) {
-                _box1 = GetComponent<BoxCollider2D>();
+            if (_boxCollider == null) {
+                _boxCollider = GetComponent<BoxCollider2D>();
             }
-            return _box1;
+            return _boxCollider;
         }
     }
-    SpriteRenderer _box2;
-    SpriteRenderer box2 {
+    SpriteRenderer _spriteRenderer;
+    SpriteRenderer spriteRenderer {
         get {
-            if (_box2 == null) {
-                _box2 = GetComponent<SpriteRenderer>();
+            if (_spriteRenderer == null) {
+                _spriteRenderer = GetComponent<SpriteRenderer>();
             }
-            return _box2;
+            return _spriteRenderer;
         }
     }
     // Use this for initialization
@@ -72,15 +72,15 @@ public class GameDynamicDepth : MonoBehaviour
     /// SpriteRenderer case, but this runs again in every LateUpdate.
     /// </summary>
     void ShowPos() {
-        if (box != null) {
-            m_spriteLowerBound = box.bounds.size.y * 0.5f;
-            m_spriteHalfWidth = box.bounds.size.x * 0.5f;
-        } else if (box1 != null) {
-            m_spriteLowerBound = box1.bounds.size.y * 0.5f;
-            m_spriteHalfWidth = box1.bounds.size.x * 0.5f;
-        } else if (box2 != null) {
-            m_spriteLowerBound = box2.bounds.size.y * 0.5f;
-            m_spriteHalfWidth = box2.bounds.size.x * 0.5f;
+        if (meshRenderer != null) {
+            m_spriteLowerBound = meshRenderer.bounds.size.y * 0.5f;
+            m_spriteHalfWidth = meshRenderer.bounds.size.x * 0.5f;
+        } else if (boxCollider != null) {
+            m_spriteLowerBound = boxCollider.bounds.size.y * 0.5f;
+            m_spriteHalfWidth = boxCollider.bounds.size.x * 0.5f;
+        } else if (spriteRenderer != null) {
+            m_spriteLowerBound = spriteRenderer.bounds.size.y * 0.5f;
+            m_spriteHalfWidth = spriteRenderer.bounds.size.x * 0.5f;
         }
     }
     public void RefreshPos() {
