@@ -51,19 +51,19 @@ public class GameDynamicDepth : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-        MeshRenderer tempPos = GetComponent<MeshRenderer>();
-        if (tempPos != null)
+        MeshRenderer mesh = GetComponent<MeshRenderer>();
+        if (mesh != null)
         {
-            m_spriteLowerBound = tempPos.bounds.size.y * 0.5f;
-            m_spriteHalfWidth = tempPos.bounds.size.x * 0.5f;
+            m_spriteLowerBound = mesh.bounds.size.y * 0.5f;
+            m_spriteHalfWidth = mesh.bounds.size.x * 0.5f;
         }
         else
         {
-            BoxCollider2D tempPos1 = GetComponent<BoxCollider2D>();
-            if (tempPos1 != null)
+            BoxCollider2D collider = GetComponent<BoxCollider2D>();
+            if (collider != null)
             {
-                m_spriteLowerBound = tempPos1.bounds.size.y * 0.5f;
-                m_spriteHalfWidth = tempPos1.bounds.size.x * 0.5f;
+                m_spriteLowerBound = collider.bounds.size.y * 0.5f;
+                m_spriteHalfWidth = collider.bounds.size.x * 0.5f;
             }
         }
     }
