@@ -107,11 +107,11 @@ public class GameDynamicDepth : MonoBehaviour
     {
         // Marks in the editor the base height that feeds the depth formula, drawn across the full
         // bounds width.
-        Vector3 tempCenter = new Vector3(
+        Vector3 baseCenter = new Vector3(
          transform.position.x,
          transform.position.y - m_spriteLowerBound + m_floorHeight,
          transform.position.z);
         Gizmos.color = Color.magenta;
-        Gizmos.DrawLine(tempCenter + Vector3.left * m_spriteHalfWidth, tempCenter + Vector3.right * m_spriteHalfWidth);
+        Gizmos.DrawLine(baseCenter + Vector3.left * m_spriteHalfWidth, baseCenter + Vector3.right * m_spriteHalfWidth);
     }
 }
