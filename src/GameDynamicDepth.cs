@@ -71,7 +71,7 @@ public class GameDynamicDepth : MonoBehaviour
     /// Priority order is MeshRenderer, then BoxCollider2D, then SpriteRenderer; Start skips the
     /// SpriteRenderer case, but this runs again in every LateUpdate.
     /// </summary>
-    void ShowPos() {
+    void ReadBounds() {
         if (meshRenderer != null) {
             m_spriteLowerBound = meshRenderer.bounds.size.y * 0.5f;
             m_spriteHalfWidth = meshRenderer.bounds.size.x * 0.5f;
@@ -84,7 +84,7 @@ public class GameDynamicDepth : MonoBehaviour
         }
     }
     public void RefreshPos() {
-        ShowPos();
+        ReadBounds();
         transform.position = new Vector3(
             transform.position.x,
             transform.position.y,
@@ -93,7 +93,7 @@ public class GameDynamicDepth : MonoBehaviour
     // Update is called once per frame
     void LateUpdate()
     {
-        ShowPos();
+        ReadBounds();
         // Runs after Update movement each frame; y 2, bounds height 2 and both floor values 0 give
         // z = (2 - 1) * 0.7265 = 0.7265.
         transform.position = new Vector3(
