@@ -21,11 +21,11 @@ public class Movie : MonoBehaviour
         Screen.autorotateToLandscapeRight = true;
         Screen.autorotateToPortrait = false;
         Screen.autorotateToPortraitUpsideDown = false;
-        vp.loopPointReached += Vp_seekCompleted;
+        vp.loopPointReached += Vp_loopPointReached;
         vp.Play();
     }
 
-    private void Vp_seekCompleted(VideoPlayer source)
+    private void Vp_loopPointReached(VideoPlayer source)
     {
         Debug.Log("播放完毕,跳转version");
         SceneManager.LoadScene("Flow_version");
