@@ -38,10 +38,10 @@ public class AudioManager : HotFix_Project.ManagerBase<AudioManager> {
     public void PlayMusicStr(string audioName, bool isLoop = false) {
         StopMusicStr(audioName);
         if (this.dict_audio.ContainsKey(audioName)) {
-            AudioSource temp = GetAudioSource();
-            temp.clip = dict_audio[audioName];
-            temp.loop = isLoop;
-            temp.Play();
+            AudioSource source = GetAudioSource();
+            source.clip = dict_audio[audioName];
+            source.loop = isLoop;
+            source.Play();
         } else {
             Debug.LogError("播放音乐异常:" + audioName);
         }
@@ -65,10 +65,10 @@ public class AudioManager : HotFix_Project.ManagerBase<AudioManager> {
             StopMusic(audio);
         }
         if (this.dict_audio.ContainsKey(audioName)) {
-            AudioSource temp = GetAudioSource();
-            temp.clip = dict_audio[audioName];
-            temp.loop = isLoop;
-            temp.Play();
+            AudioSource source = GetAudioSource();
+            source.clip = dict_audio[audioName];
+            source.loop = isLoop;
+            source.Play();
         } else {
             if (!dict_audioData.ContainsKey(audioName)) {
                 dict_audioData.Add(audioName, isLoop); 
@@ -133,8 +133,8 @@ public class AudioManager : HotFix_Project.ManagerBase<AudioManager> {
         // No idle source was found. The list starts empty, so the first call takes the original
         // source, and later calls add another AudioSource to the same GameObject; three
         // overlapping clips give three components.
-        AudioSource temp = list_audioSource.Contains(this.audioSource) ? this.audioSource.gameObject.AddComponent<AudioSource>() : this.audioSource;
-        list_audioSource.Add(temp);
-        return temp;
+        AudioSource source = list_audioSource.Contains(this.audioSource) ? this.audioSource.gameObject.AddComponent<AudioSource>() : this.audioSource;
+        list_audioSource.Add(source);
+        return source;
     }
 }
