@@ -79,17 +79,17 @@ public class AudioManager : HotFix_Project.ManagerBase<AudioManager> {
 
     private void CallBackPlayMusic(object[] objs) {
         AudioClip audioClip = objs[0] as AudioClip;
-        string audioEnum = audioClip.name;
-        if (!dict_audio.ContainsKey(audioEnum)) {
-            dict_audio.Add(audioEnum, audioClip);
+        string audioName = audioClip.name;
+        if (!dict_audio.ContainsKey(audioName)) {
+            dict_audio.Add(audioName, audioClip);
             bool isLoop = false;
-            if (dict_audioData.ContainsKey(audioEnum)) {
-                isLoop = dict_audioData[audioEnum];
-                dict_audioData.Remove(audioEnum);
+            if (dict_audioData.ContainsKey(audioName)) {
+                isLoop = dict_audioData[audioName];
+                dict_audioData.Remove(audioName);
             }
             // Replays as a non-background track, so a clip arriving by download does not stop
             // other background music.
-            PlayMusic((HotFix_Project.Enum_audio)System.Enum.Parse(typeof(HotFix_Project.Enum_audio), audioEnum), isLoop);
+            PlayMusic((HotFix_Project.Enum_audio)System.Enum.Parse(typeof(HotFix_Project.Enum_audio), audioName), isLoop);
         }
     }
 
