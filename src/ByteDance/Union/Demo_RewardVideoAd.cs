@@ -169,15 +169,15 @@ namespace ByteDance.Union
                 // The reward goes only to the panel that is currently open: the ad panel gets
                 // GetADReward, the shop box panel gets LookADCallBack, and any other screen gets
                 // nothing.
-                UIADPanelCtrl ctrl = CtrlManager.instance.GetCtrl(Enum_ui.UIADPanel) as UIADPanelCtrl;
-                UIShopBoxPanelCtrl ctrl1 = CtrlManager.instance.GetCtrl(Enum_ui.UIShopBoxPanel) as UIShopBoxPanelCtrl;
-                if (UIManager.instance.currentUI == ctrl)
+                UIADPanelCtrl adPanelCtrl = CtrlManager.instance.GetCtrl(Enum_ui.UIADPanel) as UIADPanelCtrl;
+                UIShopBoxPanelCtrl shopBoxCtrl = CtrlManager.instance.GetCtrl(Enum_ui.UIShopBoxPanel) as UIShopBoxPanelCtrl;
+                if (UIManager.instance.currentUI == adPanelCtrl)
                 {
-                    ctrl.GetADReward();
+                    adPanelCtrl.GetADReward();
                 }
-                else if (UIManager.instance.currentUI == ctrl1)
+                else if (UIManager.instance.currentUI == shopBoxCtrl)
                 {
-                    ctrl1.LookADCallBack();
+                    shopBoxCtrl.LookADCallBack();
                 }
             }
         }
