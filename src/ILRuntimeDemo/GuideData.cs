@@ -28,8 +28,8 @@ namespace ILRuntimeDemo
                 return false;
             }
 
-            Guide_Config ggg = XmlManager.instance.GetConfigData<Guide_Config>(1);
-            if (DoneGuideID.Contains(ggg.endId))
+            Guide_Config firstGuideCfg = XmlManager.instance.GetConfigData<Guide_Config>(1);
+            if (DoneGuideID.Contains(firstGuideCfg.endId))
             {
                 return true;
             }
