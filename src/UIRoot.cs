@@ -293,17 +293,17 @@ public class UIRoot : MonoBehaviour
 
     void CheckVersion(string localVersion, string serVersion)
     {
-        int localAscii = int.Parse(localVersion) / 10000;
-        int localInstall = int.Parse(localVersion) % 10000;
+        int localMajor = int.Parse(localVersion) / 10000;
+        int localMinor = int.Parse(localVersion) % 10000;
 
-        int serAscii = int.Parse(serVersion) / 10000;
-        int serInstall = int.Parse(serVersion) % 10000;
+        int serMajor = int.Parse(serVersion) / 10000;
+        int serMinor = int.Parse(serVersion) % 10000;
 
-        if (localAscii < serAscii)
+        if (localMajor < serMajor)
         {
             text_tip.text = "大版本更新 重新下载游戏";
         }
-        else if (localInstall < serInstall)
+        else if (localMinor < serMinor)
         {
             img_tip.gameObject.SetActive(false);
             img_update.gameObject.SetActive(true);
