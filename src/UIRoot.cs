@@ -43,10 +43,10 @@ public class UIRoot : MonoBehaviour
     private AssetBundleManifest manifest;
     private void DownAB(string abPath, string abName)
     {
-        string[] strs = manifest.GetAllDependencies(abName);
-        for (int i = 0; i < strs.Length; i++)
+        string[] dependencies = manifest.GetAllDependencies(abName);
+        for (int i = 0; i < dependencies.Length; i++)
         {
-            DownAB(abPath, strs[i]);
+            DownAB(abPath, dependencies[i]);
         }
 
         if (!abName.Contains("uiversionpanel"))
