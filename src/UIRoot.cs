@@ -206,10 +206,10 @@ public class UIRoot : MonoBehaviour
             string filesPath =
             Application.persistentDataPath + "/StreamingAssets/AB/" + platForm + "/" + "files.txt";
 
-            List<string> listFiles2 = new List<string>(File.ReadAllLines(filesPath));
-            for (int i = 0; i < listFiles2.Count; i++)
+            List<string> listAbFiles = new List<string>(File.ReadAllLines(filesPath));
+            for (int i = 0; i < listAbFiles.Count; i++)
             {
-                string[] strArr = listFiles2[i].Split(',');
+                string[] strArr = listAbFiles[i].Split(',');
                 string abNeedPath = strArr[0];
                 UnityWebRequest www = new UnityWebRequest(Application.streamingAssetsPath + "/AB/" + platForm + "/" + abNeedPath + ".ab");
                 DownloadHandlerBuffer dH = new DownloadHandlerBuffer();
@@ -221,7 +221,7 @@ public class UIRoot : MonoBehaviour
                 }
                 else
                 {
-                    text_tip.text = "加载本地资源:" + (i + 1) + "/" + listFiles2.Count;
+                    text_tip.text = "加载本地资源:" + (i + 1) + "/" + listAbFiles.Count;
                     string subPath = abNeedPath.Substring(0, abNeedPath.LastIndexOf('/'));
 
                     string path = Application.persistentDataPath + "/StreamingAssets/AB/" + platForm + "/" + subPath;
