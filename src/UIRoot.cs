@@ -76,15 +76,15 @@ public class UIRoot : MonoBehaviour
         float targetScale = standardWidth / standardHeight;  //目标640*1136等比例
         if (screenScale >= targetScale)      //代表是等比例长
         {
-            showWidth = 640;
-            showHeight = (640 / width) * height;
+            showWidth = standardWidth;
+            showHeight = (standardWidth / width) * height;
             showWidthScale = 1;
             showHeightScale = showHeight / standardHeight;
         }
         else
         {
-            showWidth = (1136 / height) * width;
-            showHeight = 1136;
+            showWidth = (standardHeight / height) * width;
+            showHeight = standardHeight;
             showWidthScale = showWidth / standardWidth;
             showHeightScale = 1;
         }
