@@ -80,7 +80,6 @@ public class TextSpacing : BaseMeshEffect
         }
         List<UIVertex> verticesUI = new List<UIVertex>();
         vh.GetUIVertexStream(verticesUI);
-        int vertexCount = vh.currentIndexCount;
 
         //每行文本数据list
         string[] myTextlines = text.text.Split('\n');
