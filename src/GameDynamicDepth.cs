@@ -14,56 +14,56 @@ public class GameDynamicDepth : MonoBehaviour
     /// <summary>
     /// Tangent of 36 degrees, about 0.7265, used as the z change per unit of base height.
     /// </summary>
-    private readonly float m_tan30 = Mathf.Tan(Mathf.Deg2Rad * 36);
+    private readonly float m_tan36 = Mathf.Tan(Mathf.Deg2Rad * 36);
     public float m_floorHeight = 0;
     public float m_floorZ = 0;
     float m_spriteLowerBound;
     float m_spriteHalfWidth;
 
-    MeshRenderer _box;
-    MeshRenderer box {
+    MeshRenderer _meshRenderer;
+    MeshRenderer meshRenderer {
         get {
             // Unity's null check means an absent component is looked up again on every access.
-            if (_box == null) {
-                _box = GetComponent<MeshRenderer>();
+            if (_meshRenderer == null) {
+                _meshRenderer = GetComponent<MeshRenderer>();
             }
-            return _box;
+            return _meshRenderer;
         }
     }
-    BoxCollider2D _box1;
-    BoxCollider2D box1 {
+    BoxCollider2D _boxCollider;
+    BoxCollider2D boxCollider {
         get {
-            if (_box1 == null) {
-                _box1 = GetComponent<BoxCollider2D>();
+            if (_boxCollider == null) {
+                _boxCollider = GetComponent<BoxCollider2D>();
             }
-            return _box1;
+            return _boxCollider;
         }
     }
-    SpriteRenderer _box2;
-    SpriteRenderer box2 {
+    SpriteRenderer _spriteRenderer;
+    SpriteRenderer spriteRenderer {
         get {
-            if (_box2 == null) {
-                _box2 = GetComponent<SpriteRenderer>();
+            if (_spriteRenderer == null) {
+                _spriteRenderer = GetComponent<SpriteRenderer>();
             }
-            return _box2;
+            return _spriteRenderer;
         }
     }
     // Use this for initialization
     void Start()
     {
-        MeshRenderer tempPos = GetComponent<MeshRenderer>();
-        if (tempPos != null)
+        MeshRenderer mesh = GetComponent<MeshRenderer>();
+        if (mesh != null)
         {
-            m_spriteLowerBound = tempPos.bounds.size.y * 0.5f;
-            m_spriteHalfWidth = tempPos.bounds.size.x * 0.5f;
+            m_spriteLowerBound = mesh.bounds.size.y * 0.5f;
+            m_spriteHalfWidth = mesh.bounds.size.x * 0.5f;
         }
         else
         {
-            BoxCollider2D tempPos1 = GetComponent<BoxCollider2D>();
-            if (tempPos1 != null)
+            BoxCollider2D collider = GetComponent<BoxCollider2D>();
+            if (collider != null)
             {
-                m_spriteLowerBound = tempPos1.bounds.size.y * 0.5f;
-                m_spriteHalfWidth = tempPos1.bounds.size.x * 0.5f;
+                m_spriteLowerBound = collider.bounds.size.y * 0.5f;
+                m_spriteHalfWidth = collider.bounds.size.x * 0.5f;
             }
         }
     }
@@ -71,35 +71,35 @@ public class GameDynamicDepth : MonoBehaviour
     /// Priority order is MeshRenderer, then BoxCollider2D, then SpriteRenderer; Start skips the
     /// SpriteRenderer case, but this runs again in every LateUpdate.
     /// </summary>
-    void ShowPos() {
-        if (box != null) {
-            m_spriteLowerBound = box.bounds.size.y * 0.5f;
-            m_spriteHalfWidth = box.bounds.size.x * 0.5f;
-        } else if (box1 != null) {
-            m_spriteLowerBound = box1.bounds.size.y * 0.5f;
-            m_spriteHalfWidth = box1.bounds.size.x * 0.5f;
-        } else if (box2 != null) {
-            m_spriteLowerBound = box2.bounds.size.y * 0.5f;
-            m_spriteHalfWidth = box2.bounds.size.x * 0.5f;
+    void ReadBounds() {
+        if (meshRenderer != null) {
+            m_spriteLowerBound = meshRenderer.bounds.size.y * 0.5f;
+            m_spriteHalfWidth = meshRenderer.bounds.size.x * 0.5f;
+        } else if (boxCollider != null) {
+            m_spriteLowerBound = boxCollider.bounds.size.y * 0.5f;
+            m_spriteHalfWidth = boxCollider.bounds.size.x * 0.5f;
+        } else if (spriteRenderer != null) {
+            m_spriteLowerBound = spriteRenderer.bounds.size.y * 0.5f;
+            m_spriteHalfWidth = spriteRenderer.bounds.size.x * 0.5f;
         }
     }
     public void RefreshPos() {
-        ShowPos();
+        ReadBounds();
         transform.position = new Vector3(
             transform.position.x,
             transform.position.y,
-            ((transform.position.y - m_spriteLowerBound + m_floorHeight) * m_tan30) + m_floorZ);
+            ((transform.position.y - m_spriteLowerBound + m_floorHeight) * m_tan36) + m_floorZ);
     }
     // Update is called once per frame
     void LateUpdate()
     {
-        ShowPos();
+        ReadBounds();
         // Runs after Update movement each frame; y 2, bounds height 2 and both floor values 0 give
         // z = (2 - 1) * 0.7265 = 0.7265.
         transform.position = new Vector3(
             transform.position.x,
             transform.position.y,
-            ((transform.position.y - m_spriteLowerBound + m_floorHeight) * m_tan30) + m_floorZ);
+            ((transform.position.y - m_spriteLowerBound + m_floorHeight) * m_tan36) + m_floorZ);
        
         
     }
@@ -107,11 +107,11 @@ public class GameDynamicDepth : MonoBehaviour
     {
         // Marks in the editor the base height that feeds the depth formula, drawn across the full
         // bounds width.
-        Vector3 tempCenter = new Vector3(
+        Vector3 baseCenter = new Vector3(
          transform.position.x,
          transform.position.y - m_spriteLowerBound + m_floorHeight,
          transform.position.z);
         Gizmos.color = Color.magenta;
-        Gizmos.DrawLine(tempCenter + Vector3.left * m_spriteHalfWidth, tempCenter + Vector3.right * m_spriteHalfWidth);
+        Gizmos.DrawLine(baseCenter + Vector3.left * m_spriteHalfWidth, baseCenter + Vector3.right * m_spriteHalfWidth);
     }
 }

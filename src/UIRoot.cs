@@ -43,10 +43,10 @@ public class UIRoot : MonoBehaviour
     private AssetBundleManifest manifest;
     private void DownAB(string abPath, string abName)
     {
-        string[] strs = manifest.GetAllDependencies(abName);
-        for (int i = 0; i < strs.Length; i++)
+        string[] dependencies = manifest.GetAllDependencies(abName);
+        for (int i = 0; i < dependencies.Length; i++)
         {
-            DownAB(abPath, strs[i]);
+            DownAB(abPath, dependencies[i]);
         }
 
         if (!abName.Contains("uiversionpanel"))
@@ -76,15 +76,15 @@ public class UIRoot : MonoBehaviour
         float targetScale = standardWidth / standardHeight;  //目标640*1136等比例
         if (screenScale >= targetScale)      //代表是等比例长
         {
-            showWidth = 640;
-            showHeight = (640 / width) * height;
+            showWidth = standardWidth;
+            showHeight = (standardWidth / width) * height;
             showWidthScale = 1;
             showHeightScale = showHeight / standardHeight;
         }
         else
         {
-            showWidth = (1136 / height) * width;
-            showHeight = 1136;
+            showWidth = (standardHeight / height) * width;
+            showHeight = standardHeight;
             showWidthScale = showWidth / standardWidth;
             showHeightScale = 1;
         }
@@ -206,10 +206,10 @@ public class UIRoot : MonoBehaviour
             string filesPath =
             Application.persistentDataPath + "/StreamingAssets/AB/" + platForm + "/" + "files.txt";
 
-            List<string> listFiles2 = new List<string>(File.ReadAllLines(filesPath));
-            for (int i = 0; i < listFiles2.Count; i++)
+            List<string> listAbFiles = new List<string>(File.ReadAllLines(filesPath));
+            for (int i = 0; i < listAbFiles.Count; i++)
             {
-                string[] strArr = listFiles2[i].Split(',');
+                string[] strArr = listAbFiles[i].Split(',');
                 string abNeedPath = strArr[0];
                 UnityWebRequest www = new UnityWebRequest(Application.streamingAssetsPath + "/AB/" + platForm + "/" + abNeedPath + ".ab");
                 DownloadHandlerBuffer dH = new DownloadHandlerBuffer();
@@ -221,7 +221,7 @@ public class UIRoot : MonoBehaviour
                 }
                 else
                 {
-                    text_tip.text = "加载本地资源:" + (i + 1) + "/" + listFiles2.Count;
+                    text_tip.text = "加载本地资源:" + (i + 1) + "/" + listAbFiles.Count;
                     string subPath = abNeedPath.Substring(0, abNeedPath.LastIndexOf('/'));
 
                     string path = Application.persistentDataPath + "/StreamingAssets/AB/" + platForm + "/" + subPath;
@@ -293,17 +293,17 @@ public class UIRoot : MonoBehaviour
 
     void CheckVersion(string localVersion, string serVersion)
     {
-        int localAscii = int.Parse(localVersion) / 10000;
-        int localInstall = int.Parse(localVersion) % 10000;
+        int localMajor = int.Parse(localVersion) / 10000;
+        int localMinor = int.Parse(localVersion) % 10000;
 
-        int serAscii = int.Parse(serVersion) / 10000;
-        int serInstall = int.Parse(serVersion) % 10000;
+        int serMajor = int.Parse(serVersion) / 10000;
+        int serMinor = int.Parse(serVersion) % 10000;
 
-        if (localAscii < serAscii)
+        if (localMajor < serMajor)
         {
             text_tip.text = "大版本更新 重新下载游戏";
         }
-        else if (localInstall < serInstall)
+        else if (localMinor < serMinor)
         {
             img_tip.gameObject.SetActive(false);
             img_update.gameObject.SetActive(true);
