@@ -15,7 +15,7 @@ public class AudioMonoManager : MonoBehaviour {
     AudioSource _source;//组件
     Button btn_setting;
     public Button btn_close;
-    public GameObject settingPanel;
+    public GameObject obj;
     public Button btn_emptyClose;
     public Button btn_emptyCloseTwo;
     public Button btn_emptyCloseThree;
@@ -48,7 +48,7 @@ public class AudioMonoManager : MonoBehaviour {
             // null-conditional call then skips setting the mask to black.
             Debug.Log("000000000000000000000000000000000000000");
             (ManagerBase<CtrlManager>.instance.dict_ctrl[Enum_ui.UIMaskPanel] as UIMaskPanelCtrl)?.SetMaskColor(Color.black);
-            settingPanel.gameObject.SetActive(true);
+            obj.gameObject.SetActive(true);
             btn_emptyClose.gameObject.SetActive(true);
             btn_emptyCloseTwo.gameObject.SetActive(true);
             btn_emptyCloseThree.gameObject.SetActive(true);
@@ -56,35 +56,35 @@ public class AudioMonoManager : MonoBehaviour {
         });
         btn_close.onClick.AddListener(() => {
             (ManagerBase<CtrlManager>.instance.dict_ctrl[Enum_ui.UIMaskPanel] as UIMaskPanelCtrl)?.SetMaskColor(Color.clear);
-            settingPanel.gameObject.SetActive(false);
+            obj.gameObject.SetActive(false);
             btn_emptyClose.gameObject.SetActive(false);
             btn_emptyCloseTwo.gameObject.SetActive(false);
             btn_emptyCloseThree.gameObject.SetActive(false);
             btn_emptyCloseFour.gameObject.SetActive(false);
         });
         btn_emptyClose.onClick.AddListener(() => {
-            settingPanel.gameObject.SetActive(false);
+            obj.gameObject.SetActive(false);
             btn_emptyClose.gameObject.SetActive(false);
             btn_emptyCloseTwo.gameObject.SetActive(false);
             btn_emptyCloseThree.gameObject.SetActive(false);
             btn_emptyCloseFour.gameObject.SetActive(false);
         });
         btn_emptyCloseTwo.onClick.AddListener(() => {
-            settingPanel.gameObject.SetActive(false);
+            obj.gameObject.SetActive(false);
             btn_emptyClose.gameObject.SetActive(false);
             btn_emptyCloseTwo.gameObject.SetActive(false);
             btn_emptyCloseThree.gameObject.SetActive(false);
             btn_emptyCloseFour.gameObject.SetActive(false);
         });
         btn_emptyCloseThree.onClick.AddListener(() => {
-            settingPanel.gameObject.SetActive(false);
+            obj.gameObject.SetActive(false);
             btn_emptyClose.gameObject.SetActive(false);
             btn_emptyCloseTwo.gameObject.SetActive(false);
             btn_emptyCloseThree.gameObject.SetActive(false);
             btn_emptyCloseFour.gameObject.SetActive(false);
         });
         btn_emptyCloseFour.onClick.AddListener(() => {
-            settingPanel.gameObject.SetActive(false);
+            obj.gameObject.SetActive(false);
             btn_emptyClose.gameObject.SetActive(false);
             btn_emptyCloseTwo.gameObject.SetActive(false);
             btn_emptyCloseThree.gameObject.SetActive(false);

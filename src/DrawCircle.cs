@@ -24,8 +24,8 @@ public class DrawCircle : MonoBehaviour
     List<float> xNewPoints = new List<float>();
     List<float> yNewPoints = new List<float>();
 
-    public Vector3 CircleCenter1 = new Vector3(-0.3f, 0, 0);
-    public Vector3 CircleCenter2 = new Vector3(1, 0, 0);
+    public Vector3 CicleCenter1 = new Vector3(-0.3f, 0, 0);
+    public Vector3 CicleCenter2 = new Vector3(1, 0, 0);
 
 
     public LineRenderer lr;
@@ -59,7 +59,7 @@ public class DrawCircle : MonoBehaviour
         for (int j = 0; j < N; j++)
         {
             // This is the upper half of the first circle, going left to right from x = -1.3. The
-            // literal center -0.3 in the formula matches the default of CircleCenter1, which only
+            // literal center -0.3 in the formula matches the default of CicleCenter1, which only
             // the distance tests below read.
             float x1 = -1.3f + j * (2f / N);
             float y1 = Mathf.Sqrt(1 - Mathf.Pow(x1 - (-0.3f), 2));
@@ -99,8 +99,8 @@ public class DrawCircle : MonoBehaviour
         // x = 0.35. The second circle loses indices 0 and 8, which are both at (0, 0).
         for (int j = 0; j < 2 * N + 1; j++)
         {
-            float dis11 = Vector3.Distance(CircleCenter1, new Vector3(xPoints1[j], yPoints1[j], 0));
-            float dis12 = Vector3.Distance(CircleCenter2, new Vector3(xPoints1[j], yPoints1[j], 0));
+            float dis11 = Vector3.Distance(CicleCenter1, new Vector3(xPoints1[j], yPoints1[j], 0));
+            float dis12 = Vector3.Distance(CicleCenter2, new Vector3(xPoints1[j], yPoints1[j], 0));
             if (dis11 > dis12)
             {
                 DeleteIndex1.Add(j);
@@ -109,8 +109,8 @@ public class DrawCircle : MonoBehaviour
         }
         for (int j = 0; j < 2 * N + 1; j++)
         {
-            float dis21 = Vector3.Distance(CircleCenter1, new Vector3(xPoints2[j], yPoints2[j], 0));
-            float dis22 = Vector3.Distance(CircleCenter2, new Vector3(xPoints2[j], yPoints2[j], 0));
+            float dis21 = Vector3.Distance(CicleCenter1, new Vector3(xPoints2[j], yPoints2[j], 0));
+            float dis22 = Vector3.Distance(CicleCenter2, new Vector3(xPoints2[j], yPoints2[j], 0));
 
             if (dis21 < dis22)
             {

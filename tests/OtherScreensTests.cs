@@ -181,7 +181,7 @@ public class OtherScreensTests
         var m = host.AddComponent<AudioMonoManager>();
         m.music = new AudioClip { name = "bgm" };
         m.slider = Ui("slider", typeof(Slider)).GetComponent<Slider>();
-        m.settingPanel = Ui("settings");
+        m.obj = Ui("settings");
         m.btn_close = Ui("btn_close", typeof(Image), typeof(Button)).GetComponent<Button>();
         m.btn_emptyClose = Ui("area1", typeof(Image), typeof(Button)).GetComponent<Button>();
         m.btn_emptyCloseTwo = Ui("area2", typeof(Image), typeof(Button)).GetComponent<Button>();
