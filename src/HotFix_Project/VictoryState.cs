@@ -28,10 +28,10 @@ namespace HotFix_Project
             m_FSM.characterController.aiLerp.canMove = false;
             try
             {
-                float naniamtion1Time = m_FSM.characterController.skeletonAnimation.skeletonDataAsset
+                float cheerDuration = m_FSM.characterController.skeletonAnimation.skeletonDataAsset
                     .GetAnimationStateData().SkeletonData.FindAnimation(Enum_anim.Cheer.ToString()).Duration;
                 float timer = 0;
-                cheerTween = DOTween.To(()=> timer, x=> timer = x, 1, naniamtion1Time * 2).OnStepComplete(() =>
+                cheerTween = DOTween.To(()=> timer, x=> timer = x, 1, cheerDuration * 2).OnStepComplete(() =>
                 {
                     if (GameData.isFire)
                     {
