@@ -76,12 +76,12 @@ namespace HotFix_Project
         public TaskDataItem GetNextTask()
         {
             int listcount = listNeedShowTask.Count;
-            List<TaskDataItem> tisak = new List<TaskDataItem>(dictTaskID_Task.Values);
+            List<TaskDataItem> allTasks = new List<TaskDataItem>(dictTaskID_Task.Values);
 
 
-            if (listcount < tisak.Count)
+            if (listcount < allTasks.Count)
             {
-                var nexttask = tisak[listcount];
+                var nexttask = allTasks[listcount];
                 nexttask.RefreshTask();
                 listNeedShowTask.Add(nexttask);
                 SetCurrentTask(nexttask);
