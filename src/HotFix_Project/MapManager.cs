@@ -19,9 +19,9 @@ namespace HotFix_Project
                 Init();
             int mapid = (int)enumMap;
             MapEditor_Config mapconfig= XmlManager.instance.GetConfigData<MapEditor_Config>(mapid);
-            GameMap memap = new GameMap();
-            memap.Load(mapconfig, callBack);
-            gameMapList.Add(enumMap, memap);
+            GameMap gameMap = new GameMap();
+            gameMap.Load(mapconfig, callBack);
+            gameMapList.Add(enumMap, gameMap);
             EventManager.instance.DoEvent(Enum_eventID.EVENT_LOADMAP, mapid);
         }
         public void UnGameLoad(Enum_GameMap enumMap)
