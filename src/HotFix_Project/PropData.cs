@@ -46,7 +46,7 @@ namespace HotFix_Project
             base.Add(num);
             switch (ID)
             {
-                case 1001:
+                case (int)Enum_Prop.Coin:
                     // Progress is credited only when a task is active and num is positive, so
                     // removals add no progress.
                     if (ManagerBase<TaskManager>.instance.GetCurrentTask() != null && num > 0)
@@ -54,7 +54,7 @@ namespace HotFix_Project
                         ManagerBase<TaskManager>.instance.AddCurrentTaskProgress(1, num);
                     }
                     break;
-                case 1002:
+                case (int)Enum_Prop.Gold:
                     // The save runs on every call for this ID whatever the sign of num; only the
                     // tip needs a positive amount.
                     ManagerBase<RoleManager>.instance.Save();
@@ -77,7 +77,7 @@ namespace HotFix_Project
             base.Change(num);
             switch (ID)
             {
-                case 1001:
+                case (int)Enum_Prop.Coin:
                     {
                         // num is the new total: a rise over the old count is credited to an
                         // active task as progress.
@@ -88,7 +88,7 @@ namespace HotFix_Project
                         }
                         break;
                     }
-                case 1002:
+                case (int)Enum_Prop.Gold:
                     ManagerBase<RoleManager>.instance.Save();
                     //增加金币时，打开弹窗 toast
                     if (num > 0)
