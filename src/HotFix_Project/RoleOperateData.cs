@@ -253,10 +253,10 @@ namespace HotFix_Project
 
             // Only followers that KillerListController reports as owned contribute; the record's
             // isHave flag is not consulted.
-            Dictionary<string, KillerDataItem>.ValueCollection vltColle = ManagerBase<RoleManager>.instance.role.killerListData.dictID_KillerData.Values;
-            if (vltColle.Count > 0)
+            Dictionary<string, KillerDataItem>.ValueCollection killers = ManagerBase<RoleManager>.instance.role.killerListData.dictID_KillerData.Values;
+            if (killers.Count > 0)
             {
-                foreach (KillerDataItem item in vltColle)
+                foreach (KillerDataItem item in killers)
                 {
                     int killerId = item.ID;
                     if (KillerListController.instance.IsHaveKiller(killerId))
@@ -268,35 +268,35 @@ namespace HotFix_Project
 
                         string type = cfg.addRatioType;
                         string ratio = cfg.addRatio;
-                        string[] ss1 = type.Split(',');
-                        string[] ss2 = ratio.Split(',');
+                        string[] typeParts = type.Split(',');
+                        string[] ratioParts = ratio.Split(',');
                         // Both config lists need the same number of comma entries; otherwise an
                         // error is logged and the follower's atk*hp still counts, but it adds no
                         // coefficient. A repeated type makes Dictionary.Add throw.
-                        if (ss1.Length == ss2.Length)
+                        if (typeParts.Length == ratioParts.Length)
                         {
-                            Dictionary<int, float> dic = new Dictionary<int, float>();
-                            for (int i = 0; i < ss1.Length; i++)
+                            Dictionary<int, float> ratioByType = new Dictionary<int, float>();
+                            for (int i = 0; i < typeParts.Length; i++)
                             {
-                                dic.Add(ss1[i].ToInt32(), Convert.ToSingle(ss2[i]));
+                                ratioByType.Add(typeParts[i].ToInt32(), Convert.ToSingle(ratioParts[i]));
                             }
                             // Keys are checked in order 1, 2, 4 and only the first present is
                             // applied, so a follower listing both 1 and 2 raises only add3XiShu.
-                            if (dic.ContainsKey(1))
+                            if (ratioByType.ContainsKey(1))
                             {
-                                float addRatio_1 = dic[1];
+                                float addRatio_1 = ratioByType[1];
 
                                 add3XiShu += addRatio_1;
                             }
-                            else if (dic.ContainsKey(2))
+                            else if (ratioByType.ContainsKey(2))
                             {
-                                float addRatio_2 = dic[2];
+                                float addRatio_2 = ratioByType[2];
 
                                 add2XiShu += addRatio_2;
                             }
-                            else if (dic.ContainsKey(4))
+                            else if (ratioByType.ContainsKey(4))
                             {
-                                float addRatio_4 = dic[4];
+                                float addRatio_4 = ratioByType[4];
 
                                 add4XiShu += addRatio_4;
                             }
@@ -357,11 +357,11 @@ namespace HotFix_Project
             {
                 // Each listed legend config adds its efficiency: 100 plus entries of 20 and 30
                 // makes 150.
-                List<int> posfgData = role.strongLegendData.dict_strongLegend[_buildingID.ToString()].listConfig;
+                List<int> legendConfigIds = role.strongLegendData.dict_strongLegend[_buildingID.ToString()].listConfig;
                 Post_LegendBuilding_Config legendPos = null;
-                for (int i = 0; i < posfgData.Count; i++)
+                for (int i = 0; i < legendConfigIds.Count; i++)
                 {
-                    legendPos = ManagerBase<XmlManager>.instance.GetConfigData<Post_LegendBuilding_Config>(posfgData[i]);
+                    legendPos = ManagerBase<XmlManager>.instance.GetConfigData<Post_LegendBuilding_Config>(legendConfigIds[i]);
                     efficiency += legendPos.efficiency;
                 }
             }
