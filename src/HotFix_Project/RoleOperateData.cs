@@ -186,7 +186,7 @@ namespace HotFix_Project
             }
             // Floors tTime/60 times capacity: tTime 300 and _cap 40 give 200 coins; with no
             // matching post tTime stays 0 and nothing is earned.
-            int coin = Mathf.FloorToInt(((float)tTime / 60 * _cap));//放大效率
+            int coin = Mathf.FloorToInt(tTime / 60 * _cap);//放大效率
 
             // Coins are granted here as well as returned, so adding the returned value again would
             // pay twice.
@@ -220,7 +220,7 @@ namespace HotFix_Project
 
             // bhSpeed is in seconds; the product is divided by 60 and truncated: efficiency 120
             // over 90 seconds yields 180 coins.
-            int coin = (int)((float)(efficiency * bhSpeed) / 60 );
+            int coin = (int)(efficiency * bhSpeed / 60);
 
             Debug.LogFormat("===> 货物岗位产能{0},运货的时间{1},运货获得的钱{2}", efficiency, bhSpeed, coin);
             ManagerBase<PropManager>.instance.Add(Enum_Prop.Coin, coin);
@@ -367,7 +367,7 @@ namespace HotFix_Project
             }
             // The same truncating per-60 formula: efficiency 150 over 120 gives 300 coins, granted
             // and returned.
-            int coin = (int)((float)(efficiency * _time) / 60);
+            int coin = (int)(efficiency * _time / 60);
 
             Debug.LogFormat("+++ 建筑岗位产能{0}， 轻功等级{1}， 运货的时间{2}， 运货获得的钱{3}",
                 efficiency, "不管", _time, coin);
