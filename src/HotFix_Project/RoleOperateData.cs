@@ -199,8 +199,8 @@ namespace HotFix_Project
         /// 功能：小推车，运货回来的 钱结算，和 上线 收集超出容量的 钱结算算法
         /// </summary>
         /// <param name="_buildingID">据点_岗位的id</param>
-        /// <param name="bhSpeed">敌人多久回来 的时间：秒</param>
-        public int AddCoinMoveGoods(int _buildingID, float bhSpeed)
+        /// <param name="_time">敌人多久回来 的时间：秒</param>
+        public int AddCoinMoveGoods(int _buildingID, float _time)
         {
             // Reads the record from RoleManager's current role rather than this instance; a
             // missing record logs an error and pays nothing.
@@ -218,11 +218,11 @@ namespace HotFix_Project
             int efficiency = poscfg.efficiency;
             Debug.Log("=======>poscfg.efficiency: "+ poscfg.efficiency);
 
-            // bhSpeed is in seconds; the product is divided by 60 and truncated: efficiency 120
+            // _time is in seconds; the product is divided by 60 and truncated: efficiency 120
             // over 90 seconds yields 180 coins.
-            int coin = (int)(efficiency * bhSpeed / 60);
+            int coin = (int)(efficiency * _time / 60);
 
-            Debug.LogFormat("===> 货物岗位产能{0},运货的时间{1},运货获得的钱{2}", efficiency, bhSpeed, coin);
+            Debug.LogFormat("===> 货物岗位产能{0},运货的时间{1},运货获得的钱{2}", efficiency, _time, coin);
             ManagerBase<PropManager>.instance.Add(Enum_Prop.Coin, coin);
 
             Debug.LogFormat("=====》运货获得的钱!{0}", efficiency);
