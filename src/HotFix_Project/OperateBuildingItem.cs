@@ -257,7 +257,7 @@ namespace HotFix_Project
             {
                 int postType = postTypes[i].ToInt32();//购买的职位下标
                 int postTypeid = buildingid * 10000 + postType;
-                if (postType == 1000)
+                if (postType == (int)Enum_OperateType.DiZi)
                 {
                     postTypeid += buildingDiZi;
                     //找到下一级的职位信息
@@ -269,7 +269,7 @@ namespace HotFix_Project
                     }
                         
                 }
-                else if (postType == 2000)
+                else if (postType == (int)Enum_OperateType.Truck)
                 {
                     postTypeid += buildingTruck;
                     //找到下一级的职位信息
@@ -280,7 +280,7 @@ namespace HotFix_Project
                         buildingZhanLi += nextPost.zhanli;
                     }
                 }
-                else if (postType == 3000)
+                else if (postType == (int)Enum_OperateType.YunHuo)
                 {
                     postTypeid += buildingYunHuo;
                     //找到下一级的职位信息
@@ -291,7 +291,7 @@ namespace HotFix_Project
                         buildingZhanLi += nextPost.zhanli;
                     }
                 }
-                else if (postType == 4000)
+                else if (postType == (int)Enum_OperateType.FangZi)
                 {
                     postTypeid += buildingLv;
                     //找到下一级的职位信息
@@ -302,10 +302,10 @@ namespace HotFix_Project
                         buildingZhanLi += nextPost.zhanli;
                     }
                 }
-                else if (postType == 5000)
+                else if (postType == (int)Enum_OperateType.XiaKe)
                 {
                 }
-                else if (postType == 6100)
+                else if (postType == (int)Enum_OperateType.LuHuo)
                 {
                     postTypeid += buildingLuHuo;
                     //找到下一级的职位信息
@@ -316,7 +316,7 @@ namespace HotFix_Project
                         buildingZhanLi += nextPost.zhanli;
                     }
                 }
-                else if (postType == 6200)
+                else if (postType == (int)Enum_OperateType.YaoCai)
                 {
                     postTypeid += buildingYaoCai;
                     //找到下一级的职位信息
@@ -327,7 +327,7 @@ namespace HotFix_Project
                         buildingZhanLi += nextPost.zhanli;
                     }
                 }
-                else if (postType == 7100)
+                else if (postType == (int)Enum_OperateType.JiuGang)
                 {
                     postTypeid += buildingJiuGang;
                     //找到下一级的职位信息
@@ -338,7 +338,7 @@ namespace HotFix_Project
                         buildingZhanLi += nextPost.zhanli;
                     }
                 }
-                else if (postType == 7200)
+                else if (postType == (int)Enum_OperateType.GuWu)
                 {
                     postTypeid += buildingGuWu;
                     //找到下一级的职位信息
@@ -349,7 +349,7 @@ namespace HotFix_Project
                         buildingZhanLi += nextPost.zhanli;
                     }
                 }
-                else if (postType == 8100)
+                else if (postType == (int)Enum_OperateType.LuoGu)
                 {
                     postTypeid += buildingLuoGu;
                     //找到下一级的职位信息
@@ -360,7 +360,7 @@ namespace HotFix_Project
                         buildingZhanLi += nextPost.zhanli;
                     }
                 }
-                else if (postType == 8200)
+                else if (postType == (int)Enum_OperateType.WuQiJia)
                 {
                     postTypeid += buildingWuQiJia;
                     //找到下一级的职位信息
@@ -371,7 +371,7 @@ namespace HotFix_Project
                         buildingZhanLi += nextPost.zhanli;
                     }
                 }
-                else if (postType == 9100)
+                else if (postType == (int)Enum_OperateType.TieZhan)
                 {
                     postTypeid += buildingTieZhan;
                     //找到下一级的职位信息
@@ -382,7 +382,7 @@ namespace HotFix_Project
                         buildingZhanLi += nextPost.zhanli;
                     }
                 }
-                else if (postType == 9200)
+                else if (postType == (int)Enum_OperateType.KuangShi)
                 {
                     postTypeid += buildingKuangShi;
                     //找到下一级的职位信息

@@ -139,35 +139,35 @@ namespace HotFix_Project
                 // lv stays -1 for a type outside the chain below, and that post is skipped.
                 int lv = -1;
                 //获取运货的 概况岗位（ 伙房 药材）
-                if (postType[i] == 6100)
+                if (postType[i] == (int)Enum_OperateType.LuHuo)
                 {
                     lv = item.buildingLuHuo;
                 }
-                else if (postType[i] == 6200)
+                else if (postType[i] == (int)Enum_OperateType.YaoCai)
                 {
                     lv = item.buildingYaoCai;
                 }
-                else if (postType[i] == 7100)
+                else if (postType[i] == (int)Enum_OperateType.JiuGang)
                 {
                     lv = item.buildingJiuGang;
                 }
-                else if (postType[i] == 7200)
+                else if (postType[i] == (int)Enum_OperateType.GuWu)
                 {
                     lv = item.buildingGuWu;
                 }
-                else if (postType[i] == 8100)
+                else if (postType[i] == (int)Enum_OperateType.LuoGu)
                 {
                     lv = item.buildingLuoGu;
                 }
-                else if (postType[i] == 8200)
+                else if (postType[i] == (int)Enum_OperateType.WuQiJia)
                 {
                     lv = item.buildingWuQiJia;
                 }
-                else if (postType[i] == 9100)
+                else if (postType[i] == (int)Enum_OperateType.TieZhan)
                 {
                     lv = item.buildingTieZhan;
                 }
-                else if (postType[i] == 9200)
+                else if (postType[i] == (int)Enum_OperateType.KuangShi)
                 {
                     lv = item.buildingKuangShi;
                 }
@@ -212,7 +212,7 @@ namespace HotFix_Project
 
             // The post ID uses the 3000 slot plus the buildingYunHuo level: building 12 at level 2
             // gives 123002.
-            int jingXiId = _buildingID * 10000 + 3000 + opBldItem.buildingYunHuo;//岗位 Id
+            int jingXiId = _buildingID * 10000 + (int)Enum_OperateType.YunHuo + opBldItem.buildingYunHuo;//岗位 Id
             Post_Config poscfg = ManagerBase<XmlManager>.instance.GetConfigData<Post_Config>(jingXiId);//配置表的 经营 产能
 
             int efficiency = poscfg.efficiency;
@@ -346,7 +346,7 @@ namespace HotFix_Project
             }
             // This post ID uses the 4000 slot plus buildingLv: building 12 at level 5 gives
             // 124005.
-            int jingXiId = _buildingID * 10000 + 4000 + opBldItem.buildingLv;//岗位 Id
+            int jingXiId = _buildingID * 10000 + (int)Enum_OperateType.FangZi + opBldItem.buildingLv;//岗位 Id
             Post_Config poscfg = ManagerBase<XmlManager>.instance.GetConfigData<Post_Config>(jingXiId);//配置表的 经营 产能
 
             int efficiency = poscfg.efficiency;

@@ -407,7 +407,7 @@ namespace HotFix_Project
             string[] str = strongholdConfig.transportReq.Split(',');
             discipleCount = int.Parse(str[0]);
             int sz = stronghold.buildingTruck;
-            int cfgId = stronghold.buildingid * 10000 + 2000 + sz;
+            int cfgId = stronghold.buildingid * 10000 + (int)Enum_OperateType.Truck + sz;
             Post_Config carriageConfig = ManagerBase<XmlManager>.instance.GetConfigData<Post_Config>(cfgId);
             _navTeamController = EntityFactory.InstanceEntity<NavTeamController>(Enum_Entity.NavTeam.ToString());
             _navTeamController.buildingItem = stronghold;
