@@ -186,17 +186,17 @@ namespace HotFix_Project
         {
             buildingLegendNight += night;
         }
-        public void AddLegendTenAddOne(int night)
+        public void AddLegendTenAddOne(int tenAddOne)
         {
-            buildingLegendTenAddOne += night;
+            buildingLegendTenAddOne += tenAddOne;
         }
-        public void AddLegendTenAddTwo(int night)
+        public void AddLegendTenAddTwo(int tenAddTwo)
         {
-            buildingLegendTenAddTwo += night;
+            buildingLegendTenAddTwo += tenAddTwo;
         }
-        public void AddLegendTenAddThree(int night)
+        public void AddLegendTenAddThree(int tenAddThree)
         {
-            buildingLegendTenAddThree += night;
+            buildingLegendTenAddThree += tenAddThree;
         }
 
         public void AddTruck(int truck)
