@@ -238,8 +238,7 @@ namespace HotFix_Project
 
         public void AddCapacity(int efficiency)
         {
-            int a, b;
-            this.ComputeBuildingCapacityAndZhanLi(out a, out b);
+            this.ComputeBuildingCapacityAndZhanLi(out _, out _);
         }
 
         public void ComputeBuildingCapacityAndZhanLi(out int capacity, out int zhanLi)
