@@ -180,10 +180,10 @@ namespace HotFix_Project
             {
                 var buildList = ManagerBase<RoleManager>.instance.role.roleOperateData.dictBulidingID_Operate.Values;
                 int count = 0;
-                int requireAttack = int.Parse(require);//需要的类型
+                int requiredYunHuo = int.Parse(require);//需要的类型
                 foreach (OperateBuildingItem item in buildList)
                 {
-                    if (item.buildingYunHuo >= requireAttack)
+                    if (item.buildingYunHuo >= requiredYunHuo)
                         count++;
                 }
                 return count;
@@ -192,10 +192,10 @@ namespace HotFix_Project
             {
                 var buildList = ManagerBase<RoleManager>.instance.role.roleOperateData.dictBulidingID_Operate.Values;
                 int count = 0;
-                int requireYouhuoLv = int.Parse(require);//需要的建筑等级
+                int requiredBuildingLv = int.Parse(require);//需要的建筑等级
                 foreach (OperateBuildingItem item in buildList)
                 {
-                    if (item.buildingLv >= requireYouhuoLv)
+                    if (item.buildingLv >= requiredBuildingLv)
                         count++;
                 }
                 return count;
