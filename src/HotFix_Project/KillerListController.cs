@@ -105,12 +105,12 @@ namespace HotFix_Project
         public List<RankList_Config> GetCanHaveKillers()
         {
             var list = new List<RankList_Config>();
-            var ls = GetKillerList();
-            foreach (var killer in ls)
+            var killers = GetKillerList();
+            foreach (var killer in killers)
                 if (killer.isGetatable && !killer.isHave)
                 {
-                    var item = killer.ID;
-                    var rank = ManagerBase<XmlManager>.instance.GetConfigData<RankList_Config>(item);
+                    var id = killer.ID;
+                    var rank = ManagerBase<XmlManager>.instance.GetConfigData<RankList_Config>(id);
                     list.Add(rank);
                 }
 
@@ -173,17 +173,17 @@ namespace HotFix_Project
             // every owned hero, so each owned hero raises every hero's power; two heroes with 0.1
             // and 0.2 give 1.3.
             var haveKillers = GetHaveKillerList();
-            foreach (var ha in haveKillers)
+            foreach (var killer in haveKillers)
             {
-                int id = ha.ID;
-                float temp = Convert.ToSingle(ManagerBase<XmlManager>.instance.GetConfigData<RankList_Config>(id)
+                int id = killer.ID;
+                float killerRatio = Convert.ToSingle(ManagerBase<XmlManager>.instance.GetConfigData<RankList_Config>(id)
                     .addRatio.Split(',')[3]);
-                ratio += temp;
+                ratio += killerRatio;
             }
 
-            foreach (var ha in haveKillers)
+            foreach (var killer in haveKillers)
             {
-                int id = ha.ID;
+                int id = killer.ID;
                 //基础属性
                 var rank = ManagerBase<XmlManager>.instance.GetConfigData<RankList_Config>(id);
                 // Power is atk × hp × buildingsZhanLiSum × ratio × noWorkLiLiang, computed in
@@ -193,7 +193,7 @@ namespace HotFix_Project
                 int killerHp = rank.hp;
                 //武力中心值
                 double center = (double)killerAtk * killerHp * buildingsZhanLi * ratio * noWorkLiLiang;
-                ha.killerZhanLi = (int)Math.Min(Math.Abs(center), int.MaxValue);
+                killer.killerZhanLi = (int)Math.Min(Math.Abs(center), int.MaxValue);
             }
         }
 
