@@ -86,27 +86,27 @@ namespace HotFix_Project
                     return true;
                 }
 
-                bool b = true;
+                bool allLoaded = true;
                 for (int i = 0; i < this.DiscipleControllers.Count; i++)
                 {
                     DiscipleController discipleController = this.DiscipleControllers[i];
                     if (!discipleController.isLoadDone)
                     {
-                        b = false;
+                        allLoaded = false;
                         break;
                     }
                 }
             
-                if (!b)
+                if (!allLoaded)
                 {
                     return false;
                 }
 
                 if (this.CarriageController != null)
                 {
-                    b = this.CarriageController.isLoadDone;
+                    allLoaded = this.CarriageController.isLoadDone;
                 }
-                if (!b)
+                if (!allLoaded)
                 {
                     return false;
                 }
@@ -335,10 +335,10 @@ namespace HotFix_Project
                     EntityFactory.InstanceEntity<CargoController>(Enum_Entity.Cargo.ToString() + stronghold.buildingid);
                 cargoController.endPos = endPos;
                 cargoController.cargoNum = cargoNum;
-                var d = ManagerBase<StrongholdManager>.instance
+                var buildingData = ManagerBase<StrongholdManager>.instance
                     .GetBuildingDataByID(stronghold.buildingid);
 
-                cargoController.Create("building_img_cargos_" + d.buildingYunHuo,
+                cargoController.Create("building_img_cargos_" + buildingData.buildingYunHuo,
                     new Vector2(endPos.x, endPos.y + cargoCount * 0.4f));
             }
             else
@@ -359,9 +359,9 @@ namespace HotFix_Project
                         EntityFactory.InstanceEntity<CargoController>(Enum_Entity.Cargo.ToString() + stronghold.buildingid);
                     cargoController.endPos = endPos;
                     cargoController.cargoNum = cargoNum;
-                    var d = ManagerBase<StrongholdManager>.instance.GetBuildingDataByID(stronghold.buildingid);
+                    var buildingData = ManagerBase<StrongholdManager>.instance.GetBuildingDataByID(stronghold.buildingid);
                 
-                    cargoController.Create("building_img_cargos_" + d.buildingYunHuo,
+                    cargoController.Create("building_img_cargos_" + buildingData.buildingYunHuo,
                         new Vector2(endPos.x, endPos.y + cargoCount * 0.2f));
 
                 }
@@ -404,46 +404,46 @@ namespace HotFix_Project
         {
             if (isFreighting) return;
             Stronghold_Config strongholdConfig = ManagerBase<XmlManager>.instance.GetConfigData<Stronghold_Config>(stronghold.buildingid);
-            string[] str = strongholdConfig.transportReq.Split(',');
-            discipleCount = int.Parse(str[0]);
-            int sz = stronghold.buildingTruck;
-            int cfgId = stronghold.buildingid * 10000 + (int)Enum_OperateType.Truck + sz;
+            string[] transportReq = strongholdConfig.transportReq.Split(',');
+            discipleCount = int.Parse(transportReq[0]);
+            int truckLv = stronghold.buildingTruck;
+            int cfgId = stronghold.buildingid * 10000 + (int)Enum_OperateType.Truck + truckLv;
             Post_Config carriageConfig = ManagerBase<XmlManager>.instance.GetConfigData<Post_Config>(cfgId);
             _navTeamController = EntityFactory.InstanceEntity<NavTeamController>(Enum_Entity.NavTeam.ToString());
             _navTeamController.buildingItem = stronghold;
             _navTeamController.carriageCfg = carriageConfig;
             _navTeamController.CarriageController = this.CarriageController;
-            if (stronghold.buildingDiZi >= discipleCount && stronghold.buildingTruck >= int.Parse(str[1]))
+            if (stronghold.buildingDiZi >= discipleCount && stronghold.buildingTruck >= int.Parse(transportReq[1]))
             {
-                string[] strArr1 = strongholdConfig.transportEnd.Split(',');
+                string[] transportEnds = strongholdConfig.transportEnd.Split(',');
                 
-                int n = UnityEngine.Random.Range(5, 50) % 2;
-                string item = strArr1[n];
-                if (!ManagerBase<StrongholdManager>.instance.IsUnlockStronghold(item))
+                int endIndex = UnityEngine.Random.Range(5, 50) % 2;
+                string endID = transportEnds[endIndex];
+                if (!ManagerBase<StrongholdManager>.instance.IsUnlockStronghold(endID))
                 {
-                    if (n == 0)
+                    if (endIndex == 0)
                     {
-                        item = strArr1[1];
-                        if (!ManagerBase<StrongholdManager>.instance.IsUnlockStronghold(item))
+                        endID = transportEnds[1];
+                        if (!ManagerBase<StrongholdManager>.instance.IsUnlockStronghold(endID))
                         {
                             return;
                         }
                     }
                     else
                     {
-                        item = strArr1[0];
-                        if (!ManagerBase<StrongholdManager>.instance.IsUnlockStronghold(item))
+                        endID = transportEnds[0];
+                        if (!ManagerBase<StrongholdManager>.instance.IsUnlockStronghold(endID))
                         {
                             return;
                         }
                     }
                 }
 
-                Vector2 endPos = StringUtils.ParsePos(ManagerBase<XmlManager>.instance.GetConfigData<Stronghold_Config>(int.Parse(item)).entrancePos);
+                Vector2 endPos = StringUtils.ParsePos(ManagerBase<XmlManager>.instance.GetConfigData<Stronghold_Config>(int.Parse(endID)).entrancePos);
                 this.CarriageController.endPos = endPos;
                 _navTeamController.endPos = endPos;
                 Vector3 startPos = this.CarriageController.transform.position;
-                for (int i = 0; i < int.Parse(str[0]); i++)
+                for (int i = 0; i < int.Parse(transportReq[0]); i++)
                 {
                     DiscipleController discipleController = DiscipleControllers[i];
                     discipleController.stratPos = startPos;
@@ -505,8 +505,8 @@ namespace HotFix_Project
                  
                     }
                     float doneTime =  Timewait.End();
-                    int id1 = ManagerBase<RoleManager>.instance.role.roleOperateData.AddCoinTruck(stronghold.buildingid, doneTime);
-                    CarriageController.EndTransport(id1);
+                    int coin = ManagerBase<RoleManager>.instance.role.roleOperateData.AddCoinTruck(stronghold.buildingid, doneTime);
+                    CarriageController.EndTransport(coin);
                     break;
                 case 3:
                     carriageNum++;
@@ -529,8 +529,8 @@ namespace HotFix_Project
                     if (roleDance.Count == roleDanceCount) {
                         for (int i = 0; i < roleDance.Count; i++) {
                             DiscipleController dc = roleDance[i];
-                            int a = UnityEngine.Random.Range(0, 3);
-                            if (a == 2) {
+                            int roll = UnityEngine.Random.Range(0, 3);
+                            if (roll == 2) {
                                 dc.PlayBubble("\\万岁/");
                             }
                             dc.PlayAnim(Enum_anim.Dance);
