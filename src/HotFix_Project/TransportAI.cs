@@ -110,7 +110,7 @@ namespace HotFix_Project
                 {
                     return false;
                 }
-                thisAiState = true;
+                isActing = true;
             
                 this.stronghold = stronghold;
                 if (this.DiscipleControllers != null && this.CarriageController == null) {
@@ -158,7 +158,7 @@ namespace HotFix_Project
                 DiscipleController discipleController = _discipleControllers[i];
                 if (Vector3.Distance(discipleController.transform.position, pos) <= dis)
                 {
-                    thisAiState = false;
+                    isActing = false;
                     switch (discipleController.State)
                     {
                         case Enum_DiscipleState.Idle:
@@ -205,8 +205,8 @@ namespace HotFix_Project
         /// </summary>
         public void StopAction()
         {
-            if (!thisAiState) return;
-            thisAiState = false;
+            if (!isActing) return;
+            isActing = false;
             if (_discipleControllers == null) return;
             
             if (_navTeamController != null)
@@ -225,14 +225,14 @@ namespace HotFix_Project
         /// <summary>
         /// 防止ro程序 重复执行
         /// </summary>
-        private bool thisAiState;
+        private bool isActing;
         /// <summary>
         /// 继续弟子行动
         /// </summary>
         public void ContinueAction()
         {
-            if (thisAiState) return;
-            thisAiState = true;
+            if (isActing) return;
+            isActing = true;
             Debuger.Log(this, Color.white, "弟子{0}", _discipleControllers.Count);
             for (int i = 0; i < _discipleControllers.Count; i++)
             {
