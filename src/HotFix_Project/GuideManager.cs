@@ -95,14 +95,14 @@ namespace HotFix_Project
             action.Enter();
         }
 
-        List<int> nextGuide = new List<int>();
+        List<int> nextGuideIDs = new List<int>();
         private void InitGuide()
         {
             List<IConfig> datas = XmlManager.instance.GetConfigList<Guide_Config>();
             for (int i = 0; i < datas.Count; i++)
             {
                 Guide_Config cfg = datas[i] as Guide_Config;
-                if (!nextGuide.Contains(cfg.ID) && !RoleManager.instance.role.guideData.DoneGuideID.Contains(cfg.ID))
+                if (!nextGuideIDs.Contains(cfg.ID) && !RoleManager.instance.role.guideData.DoneGuideID.Contains(cfg.ID))
                 {
                     Guide guide = EntityFactory.InstanceEntity<Guide>(Enum_Entity.Guide.ToString());
                     
@@ -121,7 +121,7 @@ namespace HotFix_Project
         {
             if (item.Stage != 0)
             {
-                nextGuide.Add(item.Stage);
+                nextGuideIDs.Add(item.Stage);
                 Guide_Config data = XmlManager.instance.GetConfigData<Guide_Config>(item.Stage);
                 Guide guide = EntityFactory.InstanceEntity<Guide>(Enum_Entity.Guide.ToString());
                 guide.cfg = data;
