@@ -5,7 +5,7 @@ namespace HotFix_Project
     public class MapScript : MonoBehaviour
     {
         Vector3 mapSize;//地图大小
-        SpriteRenderer sp;
+        SpriteRenderer mapRenderer;
         void Start()
         {
         }
@@ -15,20 +15,20 @@ namespace HotFix_Project
         }
         public Bounds GetMapBounds()
         {
-            if(sp == null)
+            if(mapRenderer == null)
             {
                 Transform map = this.transform.Find("Map");
                 if (map != null)
                 {
-                    sp = map.GetComponent<SpriteRenderer>();
-                    return sp.bounds;
+                    mapRenderer = map.GetComponent<SpriteRenderer>();
+                    return mapRenderer.bounds;
                 }
             }
-            return sp.bounds;
+            return mapRenderer.bounds;
         }
         public Vector3 GetMapPos()
         {
-            return sp.transform.position;
+            return mapRenderer.transform.position;
         }
     }
 }
