@@ -105,7 +105,7 @@ namespace HotFix_Project
             DiscipleController dc = null;
             foreach (var t in ManagerBase<GameManager>.instance._transportAis)
             {
-                for (int b = t.Value.DiscipleControllers.Count, i = 0; i < b; i++)
+                for (int count = t.Value.DiscipleControllers.Count, i = 0; i < count; i++)
                 {
                     dc = t.Value.DiscipleControllers[i];
                     if (dc == m_FSM.characterController as DiscipleController)
