@@ -22,10 +22,10 @@ namespace HotFix_Project
                     itemsDic = new Dictionary<int, PropItem>();
 
                     Dictionary<string, Sprite> spriteDic = SpriteManager.instance.GetSprites(Enum_Altas.altas_Item.ToString());
-                    List<IConfig> Items = XmlManager.instance.GetConfigList<Items_Config>();
-                    for (int i = 0; i < Items.Count; i++)
+                    List<IConfig> itemConfigs = XmlManager.instance.GetConfigList<Items_Config>();
+                    for (int i = 0; i < itemConfigs.Count; i++)
                     {
-                        Items_Config item = Items[i] as Items_Config;
+                        Items_Config item = itemConfigs[i] as Items_Config;
                         PropItem newItem;
                         if (RoleManager.instance.role.propData.PropValueData != null)
                         {
