@@ -9,7 +9,7 @@ namespace HotFix_Project
         {
         }
         AILerp _aiLerp;
-        Vector2 v2;
+        Vector2 patrolCenter;
         public float radius = 7f;
         public override void OnEnter()
         {
@@ -17,7 +17,7 @@ namespace HotFix_Project
             m_FSM.characterController.aiLerp.canMove = true;
             _aiLerp = m_FSM.characterController.aiLerp;
             _aiLerp.speed = 1f;
-            v2 = m_FSM.characterController.transform.position;
+            patrolCenter = m_FSM.characterController.transform.position;
         }
 
         public override void Action()
@@ -35,8 +35,8 @@ namespace HotFix_Project
 
         Vector3 PickRandomPoint()
         {
-            float x = UnityEngine.Random.Range(v2.x - radius, v2.x + radius);
-            float y = UnityEngine.Random.Range(v2.y - radius, v2.y + radius);
+            float x = UnityEngine.Random.Range(patrolCenter.x - radius, patrolCenter.x + radius);
+            float y = UnityEngine.Random.Range(patrolCenter.y - radius, patrolCenter.y + radius);
             return new Vector3(x, y);
         }
 
