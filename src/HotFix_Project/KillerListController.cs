@@ -114,8 +114,7 @@ namespace HotFix_Project
                     list.Add(rank);
                 }
 
-            list = list.OrderByDescending(o => o.rankId).ToList();
-            return list;
+            return list.OrderByDescending(o => o.rankId).ToList();
         }
         #endregion
 
