@@ -139,35 +139,35 @@ namespace HotFix_Project
                 // lv stays -1 for a type outside the chain below, and that post is skipped.
                 int lv = -1;
                 //获取运货的 概况岗位（ 伙房 药材）
-                if (postType[i] == 6100)
+                if (postType[i] == (int)Enum_OperateType.LuHuo)
                 {
                     lv = item.buildingLuHuo;
                 }
-                else if (postType[i] == 6200)
+                else if (postType[i] == (int)Enum_OperateType.YaoCai)
                 {
                     lv = item.buildingYaoCai;
                 }
-                else if (postType[i] == 7100)
+                else if (postType[i] == (int)Enum_OperateType.JiuGang)
                 {
                     lv = item.buildingJiuGang;
                 }
-                else if (postType[i] == 7200)
+                else if (postType[i] == (int)Enum_OperateType.GuWu)
                 {
                     lv = item.buildingGuWu;
                 }
-                else if (postType[i] == 8100)
+                else if (postType[i] == (int)Enum_OperateType.LuoGu)
                 {
                     lv = item.buildingLuoGu;
                 }
-                else if (postType[i] == 8200)
+                else if (postType[i] == (int)Enum_OperateType.WuQiJia)
                 {
                     lv = item.buildingWuQiJia;
                 }
-                else if (postType[i] == 9100)
+                else if (postType[i] == (int)Enum_OperateType.TieZhan)
                 {
                     lv = item.buildingTieZhan;
                 }
-                else if (postType[i] == 9200)
+                else if (postType[i] == (int)Enum_OperateType.KuangShi)
                 {
                     lv = item.buildingKuangShi;
                 }
@@ -186,7 +186,7 @@ namespace HotFix_Project
             }
             // Floors tTime/60 times capacity: tTime 300 and _cap 40 give 200 coins; with no
             // matching post tTime stays 0 and nothing is earned.
-            int coin = Mathf.FloorToInt(((float)tTime / 60 * _cap));//放大效率
+            int coin = Mathf.FloorToInt(tTime / 60 * _cap);//放大效率
 
             // Coins are granted here as well as returned, so adding the returned value again would
             // pay twice.
@@ -199,8 +199,8 @@ namespace HotFix_Project
         /// 功能：小推车，运货回来的 钱结算，和 上线 收集超出容量的 钱结算算法
         /// </summary>
         /// <param name="_buildingID">据点_岗位的id</param>
-        /// <param name="bhSpeed">敌人多久回来 的时间：秒</param>
-        public int AddCoinMoveGoods(int _buildingID, float bhSpeed)
+        /// <param name="_time">敌人多久回来 的时间：秒</param>
+        public int AddCoinMoveGoods(int _buildingID, float _time)
         {
             // Reads the record from RoleManager's current role rather than this instance; a
             // missing record logs an error and pays nothing.
@@ -212,17 +212,17 @@ namespace HotFix_Project
 
             // The post ID uses the 3000 slot plus the buildingYunHuo level: building 12 at level 2
             // gives 123002.
-            int jingXiId = _buildingID * 10000 + 3000 + opBldItem.buildingYunHuo;//岗位 Id
+            int jingXiId = _buildingID * 10000 + (int)Enum_OperateType.YunHuo + opBldItem.buildingYunHuo;//岗位 Id
             Post_Config poscfg = ManagerBase<XmlManager>.instance.GetConfigData<Post_Config>(jingXiId);//配置表的 经营 产能
 
             int efficiency = poscfg.efficiency;
             Debug.Log("=======>poscfg.efficiency: "+ poscfg.efficiency);
 
-            // bhSpeed is in seconds; the product is divided by 60 and truncated: efficiency 120
+            // _time is in seconds; the product is divided by 60 and truncated: efficiency 120
             // over 90 seconds yields 180 coins.
-            int coin = (int)((float)(efficiency * bhSpeed) / 60 );
+            int coin = (int)(efficiency * _time / 60);
 
-            Debug.LogFormat("===> 货物岗位产能{0},运货的时间{1},运货获得的钱{2}", efficiency, bhSpeed, coin);
+            Debug.LogFormat("===> 货物岗位产能{0},运货的时间{1},运货获得的钱{2}", efficiency, _time, coin);
             ManagerBase<PropManager>.instance.Add(Enum_Prop.Coin, coin);
 
             Debug.LogFormat("=====》运货获得的钱!{0}", efficiency);
@@ -253,10 +253,10 @@ namespace HotFix_Project
 
             // Only followers that KillerListController reports as owned contribute; the record's
             // isHave flag is not consulted.
-            Dictionary<string, KillerDataItem>.ValueCollection vltColle = ManagerBase<RoleManager>.instance.role.killerListData.dictID_KillerData.Values;
-            if (vltColle.Count > 0)
+            Dictionary<string, KillerDataItem>.ValueCollection killers = ManagerBase<RoleManager>.instance.role.killerListData.dictID_KillerData.Values;
+            if (killers.Count > 0)
             {
-                foreach (KillerDataItem item in vltColle)
+                foreach (KillerDataItem item in killers)
                 {
                     int killerId = item.ID;
                     if (KillerListController.instance.IsHaveKiller(killerId))
@@ -268,35 +268,35 @@ namespace HotFix_Project
 
                         string type = cfg.addRatioType;
                         string ratio = cfg.addRatio;
-                        string[] ss1 = type.Split(',');
-                        string[] ss2 = ratio.Split(',');
+                        string[] typeParts = type.Split(',');
+                        string[] ratioParts = ratio.Split(',');
                         // Both config lists need the same number of comma entries; otherwise an
                         // error is logged and the follower's atk*hp still counts, but it adds no
                         // coefficient. A repeated type makes Dictionary.Add throw.
-                        if (ss1.Length == ss2.Length)
+                        if (typeParts.Length == ratioParts.Length)
                         {
-                            Dictionary<int, float> dic = new Dictionary<int, float>();
-                            for (int i = 0; i < ss1.Length; i++)
+                            Dictionary<int, float> ratioByType = new Dictionary<int, float>();
+                            for (int i = 0; i < typeParts.Length; i++)
                             {
-                                dic.Add(ss1[i].ToInt32(), Convert.ToSingle(ss2[i]));
+                                ratioByType.Add(typeParts[i].ToInt32(), Convert.ToSingle(ratioParts[i]));
                             }
                             // Keys are checked in order 1, 2, 4 and only the first present is
                             // applied, so a follower listing both 1 and 2 raises only add3XiShu.
-                            if (dic.ContainsKey(1))
+                            if (ratioByType.ContainsKey(1))
                             {
-                                float addRatio_1 = dic[1];
+                                float addRatio_1 = ratioByType[1];
 
                                 add3XiShu += addRatio_1;
                             }
-                            else if (dic.ContainsKey(2))
+                            else if (ratioByType.ContainsKey(2))
                             {
-                                float addRatio_2 = dic[2];
+                                float addRatio_2 = ratioByType[2];
 
                                 add2XiShu += addRatio_2;
                             }
-                            else if (dic.ContainsKey(4))
+                            else if (ratioByType.ContainsKey(4))
                             {
-                                float addRatio_4 = dic[4];
+                                float addRatio_4 = ratioByType[4];
 
                                 add4XiShu += addRatio_4;
                             }
@@ -346,7 +346,7 @@ namespace HotFix_Project
             }
             // This post ID uses the 4000 slot plus buildingLv: building 12 at level 5 gives
             // 124005.
-            int jingXiId = _buildingID * 10000 + 4000 + opBldItem.buildingLv;//岗位 Id
+            int jingXiId = _buildingID * 10000 + (int)Enum_OperateType.FangZi + opBldItem.buildingLv;//岗位 Id
             Post_Config poscfg = ManagerBase<XmlManager>.instance.GetConfigData<Post_Config>(jingXiId);//配置表的 经营 产能
 
             int efficiency = poscfg.efficiency;
@@ -357,17 +357,17 @@ namespace HotFix_Project
             {
                 // Each listed legend config adds its efficiency: 100 plus entries of 20 and 30
                 // makes 150.
-                List<int> posfgData = role.strongLegendData.dict_strongLegend[_buildingID.ToString()].listConfig;
+                List<int> legendConfigIds = role.strongLegendData.dict_strongLegend[_buildingID.ToString()].listConfig;
                 Post_LegendBuilding_Config legendPos = null;
-                for (int i = 0; i < posfgData.Count; i++)
+                for (int i = 0; i < legendConfigIds.Count; i++)
                 {
-                    legendPos = ManagerBase<XmlManager>.instance.GetConfigData<Post_LegendBuilding_Config>(posfgData[i]);
+                    legendPos = ManagerBase<XmlManager>.instance.GetConfigData<Post_LegendBuilding_Config>(legendConfigIds[i]);
                     efficiency += legendPos.efficiency;
                 }
             }
             // The same truncating per-60 formula: efficiency 150 over 120 gives 300 coins, granted
             // and returned.
-            int coin = (int)((float)(efficiency * _time) / 60);
+            int coin = (int)(efficiency * _time / 60);
 
             Debug.LogFormat("+++ 建筑岗位产能{0}， 轻功等级{1}， 运货的时间{2}， 运货获得的钱{3}",
                 efficiency, "不管", _time, coin);
