@@ -154,11 +154,11 @@ namespace HotFix_Project
             // Entrance position used as the distance reference for picking fighters.
             Vector2 pos = StringUtils.ParsePos(sCfg.entrancePos);
             //准备 应战
-            foreach (var item1 in ManagerBase<GameManager>.instance._transportAis)
+            foreach (var transport in ManagerBase<GameManager>.instance._transportAis)
             {
-                for (int i = 0, count = item1.Value.DiscipleControllers.Count; i < count; i++)
+                for (int i = 0, count = transport.Value.DiscipleControllers.Count; i < count; i++)
                 {
-                    discipleController = item1.Value.DiscipleControllers[i];
+                    discipleController = transport.Value.DiscipleControllers[i];
                     discipleController.m_FSM.SetFullHP();
                     if (discipleController.m_FSM.config.diziType == 0)
                     {
@@ -173,9 +173,9 @@ namespace HotFix_Project
                 }
             }
             // Ranked heroes always compete for the elite slots.
-            foreach (var item2 in ManagerBase<GameManager>.instance._rankHeroControllers)
+            foreach (var rankHero in ManagerBase<GameManager>.instance._rankHeroControllers)
             {
-                discipleController = item2.Value;
+                discipleController = rankHero.Value;
                 discipleController.m_FSM.SetFullHP();
                 discipleController.m_FSM.juliStrongHold = discipleController.m_FSM.GetDistance(discipleController.m_FSM.OwnerGo.transform.position, pos);
                 jyGoList.Add(discipleController);
