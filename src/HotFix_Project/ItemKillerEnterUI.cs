@@ -74,15 +74,15 @@ namespace HotFix_Project
 
                 if (killerData.isEnter)
                 {
-                    int uuid = killerData.buildingID;
-                    if (ManagerBase<StrongholdManager>.instance.GetBuildingData().ContainsKey(uuid.ToString()))
+                    int buildingID = killerData.buildingID;
+                    if (ManagerBase<StrongholdManager>.instance.GetBuildingData().ContainsKey(buildingID.ToString()))
                     {
-                        Stronghold_Config cfgStrongHold = ManagerBase<XmlManager>.instance.GetConfigData<Stronghold_Config>(uuid);
+                        Stronghold_Config cfgStrongHold = ManagerBase<XmlManager>.instance.GetConfigData<Stronghold_Config>(buildingID);
                         ruzhuStr = cfgStrongHold.name;
                     }
                     else
                     {
-                        Debug.LogError("+++ 侠客入驻的建筑ID无效！！！ 建筑ID：  " + uuid);
+                        Debug.LogError("+++ 侠客入驻的建筑ID无效！！！ 建筑ID：  " + buildingID);
                     }
                 }
             }
