@@ -70,7 +70,7 @@ namespace HotFix_Project
             text_daojusumone.text = "<color=#5C0E09>" + 0 + "</color>" + "<color=#0ACC00>/" + configdata.item1_Num + "</color>";
             text_daojusumtwo.text = "<color=#5C0E09>" + 0 + "</color>" + "<color=#0ACC00>/" + configdata.item2_Num + "</color>";
 
-            string gold = "<color=#85550B>" + ((int)(configdata.cost / 10000)).ToInt32() + "</color>" + "万";
+            string gold = "<color=#85550B>" + (configdata.cost / 10000).ToInt32() + "</color>" + "万";
             text_goumai.text = gold.ToString();
 
 
