@@ -61,7 +61,7 @@ namespace HotFix_Project
 
             RefreshImgs();
 
-            rankCfg = ManagerBase<XmlManager>.instance.GetConfigData<RankList_Config>(id); ;
+            rankCfg = ManagerBase<XmlManager>.instance.GetConfigData<RankList_Config>(id);
 
             UpdateDataByCfg(rankCfg);
 
