@@ -134,14 +134,14 @@ namespace HotFix_Project
                 case EItemTaskUIBtnState.Reward:
                     {
                         Debug.Log("+++ 点击领取普通奖励");
-                        if (taskData.rewardType == 1001)
+                        if (taskData.rewardType == (int)Enum_Prop.Coin)
                         {
                             taskData.ReceivedNormal();
                             PropManager.instance.Add(Enum_Prop.Coin, taskData.reward);
                             GameCommon.ShowTip(new object[] { 2, "Coin" });
                             GuideManager.instance.Enter();
                         }
-                        else if (taskData.rewardType == 1002)
+                        else if (taskData.rewardType == (int)Enum_Prop.Gold)
                         {
                             taskData.ReceivedNormal();
                             PropManager.instance.Add(Enum_Prop.Gold, taskData.reward);
