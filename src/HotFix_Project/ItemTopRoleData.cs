@@ -89,12 +89,12 @@ namespace HotFix_Project
             seq.Append(DOTween.To((value) =>
             {
                 //我们的ui层用此方法计算每次的变化就好了
-                double doubleValue = Math.Floor(value);
-                if(doubleValue> 100)
+                double percent = Math.Floor(value);
+                if(percent> 100)
                 {
-                    doubleValue = 100;
+                    percent = 100;
                 }
-                this.powerCircleText.text = string.Format("占领地图 {0}%", doubleValue);
+                this.powerCircleText.text = string.Format("占领地图 {0}%", percent);
             }, powerCircleValue, EndPowerCircleValue, 2f)).SetEase(Ease.Linear);
 
             powerCircleValue = EndPowerCircleValue;
