@@ -22,10 +22,10 @@ namespace HotFix_Project
             }
             else
             {
-                Renderer[] renderer = GetComponentsInChildren<Renderer>(true);
-                for (int i = 0; i < renderer.Length; i++)
+                Renderer[] renderers = GetComponentsInChildren<Renderer>(true);
+                for (int i = 0; i < renderers.Length; i++)
                 {
-                    renderer[i].sortingOrder = _order;
+                    renderers[i].sortingOrder = _order;
                 }
             }
             order = _order;
