@@ -73,7 +73,7 @@ namespace HotFix_Project
         public override void ButtonClose()
         {
             base.ButtonClose();
-            LoginClose();
+            StopVictoryImgChange();
         }
         #endregion
 
@@ -157,7 +157,7 @@ namespace HotFix_Project
             }
         }
 
-        private void LoginClose()
+        private void StopVictoryImgChange()
         {
             object objState = mObjs[0];
             if (objState != null)
