@@ -97,8 +97,8 @@ namespace HotFix_Project
 
         private void OnTopMenuDown(object[] objs)
         {
-            ItemTopMenu obj = objs[0] as ItemTopMenu;
-            GameExtra.AddUIDepth(obj.transform, canvas.sortingOrder + obj.transform.GetSiblingIndex());
+            ItemTopMenu topMenu = objs[0] as ItemTopMenu;
+            GameExtra.AddUIDepth(topMenu.transform, canvas.sortingOrder + topMenu.transform.GetSiblingIndex());
         }
         /// <summary>
         /// 设置图片内容
