@@ -15,7 +15,7 @@ namespace HotFix_Project{
         private List<ItemLoopScroll> listItemLoop;
         public List<int> listID;
 
-        private GameObject tempGo;
+        private GameObject itemPrefab;
         private int itemCount;
 
         private ToolA toolA;
@@ -112,13 +112,13 @@ namespace HotFix_Project{
 
         private void DownItemCallBack(object[] obj) {
             listID = new List<int>();
-            tempGo = obj[0] as GameObject;
+            itemPrefab = obj[0] as GameObject;
             itemCount = 7;
             for (int i = 0; i < itemCount; i++) {
                 listID.Add(i + 1);
             }
             toolA = panel.trs_grid.gameObject.AddComponent<ToolA>();
-            listItemLoop = toolA.InitInfo<ItemLoopScroll>(100, 200, 10, tempGo,
+            listItemLoop = toolA.InitInfo<ItemLoopScroll>(100, 200, 10, itemPrefab,
                 panel.ScrollView_demo, itemCount, listID);
             for (int i = 0; i < listItemLoop.Count; i++) {
                 ItemLoopScroll tempItem = listItemLoop[i];
