@@ -7,7 +7,7 @@ namespace HotFix_Project
     public class UIContinuousBattlePanel : UIBase
     {
         private UIContinuousBattlePanelCtrl uiCtrl;
-        public Text titel;
+        public Text title;
         public Text progress;
         public Transform content;
         public Image slider;
@@ -19,7 +19,7 @@ namespace HotFix_Project
         {
             base.InitPanel(_ctrl);
             uiCtrl = _ctrl as UIContinuousBattlePanelCtrl;
-            titel = GameExtra.GetUIObject<Text>(this, "title/Text");
+            title = GameExtra.GetUIObject<Text>(this, "title/Text");
             progress= GameExtra.GetUIObject<Text>(this, "bg2/Text");
             slider = GameExtra.GetUIObject<Image>(this, "slider/img");
             bg2= GameExtra.GetUIObject<Image>(this, "bg2");

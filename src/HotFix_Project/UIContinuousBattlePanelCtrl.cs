@@ -64,7 +64,7 @@ namespace HotFix_Project
                 }
             }
             if (strongholdConfig == null) return;
-            panel.titel.text = strongholdConfig.name;
+            panel.title.text = strongholdConfig.name;
             strong = ManagerBase<RoleManager>.instance.role.roleOperateData.dictBulidingID_Operate[id.ToString()];
             if (strong == null) return;
             strong.buildingActType = 1;
