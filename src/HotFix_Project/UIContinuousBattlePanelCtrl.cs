@@ -76,15 +76,15 @@ namespace HotFix_Project
             panel.bg2.gameObject.SetActive(true);
             panel.doneBtn.gameObject.SetActive(false);
             panel.progress.text = string.Format("占领进度\n{0}/{1}", strong.buildingActDic.Count, fubenConfigs.Count);
-            float f = (float)strong.buildingActDic.Count / (float)fubenConfigs.Count;
+            float doneRatio = (float)strong.buildingActDic.Count / (float)fubenConfigs.Count;
             timer = ManagerBase<TimerManager>.instance.AddTimer(1, () =>
             {
-                if (f != 1) return;
+                if (doneRatio != 1) return;
                 panel.bg2.gameObject.SetActive(false);
             });
-            timer.OnProgress = (float _2f) =>
+            timer.OnProgress = (float timerProgress) =>
              {
-                 panel.slider.fillAmount = _2f / 1f * f;
+                 panel.slider.fillAmount = timerProgress / 1f * doneRatio;
              };
 
             if (itemRes != null)
