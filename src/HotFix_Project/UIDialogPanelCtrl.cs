@@ -130,8 +130,8 @@ namespace HotFix_Project
                 textCount = 6;
             }
             textNum++;
-            float f = StringUtils.GetHanNumFromString(cfg.text_1) * 0.1f;
-            dotext = panel.text.DOText(cfg.text_1, f).SetEase(Ease.Linear);
+            float duration = StringUtils.GetHanNumFromString(cfg.text_1) * 0.1f;
+            dotext = panel.text.DOText(cfg.text_1, duration).SetEase(Ease.Linear);
 
             dotext.onComplete += DOTextDone;
 
@@ -191,25 +191,25 @@ namespace HotFix_Project
                     }
 
                     //根据文字数决定时间
-                    float f = 5f;
+                    float duration = 5f;
                     ShowPhoto(textNum);
                     switch (textNum)
                     {
                         case 2:
-                            f = StringUtils.GetHanNumFromString(cfg.text_2) * 0.1f;
-                            dotext = panel.text.DOText(cfg.text_2, f).SetEase(Ease.Linear);
+                            duration = StringUtils.GetHanNumFromString(cfg.text_2) * 0.1f;
+                            dotext = panel.text.DOText(cfg.text_2, duration).SetEase(Ease.Linear);
                             break;
                         case 3:
-                            f = StringUtils.GetHanNumFromString(cfg.text_3) * 0.1f;
-                            dotext = panel.text.DOText(cfg.text_3, f).SetEase(Ease.Linear);
+                            duration = StringUtils.GetHanNumFromString(cfg.text_3) * 0.1f;
+                            dotext = panel.text.DOText(cfg.text_3, duration).SetEase(Ease.Linear);
                             break;
                         case 4:
-                            f = StringUtils.GetHanNumFromString(cfg.text_4) * 0.1f;
-                            dotext = panel.text.DOText(cfg.text_4, f).SetEase(Ease.Linear);
+                            duration = StringUtils.GetHanNumFromString(cfg.text_4) * 0.1f;
+                            dotext = panel.text.DOText(cfg.text_4, duration).SetEase(Ease.Linear);
                             break;
                         case 5:
-                            f = StringUtils.GetHanNumFromString(cfg.text_5) * 0.1f;
-                            dotext = panel.text.DOText(cfg.text_5, f).SetEase(Ease.Linear);
+                            duration = StringUtils.GetHanNumFromString(cfg.text_5) * 0.1f;
+                            dotext = panel.text.DOText(cfg.text_5, duration).SetEase(Ease.Linear);
                             break;
 
                         default:
