@@ -224,10 +224,10 @@ namespace HotFix_Project
 
             }
         }
-        void ShowPhoto(int i)
+        void ShowPhoto(int index)
         {
             string picName = "";
-            switch (i)
+            switch (index)
             {
                 case 1:
                     picName = cfg.res_1;
@@ -255,8 +255,8 @@ namespace HotFix_Project
         }
         void ShowPhotoAction(object[] objs)
         {
-            Texture2D t = objs[0] as Texture2D;
-            Sprite sprite = Sprite.Create(t, new Rect(0, 0, t.width, t.height), Vector2.zero);
+            Texture2D texture = objs[0] as Texture2D;
+            Sprite sprite = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), Vector2.zero);
             if (sprite != null)
             {
                 panel.img.sprite = sprite;
