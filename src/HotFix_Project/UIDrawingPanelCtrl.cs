@@ -263,12 +263,11 @@ namespace HotFix_Project
                 list_config_NotHave.Add(config);
             }
             List<LegendBuilding_Config> list_config = list_config_NotHave.Union(list_config_NotSatisfy).ToList();
-            GameObject go = null;
             int index = 0;
             for (int i = 0; i < list_config.Count; i++)
             {
                 moveToConfig = list_config[i];
-                go = UnityEngine.Object.Instantiate(panel.trs_demo1.gameObject);
+                GameObject go = UnityEngine.Object.Instantiate(panel.trs_demo1.gameObject);
 
                 ItemDrawing item = new ItemDrawing(moveToConfig, go.transform, nowBuildID);
                 item.RefreshUI();
