@@ -318,13 +318,13 @@ namespace HotFix_Project {
             {
                 GameObject go = GameObject.Instantiate(obj[0] as GameObject);
                 GameExtra.Identity(go.transform, panel.trs_spine);
-                bool bbb = true;
-                while (bbb) {
+                bool searching = true;
+                while (searching) {
                     int randX = UnityEngine.Random.Range(0, cellNumberX);
                     int randY = UnityEngine.Random.Range(0, cellNumberY);
-                    int num = dict_gridMap[randX][randY].blockingNum;
-                    if (num == 0) {
-                        bbb = false;
+                    int blockingNum = dict_gridMap[randX][randY].blockingNum;
+                    if (blockingNum == 0) {
+                        searching = false;
                     }
                 }
             }
