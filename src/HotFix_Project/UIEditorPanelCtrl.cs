@@ -484,9 +484,9 @@ namespace HotFix_Project {
             SetScaleMap(1f);
             float posX = -trsAim.localPosition.x;
             float posY = -trsAim.localPosition.y + 300;
-            float PosX = Mathf.Clamp(posX, minWidth, maxWidth);
-            float PosY = Mathf.Clamp(posY, minHeight, maxHeight);
-            Vector3 v3 = new Vector3(PosX, PosY, 0);
+            float clampedX = Mathf.Clamp(posX, minWidth, maxWidth);
+            float clampedY = Mathf.Clamp(posY, minHeight, maxHeight);
+            Vector3 v3 = new Vector3(clampedX, clampedY, 0);
             panel.trs_MapParent.localPosition = v3;
             panel.trs_spine.localPosition = v3;
             enum_editorMode = Enum_editorMode.none;
