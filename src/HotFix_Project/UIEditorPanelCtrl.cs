@@ -51,7 +51,7 @@ namespace HotFix_Project {
         private float rangeY;           //y拖拽距离
         private float oldScale;
         private float nowScale;
-        private float offectMouse;
+        private float offsetMouse;
         Ray ray;//射线
         RaycastHit hit;//射线碰撞信息
         bool isLeftMouse;
@@ -496,9 +496,9 @@ namespace HotFix_Project {
         {
             switch (enum_editorMode) {
                 case Enum_editorMode.none:
-                    offectMouse = Input.GetAxis("Mouse ScrollWheel");//获取鼠标滚轮
-                    if (offectMouse != 0) {
-                        SetScaleMap(Mathf.Clamp(nowScale + offectMouse, 0.34f, 1f));
+                    offsetMouse = Input.GetAxis("Mouse ScrollWheel");//获取鼠标滚轮
+                    if (offsetMouse != 0) {
+                        SetScaleMap(Mathf.Clamp(nowScale + offsetMouse, 0.34f, 1f));
                     }
                     break; 
                 case Enum_editorMode.draw:
