@@ -541,14 +541,14 @@ namespace HotFix_Project {
         }
 
         Tweener nowBuildEffectTweener;
-        void PingPongColor(SpriteRenderer sr, float formVal, float toVal) {
+        void PingPongColor(SpriteRenderer sr, float fromVal, float toVal) {
             if (nowBuildEffectTweener != null) {
                 nowBuildEffectTweener.Pause();
             }
             nowBuildEffectTweener = DOTween.To(value => {
                 sr.color = new Color(1,1,1,value);
-            }, formVal, toVal, 0.5f).SetEase(Ease.Linear).OnComplete(() => {
-                PingPongColor(sr, toVal, formVal);
+            }, fromVal, toVal, 0.5f).SetEase(Ease.Linear).OnComplete(() => {
+                PingPongColor(sr, toVal, fromVal);
             });
             
         }
