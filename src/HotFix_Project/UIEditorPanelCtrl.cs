@@ -250,21 +250,21 @@ namespace HotFix_Project {
         }
 
         void OnClickBtnExport() {
-            string str = "";
+            string mapData = "";
             for (int r = 0; r < cellNumberX; r++)
             {
                 for (int c = 0; c < cellNumberX; c++)
                 {
                     if (c == 0)
                     {
-                        str += dict_gridMap[c][r].blockingNum;
+                        mapData += dict_gridMap[c][r].blockingNum;
                     }
                     else
                     {
-                        str += "," + dict_gridMap[c][r].blockingNum;
+                        mapData += "," + dict_gridMap[c][r].blockingNum;
                         if (c == cellNumberX - 1)
                         {
-                            str += "|";
+                            mapData += "|";
                         }
                     }
                 }
@@ -273,17 +273,16 @@ namespace HotFix_Project {
             string path = Application.dataPath + "/HotUpdateResources/Config/MapEditor_Config.txt";
             string[] lines = System.IO.File.ReadAllLines(path);
             List<string> newlines = new List<string>();
-            string str2 = "";
             for (int i = 0; i < lines.Length; i++)
             {
-                str2 = lines[i];
-                if (str2.StartsWith("1\t地图1\t90\t90\t"))
+                string line = lines[i];
+                if (line.StartsWith("1\t地图1\t90\t90\t"))
                 {
-                    newlines.Add("1\t地图1\t90\t90\t" + str);
+                    newlines.Add("1\t地图1\t90\t90\t" + mapData);
                 }
                 else
                 {
-                    newlines.Add(str2);
+                    newlines.Add(line);
                 }
             }
             System.IO.File.WriteAllLines(path, newlines);
