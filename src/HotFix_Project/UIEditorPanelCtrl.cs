@@ -469,9 +469,9 @@ namespace HotFix_Project {
         #region --------------------------鼠标滚轮放大减小地图
         void SetScaleMap(float _scale) {
             nowScale = _scale;
-            float num_scale = nowScale / oldScale;
+            float scaleRatio = nowScale / oldScale;
             oldScale = nowScale;
-            rt.localPosition = new Vector3(rt.localPosition.x * num_scale, rt.localPosition.y * num_scale, 1);
+            rt.localPosition = new Vector3(rt.localPosition.x * scaleRatio, rt.localPosition.y * scaleRatio, 1);
             panel.trs_MapParent.localScale = new Vector3(1f * nowScale, 1f * nowScale, 1);
             CheckWorldRange();
             DragRangeLimit();
