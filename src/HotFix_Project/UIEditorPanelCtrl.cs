@@ -458,8 +458,8 @@ namespace HotFix_Project {
             return new List<GridMap>();
         }
 
-        void SetPlayerMove(List<GridMap> listA, CharacterController characterController) {
-            listA.RemoveAt(listA.Count - 1);
+        void SetPlayerMove(List<GridMap> path, CharacterController characterController) {
+            path.RemoveAt(path.Count - 1);
 
         }
         #endregion
