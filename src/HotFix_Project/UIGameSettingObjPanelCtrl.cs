@@ -149,7 +149,7 @@ namespace HotFix_Project
             base.SetInfo(objs, callBack);
         }
         //滑动条赋值
-        public void T()
+        public void AddSliderListener()
         {
             panel.Slider.GetComponent<Slider>().onValueChanged.AddListener
             (delegate (float value)
