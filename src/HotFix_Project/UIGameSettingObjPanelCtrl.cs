@@ -179,13 +179,13 @@ namespace HotFix_Project
                 PlayerPrefs.SetInt("EventSliderValue", panel.Slider.value.ToInt32());
             });
         }
-        private void MusicChangedHandler(bool arg0)
+        private void MusicChangedHandler(bool isOn)
         {
-            Debug.Log("MusicChangedHandler value: " + arg0);
+            Debug.Log("MusicChangedHandler value: " + isOn);
 
-            panel.Slider.enabled = !arg0;
+            panel.Slider.enabled = !isOn;
 
-            int value = arg0 ? 1 : 0;
+            int value = isOn ? 1 : 0;
             PlayerPrefs.SetInt(panel.Slider.value.ToString(), value);
         }
 
