@@ -98,8 +98,8 @@ namespace HotFix_Project
         }
         public override void InitLogic()
         {
-            Text Music = panel.text_upa.transform.GetComponent<Text>();//开
-            Text Music1 = panel.text_upb.transform.GetComponent<Text>();//关
+            Text upSwitch = panel.text_upa.transform.GetComponent<Text>();//开
+            Text downSwitch = panel.text_upb.transform.GetComponent<Text>();//关
             TwoButtonAddListenerInfo();
             //文字开关切换显示
             if (GameObject.Find("MainCamera").GetComponent<AudioListener>().enabled = PlayerPrefs.GetInt("MusicEvent", 0) == 0)
@@ -108,16 +108,16 @@ namespace HotFix_Project
 
                 panel.Handlea.gameObject.SetActive(true);
                 panel.Handleb.gameObject.SetActive(false);
-                Music.color = new Color(1, 1, 1, 1);
-                Music1.color = new Color(1, 1, 1, 0.5f);
+                upSwitch.color = new Color(1, 1, 1, 1);
+                downSwitch.color = new Color(1, 1, 1, 0.5f);
            
             }
             else
             {
                 panel.Handlea.gameObject.SetActive(false);
                 panel.Handleb.gameObject.SetActive(true);
-                Music.color = new Color(1, 1, 1, 0.5f);
-                Music1.color = new Color(1, 1, 1, 1);
+                upSwitch.color = new Color(1, 1, 1, 0.5f);
+                downSwitch.color = new Color(1, 1, 1, 1);
             }
             Debug.Log("MusicEvent" + PlayerPrefs.GetInt("MusicEvent", 0));
         }
@@ -155,17 +155,17 @@ namespace HotFix_Project
             (delegate (float value)
             {
                 //开
-                Text Music = panel.text_up.transform.GetComponent<Text>();
+                Text upText = panel.text_up.transform.GetComponent<Text>();
                 //关
-                Image Music1 = panel.img_down.transform.GetComponent<Image>();
+                Image downImg = panel.img_down.transform.GetComponent<Image>();
                 if (PlayerPrefs.GetInt("EventSliderValue", 0) == 0)
                 {
                     Debug.Log("777777777777777777777777777777777777");
                     //Event=0 开
                     GameObject.Find("MainCamera").GetComponent<AudioListener>().enabled = PlayerPrefs.GetInt("EventSliderValue", 0) == 0;
 
-                    Music1.color = new Color(1, 1, 1, 1);
-                    Music.color = new Color(1, 1, 1, 0.5f);
+                    downImg.color = new Color(1, 1, 1, 1);
+                    upText.color = new Color(1, 1, 1, 0.5f);
                 }
                 else if (PlayerPrefs.GetInt("EventSliderValue", 1) == 1)
                 {
@@ -173,8 +173,8 @@ namespace HotFix_Project
                      Debug.Log("888888888888888888888888888888888888");
                     GameObject.Find("MainCamera").GetComponent<AudioListener>().enabled = PlayerPrefs.GetInt("EventSliderValue", 1) == 1;
 
-                    Music.color = new Color(1, 1, 1, 1);
-                    Music1.color = new Color(1, 1, 1, 0.5f);
+                    upText.color = new Color(1, 1, 1, 1);
+                    downImg.color = new Color(1, 1, 1, 0.5f);
                 }
                 PlayerPrefs.SetInt("EventSliderValue", panel.Slider.value.ToInt32());
             });
