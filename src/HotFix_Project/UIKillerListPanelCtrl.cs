@@ -63,7 +63,7 @@ namespace HotFix_Project
         public override void OnEnter()
         {
             base.OnEnter();
-            int needVal = (int)ManagerBase<XmlManager>.instance.GetConfigData<Const_Config>((int)Enum_ConstConfigItem.AmmoForKillerCount).value.ToInt32();
+            int needVal = ManagerBase<XmlManager>.instance.GetConfigData<Const_Config>((int)Enum_ConstConfigItem.AmmoForKillerCount).value.ToInt32();
             int nowCount = ManagerBase<PropManager>.instance.GetPropCount(Enum_Prop.Linpai);
             panel.text_btnzmGold.text = string.Format("{0}/{1}", nowCount, needVal.ToString());
         }
@@ -123,7 +123,7 @@ namespace HotFix_Project
                     this.SetSelectedItem(itemKiller);
                 });
             }
-            int needVal = (int)ManagerBase<XmlManager>.instance.GetConfigData<Const_Config>((int)Enum_ConstConfigItem.AmmoForKillerCount).value.ToInt32();
+            int needVal = ManagerBase<XmlManager>.instance.GetConfigData<Const_Config>((int)Enum_ConstConfigItem.AmmoForKillerCount).value.ToInt32();
             int nowCount = ManagerBase<PropManager>.instance.GetPropCount(Enum_Prop.Linpai);
             panel.text_btnzmGold.text = string.Format("{0}/{1}", nowCount, needVal.ToString());
 
