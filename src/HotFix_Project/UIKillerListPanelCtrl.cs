@@ -261,9 +261,9 @@ namespace HotFix_Project
                 KillerListController.instance.UnlockKiller(selectedKillerID);
 
 
-                var key=ManagerBase<GameManager>.instance.CreateRankDisciple(selectedKillerID,0);
-                GameCamera.LookAt(new Vector3(key.pos.x,key.pos.y-3f), 8);
-                key.Patrol();
+                var disciple=ManagerBase<GameManager>.instance.CreateRankDisciple(selectedKillerID,0);
+                GameCamera.LookAt(new Vector3(disciple.pos.x,disciple.pos.y-3f), 8);
+                disciple.Patrol();
                 ManagerBase<UIManager>.instance.CloseUI(this);
                 
                 foreach (var rankItem in listItemLoop)
