@@ -135,10 +135,10 @@ namespace HotFix_Project
 
         public void SetSelectedItem(ItemKiller item)
         {
-            foreach (var i in zhaoMuKillers)
+            foreach (var killer in zhaoMuKillers)
             {
-                bool select = i == item;
-                i.SetSelect(select);
+                bool select = killer == item;
+                killer.SetSelect(select);
                 if (select)
                 {
                     selectedKillerID = item.rankCfg.ID;
