@@ -51,7 +51,7 @@ namespace HotFix_Project {
         private float rangeY;           //y拖拽距离
         private float oldScale;
         private float nowScale;
-        private float offectMouse;
+        private float offsetMouse;
         Ray ray;//射线
         RaycastHit hit;//射线碰撞信息
         bool isLeftMouse;
@@ -250,21 +250,21 @@ namespace HotFix_Project {
         }
 
         void OnClickBtnExport() {
-            string str = "";
+            string mapData = "";
             for (int r = 0; r < cellNumberX; r++)
             {
                 for (int c = 0; c < cellNumberX; c++)
                 {
                     if (c == 0)
                     {
-                        str += dict_gridMap[c][r].blockingNum;
+                        mapData += dict_gridMap[c][r].blockingNum;
                     }
                     else
                     {
-                        str += "," + dict_gridMap[c][r].blockingNum;
+                        mapData += "," + dict_gridMap[c][r].blockingNum;
                         if (c == cellNumberX - 1)
                         {
-                            str += "|";
+                            mapData += "|";
                         }
                     }
                 }
@@ -273,17 +273,16 @@ namespace HotFix_Project {
             string path = Application.dataPath + "/HotUpdateResources/Config/MapEditor_Config.txt";
             string[] lines = System.IO.File.ReadAllLines(path);
             List<string> newlines = new List<string>();
-            string str2 = "";
             for (int i = 0; i < lines.Length; i++)
             {
-                str2 = lines[i];
-                if (str2.StartsWith("1\t地图1\t90\t90\t"))
+                string line = lines[i];
+                if (line.StartsWith("1\t地图1\t90\t90\t"))
                 {
-                    newlines.Add("1\t地图1\t90\t90\t" + str);
+                    newlines.Add("1\t地图1\t90\t90\t" + mapData);
                 }
                 else
                 {
-                    newlines.Add(str2);
+                    newlines.Add(line);
                 }
             }
             System.IO.File.WriteAllLines(path, newlines);
@@ -318,13 +317,13 @@ namespace HotFix_Project {
             {
                 GameObject go = GameObject.Instantiate(obj[0] as GameObject);
                 GameExtra.Identity(go.transform, panel.trs_spine);
-                bool bbb = true;
-                while (bbb) {
+                bool searching = true;
+                while (searching) {
                     int randX = UnityEngine.Random.Range(0, cellNumberX);
                     int randY = UnityEngine.Random.Range(0, cellNumberY);
-                    int num = dict_gridMap[randX][randY].blockingNum;
-                    if (num == 0) {
-                        bbb = false;
+                    int blockingNum = dict_gridMap[randX][randY].blockingNum;
+                    if (blockingNum == 0) {
+                        searching = false;
                     }
                 }
             }
@@ -459,8 +458,8 @@ namespace HotFix_Project {
             return new List<GridMap>();
         }
 
-        void SetPlayerMove(List<GridMap> listA, CharacterController characterController) {
-            listA.RemoveAt(listA.Count - 1);
+        void SetPlayerMove(List<GridMap> path, CharacterController characterController) {
+            path.RemoveAt(path.Count - 1);
 
         }
         #endregion
@@ -470,9 +469,9 @@ namespace HotFix_Project {
         #region --------------------------鼠标滚轮放大减小地图
         void SetScaleMap(float _scale) {
             nowScale = _scale;
-            float num_scale = nowScale / oldScale;
+            float scaleRatio = nowScale / oldScale;
             oldScale = nowScale;
-            rt.localPosition = new Vector3(rt.localPosition.x * num_scale, rt.localPosition.y * num_scale, 1);
+            rt.localPosition = new Vector3(rt.localPosition.x * scaleRatio, rt.localPosition.y * scaleRatio, 1);
             panel.trs_MapParent.localScale = new Vector3(1f * nowScale, 1f * nowScale, 1);
             CheckWorldRange();
             DragRangeLimit();
@@ -484,9 +483,9 @@ namespace HotFix_Project {
             SetScaleMap(1f);
             float posX = -trsAim.localPosition.x;
             float posY = -trsAim.localPosition.y + 300;
-            float PosX = Mathf.Clamp(posX, minWidth, maxWidth);
-            float PosY = Mathf.Clamp(posY, minHeight, maxHeight);
-            Vector3 v3 = new Vector3(PosX, PosY, 0);
+            float clampedX = Mathf.Clamp(posX, minWidth, maxWidth);
+            float clampedY = Mathf.Clamp(posY, minHeight, maxHeight);
+            Vector3 v3 = new Vector3(clampedX, clampedY, 0);
             panel.trs_MapParent.localPosition = v3;
             panel.trs_spine.localPosition = v3;
             enum_editorMode = Enum_editorMode.none;
@@ -496,9 +495,9 @@ namespace HotFix_Project {
         {
             switch (enum_editorMode) {
                 case Enum_editorMode.none:
-                    offectMouse = Input.GetAxis("Mouse ScrollWheel");//获取鼠标滚轮
-                    if (offectMouse != 0) {
-                        SetScaleMap(Mathf.Clamp(nowScale + offectMouse, 0.34f, 1f));
+                    offsetMouse = Input.GetAxis("Mouse ScrollWheel");//获取鼠标滚轮
+                    if (offsetMouse != 0) {
+                        SetScaleMap(Mathf.Clamp(nowScale + offsetMouse, 0.34f, 1f));
                     }
                     break; 
                 case Enum_editorMode.draw:
@@ -541,14 +540,14 @@ namespace HotFix_Project {
         }
 
         Tweener nowBuildEffectTweener;
-        void PingPongColor(SpriteRenderer sr, float formVal, float toVal) {
+        void PingPongColor(SpriteRenderer sr, float fromVal, float toVal) {
             if (nowBuildEffectTweener != null) {
                 nowBuildEffectTweener.Pause();
             }
             nowBuildEffectTweener = DOTween.To(value => {
                 sr.color = new Color(1,1,1,value);
-            }, formVal, toVal, 0.5f).SetEase(Ease.Linear).OnComplete(() => {
-                PingPongColor(sr, toVal, formVal);
+            }, fromVal, toVal, 0.5f).SetEase(Ease.Linear).OnComplete(() => {
+                PingPongColor(sr, toVal, fromVal);
             });
             
         }

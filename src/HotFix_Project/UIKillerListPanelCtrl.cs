@@ -63,7 +63,7 @@ namespace HotFix_Project
         public override void OnEnter()
         {
             base.OnEnter();
-            int needVal = (int)ManagerBase<XmlManager>.instance.GetConfigData<Const_Config>((int)Enum_ConstConfigItem.AmmoForKillerCount).value.ToInt32();
+            int needVal = ManagerBase<XmlManager>.instance.GetConfigData<Const_Config>((int)Enum_ConstConfigItem.AmmoForKillerCount).value.ToInt32();
             int nowCount = ManagerBase<PropManager>.instance.GetPropCount(Enum_Prop.Linpai);
             panel.text_btnzmGold.text = string.Format("{0}/{1}", nowCount, needVal.ToString());
         }
@@ -123,7 +123,7 @@ namespace HotFix_Project
                     this.SetSelectedItem(itemKiller);
                 });
             }
-            int needVal = (int)ManagerBase<XmlManager>.instance.GetConfigData<Const_Config>((int)Enum_ConstConfigItem.AmmoForKillerCount).value.ToInt32();
+            int needVal = ManagerBase<XmlManager>.instance.GetConfigData<Const_Config>((int)Enum_ConstConfigItem.AmmoForKillerCount).value.ToInt32();
             int nowCount = ManagerBase<PropManager>.instance.GetPropCount(Enum_Prop.Linpai);
             panel.text_btnzmGold.text = string.Format("{0}/{1}", nowCount, needVal.ToString());
 
@@ -135,10 +135,10 @@ namespace HotFix_Project
 
         public void SetSelectedItem(ItemKiller item)
         {
-            foreach (var i in zhaoMuKillers)
+            foreach (var killer in zhaoMuKillers)
             {
-                bool select = i == item;
-                i.SetSelect(select);
+                bool select = killer == item;
+                killer.SetSelect(select);
                 if (select)
                 {
                     selectedKillerID = item.rankCfg.ID;
@@ -261,9 +261,9 @@ namespace HotFix_Project
                 KillerListController.instance.UnlockKiller(selectedKillerID);
 
 
-                var key=ManagerBase<GameManager>.instance.CreateRankDisciple(selectedKillerID,0);
-                GameCamera.LookAt(new Vector3(key.pos.x,key.pos.y-3f), 8);
-                key.Patrol();
+                var disciple=ManagerBase<GameManager>.instance.CreateRankDisciple(selectedKillerID,0);
+                GameCamera.LookAt(new Vector3(disciple.pos.x,disciple.pos.y-3f), 8);
+                disciple.Patrol();
                 ManagerBase<UIManager>.instance.CloseUI(this);
                 
                 foreach (var rankItem in listItemLoop)
