@@ -10,7 +10,7 @@ namespace HotFix_Project
     public class ToolA : MonoBehaviour
     {
         public float cellWidth;
-        public float cellHiehgt;
+        public float cellHeight;
         public int rowCount;
         public int colCount;
         public float spaceSize;
@@ -36,18 +36,18 @@ namespace HotFix_Project
         {
             list = new List<ItemBase>();
             cellWidth = _cellWidth;
-            cellHiehgt = _cellHeight;
+            cellHeight = _cellHeight;
             spaceSize = _spaceSize;
             tempGo = _tempGo;
             scrollRect = _scrollRect;
             rowCount = Mathf.FloorToInt((_scrollRect.rectTransform().sizeDelta.x - spaceSize) / (spaceSize + cellWidth));//宽度-间距/每个的总宽度
-            colCount = Mathf.CeilToInt((_scrollRect.rectTransform().sizeDelta.y - spaceSize) / (spaceSize + cellHiehgt)) + 1;//高度-间距/每个的总高度
+            colCount = Mathf.CeilToInt((_scrollRect.rectTransform().sizeDelta.y - spaceSize) / (spaceSize + cellHeight)) + 1;//高度-间距/每个的总高度
             itemCount = _itemCount;
             SetSizeDelta();
             CreatePrefab<T>(list, _listID);
             scrollRect.onValueChanged.RemoveAllListeners();
             scrollRect.onValueChanged.AddListener(OnScrollValChange);
-            posYAdd = colCount * (cellHiehgt + spaceSize);
+            posYAdd = colCount * (cellHeight + spaceSize);
             enabled = false;
 
             return list.Cast<T>().ToList();
@@ -58,7 +58,7 @@ namespace HotFix_Project
         /// </summary>
         public void SetSizeDelta()
         {
-            this.rectTransform().sizeDelta = new Vector2(0, Mathf.CeilToInt((float)itemCount / rowCount) * (cellHiehgt + spaceSize) + spaceSize);
+            this.rectTransform().sizeDelta = new Vector2(0, Mathf.CeilToInt((float)itemCount / rowCount) * (cellHeight + spaceSize) + spaceSize);
         }
 
         /// <summary>
@@ -79,7 +79,7 @@ namespace HotFix_Project
                 item.Init();
                 item.listID = _listID;
                 item.ChangeIndexID(i);
-                g.transform.localPosition = new Vector3(i % rowCount * (cellWidth + spaceSize) + cellWidth * 0.5f + spaceSize, -i / rowCount * (cellHiehgt + spaceSize) - spaceSize - cellHiehgt * 0.5f, 0);
+                g.transform.localPosition = new Vector3(i % rowCount * (cellWidth + spaceSize) + cellWidth * 0.5f + spaceSize, -i / rowCount * (cellHeight + spaceSize) - spaceSize - cellHeight * 0.5f, 0);
                 newList.Add(item);
             }
         }
@@ -90,14 +90,14 @@ namespace HotFix_Project
         /// <param name="_vector2"></param>
         public void OnScrollValChange(Vector2 _vector2)
         {
-            newHang = Mathf.FloorToInt(transform.localPosition.y / (spaceSize + cellHiehgt));
+            newHang = Mathf.FloorToInt(transform.localPosition.y / (spaceSize + cellHeight));
             offectY = oldHang - newHang;
             if (offectY < 0)
             {
                 for (int i = 0; i < list.Count; i++)
                 {
                     tempItem = list[i];
-                    if (transform.localPosition.y + tempItem.trs.localPosition.y >= cellHiehgt * 0.5f)
+                    if (transform.localPosition.y + tempItem.trs.localPosition.y >= cellHeight * 0.5f)
                     {
                         tempItem.ChangeIndexID(tempItem.index + list.Count);
                         tempItem.trs.localPosition -= new Vector3(0, posYAdd, 0);
@@ -110,7 +110,7 @@ namespace HotFix_Project
                 for (int i = 0; i < list.Count; i++)
                 {
                     tempItem = list[i];
-                    if (transform.localPosition.y + tempItem.trs.localPosition.y <= -(scrollRect.rectTransform().sizeDelta.y + cellHiehgt * 0.5f))
+                    if (transform.localPosition.y + tempItem.trs.localPosition.y <= -(scrollRect.rectTransform().sizeDelta.y + cellHeight * 0.5f))
                     {
                         tempItem.ChangeIndexID(tempItem.index - list.Count);
                         tempItem.trs.localPosition += new Vector3(0, posYAdd, 0);
@@ -132,7 +132,7 @@ namespace HotFix_Project
         public void Move2Index(int _index)
         {
             int tempHang = Mathf.FloorToInt((float)(_index / rowCount));
-            transform.DOLocalMoveY((cellHiehgt + spaceSize) * tempHang, 0.1f);
+            transform.DOLocalMoveY((cellHeight + spaceSize) * tempHang, 0.1f);
         }
 
     }
