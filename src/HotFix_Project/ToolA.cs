@@ -70,8 +70,7 @@ namespace HotFix_Project
         {
             for (int i = 0, j = rowCount * colCount; i < j; i++)
             {
-                GameObject g = null;
-                g = GameObject.Instantiate(tempGo);
+                GameObject g = GameObject.Instantiate(tempGo);
                 GameExtra.Identity(g.transform, transform);
                 g.name = i.ToString();
                 T item = (T)System.Activator.CreateInstance(typeof(T));
