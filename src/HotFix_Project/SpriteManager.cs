@@ -22,26 +22,26 @@ namespace HotFix_Project
         /// <summary>
         /// 将预制体上的的图片替换为我们需要的
         /// </summary>
-        public void SetImgSprite(Image img, string atalsName, string spriteName)
+        public void SetImgSprite(Image img, string altasName, string spriteName)
         {
-            atalsName = ("assets/hotupdateresources/altas/" + atalsName + ".ab").ToLower();
-            if (!dict_sprite.ContainsKey(atalsName))
+            altasName = ("assets/hotupdateresources/altas/" + altasName + ".ab").ToLower();
+            if (!dict_sprite.ContainsKey(altasName))
             {
-                Debug.LogError("图集还没有加载:" + atalsName + "图片名:" + spriteName);
+                Debug.LogError("图集还没有加载:" + altasName + "图片名:" + spriteName);
                 return;
             }
 
-            img.overrideSprite = dict_sprite[atalsName][spriteName];
+            img.overrideSprite = dict_sprite[altasName][spriteName];
         }
 
         /// <summary>
         /// 将预制体上的的图片替换为我们需要的
         /// </summary>
-        public void SetSpriteRenderer(SpriteRenderer img, string atalsName, string spriteName)
+        public void SetSpriteRenderer(SpriteRenderer img, string altasName, string spriteName)
         {
             try
             {
-                string altasPath = ("assets/hotupdateresources/altas/" + atalsName + ".ab").ToLower();
+                string altasPath = ("assets/hotupdateresources/altas/" + altasName + ".ab").ToLower();
                 if (!dict_sprite.ContainsKey(altasPath))
                 {
                     Debug.LogError("图集还没有加载:" + altasPath + "图片名:" + spriteName);
@@ -53,8 +53,8 @@ namespace HotFix_Project
             }
             catch (System.Exception)
             {
-                atalsName = ("assets/hotupdateresources/altas/" + atalsName + ".ab").ToLower();
-                Debug.Log(string.Format("图片缺失:{0}:{1}", atalsName, spriteName));
+                altasName = ("assets/hotupdateresources/altas/" + altasName + ".ab").ToLower();
+                Debug.Log(string.Format("图片缺失:{0}:{1}", altasName, spriteName));
             }
         }
 
