@@ -15,7 +15,7 @@ namespace HotFix_Project
         private Transform trs_Content;
         private GridLayoutGroup gridLayoutGroup;
         private float cellSizeX;
-        private float SpaceingX;
+        private float spacingX;
         public int needItemCount;
         public int haveItemCount;
         public int showItemCount;
@@ -38,7 +38,7 @@ namespace HotFix_Project
             trs_Content = transform.Find("Viewport/Content");
             gridLayoutGroup = trs_Content.GetComponent<GridLayoutGroup>();
             cellSizeX = gridLayoutGroup.cellSize.x;
-            SpaceingX = gridLayoutGroup.spacing.x;
+            spacingX = gridLayoutGroup.spacing.x;
         }
 
         public void OnDrag(PointerEventData data)
@@ -52,16 +52,16 @@ namespace HotFix_Project
         }
 
 
-        public void SetInfo(int _needItemCount,int _haveItemCountt,int _showItemCount)
+        public void SetInfo(int _needItemCount,int _haveItemCount,int _showItemCount)
         {
             needItemCount = _needItemCount;
-            haveItemCount = _haveItemCountt;
+            haveItemCount = _haveItemCount;
             showItemCount = _showItemCount;
             if (listItem == null)
             {
                 int _count = trs_Content.childCount;
                 trs_Content.localPosition = new Vector3(-77, 0, 0);
-                firstLeftX = -(cellSizeX * 5 + SpaceingX * 4 - 1136) * 0.5f;
+                firstLeftX = -(cellSizeX * 5 + spacingX * 4 - 1136) * 0.5f;
                 nowLeftX = firstLeftX;
                 centerIndex = 2;
 
@@ -115,7 +115,7 @@ namespace HotFix_Project
             {
                 offectIndex = centerIndex - index;
             }
-            float offectX = offectIndex * (cellSizeX + SpaceingX);
+            float offectX = offectIndex * (cellSizeX + spacingX);
 
             trs_Content.DOLocalMoveX(nowLeftX + offectX, useTime).SetEase(Ease.Linear).OnComplete(delegate ()
             {
@@ -131,14 +131,14 @@ namespace HotFix_Project
         //相对刷新
         public void Update()
         {
-            nowIndex = Mathf.CeilToInt((trs_Content.localPosition.x + firstLeftX) / (cellSizeX + SpaceingX));
+            nowIndex = Mathf.CeilToInt((trs_Content.localPosition.x + firstLeftX) / (cellSizeX + spacingX));
             if (nowIndex < oldIndex)
             {
                 for (int j = oldIndex - nowIndex, i = 0; i < j; i++)
                 {
                     tempItem = listItem[((showItemCount - ((nowIndex + i) % haveItemCount)) % haveItemCount)];
                     tempItem.index = (tempItem.index + haveItemCount) % needItemCount;
-                    tempItem.trs.localPosition = new Vector3(tempItem.trs.localPosition.x + (cellSizeX + SpaceingX) * haveItemCount, -cellSizeX * 0.5f, 0);
+                    tempItem.trs.localPosition = new Vector3(tempItem.trs.localPosition.x + (cellSizeX + spacingX) * haveItemCount, -cellSizeX * 0.5f, 0);
                     tempItem.RefreshImg();
                 }
             }
@@ -148,7 +148,7 @@ namespace HotFix_Project
                 {
                     tempItem = listItem[(((haveItemCount - ((nowIndex - i) % haveItemCount)) % haveItemCount))];
                     tempItem.index = (tempItem.index + needItemCount - haveItemCount) % needItemCount;
-                    tempItem.trs.localPosition = new Vector3(tempItem.trs.localPosition.x - (cellSizeX + SpaceingX) * haveItemCount, -cellSizeX * 0.5f, 0);
+                    tempItem.trs.localPosition = new Vector3(tempItem.trs.localPosition.x - (cellSizeX + spacingX) * haveItemCount, -cellSizeX * 0.5f, 0);
                     tempItem.RefreshImg();
                 }
             }
