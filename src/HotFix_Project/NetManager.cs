@@ -160,11 +160,11 @@ namespace HotFix_Project
         }
 
         #endregion
-        private bool CheckQueue(Queue<netReq> _queen, Enum_netApi netApi)
+        private bool CheckQueue(Queue<netReq> _queue, Enum_netApi netApi)
         {
-            foreach (netReq temp in _queen)
+            foreach (netReq req in _queue)
             {
-                if (temp.id == netApi)
+                if (req.id == netApi)
                     return true;
             }
             return false;

@@ -147,11 +147,11 @@ namespace HotFix_Project
                 queue_net.Enqueue(netA);
             }
         }
-        private bool CheckQueue(Queue<NetA> _queen, ActionCode actionCode)
+        private bool CheckQueue(Queue<NetA> _queue, ActionCode actionCode)
         {
-            foreach (NetA temp in _queen)
+            foreach (NetA netA in _queue)
             {
-                if (temp.actionCode == actionCode)
+                if (netA.actionCode == actionCode)
                     return true;
             }
             return false;
