@@ -20,19 +20,19 @@ namespace HotFix_Project
             SceneManager.sceneLoaded += OnSceneLoaded;
         }
 
-        private void OnSceneLoaded(Scene scence, LoadSceneMode mod)
+        private void OnSceneLoaded(Scene scene, LoadSceneMode mode)
         {
 
             if (GameData.CurrentScene == Enum_scene.Flow_version)
             {
-                Transform verionPanel = ManagerBase<UIManager>.instance.UIParent.Find("UIVersionPanel");
-                if (verionPanel != null)
+                Transform versionPanel = ManagerBase<UIManager>.instance.UIParent.Find("UIVersionPanel");
+                if (versionPanel != null)
                 {
                     Debug.Log("删除UIVersionPanel11");
-                    Object.DestroyImmediate(verionPanel.gameObject);
+                    Object.DestroyImmediate(versionPanel.gameObject);
                 }
             }
-            string sceneName = scence.name;
+            string sceneName = scene.name;
             foreach (var item in System.Enum.GetNames(typeof(Enum_scene)))
             {
                 if (sceneName == item)
@@ -84,15 +84,15 @@ namespace HotFix_Project
             displayProgress = 0;
             int toProgress = 0;
             op = SceneManager.LoadSceneAsync(sceneName);
-            int curLoadedPecent = 0;
+            int curLoadedPercent = 0;
             UILoadingPanelCtrl ctrl = ManagerBase<CtrlManager>.instance.GetCtrl(Enum_ui.UILoadingPanel) as UILoadingPanelCtrl;
             while (op.progress < 0.9f)
             {
                 toProgress = (int)(op.progress * 100);
                 while (displayProgress < toProgress)
                 {
-                    curLoadedPecent = Mathf.Min(toProgress, isDataLoaded);
-                    if (displayProgress < curLoadedPecent)
+                    curLoadedPercent = Mathf.Min(toProgress, isDataLoaded);
+                    if (displayProgress < curLoadedPercent)
                     {
                         displayProgress += 20;
                     }
