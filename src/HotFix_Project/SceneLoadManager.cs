@@ -9,13 +9,13 @@ namespace HotFix_Project
         private AsyncOperation op;
         private bool isLoaded;
         private bool isDownloaded;
-        public int isDataLoaded;
+        public int dataLoadedPercent;
         public bool isNeedInitCreate;
 
         public override void Init()
         {
             base.Init();
-            isDataLoaded = 100;
+            dataLoadedPercent = 100;
             isNeedInitCreate = false;
             SceneManager.sceneLoaded += OnSceneLoaded;
         }
@@ -91,7 +91,7 @@ namespace HotFix_Project
                 toProgress = (int)(op.progress * 100);
                 while (displayProgress < toProgress)
                 {
-                    curLoadedPercent = Mathf.Min(toProgress, isDataLoaded);
+                    curLoadedPercent = Mathf.Min(toProgress, dataLoadedPercent);
                     if (displayProgress < curLoadedPercent)
                     {
                         displayProgress += 20;
@@ -115,7 +115,7 @@ namespace HotFix_Project
                 {
                     ManagerBase<DownLoadManager>.instance.DownCount = 0;
                     ManagerBase<DownLoadManager>.instance.NowDown = 0;
-                    isDataLoaded = 100;
+                    dataLoadedPercent = 100;
                     isLoaded = true;
                     Debug.Log("loading100%");
                     ManagerBase<UIManager>.instance.RefreshSceneUI(GameData.CurrentScene);
@@ -201,7 +201,7 @@ namespace HotFix_Project
         {
             if (isNeedInitCreate)
             {
-                while (displayProgress < 100 || isDataLoaded < 100) { yield return new WaitForEndOfFrame(); }
+                while (displayProgress < 100 || dataLoadedPercent < 100) { yield return new WaitForEndOfFrame(); }
                 isNeedInitCreate = false;
                 ManagerBase<UIManager>.instance.RefreshSceneUI(GameData.NextScene);
             }
