@@ -4,7 +4,7 @@
  * transform. Create must run first: it finds MainCamera and UICamera by name, attaches this
  * component and overrides the static defaults from Camera_Config. Start subscribes the zoom
  * handlers and caches the map's bounds and position. After that, Update eases the camera toward
- * endPostion each frame, a target written by both dragging and LookAt.
+ * endPosition each frame, a target written by both dragging and LookAt.
  */
 using System.Collections.Generic;
 using UnityEngine;
@@ -36,7 +36,7 @@ public class GameCamera : MonoBehaviour
     /// This is the point the camera eases toward. It is static so the LookAt tween callback can set
     /// it.
     /// </summary>
-    private static Vector3 endPostion = new Vector3(-2.7f, 3.2f);
+    private static Vector3 endPosition = new Vector3(-2.7f, 3.2f);
     private float ClampMinX;
     private float ClampMaxX;
     private float ClampMinY;
@@ -51,7 +51,7 @@ public class GameCamera : MonoBehaviour
     /// is skipped.
     /// </summary>
     private static bool isLookTF;
-    private Vector3 startPostion;
+    private Vector3 startPosition;
     private static Transform target;
     public static void Create()
     {
@@ -119,7 +119,7 @@ public class GameCamera : MonoBehaviour
     public static void LookAt(Vector3 v3, float size = 0, TweenCallback callback = null)
     {
         // Follow mode is cancelled first so Update's normal path runs. When the move finishes,
-        // endPostion is set to the reached spot so the per-frame lerp holds the camera there.
+        // endPosition is set to the reached spot so the per-frame lerp holds the camera there.
         ClearLookAt();
         // A size of 0 means the default operateSize.
         if (size == 0)
@@ -127,7 +127,7 @@ public class GameCamera : MonoBehaviour
 
         _camera.transform.DOLocalMove(new Vector3(v3.x,v3.y, -50), lookupTime, false).onComplete = () =>
         {
-            endPostion = _camera.transform.position;
+            endPosition = _camera.transform.position;
         };
 
         // The callback is on the size tween, so it fires after lookupTime.
@@ -165,7 +165,7 @@ public class GameCamera : MonoBehaviour
         // and clamping. Its start point is still taken, so a drag that leaves the UI pans from it.
         if (Input.GetMouseButtonDown(0))
         {
-            startPostion = _camera.ScreenToWorldPoint(Input.mousePosition);
+            startPosition = _camera.ScreenToWorldPoint(Input.mousePosition);
             if (IsPointerOverUIObject())
             {
                 return;
@@ -180,8 +180,8 @@ public class GameCamera : MonoBehaviour
             }
             // The camera moves opposite to the pointer's world displacement, so the dragged ground
             // follows the finger. For example, a start at world (0,0), the pointer now at (1,0)
-            // and the camera at (5,5) give endPostion (4,5).
-            endPostion = -(_camera.ScreenToWorldPoint(Input.mousePosition) - startPostion) + transform.position;
+            // and the camera at (5,5) give endPosition (4,5).
+            endPosition = -(_camera.ScreenToWorldPoint(Input.mousePosition) - startPosition) + transform.position;
         }
 
         // A followed transform that was destroyed ends follow mode.
@@ -191,19 +191,19 @@ public class GameCamera : MonoBehaviour
         if (isLookTF)
         {
             // The followed point sits 2 units below the target.
-            endPostion = new Vector3(target.position.x, target.position.y-2);
+            endPosition = new Vector3(target.position.x, target.position.y-2);
             // Each frame covers a share of the remaining distance equal to deltaTime * speed,
             // about 0.13 at 60 fps with speed 8.
-            transform.position = Vector3.Lerp(new Vector3(transform.position.x, transform.position.y, -50), new Vector3(endPostion.x, endPostion.y, -50), Time.deltaTime * speed);
-            Debug.DrawLine(transform.position, new Vector3(endPostion.x, endPostion.y, -5), Color.red);
+            transform.position = Vector3.Lerp(new Vector3(transform.position.x, transform.position.y, -50), new Vector3(endPosition.x, endPosition.y, -50), Time.deltaTime * speed);
+            Debug.DrawLine(transform.position, new Vector3(endPosition.x, endPosition.y, -5), Color.red);
             return;
         }
 
 
         //方向赋值  实现移动
         ClampMove();
-        transform.position = Vector3.Lerp(new Vector3(transform.position.x, transform.position.y, -50), new Vector3(endPostion.x, endPostion.y, -50), Time.deltaTime * speed);
-        Debug.DrawLine(transform.position, new Vector3(endPostion.x, endPostion.y, -5), Color.red);
+        transform.position = Vector3.Lerp(new Vector3(transform.position.x, transform.position.y, -50), new Vector3(endPosition.x, endPosition.y, -50), Time.deltaTime * speed);
+        Debug.DrawLine(transform.position, new Vector3(endPosition.x, endPosition.y, -5), Color.red);
 
         // Clamping comes after the lerp, so the camera never rests outside the limits ClampMove
         // just computed.
