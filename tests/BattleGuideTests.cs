@@ -111,7 +111,7 @@ public class BattleGuideTests
     {
         StartOnMap();
         RecruitTeam(150);
-        GameCommon.CheckAndOpepUIOperatePanel("1003");   // needs 2 buildings held
+        GameCommon.CheckAndOpenUIOperatePanel("1003");   // needs 2 buildings held
         Play.Do("wait 1", "click UIWatchPanel/btn_attack", "wait 0.5");
         Assert.Equal("据点数不够！", Text("UITipPanel/0/text_tip"));
         Assert.True(Play.Active("UIWatchPanel/btn_attack"));
@@ -135,7 +135,7 @@ public class BattleGuideTests
         string[] fights = { "100201", "100202", "100203" };
         for (int i = 0; i < fights.Length; i++)
         {
-            GameCommon.CheckAndOpepUIOperatePanel("1002");
+            GameCommon.CheckAndOpenUIOperatePanel("1002");
             Play.Do("wait 1");
             Assert.Equal("白虎堂", Text("UIContinuousBattlePanel/title/Text"));
             if (i > 0)
@@ -155,7 +155,7 @@ public class BattleGuideTests
         }
         Assert.Equal(gold, ManagerBase<PropManager>.instance.GetPropCount(Enum_Prop.Gold));
 
-        GameCommon.CheckAndOpepUIOperatePanel("1002");
+        GameCommon.CheckAndOpenUIOperatePanel("1002");
         Play.Do("wait 1");
         UiInputClick(ItemButton("getBtn"));   // the last claim
         Assert.Equal(gold + 10, ManagerBase<PropManager>.instance.GetPropCount(Enum_Prop.Gold));

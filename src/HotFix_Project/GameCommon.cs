@@ -207,7 +207,7 @@ namespace HotFix_Project
         /// buildings open the operate panel with the ID as a string. Locked ones open a panel
         /// chosen by attack type and pass the ID parsed to an int, so a non-numeric ID throws here.
         /// </summary>
-        public static void CheckAndOpepUIOperatePanel(string buildID)
+        public static void CheckAndOpenUIOperatePanel(string buildID)
         {
             if(ManagerBase<RoleManager>.instance.role.roleOperateData.dictBulidingID_Operate.ContainsKey(buildID))
             {

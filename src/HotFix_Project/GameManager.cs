@@ -94,7 +94,7 @@ namespace HotFix_Project
                         clickStronghold = true;
 
                         SetActiveItemStrongholds(false);
-                        GameCommon.CheckAndOpepUIOperatePanel(obj.name);
+                        GameCommon.CheckAndOpenUIOperatePanel(obj.name);
                     }
 
                     break;

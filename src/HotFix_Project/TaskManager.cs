@@ -147,7 +147,7 @@ namespace HotFix_Project
             }
             else
             {
-                GameCommon.CheckAndOpepUIOperatePanel(bldID.ToString());
+                GameCommon.CheckAndOpenUIOperatePanel(bldID.ToString());
             }
         }
 

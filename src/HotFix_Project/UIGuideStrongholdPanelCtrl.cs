@@ -108,7 +108,7 @@ namespace HotFix_Project
             panel.btn.onClick.AddListener(() =>
             {
                 ManagerBase<UIManager>.instance.CloseUI(this);
-                GameCommon.CheckAndOpepUIOperatePanel(cfg.strongholdId.ToString());
+                GameCommon.CheckAndOpenUIOperatePanel(cfg.strongholdId.ToString());
             });
         }
 
