@@ -419,7 +419,7 @@ namespace HotFix_Project
         /// equal to or later than the second. Convert.ToDateTime throws a FormatException on a
         /// string it cannot parse.
         /// </summary>
-        public static int CompanyDate(string dateStr1, string dateStr2)
+        public static int CompareDate(string dateStr1, string dateStr2)
         {
             var date1 = Convert.ToDateTime(dateStr1);
             var date2 = Convert.ToDateTime(dateStr2);

@@ -493,7 +493,7 @@ namespace HotFix_Project
                             string date = ManagerBase<RoleManager>.instance.localData.dictRole[ManagerBase<RoleManager>.instance.localData.lastUserName].shopBoxData.dict_shopBox[config.ID.ToString()].date;
                             var now = DateTime.Now;
                             string newdate = (now.Year) + "-" + DateTime.Now.Month + "-" + DateTime.Now.Day;
-                            int res = GameCommon.CompanyDate(date, newdate);
+                            int res = GameCommon.CompareDate(date, newdate);
                             if (res < 0)
                             {
                                 return true;
@@ -539,7 +539,7 @@ namespace HotFix_Project
 
                             var now = DateTime.Now;
                             string newdate = (now.Year) + "-" + DateTime.Now.Month + "-" + DateTime.Now.Day;
-                            int res = GameCommon.CompanyDate(date, newdate);
+                            int res = GameCommon.CompareDate(date, newdate);
                             if (res < 0)
                             {
                                 return true;
