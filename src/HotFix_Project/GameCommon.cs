@@ -285,13 +285,13 @@ namespace HotFix_Project
             float _contentHeight = _scrollRect.rectTransform().rect.height;
             // Counts how many rows fit in the scroll view's height, rounding up. For example, a
             // height of 500 with cell height 100 and spacing 20 gives ceil(500/120) = 5.
-            int _cellWidthCount = Mathf.CeilToInt(_contentHeight / (_gridLayoutGroup.cellSize.y + _gridLayoutGroup.spacing.y));
+            int _rowCount = Mathf.CeilToInt(_contentHeight / (_gridLayoutGroup.cellSize.y + _gridLayoutGroup.spacing.y));
             // One extra row is added so a partly visible row at each edge is still covered while
             // scrolling. With 5 rows and constraintCount 2, that makes (5+1)*2 = 12 cells.
-            int createItemNum = (_cellWidthCount + 1) * _gridLayoutGroup.constraintCount;
+            int createItemNum = (_rowCount + 1) * _gridLayoutGroup.constraintCount;
             List<ItemBase> _cells = new List<ItemBase>();
             GameObject _instanceGo = null;
-            T _temp = null;
+            T _cell = null;
             for (int i = 0; i < createItemNum; i++)
             {
                 // Existing children of the grid are reused first, and only the shortfall is
@@ -306,23 +306,23 @@ namespace HotFix_Project
                 {
                     _instanceGo = _gridLayoutGroup.transform.GetChild(i).gameObject;
                 }
-                _temp = new T();
-                _temp.trs = _instanceGo.transform;
-                _temp.Init();
+                _cell = new T();
+                _cell.trs = _instanceGo.transform;
+                _cell.Init();
                 // The starting index equals the cell's slot, and ToolLoopScroll later reassigns
                 // indexes as cells are recycled.
-                _temp.ChangeIndexID(i);//IndexID 物品真正的下标index
-                _cells.Add(_temp);
+                _cell.ChangeIndexID(i);//IndexID 物品真正的下标index
+                _cells.Add(_cell);
             }
             //开启循环列表
             ToolLoopScroll toolLoopScroll = _scrollRect.gameObject.AddComponent<ToolLoopScroll>();
             if(createItemNum < _itemCount)
             {
-                toolLoopScroll.SetInfo(_cells, _scrollRect, _gridLayoutGroup, _itemCount, true, createItemNum, _cellWidthCount+1);//以最多可见一行，创建列数+1
+                toolLoopScroll.SetInfo(_cells, _scrollRect, _gridLayoutGroup, _itemCount, true, createItemNum, _rowCount+1);//以最多可见一行，创建列数+1
             }
             else
             {
-                toolLoopScroll.SetInfo(_cells, _scrollRect, _gridLayoutGroup, _itemCount, true, createItemNum, _cellWidthCount+1);
+                toolLoopScroll.SetInfo(_cells, _scrollRect, _gridLayoutGroup, _itemCount, true, createItemNum, _rowCount+1);
             }
             // The cells were created as T, so the cast back to T always succeeds.
             return _cells.Cast<T>().ToList();
@@ -353,8 +353,8 @@ namespace HotFix_Project
             }
             // The height is vertical padding plus gaps plus rows. Only the height of sizeDelta
             // changes; the width is kept as it was.
-            float w = _gridLayoutGroup.padding.top + _gridLayoutGroup.padding.bottom + (_spacingCount * _gridLayoutGroup.spacing.y) + (_lineCount * _gridLayoutGroup.cellSize.y);
-            _gridLayoutGroup.rectTransform().sizeDelta = new Vector2(_gridLayoutGroup.rectTransform().sizeDelta.x, w);
+            float h = _gridLayoutGroup.padding.top + _gridLayoutGroup.padding.bottom + (_spacingCount * _gridLayoutGroup.spacing.y) + (_lineCount * _gridLayoutGroup.cellSize.y);
+            _gridLayoutGroup.rectTransform().sizeDelta = new Vector2(_gridLayoutGroup.rectTransform().sizeDelta.x, h);
         }
         #endregion
         #region 数字转换规则
