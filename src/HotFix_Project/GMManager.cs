@@ -205,12 +205,12 @@ namespace HotFix_Project {
                     ChangerMask(idMask);
                     break;
                 case "Gold":
-                    int num = int.Parse(value);
-                    AddGold(num);
+                    int gold = int.Parse(value);
+                    AddGold(gold);
                     break;
                 case "Coin":
-                    int num1 = int.Parse(value);
-                    AddCoin(num1);
+                    int coin = int.Parse(value);
+                    AddCoin(coin);
                     break;
                 case "Code":
                     string[] str = msg.Split(':');
