@@ -170,9 +170,7 @@ namespace HotFix_Project {
         /// </summary>
         private void Send(string str) {
             try {
-                string sendStr = str;
-                byte[] sendBytes = new byte[1024 * 1024 * 3];
-                sendBytes = Encoding.UTF8.GetBytes(sendStr);
+                byte[] sendBytes = Encoding.UTF8.GetBytes(str);
                 socketSend.Send(sendBytes);
             } catch {
 
