@@ -336,14 +336,14 @@ namespace HotFix_Project {
 
         public static Type GetType(string typeName) {
             Type type = null;
-            var ass = AppDomain.CurrentDomain.GetAssemblies();
-            for (var i = 0; i < ass.Length; i++) {
-                type = ass[i].GetType(typeName);
+            var assemblies = AppDomain.CurrentDomain.GetAssemblies();
+            for (var i = 0; i < assemblies.Length; i++) {
+                type = assemblies[i].GetType(typeName);
                 if (type != null)
                     return type;
             }
-            for (var i = 0; i < ass.Length; i++) {
-                var types = ass[i].GetTypes();
+            for (var i = 0; i < assemblies.Length; i++) {
+                var types = assemblies[i].GetTypes();
                 for (var i2 = 0; i2 < types.Length; i2++) {
                     if (types[i2].Name.Equals(typeName)) {
                         return types[i2];
