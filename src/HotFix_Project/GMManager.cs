@@ -212,15 +212,15 @@ namespace HotFix_Project {
                     break;
                 case "Code":
                     string[] str = msg.Split(':');
-                    List<string> pragma = new List<string>();
+                    List<string> parameters = new List<string>();
                     for (int i = 3; i < str.Length; i++) {
-                        pragma.Add(str[i]);
+                        parameters.Add(str[i]);
                     }
-                    if (pragma.Count == 0) {
+                    if (parameters.Count == 0) {
                         DynamicLoadingCode(str[1], str[2]);
                     } else {
-                        object[] pragmaValue = pragma.ToArray();
-                        DynamicLoadingCode(str[1], str[2], pragmaValue);
+                        object[] parameterValues = parameters.ToArray();
+                        DynamicLoadingCode(str[1], str[2], parameterValues);
                     }
                     break;
                 case "GetProp":
