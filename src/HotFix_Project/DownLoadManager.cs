@@ -271,15 +271,15 @@ namespace HotFix_Project {
             //准备下载一个尚未下载的新资源
 
             //下载当前资源时要先确保依赖资源的下载
-            bool allIn = false;
+            bool dependencyPending = false;
             // Dependencies are requested recursively with no callback of their own. Each of them
             // is loaded, or queued, before this bundle is queued.
-            string[] dependens=manifest.GetAllDependencies(dn);
-            for(int i = 0;i < dependens.Length;i++) {
-                if(!AddDownFull(dependens[i],null)) {
+            string[] dependencies=manifest.GetAllDependencies(dn);
+            for(int i = 0;i < dependencies.Length;i++) {
+                if(!AddDownFull(dependencies[i],null)) {
                     // A dependency that is not yet loaded keeps this bundle from starting here. It
                     // then waits in downloadList until a finishing Download picks it up.
-                    allIn=true;
+                    dependencyPending=true;
                 }
             }
             //进入下载队列
@@ -287,7 +287,7 @@ namespace HotFix_Project {
 
             // The bundle starts right away only when every dependency is already in saveList and a
             // slot is free. Otherwise it stays queued.
-            if(!allIn&&nowDownCount<DOWNCOUNT_MAX) {
+            if(!dependencyPending&&nowDownCount<DOWNCOUNT_MAX) {
                 nowDownCount++;
                 StartCoroutine(Download(dn,dh));
             }
