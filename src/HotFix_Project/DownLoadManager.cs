@@ -313,12 +313,12 @@ namespace HotFix_Project {
                 yield return null;
             }
             Debug.Log("加载的完全路径:"+dn);
-            AssetBundleCreateRequest www = AssetBundle.LoadFromFileAsync(GameData.ABPath+dn);
-            yield return www;
+            AssetBundleCreateRequest request = AssetBundle.LoadFromFileAsync(GameData.ABPath+dn);
+            yield return request;
 
-            if(www.assetBundle != null) {
+            if(request.assetBundle != null) {
                 NowDown++;
-                AssetBundle assetBundle = www.assetBundle;
+                AssetBundle assetBundle = request.assetBundle;
                 // Sprites and textures are registered before the bundle is saved and before any
                 // callback runs, so callbacks can already find them in the sprite and texture
                 // managers.
