@@ -136,9 +136,9 @@ namespace HotFix_Project {
             for(int i = 0;i < UIManager.instance.exceptList.Count;i++) {
                 // A bundle UIManager keeps is kept together with all of its dependencies. For
                 // example, keeping a panel bundle that depends on an atlas bundle keeps both.
-                string temp = UIManager.instance.exceptList[i];
-                exceptList.Add(temp);
-                string[] deps = manifest.GetAllDependencies(temp);
+                string keptName = UIManager.instance.exceptList[i];
+                exceptList.Add(keptName);
+                string[] deps = manifest.GetAllDependencies(keptName);
                 for(int k = 0;k < deps.Length;k++) {
                     if(!exceptList.Contains(deps[k])) exceptList.Add(deps[k]);
                 }
@@ -370,8 +370,8 @@ namespace HotFix_Project {
                 if(!ManagerBase<SpriteManager>.instance.dict_sprite.ContainsKey(fullABName)) {
                     if(GameRoot.uiroot.useAssetBundle) {
                         string[] strs = fullABName.Split('/');
-                        string temp = strs[strs.Length-1].Split('.')[0];
-                        Sprite[] sprites = (obj as AssetBundle).LoadAssetWithSubAssets<Sprite>(temp);
+                        string assetName = strs[strs.Length-1].Split('.')[0];
+                        Sprite[] sprites = (obj as AssetBundle).LoadAssetWithSubAssets<Sprite>(assetName);
                         Dictionary<string,Sprite> dict = new Dictionary<string,Sprite>();
                         for(int i = 0;i < sprites.Length;i++) {
                             Sprite sprite = sprites[i];
@@ -405,21 +405,21 @@ namespace HotFix_Project {
                 if(!ManagerBase<TextureManager>.instance.dict_texture.ContainsKey(fullABName)) {
                     if(GameRoot.uiroot.useAssetBundle) {
                         string[] strs = fullABName.Split('/');
-                        string temp = strs[strs.Length-1].Split('.')[0];
-                        Texture texture = (obj as AssetBundle).LoadAsset<Texture>(temp);
-                        if(ManagerBase<TextureManager>.instance.dict_texture.ContainsKey(temp)) {
-                            Debug.LogException(new Exception(string.Format("{0}多次加载",temp)));
+                        string assetName = strs[strs.Length-1].Split('.')[0];
+                        Texture texture = (obj as AssetBundle).LoadAsset<Texture>(assetName);
+                        if(ManagerBase<TextureManager>.instance.dict_texture.ContainsKey(assetName)) {
+                            Debug.LogException(new Exception(string.Format("{0}多次加载",assetName)));
                             return;
                         }
-                        ManagerBase<TextureManager>.instance.dict_texture.Add(temp,texture);
+                        ManagerBase<TextureManager>.instance.dict_texture.Add(assetName,texture);
                     } else {
                         string[] strs = fullABName.Split('/');
-                        string temp = strs[strs.Length-1].Split('.')[0];
-                        if(ManagerBase<TextureManager>.instance.dict_texture.ContainsKey(temp)) {
-                            Debug.LogException(new Exception(string.Format("{0}多次加载",temp)));
+                        string assetName = strs[strs.Length-1].Split('.')[0];
+                        if(ManagerBase<TextureManager>.instance.dict_texture.ContainsKey(assetName)) {
+                            Debug.LogException(new Exception(string.Format("{0}多次加载",assetName)));
                             return;
                         }
-                        ManagerBase<TextureManager>.instance.dict_texture.Add(temp,obj as Texture);
+                        ManagerBase<TextureManager>.instance.dict_texture.Add(assetName,obj as Texture);
                     }
                 }
             }
@@ -430,8 +430,8 @@ namespace HotFix_Project {
         /// </summary>
         public static UnityEngine.Object GetDownloaded(string dn) {
             if(saveList.ContainsKey(dn)) {
-                var temp = dn.Split('/').Last().Split('.')[0];
-                return saveList[dn].LoadAsset(temp);
+                var assetName = dn.Split('/').Last().Split('.')[0];
+                return saveList[dn].LoadAsset(assetName);
             } else {
                 return null;
             }
