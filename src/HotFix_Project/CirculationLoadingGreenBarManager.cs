@@ -60,21 +60,21 @@ namespace HotFix_Project
             for (int i = 0; i < valuePostTypeList.Length; i++)
             {
                 int curBuildingActPostLv = -1;
-                if (valuePostTypeList[i] == 6100)
+                if (valuePostTypeList[i] == (int)Enum_OperateType.LuHuo)
                     curBuildingActPostLv = crtBldData.buildingLuHuo;
-                else if (valuePostTypeList[i] == 6200)
+                else if (valuePostTypeList[i] == (int)Enum_OperateType.YaoCai)
                     curBuildingActPostLv = crtBldData.buildingYaoCai;
-                else if (valuePostTypeList[i] == 7100)
+                else if (valuePostTypeList[i] == (int)Enum_OperateType.JiuGang)
                     curBuildingActPostLv = crtBldData.buildingJiuGang;
-                else if (valuePostTypeList[i] == 7200)
+                else if (valuePostTypeList[i] == (int)Enum_OperateType.GuWu)
                     curBuildingActPostLv = crtBldData.buildingGuWu;
-                else if (valuePostTypeList[i] == 8100)
+                else if (valuePostTypeList[i] == (int)Enum_OperateType.LuoGu)
                     curBuildingActPostLv = crtBldData.buildingLuoGu;
-                else if (valuePostTypeList[i] == 8200)
+                else if (valuePostTypeList[i] == (int)Enum_OperateType.WuQiJia)
                     curBuildingActPostLv = crtBldData.buildingWuQiJia;
-                else if (valuePostTypeList[i] == 9100)
+                else if (valuePostTypeList[i] == (int)Enum_OperateType.TieZhan)
                     curBuildingActPostLv = crtBldData.buildingTieZhan;
-                else if (valuePostTypeList[i] == 9200)
+                else if (valuePostTypeList[i] == (int)Enum_OperateType.KuangShi)
                     curBuildingActPostLv = crtBldData.buildingKuangShi;
 
                 if (curBuildingActPostLv < 0)
