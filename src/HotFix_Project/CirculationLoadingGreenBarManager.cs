@@ -107,13 +107,13 @@ namespace HotFix_Project
                   timerLoop.time = allTimeLoopDic[id];
               }, () =>
               {
-                  int addList = ManagerBase<RoleManager>.instance.role.roleOperateData.AddGreenBarCoin(id);
+                  int addCoin = ManagerBase<RoleManager>.instance.role.roleOperateData.AddGreenBarCoin(id);
 
                   int capacity;
                   int zhanLi;
                   crtBldData.ComputeBuildingCapacityAndZhanLi(out capacity, out zhanLi);
 
-                  ManagerBase<UIManager>.instance.Show3DTip((string.Format("+{0}",addList)), new Vector2(float.Parse(posStr[0]), float.Parse(posStr[1])));
+                  ManagerBase<UIManager>.instance.Show3DTip((string.Format("+{0}",addCoin)), new Vector2(float.Parse(posStr[0]), float.Parse(posStr[1])));
 
               });
             if (!allTimeLoopDic.ContainsKey(id))
