@@ -1,7 +1,7 @@
 /*
  * Turns tab-separated config tables into dictionaries of IConfig objects keyed by each row's Key.
  * The object type comes from the table name in the HotFix_Project namespace. GetConfigDictionaries
- * loads each table's text from a plain file or an asset bundle and passes it to Deserilize, while
+ * loads each table's text from a plain file or an asset bundle and passes it to Deserialize, while
  * GetOneConfig parses text the caller already has. Values go by reflection into public fields
  * named in the header row.
  */
@@ -17,7 +17,7 @@ namespace HotFix_Project
 public class TextConverter
 {
     /// <summary>
-    /// Holds the split lines of the table being parsed; each call to Deserilize replaces it.
+    /// Holds the split lines of the table being parsed; each call to Deserialize replaces it.
     /// </summary>
     private static string[] lineContents;
 
@@ -27,7 +27,7 @@ public class TextConverter
     /// <param name="fileName"></param>
     /// <param name="content"></param>
     /// <param name="dict"></param>
-    public static Type Deserilize(string fileName, string content, Dictionary<int, IConfig> dict)
+    public static Type Deserialize(string fileName, string content, Dictionary<int, IConfig> dict)
     {
         // The table name must match a class name in HotFix_Project exactly, since the type is
         // looked up by that name.
@@ -130,7 +130,7 @@ public class TextConverter
                     }
                 }
                 Dictionary<int, IConfig> dict = new Dictionary<int, IConfig>();
-                Type temp_type = Deserilize(fileName, content, dict);
+                Type temp_type = Deserialize(fileName, content, dict);
                 // Each table name must resolve to a different type, because Add rejects a type
                 // that is already present.
                 dictDict.Add(temp_type, dict);
@@ -147,7 +147,7 @@ public class TextConverter
         public static void GetOneConfig(string type_name, string content, out Dictionary<int, HotFix_Project.IConfig> config_dict, out System.Type type)
         {
             config_dict = new Dictionary<int, IConfig>();
-            type = Deserilize(type_name, content, config_dict);
+            type = Deserialize(type_name, content, config_dict);
         }
     }
 }
