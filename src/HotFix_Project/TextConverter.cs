@@ -55,7 +55,7 @@ public class TextConverter
             string[] nameLine = lineContents[1].Split('\t');
             for(int i = 3; i < lineContents.Length; i++)
             {
-                IConfig temp = Activator.CreateInstance(configType) as IConfig;
+                IConfig config = Activator.CreateInstance(configType) as IConfig;
                     string[] perLineContents = lineContents[i].Split('\t');
             // A line with no tab, such as a blank trailing line, ends parsing, and any rows after
             // it are ignored.
@@ -69,10 +69,10 @@ public class TextConverter
                             // converts the trimmed text to the field's type, so "12" becomes int
                             // 12. If a conversion fails, it is logged and the field keeps its
                             // default.
-                            var temp_FieldInfo = temp.GetType().GetField(nameLine[j].Trim());
-                            if(temp_FieldInfo != null)
+                            var fieldInfo = config.GetType().GetField(nameLine[j].Trim());
+                            if(fieldInfo != null)
                             {
-                                temp_FieldInfo.SetValue(temp, (Convert.ChangeType(perLineContents[j].Trim(), temp_FieldInfo.FieldType)));
+                                fieldInfo.SetValue(config, (Convert.ChangeType(perLineContents[j].Trim(), fieldInfo.FieldType)));
                             }
                         }
                         catch(Exception e)
@@ -86,12 +86,12 @@ public class TextConverter
                 {
                     // Dictionary.Add throws on a repeated Key, so the first row with that key
                     // stays in and the later one is logged.
-                    dict.Add(temp.Key, temp);
+                    dict.Add(config.Key, config);
                 }
                 catch (Exception e)
                 {
                     Debug.LogError("Duplicate Key:" + e);
-                    Debug.LogError(fileName +":"+temp.Key);
+                    Debug.LogError(fileName +":"+config.Key);
                 }
             }
         }
@@ -130,10 +130,10 @@ public class TextConverter
                     }
                 }
                 Dictionary<int, IConfig> dict = new Dictionary<int, IConfig>();
-                Type temp_type = Deserialize(fileName, content, dict);
+                Type configType = Deserialize(fileName, content, dict);
                 // Each table name must resolve to a different type, because Add rejects a type
                 // that is already present.
-                dictDict.Add(temp_type, dict);
+                dictDict.Add(configType, dict);
             }
             return dictDict;
         }
