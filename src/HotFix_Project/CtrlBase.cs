@@ -96,7 +96,6 @@ namespace HotFix_Project
         /// 这个控制器是否被初始化，除了用ForwardUI的方式打开的界面是不动态创建，其他时候都是动态销毁的
         /// </summary>
         public bool isInit{ get; set; }
-        #region step1
         /// <summary>
         /// 初始化方法,目的是为Init赋值
         /// </summary>
@@ -106,7 +105,6 @@ namespace HotFix_Project
             uiName = uiName.Substring(0, uiName.Length - 4);
             ManagerBase<DownLoadManager>.instance.AddDown(uiName, Enum_abType.UIPanel, OnCreat);
         }
-        #endregion
         
         /// <summary>
         /// 注册事件
