@@ -226,8 +226,8 @@ namespace HotFix_Project
         /// <param name="objs"></param>
         public virtual void OnCreat(object[] objs)
         {
-            GameObject obj = objs[0] as GameObject;
-            go = GameObject.Instantiate(obj);
+            GameObject prefab = objs[0] as GameObject;
+            go = GameObject.Instantiate(prefab);
             go.name = uiName;
             go.SetActive(false);
             trs = go.transform;
