@@ -47,9 +47,9 @@ public class GameCtrl : MonoBehaviour {
         {
             throw new Exception("GameCtrl 不能重复初始化！"); ;
         }
-        GameObject obj = new GameObject("GameCtrl");
-        obj.transform.SetParent(GameRoot.GameRootGo.transform,false);
-        obj.AddComponent<GameCtrl>();
+        GameObject go = new GameObject("GameCtrl");
+        go.transform.SetParent(GameRoot.GameRootGo.transform,false);
+        go.AddComponent<GameCtrl>();
 
         OnApplicationExit += ApplicationExit;
         OnApplicationQuitAction += ApplicationExit;
