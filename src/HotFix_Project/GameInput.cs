@@ -115,16 +115,16 @@ namespace HotFix_Project
         /// <summary>
         /// 用两个手指放大缩小操作
         /// </summary>
-        /// <param name="arg0"></param>
-        private static void PinchAction(Gesture arg0)
+        /// <param name="gesture"></param>
+        private static void PinchAction(Gesture gesture)
         {
-            if (arg0.deltaPinch > 0)
+            if (gesture.deltaPinch > 0)
             {
-                OnTouchZoomPlusEvent?.Invoke(arg0.deltaPinch);
+                OnTouchZoomPlusEvent?.Invoke(gesture.deltaPinch);
             }
             else
             {
-                OnTouchZoomLessEvent?.Invoke(arg0.deltaPinch);
+                OnTouchZoomLessEvent?.Invoke(gesture.deltaPinch);
             }
         }
 
