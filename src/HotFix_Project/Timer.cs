@@ -47,14 +47,14 @@ namespace HotFix_Project
             }
             if (OnProgress != null)
             {
-                double a=Convert.ToDouble(updateTime) / Convert.ToDouble(time);
-                if (a>1)
+                double progress=Convert.ToDouble(updateTime) / Convert.ToDouble(time);
+                if (progress>1)
                 {
                     OnProgress(1f);
                 }
                 else
                 {
-                    OnProgress((float)a);
+                    OnProgress((float)progress);
                 }
             }
             if (updateTime >= time)
