@@ -96,8 +96,8 @@ namespace HotFix_Project
                 // again, and Do runs all listeners of the id, not only the new one. Example: fire
                 // "A" with no listener, then add h1, and h1 runs; then add h2, and h1 and h2 both
                 // run.
-                object[] tempobjs = cachePool[id];
-                Do(id, tempobjs);
+                object[] cachedObjs = cachePool[id];
+                Do(id, cachedObjs);
             }
 
         }
