@@ -101,12 +101,12 @@ public static class GameExtra//扩展方法的类，必须是静态的
     /// <param name="isUI"></param>
     public static void AddUIDepth(this Transform trs, int order, bool isUI = true)
     {
-        UIDepth _c = trs.GetComponent<UIDepth>();
-        if (_c == null)
+        UIDepth uiDepth = trs.GetComponent<UIDepth>();
+        if (uiDepth == null)
         {
-            _c = trs.gameObject.AddComponent<UIDepth>();
+            uiDepth = trs.gameObject.AddComponent<UIDepth>();
         }
-        _c.SetDepth(order, isUI);
+        uiDepth.SetDepth(order, isUI);
         // The GraphicRaycaster lets UI under this object receive pointer raycasts once it has its
         // own depth.
         if (trs.GetComponent<GraphicRaycaster>() == null)
