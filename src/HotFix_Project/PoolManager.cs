@@ -59,15 +59,15 @@ namespace HotFix_Project
             {
                 if (dict_pool[goName].Count == 1)
                 {
-                    GameObject tempGo = GameObject.Instantiate(dict_pool[goName][0]);
-                    tempGo.name = goName;
-                    dict_pool[goName].Add(tempGo);
+                    GameObject clone = GameObject.Instantiate(dict_pool[goName][0]);
+                    clone.name = goName;
+                    dict_pool[goName].Add(clone);
                 }
-                GameObject tempGO = dict_pool[goName][0];
+                GameObject go = dict_pool[goName][0];
 
                 dict_pool[goName].RemoveAt(0);
             
-                return tempGO;
+                return go;
             }
 
             return null;
