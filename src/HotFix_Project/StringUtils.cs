@@ -39,13 +39,13 @@ namespace HotFix_Project
         }
 
 
-        public static Color ParseColor(string pos)
+        public static Color ParseColor(string color)
         {
-            if (string.IsNullOrEmpty(pos))
+            if (string.IsNullOrEmpty(color))
             {
                 return Color.black;
             }
-            string[] ss = pos.Split(',');
+            string[] ss = color.Split(',');
             return new Color(float.Parse(ss[0]) / 255, float.Parse(ss[1]) / 255, float.Parse(ss[2]) / 255);
         }
 
