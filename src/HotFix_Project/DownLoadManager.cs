@@ -136,9 +136,9 @@ namespace HotFix_Project {
             for(int i = 0;i < UIManager.instance.exceptList.Count;i++) {
                 // A bundle UIManager keeps is kept together with all of its dependencies. For
                 // example, keeping a panel bundle that depends on an atlas bundle keeps both.
-                string temp = UIManager.instance.exceptList[i];
-                exceptList.Add(temp);
-                string[] deps = manifest.GetAllDependencies(temp);
+                string keptName = UIManager.instance.exceptList[i];
+                exceptList.Add(keptName);
+                string[] deps = manifest.GetAllDependencies(keptName);
                 for(int k = 0;k < deps.Length;k++) {
                     if(!exceptList.Contains(deps[k])) exceptList.Add(deps[k]);
                 }
@@ -271,15 +271,15 @@ namespace HotFix_Project {
             //准备下载一个尚未下载的新资源
 
             //下载当前资源时要先确保依赖资源的下载
-            bool allIn = false;
+            bool dependencyPending = false;
             // Dependencies are requested recursively with no callback of their own. Each of them
             // is loaded, or queued, before this bundle is queued.
-            string[] dependens=manifest.GetAllDependencies(dn);
-            for(int i = 0;i < dependens.Length;i++) {
-                if(!AddDownFull(dependens[i],null)) {
+            string[] dependencies=manifest.GetAllDependencies(dn);
+            for(int i = 0;i < dependencies.Length;i++) {
+                if(!AddDownFull(dependencies[i],null)) {
                     // A dependency that is not yet loaded keeps this bundle from starting here. It
                     // then waits in downloadList until a finishing Download picks it up.
-                    allIn=true;
+                    dependencyPending=true;
                 }
             }
             //进入下载队列
@@ -287,7 +287,7 @@ namespace HotFix_Project {
 
             // The bundle starts right away only when every dependency is already in saveList and a
             // slot is free. Otherwise it stays queued.
-            if(!allIn&&nowDownCount<DOWNCOUNT_MAX) {
+            if(!dependencyPending&&nowDownCount<DOWNCOUNT_MAX) {
                 nowDownCount++;
                 StartCoroutine(Download(dn,dh));
             }
@@ -313,12 +313,12 @@ namespace HotFix_Project {
                 yield return null;
             }
             Debug.Log("加载的完全路径:"+dn);
-            AssetBundleCreateRequest www = AssetBundle.LoadFromFileAsync(GameData.ABPath+dn);
-            yield return www;
+            AssetBundleCreateRequest request = AssetBundle.LoadFromFileAsync(GameData.ABPath+dn);
+            yield return request;
 
-            if(www.assetBundle != null) {
+            if(request.assetBundle != null) {
                 NowDown++;
-                AssetBundle assetBundle = www.assetBundle;
+                AssetBundle assetBundle = request.assetBundle;
                 // Sprites and textures are registered before the bundle is saved and before any
                 // callback runs, so callbacks can already find them in the sprite and texture
                 // managers.
@@ -370,8 +370,8 @@ namespace HotFix_Project {
                 if(!ManagerBase<SpriteManager>.instance.dict_sprite.ContainsKey(fullABName)) {
                     if(GameRoot.uiroot.useAssetBundle) {
                         string[] strs = fullABName.Split('/');
-                        string temp = strs[strs.Length-1].Split('.')[0];
-                        Sprite[] sprites = (obj as AssetBundle).LoadAssetWithSubAssets<Sprite>(temp);
+                        string assetName = strs[strs.Length-1].Split('.')[0];
+                        Sprite[] sprites = (obj as AssetBundle).LoadAssetWithSubAssets<Sprite>(assetName);
                         Dictionary<string,Sprite> dict = new Dictionary<string,Sprite>();
                         for(int i = 0;i < sprites.Length;i++) {
                             Sprite sprite = sprites[i];
@@ -405,21 +405,21 @@ namespace HotFix_Project {
                 if(!ManagerBase<TextureManager>.instance.dict_texture.ContainsKey(fullABName)) {
                     if(GameRoot.uiroot.useAssetBundle) {
                         string[] strs = fullABName.Split('/');
-                        string temp = strs[strs.Length-1].Split('.')[0];
-                        Texture texture = (obj as AssetBundle).LoadAsset<Texture>(temp);
-                        if(ManagerBase<TextureManager>.instance.dict_texture.ContainsKey(temp)) {
-                            Debug.LogException(new Exception(string.Format("{0}多次加载",temp)));
+                        string assetName = strs[strs.Length-1].Split('.')[0];
+                        Texture texture = (obj as AssetBundle).LoadAsset<Texture>(assetName);
+                        if(ManagerBase<TextureManager>.instance.dict_texture.ContainsKey(assetName)) {
+                            Debug.LogException(new Exception(string.Format("{0}多次加载",assetName)));
                             return;
                         }
-                        ManagerBase<TextureManager>.instance.dict_texture.Add(temp,texture);
+                        ManagerBase<TextureManager>.instance.dict_texture.Add(assetName,texture);
                     } else {
                         string[] strs = fullABName.Split('/');
-                        string temp = strs[strs.Length-1].Split('.')[0];
-                        if(ManagerBase<TextureManager>.instance.dict_texture.ContainsKey(temp)) {
-                            Debug.LogException(new Exception(string.Format("{0}多次加载",temp)));
+                        string assetName = strs[strs.Length-1].Split('.')[0];
+                        if(ManagerBase<TextureManager>.instance.dict_texture.ContainsKey(assetName)) {
+                            Debug.LogException(new Exception(string.Format("{0}多次加载",assetName)));
                             return;
                         }
-                        ManagerBase<TextureManager>.instance.dict_texture.Add(temp,obj as Texture);
+                        ManagerBase<TextureManager>.instance.dict_texture.Add(assetName,obj as Texture);
                     }
                 }
             }
@@ -430,8 +430,8 @@ namespace HotFix_Project {
         /// </summary>
         public static UnityEngine.Object GetDownloaded(string dn) {
             if(saveList.ContainsKey(dn)) {
-                var temp = dn.Split('/').Last().Split('.')[0];
-                return saveList[dn].LoadAsset(temp);
+                var assetName = dn.Split('/').Last().Split('.')[0];
+                return saveList[dn].LoadAsset(assetName);
             } else {
                 return null;
             }

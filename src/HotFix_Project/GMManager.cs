@@ -170,9 +170,7 @@ namespace HotFix_Project {
         /// </summary>
         private void Send(string str) {
             try {
-                string sendStr = str;
-                byte[] sendBytes = new byte[1024 * 1024 * 3];
-                sendBytes = Encoding.UTF8.GetBytes(sendStr);
+                byte[] sendBytes = Encoding.UTF8.GetBytes(str);
                 socketSend.Send(sendBytes);
             } catch {
 
@@ -205,24 +203,24 @@ namespace HotFix_Project {
                     ChangerMask(idMask);
                     break;
                 case "Gold":
-                    int num = int.Parse(value);
-                    AddGold(num);
+                    int gold = int.Parse(value);
+                    AddGold(gold);
                     break;
                 case "Coin":
-                    int num1 = int.Parse(value);
-                    AddCoin(num1);
+                    int coin = int.Parse(value);
+                    AddCoin(coin);
                     break;
                 case "Code":
                     string[] str = msg.Split(':');
-                    List<string> pragma = new List<string>();
+                    List<string> parameters = new List<string>();
                     for (int i = 3; i < str.Length; i++) {
-                        pragma.Add(str[i]);
+                        parameters.Add(str[i]);
                     }
-                    if (pragma.Count == 0) {
+                    if (parameters.Count == 0) {
                         DynamicLoadingCode(str[1], str[2]);
                     } else {
-                        object[] pragmaValue = pragma.ToArray();
-                        DynamicLoadingCode(str[1], str[2], pragmaValue);
+                        object[] parameterValues = parameters.ToArray();
+                        DynamicLoadingCode(str[1], str[2], parameterValues);
                     }
                     break;
                 case "GetProp":
@@ -338,14 +336,14 @@ namespace HotFix_Project {
 
         public static Type GetType(string typeName) {
             Type type = null;
-            var ass = AppDomain.CurrentDomain.GetAssemblies();
-            for (var i = 0; i < ass.Length; i++) {
-                type = ass[i].GetType(typeName);
+            var assemblies = AppDomain.CurrentDomain.GetAssemblies();
+            for (var i = 0; i < assemblies.Length; i++) {
+                type = assemblies[i].GetType(typeName);
                 if (type != null)
                     return type;
             }
-            for (var i = 0; i < ass.Length; i++) {
-                var types = ass[i].GetTypes();
+            for (var i = 0; i < assemblies.Length; i++) {
+                var types = assemblies[i].GetTypes();
                 for (var i2 = 0; i2 < types.Length; i2++) {
                     if (types[i2].Name.Equals(typeName)) {
                         return types[i2];
