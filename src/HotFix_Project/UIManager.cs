@@ -325,16 +325,16 @@ namespace HotFix_Project
                 return;
             if (UIParent != null)
             {
-                bool temp = false;
+                bool otherPanelShown = false;
                 for (int i = 0; i < UIParent.childCount; i++)
                 {
                     Transform tran = UIParent.GetChild(i);
                     if (tran.name.Contains("Panel") && !tran.name.Contains(Enum_ui.UIMouseEffectPanel.ToString()) && !tran.name.Contains(Enum_ui.UIMainPanel.ToString()) && tran.gameObject.activeSelf)
                     {
-                        temp = true;
+                        otherPanelShown = true;
                     }
                 }
-                if (!temp)
+                if (!otherPanelShown)
                     allUI[Enum_ui.UIMainPanel.ToString()].OnEnter();
             }
         }
@@ -477,7 +477,7 @@ namespace HotFix_Project
                     {
                         System.DateTime now = DateTime.Now;
                         now = now.ToUniversalTime();
-                        long t = (now.Ticks - 621355968000000000L) / 10000000;
+                        long nowTime = (now.Ticks - 621355968000000000L) / 10000000;
 
                         var adbutton_Config = ManagerBase<XmlManager>.instance.GetConfigData<Adbutton_Config>(4);
                         string exitTimeStr = GameCtrl.LastExitTimeStr;
@@ -485,10 +485,10 @@ namespace HotFix_Project
                         if (!string.IsNullOrEmpty(exitTimeStr))
                         {
                             long exitTime = long.Parse(exitTimeStr);
-                            long offlineTime = t - exitTime;
+                            long offlineTime = nowTime - exitTime;
                             Debuger.Log(this, UnityEngine.Color.yellow, "离线时间：{0}", offlineTime);
                             Debuger.Log(this, UnityEngine.Color.yellow, "间隔时间：{0}", adbutton_Config.intervalTime);
-                            Debuger.Log(this, UnityEngine.Color.yellow, "当前时间：{0}", t);
+                            Debuger.Log(this, UnityEngine.Color.yellow, "当前时间：{0}", nowTime);
 
                             if (exitTime != 0 && offlineTime >= adbutton_Config.intervalTime)
                             {
@@ -502,14 +502,14 @@ namespace HotFix_Project
                             if (!string.IsNullOrEmpty(startTimeStr))
                             {
                                 long startTime = long.Parse(startTimeStr);
-                                long offlineTime = t - startTime;
+                                long offlineTime = nowTime - startTime;
                                 if (startTime != 0 && offlineTime >= adbutton_Config.intervalTime)
                                 {
                                     OpenUI(CtrlManager.instance.GetCtrl(Enum_ui.UIOfflineRewardPanel), new object[] { offlineTime });
                                 }
                             }
                         }
-                        PlayerPrefs.SetString("LastStartTime", t.ToString());
+                        PlayerPrefs.SetString("LastStartTime", nowTime.ToString());
                     }
                     ManagerBase<GuideManager>.instance.Enter();
                     this.CloseLoading();
