@@ -70,8 +70,8 @@ namespace HotFix_Project
 
         private void OnImgDown(object[] objs)
         {
-            Texture val = objs[0] as Texture;
-            this.panel.rImg_bg.texture = val;
+            Texture texture = objs[0] as Texture;
+            this.panel.rImg_bg.texture = texture;
             ManagerBase<UIManager>.instance.Add2ExceptList(nowLoadingBG);
         }
         #endregion
