@@ -231,22 +231,22 @@ namespace HotFix_Project
         #region private method
         public void UpdateKillerListData()
         {
-            var killerListData=ManagerBase<RoleManager>.instance.localData.dictRole[ManagerBase<RoleManager>.instance.localData.lastUserName];
+            var role=ManagerBase<RoleManager>.instance.localData.dictRole[ManagerBase<RoleManager>.instance.localData.lastUserName];
             // 如果 KillerListData == null ;  创建并初始化
-            if (killerListData.killerListData == null)
+            if (role.killerListData == null)
             {
-                killerListData.killerListData = new KillerListData();
+                role.killerListData = new KillerListData();
             }
             List<RankList_Config> itemConfigList =
                 ManagerBase<XmlManager>.instance.GetConfigList<RankList_Config>().Cast<RankList_Config>().ToList();
-            var dictRand = killerListData.killerListData.dictID_KillerData;
+            var dictKillerData = role.killerListData.dictID_KillerData;
             foreach (var item in itemConfigList)
             {
                 int key = item.ID;
-                if (!dictRand.ContainsKey(key.ToString()))
+                if (!dictKillerData.ContainsKey(key.ToString()))
                     {
                         KillerDataItem killerDataItem=new KillerDataItem(key,false,false,false,0,0);
-                        dictRand.Add(key.ToString(), killerDataItem);
+                        dictKillerData.Add(key.ToString(), killerDataItem);
                     }
             }
         }
@@ -262,9 +262,9 @@ namespace HotFix_Project
             }
         }
 
-        private void ShowPanel(int num)
+        private void ShowPanel(int panelIndex)
         {
-            switch (num)
+            switch (panelIndex)
             {
                 //登录显示 
                 case 0:
