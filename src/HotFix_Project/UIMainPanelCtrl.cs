@@ -135,8 +135,8 @@ namespace HotFix_Project
             //容器 载体 回调
             topRoleData = GameExtra.AddTopRoleData(trs, OnTopMenuDown);
             //相当于监听角色表的内容 然后推陈出新
-            TaskDataItem crtTaskId = ManagerBase<RoleManager>.instance.role.taskData.GetCurrentTask();
-            ChangeTaskData(crtTaskId);
+            TaskDataItem currentTask = ManagerBase<RoleManager>.instance.role.taskData.GetCurrentTask();
+            ChangeTaskData(currentTask);
 
             ManagerBase<RoleManager>.instance.role.taskData.OnCurrentTaskChanged += ChangeTaskData;
             CheckAD13ShowTime();
@@ -176,12 +176,12 @@ namespace HotFix_Project
         /// </summary>
         private void CheckAD13ShowTime()
         {
-            int allTime = ManagerBase<XmlManager>.instance.GetConfigData<Adbutton_Config>(1).showTime;
-            ManagerBase<TimerManager>.instance.AddTimer(allTime, ShowAD1);
-            int allTime2 = ManagerBase<XmlManager>.instance.GetConfigData<Adbutton_Config>(2).showTime;
-            ManagerBase<TimerManager>.instance.AddTimer(allTime2, ShowAD2);
-            int allTime3 = ManagerBase<XmlManager>.instance.GetConfigData<Adbutton_Config>(3).showTime;
-            ManagerBase<TimerManager>.instance.AddTimer(allTime3, ShowAD3);
+            int showTime1 = ManagerBase<XmlManager>.instance.GetConfigData<Adbutton_Config>(1).showTime;
+            ManagerBase<TimerManager>.instance.AddTimer(showTime1, ShowAD1);
+            int showTime2 = ManagerBase<XmlManager>.instance.GetConfigData<Adbutton_Config>(2).showTime;
+            ManagerBase<TimerManager>.instance.AddTimer(showTime2, ShowAD2);
+            int showTime3 = ManagerBase<XmlManager>.instance.GetConfigData<Adbutton_Config>(3).showTime;
+            ManagerBase<TimerManager>.instance.AddTimer(showTime3, ShowAD3);
         }
 
         public void ShowAD1()
@@ -226,10 +226,10 @@ namespace HotFix_Project
             SortAdPos();
 
         }
-        public void SetADParent(bool bo)
+        public void SetADParent(bool show)
         {
-            panel.trs_adParent.gameObject.SetActive(bo);
-            panel.Bottom.gameObject.SetActive(bo);
+            panel.trs_adParent.gameObject.SetActive(show);
+            panel.Bottom.gameObject.SetActive(show);
         }
 
         private void SortAdPos()
