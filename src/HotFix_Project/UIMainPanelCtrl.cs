@@ -236,10 +236,9 @@ namespace HotFix_Project
         {
             Vector3 adDefPos = new Vector3(-12, -120, 0);
             int adParentLen = panel.trs_adParent.childCount;
-            Transform child = null;
             for (int i = 0; i < adParentLen; i++)
             {
-                child = panel.trs_adParent.GetChild(i);
+                Transform child = panel.trs_adParent.GetChild(i);
                 if (child.gameObject.activeSelf)
                 {
                     adDefPos += new Vector3(0, -110, 0);
