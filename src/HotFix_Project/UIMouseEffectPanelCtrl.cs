@@ -65,12 +65,12 @@ namespace HotFix_Project
                 list_effect = new List<GameObject>();
             }
             Debug.Log("特效下载好了");
-            GameObject prefab = GameObject.Instantiate(objs[0] as GameObject);
-            prefab.SetActive(false);
-            GameExtra.Identity(prefab.transform, trs);
-            mainModule = prefab.GetComponent<ParticleSystem>().main;
+            GameObject effect = GameObject.Instantiate(objs[0] as GameObject);
+            effect.SetActive(false);
+            GameExtra.Identity(effect.transform, trs);
+            mainModule = effect.GetComponent<ParticleSystem>().main;
             mainModule.stopAction = ParticleSystemStopAction.Disable;
-            list_effect.Add(prefab);
+            list_effect.Add(effect);
         }
 
         public void Update()
@@ -90,13 +90,13 @@ namespace HotFix_Project
                     return list_effect[i];
                 }
             }
-            GameObject prefab = GameObject.Instantiate(list_effect[0]);
-            prefab.SetActive(false);
-            GameExtra.Identity(prefab.transform, trs);
-            mainModule = prefab.GetComponent<ParticleSystem>().main;
+            GameObject effect = GameObject.Instantiate(list_effect[0]);
+            effect.SetActive(false);
+            GameExtra.Identity(effect.transform, trs);
+            mainModule = effect.GetComponent<ParticleSystem>().main;
             mainModule.stopAction = ParticleSystemStopAction.Disable;
-            list_effect.Add(prefab);
-            return prefab;
+            list_effect.Add(effect);
+            return effect;
         }
 
         public override void InitLogic()
