@@ -91,8 +91,8 @@ namespace HotFix_Project
             rewardMoney = (int)GetRewardMoney(intervalTime, config.num);
             if (rewardMoney > 9999)
             {
-                string t = rewardMoney.ToString();
-                panel.moneyText.text = String.Format("X{0}{1}", t.Substring(0, t.Length - 4), '万');
+                string moneyStr = rewardMoney.ToString();
+                panel.moneyText.text = String.Format("X{0}{1}", moneyStr.Substring(0, moneyStr.Length - 4), '万');
             }
             else {
                 panel.moneyText.text = String.Format("X{0}", rewardMoney);
@@ -102,8 +102,8 @@ namespace HotFix_Project
             //离线时间
             panel.sliderText.text = TimeUtils.SecondToHour(intervalTime);
             panel.maxTime.text = String.Format("上限时间{0}小时", TimeUtils.SecondToHourInt(config.maxTime));
-            float fil = (float)intervalTime / (float)config.maxTime;
-            panel.fill.fillAmount = fil;
+            float fillAmount = (float)intervalTime / (float)config.maxTime;
+            panel.fill.fillAmount = fillAmount;
         }
 
 
