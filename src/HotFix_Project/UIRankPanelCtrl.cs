@@ -60,13 +60,13 @@ namespace HotFix_Project
             maskCtrl?.SetMaskColor(Color.black);
             if (_itemRanks == null || _itemRanks.Count == 0)
                 return;
-            var temp = CreateRankInitData();
+            var rankModels = CreateRankInitData();
 
-            for (int i = 0; i < temp.Count; i++)
+            for (int i = 0; i < rankModels.Count; i++)
             {
                 var item = _itemRanks[i];
-                item.PowerCfg = temp[i];
-                item.UpdateDataByCfg(i + 1, temp[i].powCfg.name);
+                item.PowerCfg = rankModels[i];
+                item.UpdateDataByCfg(i + 1, rankModels[i].powCfg.name);
             }
         }
 
@@ -146,8 +146,8 @@ namespace HotFix_Project
 
             // 读取动态数据
 
-            int mapID = ManagerBase<StrongholdManager>.instance.GetUnlockStrongholdCount();
-            Debug.Log("全局已解锁据点数ID: " + mapID);
+            int unlockCount = ManagerBase<StrongholdManager>.instance.GetUnlockStrongholdCount();
+            Debug.Log("全局已解锁据点数ID: " + unlockCount);
             var buildingDatas = ManagerBase<StrongholdManager>.instance.GetBuildingData();
 
             var buildingIDList = new List<int>();
@@ -169,28 +169,28 @@ namespace HotFix_Project
 
             for (int i = 0; i < cfg_PowerList.Count; i++)
             {
-                PowerList_Config powCfg2 = cfg_PowerList[i] as PowerList_Config;
-                powerList.Add(powCfg2);
+                PowerList_Config powerListCfg = cfg_PowerList[i] as PowerList_Config;
+                powerList.Add(powerListCfg);
             }
 
             var cfg_Power = ManagerBase<XmlManager>.instance.GetConfigList<Power_Config>();
             for (int i = 0; i < cfg_Power.Count; i++)
             {
-                Power_Config powCfg3 = cfg_Power[i] as Power_Config;
+                Power_Config powerCfg = cfg_Power[i] as Power_Config;
 
                 int strongholdsAdd = 0;
 
                 var buildingID = new List<int>();
 
                 var scaleZhanli = new List<float>();
-                if (powCfg3.Strongholds != "0")
+                if (powerCfg.Strongholds != "0")
                 {
-                    buildingID = powCfg3.Strongholds.Split(',').Select(s => int.Parse(s)).ToList();
-                    scaleZhanli = powCfg3.scaleZhanli.Split(',').Select(s => float.Parse(s)).ToList();
+                    buildingID = powerCfg.Strongholds.Split(',').Select(s => int.Parse(s)).ToList();
+                    scaleZhanli = powerCfg.scaleZhanli.Split(',').Select(s => float.Parse(s)).ToList();
                 }
-                if (powCfg3.ID == 1000)
+                if (powerCfg.ID == 1000)
                 {
-                    for (int j = 0; j < mapID; j++)
+                    for (int j = 0; j < unlockCount; j++)
                     {
                         strongholdsAdd += powerList[j].mhbZhanli;
 
@@ -198,63 +198,63 @@ namespace HotFix_Project
 
                     }
                 }
-                else if (powCfg3.ID == 1001)
+                else if (powerCfg.ID == 1001)
                 {
-                    for (int j = 0; j < mapID; j++)
+                    for (int j = 0; j < unlockCount; j++)
                     {
                         strongholdsAdd += powerList[j].wjmZhanli;
 
                         Debug.Log("无极门战力增加数据: " + powerList[j].wjmZhanli);
                     }
                 }
-                else if (powCfg3.ID == 1002)
+                else if (powerCfg.ID == 1002)
                 {
-                    for (int j = 0; j < mapID; j++)
+                    for (int j = 0; j < unlockCount; j++)
                     {
                         strongholdsAdd += powerList[j].tyjZhanli;
 
                         Debug.Log("天鹰教战力增加数据: " + powerList[j].tyjZhanli);
                     }
                 }
-                else if (powCfg3.ID == 1003)
+                else if (powerCfg.ID == 1003)
                 {
-                    for (int j = 0; j < mapID; j++)
+                    for (int j = 0; j < unlockCount; j++)
                     {
                         strongholdsAdd += powerList[j].lwcZhanli;
 
                         Debug.Log("练武场战力增加数据: " + powerList[j].lwcZhanli);
                     }
                 }
-                else if (powCfg3.ID == 1004)
+                else if (powerCfg.ID == 1004)
                 {
-                    for (int j = 0; j < mapID; j++)
+                    for (int j = 0; j < unlockCount; j++)
                     {
                         strongholdsAdd += powerList[j].ztsZhanli;
 
                         Debug.Log("张天师战力增加数据: " + powerList[j].ztsZhanli);
                     }
                 }
-                else if (powCfg3.ID == 1005)
+                else if (powerCfg.ID == 1005)
                 {
-                    for (int j = 0; j < mapID; j++)
+                    for (int j = 0; j < unlockCount; j++)
                     {
                         strongholdsAdd += powerList[j].smslZhanli;
 
                         Debug.Log("神秘势力战力增加数据: " + powerList[j].smslZhanli);
                     }
                 }
-                else if (powCfg3.ID == 1006)
+                else if (powerCfg.ID == 1006)
                 {
-                    for (int j = 0; j < mapID; j++)
+                    for (int j = 0; j < unlockCount; j++)
                     {
                         strongholdsAdd += powerList[j].tzgZhanli;
 
                         Debug.Log("铁掌柜战力增加数据: " + powerList[j].tzgZhanli);
                     }
                 }
-                else if (powCfg3.ID == 1007)
+                else if (powerCfg.ID == 1007)
                 {
-                    for (int j = 0; j < mapID; j++)
+                    for (int j = 0; j < unlockCount; j++)
                     {
                         strongholdsAdd += powerList[j].qlbqfZhanli;
 
@@ -271,7 +271,7 @@ namespace HotFix_Project
                 }
 
 
-                rankList.Add(new RankModel { powCfg = powCfg3, zanLi = strongholdsAdd });
+                rankList.Add(new RankModel { powCfg = powerCfg, zanLi = strongholdsAdd });
             }
 
             //重新赋值 降序排序
@@ -285,17 +285,17 @@ namespace HotFix_Project
         {
             _itemRanks = new List<ItemRank>();
             Debuger.Log(this, Color.magenta, "ItemRank_Init: ...");
-            var temp = CreateRankInitData();
-            for (int i = 0; i < temp.Count; i++)
+            var rankModels = CreateRankInitData();
+            for (int i = 0; i < rankModels.Count; i++)
             {
-                CreateRankItemObj(objs, temp[i], i + 1, temp[i].powCfg.name);
+                CreateRankItemObj(objs, rankModels[i], i + 1, rankModels[i].powCfg.name);
             }
         }
 
         public void CreateRankItemObj(object[] objs, RankModel item, int rank, string name)
         {
-            GameObject obj_Currency = objs[0] as GameObject;
-            gameObject = GameObjectUtils.Instantiate(obj_Currency);
+            GameObject itemPrefab = objs[0] as GameObject;
+            gameObject = GameObjectUtils.Instantiate(itemPrefab);
             transform = gameObject.transform;
 
             transform.position = new Vector3(pos.x, pos.y, 0);
