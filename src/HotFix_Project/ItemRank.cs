@@ -46,7 +46,7 @@ namespace HotFix_Project
         public void UpdateDataByCfg(int rank,string  name)
         {
             text_rankName.text = PowerCfg.powCfg.name;
-            text_rankNum.text = PowerCfg.zanLi.ToString();
+            text_rankNum.text = PowerCfg.zhanLi.ToString();
             img_frame_name_topzhezao.gameObject.SetActive(false);
 
             if (rank == 1)

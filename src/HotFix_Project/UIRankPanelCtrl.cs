@@ -15,7 +15,7 @@ namespace HotFix_Project
         public class RankModel
         {
             public Power_Config powCfg;//势力表配置
-            public int zanLi;//战力值
+            public int zhanLi;//战力值
         }
 
         //初始化UI数据
@@ -140,9 +140,9 @@ namespace HotFix_Project
             Power_Config powCfg = new Power_Config();
             powCfg.ID = -1;
             powCfg.name = "斧头帮";
-            long zanLi = ManagerBase<RoleManager>.instance.role.roleOperateData.ComputeRoleZhanLi();//玩家战力
+            long zhanLi = ManagerBase<RoleManager>.instance.role.roleOperateData.ComputeRoleZhanLi();//玩家战力
                                                                                                     //玩家排名数据
-            rankList.Add(new RankModel { powCfg = powCfg, zanLi = (int)zanLi });
+            rankList.Add(new RankModel { powCfg = powCfg, zhanLi = (int)zhanLi });
 
             // 读取动态数据
 
@@ -271,11 +271,11 @@ namespace HotFix_Project
                 }
 
 
-                rankList.Add(new RankModel { powCfg = powerCfg, zanLi = strongholdsAdd });
+                rankList.Add(new RankModel { powCfg = powerCfg, zhanLi = strongholdsAdd });
             }
 
             //重新赋值 降序排序
-            rankList = rankList.OrderByDescending(s => s.zanLi).ToList();
+            rankList = rankList.OrderByDescending(s => s.zhanLi).ToList();
 
             return rankList;
         }
