@@ -109,11 +109,11 @@ namespace HotFix_Project
                 list_dropConfig = new List<Drop_Config>();
             }
             list_dropConfig.Clear();
-            string[] strArray = idStr.Split(',');
+            string[] dropIDs = idStr.Split(',');
 
-            for (int i = 0; i < strArray.Length; i++)
+            for (int i = 0; i < dropIDs.Length; i++)
             {
-                Drop_Config cfg = ManagerBase<XmlManager>.instance.GetConfigData<Drop_Config>(int.Parse(strArray[i]));
+                Drop_Config cfg = ManagerBase<XmlManager>.instance.GetConfigData<Drop_Config>(int.Parse(dropIDs[i]));
                 list_dropConfig.Add(cfg);
             }
         }
