@@ -131,7 +131,6 @@ namespace HotFix_Project
         void DownItemCallBack(object[] objs)
         {
             GameObject go_item = objs[0] as GameObject;
-            Drop_Config.ItemRewardClass drop = null;
             for (int i = 0; i < list_dropConfig.Count; i++)
             {
                 Drop_Config cfg_Drop = list_dropConfig[i];
@@ -139,7 +138,7 @@ namespace HotFix_Project
                                         //创建reward
                 for (int k = 0; k < cfg_Drop.listItemID.Count; k++)
                 {
-                    drop = cfg_Drop.listItemID[k];
+                    Drop_Config.ItemRewardClass drop = cfg_Drop.listItemID[k];
 
                     if (drop.isShow)
                     {
