@@ -88,9 +88,9 @@ namespace HotFix_Project
             }
             dict_ShopBox.Clear();
             var list = ManagerBase<XmlManager>.instance.GetConfigList<Treasure_Config>();
-            Treasure_Config _config = null;
+            Treasure_Config prevConfig = null;
             Treasure_Config config = null;
-            GameObject go = null;
+            GameObject itemGo = null;
             float offsetY = 0f;
             int countY = 0;
             for (int i = 0; i < list.Count; i++)
@@ -98,19 +98,19 @@ namespace HotFix_Project
                 config = list[i] as Treasure_Config;
                 if (config.type == (int)Enum_GoodType.goods)
                 {
-                    go = GameObject.Instantiate(panel.trs_demo1.gameObject);
+                    itemGo = GameObject.Instantiate(panel.trs_demo1.gameObject);
                 }
                 else if (config.type == (int)Enum_GoodType.box)
                 {
-                    go = GameObject.Instantiate(panel.trs_demo2.gameObject);
+                    itemGo = GameObject.Instantiate(panel.trs_demo2.gameObject);
                 }
-                GameExtra.Identity(go.transform, panel.trs_grid);
-                go.SetActive(true);
+                GameExtra.Identity(itemGo.transform, panel.trs_grid);
+                itemGo.SetActive(true);
 
 
-                if (_config == null)
+                if (prevConfig == null)
                 {
-                    go.transform.localPosition = new Vector3(0, offsetY, 0);
+                    itemGo.transform.localPosition = new Vector3(0, offsetY, 0);
                     if (config.type == (int)Enum_GoodType.box)
                     {
                         countY++;
@@ -118,26 +118,26 @@ namespace HotFix_Project
                 }
                 else
                 {
-                    if (_config.type == (int)Enum_GoodType.goods)
+                    if (prevConfig.type == (int)Enum_GoodType.goods)
                     {
                         offsetY -= 195f;
                         if (config.type == (int)Enum_GoodType.goods)
                         {
-                            go.transform.localPosition = new Vector3(0, offsetY, 0);
+                            itemGo.transform.localPosition = new Vector3(0, offsetY, 0);
                             countY = 0;
                         }
                         else if (config.type == (int)Enum_GoodType.box)
                         {
-                            go.transform.localPosition = new Vector3(0, offsetY, 0);
+                            itemGo.transform.localPosition = new Vector3(0, offsetY, 0);
                             countY++;
                         }
                     }
-                    else if (_config.type == (int)Enum_GoodType.box)
+                    else if (prevConfig.type == (int)Enum_GoodType.box)
                     {
                         if (config.type == (int)Enum_GoodType.goods)
                         {
                             offsetY -= 230;
-                            go.transform.localPosition = new Vector3(0, offsetY, 0);
+                            itemGo.transform.localPosition = new Vector3(0, offsetY, 0);
                             countY = 0;
                         }
                         else if (config.type == (int)Enum_GoodType.box)
@@ -149,16 +149,16 @@ namespace HotFix_Project
                                 countY = (countY) % 3;
 
                             }
-                            go.transform.localPosition = new Vector3(countY * 185, offsetY, 0);
+                            itemGo.transform.localPosition = new Vector3(countY * 185, offsetY, 0);
                             countY++;
                         }
                     }
 
                 }
-                _config = config;
+                prevConfig = config;
 
-                ShopBox _ShopBox = new ShopBox(config, go.transform);
-                dict_ShopBox.Add(config.ID, _ShopBox);
+                ShopBox shopBox = new ShopBox(config, itemGo.transform);
+                dict_ShopBox.Add(config.ID, shopBox);
             }
             panel.trs_grid.rectTransform().sizeDelta = new Vector2(0, -offsetY);
             topRoleData = GameExtra.AddTopRoleData(trs, OnTopMenuDown);
