@@ -121,9 +121,7 @@ namespace HotFix_Project
         public override void SetInfo(object[] objs = null, Action<object[]> callBack = null)
         {
             base.SetInfo(objs, callBack);
-            var uiOperatePanelCtrl = (UIOperatePanelCtrl)objs[0];
-
-            _uiOperatePanelCtrl = uiOperatePanelCtrl;
+            _uiOperatePanelCtrl = (UIOperatePanelCtrl)objs[0];
 
         }
 
