@@ -91,7 +91,7 @@ namespace HotFix_Project
         public override void InitLogic()
         {
             posY = -81.5f;
-            ManagerBase<DownLoadManager>.instance.AddDown("ItemLegend", Enum_abType.Item, CreateRankItemObj);
+            ManagerBase<DownLoadManager>.instance.AddDown("ItemLegend", Enum_abType.Item, CreateLegendItemObjs);
             panel.btn_close.onClick.RemoveAllListeners();
             panel.btn_close.onClick.AddListener(() =>
             {
@@ -126,14 +126,14 @@ namespace HotFix_Project
         }
 
 
-        public void CreateRankItemObj(object[] objs)
+        public void CreateLegendItemObjs(object[] objs)
         {
             _itemLegends = new List<ItemLegend>();
-            GameObject go = objs[0] as GameObject;
+            GameObject itemPrefab = objs[0] as GameObject;
             var list = ManagerBase<XmlManager>.instance.GetConfigList<LegendBuilding_Config>();
             for (int i = 0; i < list.Count; i++)
             {
-                gameObject = GameObjectUtils.Instantiate(go);
+                gameObject = GameObjectUtils.Instantiate(itemPrefab);
                 transform = gameObject.transform;
                 transform.position = new Vector3(pos.x, pos.y, 0);
                 transform.parent = panel.trs_legend;
