@@ -165,7 +165,7 @@ namespace HotFix_Project
                         return;
                     }
 
-                    int cost = (int)(ManagerBase<XmlManager>.instance.GetConfigData<LegendBuilding_Config>(legendClick.CrtLegendID).cost);
+                    int cost = ManagerBase<XmlManager>.instance.GetConfigData<LegendBuilding_Config>(legendClick.CrtLegendID).cost;
                     ManagerBase<PropManager>.instance.Add(Enum_Prop.Coin, -cost);
                     
                     ManagerBase<UIManager>.instance.CloseUI(ManagerBase<CtrlManager>.instance.GetCtrl(Enum_ui.UIMaskPanel));
