@@ -86,12 +86,12 @@ namespace HotFix_Project
                 GameObject.Destroy(itemList[i]);//移除已显示的任务
             }
             itemList.Clear();
-            int num = this.listShowTask.Count;
-            if (num > 0)
+            int taskCount = this.listShowTask.Count;
+            if (taskCount > 0)
             {
-                for (int i = 0; i < num; i++)
+                for (int i = 0; i < taskCount; i++)
                 {
-                    TaskDataItem Item = this.listShowTask[i];//获得任务数据
+                    TaskDataItem taskItem = this.listShowTask[i];//获得任务数据
                     GameObject task = GameObject.Instantiate(taskPrefab);//克隆预支体，任务
                     task.transform.SetParent(panel.Content.transform, false);//加到列表下面
                     task.name = "task" + i;
@@ -100,7 +100,7 @@ namespace HotFix_Project
                     ItemTaskUI itemTask = new ItemTaskUI();//t添加脚本
                     itemTask.trs = task.transform;
                     itemTask.Init();
-                    itemTask.UpdateData(Item, CreateItemTaskUI);
+                    itemTask.UpdateData(taskItem, CreateItemTaskUI);
                 }
                 if (listShowTask.Count > 3)
                 {
@@ -120,12 +120,12 @@ namespace HotFix_Project
         {
             this.itemList = new List<GameObject>();
             this.taskPrefab = obj[0] as GameObject;
-            int num = this.listShowTask.Count;
-            if (num > 0)
+            int taskCount = this.listShowTask.Count;
+            if (taskCount > 0)
             {
-                for (int i = 0; i < num; i++)
+                for (int i = 0; i < taskCount; i++)
                 {
-                    TaskDataItem Item = this.listShowTask[i];//获得任务数据
+                    TaskDataItem taskItem = this.listShowTask[i];//获得任务数据
                     GameObject task = GameObject.Instantiate(taskPrefab);//克隆预支体，任务
                     task.transform.SetParent(panel.Content.transform, false);//加到列表下面
                     task.name = "task" + i;
@@ -134,7 +134,7 @@ namespace HotFix_Project
                     ItemTaskUI itemTask = new ItemTaskUI();//t添加脚本
                     itemTask.trs = task.transform;
                     itemTask.Init();
-                    itemTask.UpdateData(Item, CreateItemTaskUI);
+                    itemTask.UpdateData(taskItem, CreateItemTaskUI);
                 }
                 if (listShowTask.Count > 3)
                 {
@@ -153,11 +153,11 @@ namespace HotFix_Project
         public void CreateItemTaskUI()
         {
             TaskDataItem newTaskData = taskData.GetNextTask();
-            int num = this.listShowTask.Count;
+            int taskCount = this.listShowTask.Count;
             Debug.Log("+++ 添加的  taskDataItem.ID：  " + newTaskData.ID);
             GameObject task = GameObject.Instantiate(taskPrefab);//克隆预支体，任务
             task.transform.SetParent(panel.Content.transform, false);
-            task.name = "task" + (num - 1);
+            task.name = "task" + (taskCount - 1);
             itemList.Add(task);//添加任务到List
             task.GetComponent<RectTransform>().localScale = new Vector3(1, 1, 1);//设置任务的缩放
             ItemTaskUI itemTask = new ItemTaskUI();//t添加脚本
