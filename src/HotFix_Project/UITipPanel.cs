@@ -13,11 +13,10 @@ namespace HotFix_Project
             base.InitPanel(_ctrl);
 
             list_panel = new List<Transform>();
-            int temp = transform.childCount;
-            Transform trs = null;
-            for (var i = 0; i < temp; i++)
+            int childCount = transform.childCount;
+            for (var i = 0; i < childCount; i++)
             {
-                trs = transform.Find(i.ToString());
+                Transform trs = transform.Find(i.ToString());
                 if (trs == null)
                 {
                     break;
