@@ -84,8 +84,8 @@ namespace HotFix_Project
                 }
                 else if (this.type == 1)//打开第二个  常驻
                 {
-                    Text text = trsTip.Find("text_tip").GetComponent<Text>();
-                    text.text = this.strTip;
+                    Text tipText = trsTip.Find("text_tip").GetComponent<Text>();
+                    tipText.text = this.strTip;
                     Button btn_cancel = trsTip.Find("btn_cancel").GetComponent<Button>();//取消
                     btn_cancel.onClick.RemoveAllListeners();
                     btn_cancel.onClick.AddListener(() =>
