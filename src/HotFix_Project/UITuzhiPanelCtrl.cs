@@ -7,7 +7,7 @@ namespace HotFix_Project
     public class UITuzhiPanelCtrl : CtrlBase
     {
         private UITuzhiPanel panel;
-        private ItemLegend _ctrl;
+        private ItemLegend _itemLegend;
         public override void Init(Enum_uiOpenApi _uiOpenApi)
         {
             this.uiOpenApi = _uiOpenApi;
@@ -84,14 +84,14 @@ namespace HotFix_Project
         public override void SetInfo(object[] objs = null, Action<object[]> callBack = null)
         {
             base.SetInfo(objs, callBack);
-            ItemLegend ctrl = (ItemLegend)objs[0];
-            this._ctrl = ctrl;
-            Debug.Log("ctrl: "+ ctrl.CrtLegendID);
+            ItemLegend itemLegend = (ItemLegend)objs[0];
+            this._itemLegend = itemLegend;
+            Debug.Log("ctrl: "+ itemLegend.CrtLegendID);
         }
 
         public void UpdateDataByCfg() 
         {
-            var legend = ManagerBase<XmlManager>.instance.GetConfigData<LegendBuilding_Config>(this._ctrl.CrtLegendID);
+            var legend = ManagerBase<XmlManager>.instance.GetConfigData<LegendBuilding_Config>(this._itemLegend.CrtLegendID);
             this.panel.text_strinfo.text = legend.name;
             Debug.Log("cfg_name: "+ legend.name);
             this.panel.text_bottominfo.text = legend.detailText;
