@@ -128,14 +128,13 @@ namespace HotFix_Project
                 List<DiscipleController> listPT = new List<DiscipleController>();
                 List<DiscipleController> listJY = new List<DiscipleController>();
                 {
-                    DiscipleController thisController = null;
                     Vector2 posStrongholdEntrance = StringUtils.ParsePos(config.entrancePos);
 
                     foreach (var item in ManagerBase<GameManager>.instance._transportAis)
                     {
                         for (int i = item.Value.DiscipleControllers.Count, j = 0; j < i; j++)
                         {
-                            thisController = item.Value.DiscipleControllers[j];
+                            DiscipleController thisController = item.Value.DiscipleControllers[j];
 
                             thisController.m_FSM.SetFullHP();
 
@@ -158,12 +157,11 @@ namespace HotFix_Project
 
 
                 {
-                    DiscipleController thisController = null;
                     Vector2 posStrongholdEntrance = StringUtils.ParsePos(config.entrancePos);
 
                     foreach (var item in ManagerBase<GameManager>.instance._rankHeroControllers)
                     {
-                        thisController = item.Value;
+                        DiscipleController thisController = item.Value;
 
                         thisController.m_FSM.SetFullHP();
                         thisController.m_FSM.juliStrongHold = thisController.m_FSM.GetDistance(thisController.m_FSM.OwnerGo.transform.position, posStrongholdEntrance);
@@ -178,11 +176,9 @@ namespace HotFix_Project
                 listJY.Sort((DiscipleController x, DiscipleController y) => x.m_FSM.juliStrongHold.CompareTo(y.m_FSM.juliStrongHold));
 
                 {
-                    DiscipleController thisController = null;
-
                     for (int i = 0; i < listPT.Count; i++)
                     {
-                        thisController = listPT[i];
+                        DiscipleController thisController = listPT[i];
 
                         ManagerBase<GameManager>.instance.PauseAction(thisController.m_FSM.camp);
 
@@ -203,7 +199,7 @@ namespace HotFix_Project
 
                     for (int i = 0; i < listJY.Count; i++)
                     {
-                        thisController = listJY[i];
+                        DiscipleController thisController = listJY[i];
 
                         //英雄不允許暫停
                         if (thisController.ccType != Enum_CCType.hero)
