@@ -176,8 +176,8 @@ namespace HotFix_Project
                     toolA.nowSelectIndex = nowSelect.index;
 
 
-                    int eID = nowSelect.rankCfg.ID;
-                    KillerListController.instance.XiaKeEnterBuilding(eID);
+                    int killerID = nowSelect.rankCfg.ID;
+                    KillerListController.instance.XiaKeEnterBuilding(killerID);
 
                     ManagerBase<UIManager>.instance.BackUI();
                 });
