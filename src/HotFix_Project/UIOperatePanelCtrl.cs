@@ -332,8 +332,8 @@ namespace HotFix_Project
             base.ButtonClose();
             GetUiMainCtrl().SetADParent(true);
             ManagerBase<UIManager>.instance.CloseUI(ManagerBase<CtrlManager>.instance.GetCtrl(Enum_ui.UIMaskPanel));
-            UIMaskPanelCtrl panel = ManagerBase<CtrlManager>.instance.dict_ctrl[Enum_ui.UIMaskPanel] as UIMaskPanelCtrl;
-            panel?.SetMaskColor(Color.white);
+            UIMaskPanelCtrl maskCtrl = ManagerBase<CtrlManager>.instance.dict_ctrl[Enum_ui.UIMaskPanel] as UIMaskPanelCtrl;
+            maskCtrl?.SetMaskColor(Color.white);
             nowSelectLegendBtn = null;
         }
 
@@ -663,8 +663,8 @@ namespace HotFix_Project
             }
             OnClickItem(selectedItem);
             OnRoleCoinChanged(ManagerBase<PropManager>.instance.GetPropCount(Enum_Prop.Coin));
-            UIMaskPanelCtrl panel = ManagerBase<CtrlManager>.instance.dict_ctrl[Enum_ui.UIMaskPanel] as UIMaskPanelCtrl;
-            panel?.SetMaskColor(Color.clear);
+            UIMaskPanelCtrl maskCtrl = ManagerBase<CtrlManager>.instance.dict_ctrl[Enum_ui.UIMaskPanel] as UIMaskPanelCtrl;
+            maskCtrl?.SetMaskColor(Color.clear);
         }
 
         public void OnRoleCoinChanged(int coin)
@@ -3360,8 +3360,8 @@ namespace HotFix_Project
                 return;
             panel.btn_select.onClick.AddListener(delegate ()
             {
-                UIMaskPanelCtrl panel = ManagerBase<CtrlManager>.instance.dict_ctrl[Enum_ui.UIMaskPanel] as UIMaskPanelCtrl;
-                panel?.SetMaskColor(Color.black);
+                UIMaskPanelCtrl maskCtrl = ManagerBase<CtrlManager>.instance.dict_ctrl[Enum_ui.UIMaskPanel] as UIMaskPanelCtrl;
+                maskCtrl?.SetMaskColor(Color.black);
                 ManagerBase<UIManager>.instance.OpenUI(ManagerBase<CtrlManager>.instance.GetCtrl(Enum_ui.UIStrongLegendPanel),
                    new object[] { this }, null, false);
 
