@@ -361,13 +361,13 @@ namespace HotFix_Project
         /// </summary>
         public void RefreshLegendBtns()
         {
-            string crtTimeString = crtBldID.ToString();
-            if (role.strongLegendData.dict_strongLegend.ContainsKey(crtTimeString))
+            string crtBldIDStr = crtBldID.ToString();
+            if (role.strongLegendData.dict_strongLegend.ContainsKey(crtBldIDStr))
             {
-                StrongLegendItem strongLengLegendItem = role.strongLegendData.dict_strongLegend[crtTimeString];
-                if (strongLengLegendItem != null)
+                StrongLegendItem strongLegendItem = role.strongLegendData.dict_strongLegend[crtBldIDStr];
+                if (strongLegendItem != null)
                 {
-                    List<int> legendCfgIndexId = role.strongLegendData.dict_strongLegend[crtTimeString].listConfig;
+                    List<int> legendCfgIndexId = role.strongLegendData.dict_strongLegend[crtBldIDStr].listConfig;
 
                     for (int j = listLegendBtns.Count; j < legendCfgIndexId.Count; j++)
                     {
@@ -387,7 +387,7 @@ namespace HotFix_Project
                         legendBtnClass = listLegendBtns[i];
                         if (i < legendCfgIndexId.Count)
                         {
-                            LegendBuilding_Config config = ManagerBase<XmlManager>.instance.GetConfigData<LegendBuilding_Config>(strongLengLegendItem.legendBuildID);
+                            LegendBuilding_Config config = ManagerBase<XmlManager>.instance.GetConfigData<LegendBuilding_Config>(strongLegendItem.legendBuildID);
                             legendBtnClass.config = ManagerBase<XmlManager>.instance.GetConfigData<Post_LegendBuilding_Config>(legendCfgIndexId[i]);
                             legendBtnClass.maxLv = int.Parse(config.arr_legpostLv[i]);
                             legendBtnClass.strImg = config.arr_legpostImg[i];
