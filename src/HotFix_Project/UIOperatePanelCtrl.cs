@@ -381,10 +381,9 @@ namespace HotFix_Project
                             OnClickLegendBtn(newBtnClass);
                         });
                     }
-                    LegendBtnClass legendBtnClass = null;
                     for (int i = 0; i < listLegendBtns.Count; i++)
                     {
-                        legendBtnClass = listLegendBtns[i];
+                        LegendBtnClass legendBtnClass = listLegendBtns[i];
                         if (i < legendCfgIndexId.Count)
                         {
                             LegendBuilding_Config config = ManagerBase<XmlManager>.instance.GetConfigData<LegendBuilding_Config>(strongLegendItem.legendBuildID);
