@@ -424,10 +424,10 @@ namespace HotFix_Project
         /// <param name="objs"></param>
         private void DownLegendBtnBack(params System.Object[] objs)
         {
-            GameObject quitObj = objs[0] as GameObject;
+            GameObject btnPrefab = objs[0] as GameObject;
             for (int i = 0; i < 5; i++)
             {
-                GameObject btnObj = UnityEngine.Object.Instantiate(quitObj);
+                GameObject btnObj = UnityEngine.Object.Instantiate(btnPrefab);
                 LegendBtnClass legendBtnClass = new LegendBtnClass(null, btnObj.transform);
                 GameExtra.Identity(btnObj.transform, panel.trs_legends);
                 btnObj.SetActive(false);
@@ -547,12 +547,12 @@ namespace HotFix_Project
         /// <param name="objs"></param>
         private void CreateItem(params System.Object[] obj)
         {
-            GameObject preObj = obj[0] as GameObject;
+            GameObject itemPrefab = obj[0] as GameObject;
             ListItemOperate = new List<ItemOperateUI>();
             int[] temp = new int[5];
             for (int n = 0; n < temp.Length; n++)
             {
-                GameObject itemObj = GameObject.Instantiate(preObj);
+                GameObject itemObj = GameObject.Instantiate(itemPrefab);
                 ItemOperateUI itemOperateUi = itemObj.AddComponent<ItemOperateUI>();
                 Transform _transform = itemOperateUi.transform;
                 GameExtra.Identity(_transform, panel.trs_items);
