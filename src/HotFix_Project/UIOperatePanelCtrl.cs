@@ -549,8 +549,7 @@ namespace HotFix_Project
         {
             GameObject itemPrefab = obj[0] as GameObject;
             ListItemOperate = new List<ItemOperateUI>();
-            int[] temp = new int[5];
-            for (int n = 0; n < temp.Length; n++)
+            for (int n = 0; n < 5; n++)
             {
                 GameObject itemObj = GameObject.Instantiate(itemPrefab);
                 ItemOperateUI itemOperateUi = itemObj.AddComponent<ItemOperateUI>();
