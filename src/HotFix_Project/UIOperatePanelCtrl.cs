@@ -678,7 +678,7 @@ namespace HotFix_Project
                     //敌资
                     case Enum_OperateType.DiZi:
                         int itemLevel = crtBldData.buildingDiZi;
-                        int diZiPostId = 1000;
+                        int diZiPostId = (int)Enum_OperateType.DiZi;
                         itemPostMaxLv = dictPostID_SItemOperate[diZiPostId].postMaxLv;
                         if (itemLevel >= itemPostMaxLv)//达到该点敌资最大等级
                         {
@@ -717,7 +717,7 @@ namespace HotFix_Project
                         break;
                     case Enum_OperateType.Truck:
                         itemLevel = crtBldData.buildingTruck;
-                        int truckPostId = 2000;
+                        int truckPostId = (int)Enum_OperateType.Truck;
                         itemPostMaxLv = dictPostID_SItemOperate[truckPostId].postMaxLv;
 
                         if (itemLevel >= itemPostMaxLv)//达到该点敌资最大等级
@@ -757,7 +757,7 @@ namespace HotFix_Project
                         break;
                     case Enum_OperateType.YunHuo:
                         itemLevel = crtBldData.buildingYunHuo;
-                        int yunHuoPostId = 3000;
+                        int yunHuoPostId = (int)Enum_OperateType.YunHuo;
                         itemPostMaxLv = dictPostID_SItemOperate[yunHuoPostId].postMaxLv;
 
                         if (itemLevel >= itemPostMaxLv)//达到该点敌资最大等级
@@ -797,7 +797,7 @@ namespace HotFix_Project
                         break;
                     case Enum_OperateType.FangZi:
                         itemLevel = crtBldData.buildingLv;
-                        int roomPostId = 4000;
+                        int roomPostId = (int)Enum_OperateType.FangZi;
                         itemPostMaxLv = dictPostID_SItemOperate[roomPostId].postMaxLv;
 
                         if (itemLevel >= itemPostMaxLv)//达到该点敌资最大等级
@@ -838,7 +838,7 @@ namespace HotFix_Project
                         break;
                     case Enum_OperateType.XiaKe:
                         bool isXiaKe = crtBldData.buildingXiaKe;
-                        int xiakePostId = 5000;
+                        int xiakePostId = (int)Enum_OperateType.XiaKe;
                         itemPostMaxLv = dictPostID_SItemOperate[xiakePostId].postMaxLv;
 
                         if (isXiaKe)
@@ -848,7 +848,7 @@ namespace HotFix_Project
                         break;
                     case Enum_OperateType.LuHuo:
                         itemLevel = crtBldData.buildingLuHuo;
-                        int luhuoPostId = 6100;
+                        int luhuoPostId = (int)Enum_OperateType.LuHuo;
                         itemPostMaxLv = dictPostID_SItemOperate[luhuoPostId].postMaxLv;
 
                         if (itemLevel >= itemPostMaxLv)//达到该点敌资最大等级
@@ -888,7 +888,7 @@ namespace HotFix_Project
                         break;
                     case Enum_OperateType.YaoCai:
                         itemLevel = crtBldData.buildingYaoCai;
-                        int yaocaiPostId = 6200;
+                        int yaocaiPostId = (int)Enum_OperateType.YaoCai;
                         itemPostMaxLv = dictPostID_SItemOperate[yaocaiPostId].postMaxLv;
                         if (itemLevel >= itemPostMaxLv)//达到该点敌资最大等级
                         {
@@ -927,7 +927,7 @@ namespace HotFix_Project
                         break;
                     case Enum_OperateType.JiuGang:
                         itemLevel = crtBldData.buildingJiuGang;
-                        int jiugangPostId = 7100;
+                        int jiugangPostId = (int)Enum_OperateType.JiuGang;
                         itemPostMaxLv = dictPostID_SItemOperate[jiugangPostId].postMaxLv;
 
                         if (itemLevel >= itemPostMaxLv)//达到该点敌资最大等级
@@ -967,7 +967,7 @@ namespace HotFix_Project
                         break;
                     case Enum_OperateType.GuWu:
                         itemLevel = crtBldData.buildingGuWu;
-                        int guwuPostId = 7200;
+                        int guwuPostId = (int)Enum_OperateType.GuWu;
                         itemPostMaxLv = dictPostID_SItemOperate[guwuPostId].postMaxLv;
                         if (itemLevel >= itemPostMaxLv)//达到该点敌资最大等级
                         {
@@ -1006,7 +1006,7 @@ namespace HotFix_Project
                         break;
                     case Enum_OperateType.LuoGu:
                         itemLevel = crtBldData.buildingLuoGu;
-                        int luoguPostId = 8100;
+                        int luoguPostId = (int)Enum_OperateType.LuoGu;
                         itemPostMaxLv = dictPostID_SItemOperate[luoguPostId].postMaxLv;
 
                         if (itemLevel >= itemPostMaxLv)//达到该点敌资最大等级
@@ -1046,7 +1046,7 @@ namespace HotFix_Project
                         break;
                     case Enum_OperateType.WuQiJia:
                         itemLevel = crtBldData.buildingWuQiJia;
-                        int wuqijiaPostId = 8200;
+                        int wuqijiaPostId = (int)Enum_OperateType.WuQiJia;
                         itemPostMaxLv = dictPostID_SItemOperate[wuqijiaPostId].postMaxLv;
                         if (itemLevel >= itemPostMaxLv)//达到该点敌资最大等级
                         {
@@ -1085,7 +1085,7 @@ namespace HotFix_Project
                         break;
                     case Enum_OperateType.TieZhan:
                         itemLevel = crtBldData.buildingTieZhan;
-                        int tiezhanPostId = 9100;
+                        int tiezhanPostId = (int)Enum_OperateType.TieZhan;
                         itemPostMaxLv = dictPostID_SItemOperate[tiezhanPostId].postMaxLv;
                         if (itemLevel >= itemPostMaxLv)//达到该点敌资最大等级
                         {
@@ -1124,7 +1124,7 @@ namespace HotFix_Project
                         break;
                     case Enum_OperateType.KuangShi:
                         itemLevel = crtBldData.buildingKuangShi;
-                        int kuangshiPostId = 9200;
+                        int kuangshiPostId = (int)Enum_OperateType.KuangShi;
                         itemPostMaxLv = dictPostID_SItemOperate[kuangshiPostId].postMaxLv;
                         if (itemLevel >= itemPostMaxLv)//达到该点敌资最大等级
                         {
@@ -1188,7 +1188,7 @@ namespace HotFix_Project
                     case Enum_LegendType.LegendModuleOne:
                         int itemLevel = crtBldData.buildingLegendOne;
                         Debug.Log("legendOneCount:" + itemLevel);
-                        int legendOnePostId = 1000;
+                        int legendOnePostId = (int)Enum_LegendType.LegendModuleOne;
                         itemPostMaxLv = dicStruct_ItemLegendModuleStruct[legendOnePostId].legendMaxLv;
                         if (itemLevel >= itemPostMaxLv)//达到该点敌资最大等级
                         {
@@ -1227,7 +1227,7 @@ namespace HotFix_Project
                         break;
                     case Enum_LegendType.LegendModuleTwo:
                         itemLevel = crtBldData.buildingLegendTwo;
-                        int legendTwoPostId = 1500;
+                        int legendTwoPostId = (int)Enum_LegendType.LegendModuleTwo;
                         itemPostMaxLv = dicStruct_ItemLegendModuleStruct[legendTwoPostId].legendMaxLv;
 
                         if (itemLevel >= itemPostMaxLv)//达到该点敌资最大等级
@@ -1267,7 +1267,7 @@ namespace HotFix_Project
                         break;
                     case Enum_LegendType.LegendModuleThree:
                         itemLevel = crtBldData.buildingLegendThree;
-                        int legendThreelPostId = 1600;
+                        int legendThreelPostId = (int)Enum_LegendType.LegendModuleThree;
                         itemPostMaxLv = dicStruct_ItemLegendModuleStruct[legendThreelPostId].legendMaxLv;
                         if (itemLevel >= itemPostMaxLv)//达到该点敌资最大等级
                         {
@@ -1306,7 +1306,7 @@ namespace HotFix_Project
                         break;
                     case Enum_LegendType.LegendModuleFour:
                         itemLevel = crtBldData.buildingLegendFour;
-                        int legendFourPostId = 1700;
+                        int legendFourPostId = (int)Enum_LegendType.LegendModuleFour;
                         itemPostMaxLv = dicStruct_ItemLegendModuleStruct[legendFourPostId].legendMaxLv;
                         if (itemLevel >= itemPostMaxLv)//达到该点敌资最大等级
                         {
@@ -1345,7 +1345,7 @@ namespace HotFix_Project
                         break;
                     case Enum_LegendType.LegendModuleFive:
                         itemLevel = crtBldData.buildingLegendFive;
-                        int legendFivePostId = 2000;
+                        int legendFivePostId = (int)Enum_LegendType.LegendModuleFive;
                         itemPostMaxLv = dicStruct_ItemLegendModuleStruct[legendFivePostId].legendMaxLv;
                         if (itemLevel >= itemPostMaxLv)//达到该点敌资最大等级
                         {
@@ -1384,7 +1384,7 @@ namespace HotFix_Project
                         break;
                     case Enum_LegendType.LegendModuleSix:
                         itemLevel = crtBldData.buildingLegendSix;
-                        int legendSixPostId = 2500;
+                        int legendSixPostId = (int)Enum_LegendType.LegendModuleSix;
                         itemPostMaxLv = dicStruct_ItemLegendModuleStruct[legendSixPostId].legendMaxLv;
                         if (itemLevel >= itemPostMaxLv)//达到该点敌资最大等级
                         {
@@ -1423,7 +1423,7 @@ namespace HotFix_Project
                         break;
                     case Enum_LegendType.LegendModuleSeven:
                         itemLevel = crtBldData.buildingLegendSeven;
-                        int legendSevenPostId = 2600;
+                        int legendSevenPostId = (int)Enum_LegendType.LegendModuleSeven;
                         itemPostMaxLv = dicStruct_ItemLegendModuleStruct[legendSevenPostId].legendMaxLv;
 
                         if (itemLevel >= itemPostMaxLv)//达到该点敌资最大等级
@@ -1463,7 +1463,7 @@ namespace HotFix_Project
                         break;
                     case Enum_LegendType.LegendModuleEight:
                         itemLevel = crtBldData.buildingLegendEight;
-                        int legendEightPostId = 2700;
+                        int legendEightPostId = (int)Enum_LegendType.LegendModuleEight;
                         itemPostMaxLv = dicStruct_ItemLegendModuleStruct[legendEightPostId].legendMaxLv;
 
                         if (itemLevel >= itemPostMaxLv)//达到该点敌资最大等级
@@ -1503,7 +1503,7 @@ namespace HotFix_Project
                         break;
                     case Enum_LegendType.LegendModuleNight:
                         itemLevel = crtBldData.buildingLegendNight;
-                        int legendNightPostId = 3000;
+                        int legendNightPostId = (int)Enum_LegendType.LegendModuleNight;
                         itemPostMaxLv = dicStruct_ItemLegendModuleStruct[legendNightPostId].legendMaxLv;
 
                         if (itemLevel >= itemPostMaxLv)//达到该点敌资最大等级
@@ -1543,7 +1543,7 @@ namespace HotFix_Project
                         break;
                     case Enum_LegendType.LegendModuleTenAddOne:
                         itemLevel = crtBldData.buildingLegendTenAddOne;
-                        int legendTenAddOnePostId = 3500;
+                        int legendTenAddOnePostId = (int)Enum_LegendType.LegendModuleTenAddOne;
                         itemPostMaxLv = dicStruct_ItemLegendModuleStruct[legendTenAddOnePostId].legendMaxLv;
 
                         if (itemLevel >= itemPostMaxLv)//达到该点敌资最大等级
@@ -1583,7 +1583,7 @@ namespace HotFix_Project
                         break;
                     case Enum_LegendType.LegendModuleTenAddTwo:
                         itemLevel = crtBldData.buildingLegendTenAddTwo;
-                        int legendTenAddTwoPostId = 3600;
+                        int legendTenAddTwoPostId = (int)Enum_LegendType.LegendModuleTenAddTwo;
                         itemPostMaxLv = dicStruct_ItemLegendModuleStruct[legendTenAddTwoPostId].legendMaxLv;
                         if (itemLevel >= itemPostMaxLv)//达到该点敌资最大等级
                         {
@@ -1622,7 +1622,7 @@ namespace HotFix_Project
                         break;
                     case Enum_LegendType.LegendModuleTenAddThree:
                         itemLevel = crtBldData.buildingLegendTenAddThree;
-                        int legendTenAddThreePostId = 3700;
+                        int legendTenAddThreePostId = (int)Enum_LegendType.LegendModuleTenAddThree;
                         itemPostMaxLv = dicStruct_ItemLegendModuleStruct[legendTenAddThreePostId].legendMaxLv;
                         if (itemLevel >= itemPostMaxLv)//达到该点敌资最大等级
                         {
