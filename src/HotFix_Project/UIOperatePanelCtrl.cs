@@ -1237,8 +1237,8 @@ namespace HotFix_Project
                         else
                         {
                             selectItemPostID = legendTwoPostId + itemLevel + 1;
-                            int legendPricePrice = ManagerBase<XmlManager>.instance.GetConfigData<Post_LegendBuilding_Config>(selectItemPostID).price;
-                            if (legendPricePrice <= rolecoin)
+                            int legendPrice = ManagerBase<XmlManager>.instance.GetConfigData<Post_LegendBuilding_Config>(selectItemPostID).price;
+                            if (legendPrice <= rolecoin)
                             {
                                 if (selectLegendType == item.Key)
                                 {
@@ -1267,17 +1267,17 @@ namespace HotFix_Project
                         break;
                     case Enum_LegendType.LegendModuleThree:
                         itemLevel = crtBldData.buildingLegendThree;
-                        int legendThreelPostId = (int)Enum_LegendType.LegendModuleThree;
-                        itemPostMaxLv = dicStruct_ItemLegendModuleStruct[legendThreelPostId].legendMaxLv;
+                        int legendThreePostId = (int)Enum_LegendType.LegendModuleThree;
+                        itemPostMaxLv = dicStruct_ItemLegendModuleStruct[legendThreePostId].legendMaxLv;
                         if (itemLevel >= itemPostMaxLv)//达到该点敌资最大等级
                         {
                             item.Value.HiddenTab();
                         }
                         else
                         {
-                            selectItemPostID = legendThreelPostId + itemLevel + 1;
-                            int legendPricePrice = ManagerBase<XmlManager>.instance.GetConfigData<Post_LegendBuilding_Config>(selectItemPostID).price;
-                            if (legendPricePrice <= rolecoin)
+                            selectItemPostID = legendThreePostId + itemLevel + 1;
+                            int legendPrice = ManagerBase<XmlManager>.instance.GetConfigData<Post_LegendBuilding_Config>(selectItemPostID).price;
+                            if (legendPrice <= rolecoin)
                             {
                                 if (selectLegendType == item.Key)
                                 {
@@ -1315,8 +1315,8 @@ namespace HotFix_Project
                         else
                         {
                             selectItemPostID = legendFourPostId + itemLevel + 1;
-                            int legendPricePrice = ManagerBase<XmlManager>.instance.GetConfigData<Post_LegendBuilding_Config>(selectItemPostID).price;
-                            if (legendPricePrice <= rolecoin)
+                            int legendPrice = ManagerBase<XmlManager>.instance.GetConfigData<Post_LegendBuilding_Config>(selectItemPostID).price;
+                            if (legendPrice <= rolecoin)
                             {
                                 if (selectLegendType == item.Key)
                                 {
@@ -1354,8 +1354,8 @@ namespace HotFix_Project
                         else
                         {
                             selectItemPostID = legendFivePostId + itemLevel + 1;
-                            int legendPricePrice = ManagerBase<XmlManager>.instance.GetConfigData<Post_LegendBuilding_Config>(selectItemPostID).price;
-                            if (legendPricePrice <= rolecoin)
+                            int legendPrice = ManagerBase<XmlManager>.instance.GetConfigData<Post_LegendBuilding_Config>(selectItemPostID).price;
+                            if (legendPrice <= rolecoin)
                             {
                                 if (selectLegendType == item.Key)
                                 {
@@ -1393,8 +1393,8 @@ namespace HotFix_Project
                         else
                         {
                             selectItemPostID = legendSixPostId + itemLevel + 1;
-                            int legendPricePrice = ManagerBase<XmlManager>.instance.GetConfigData<Post_LegendBuilding_Config>(selectItemPostID).price;
-                            if (legendPricePrice <= rolecoin)
+                            int legendPrice = ManagerBase<XmlManager>.instance.GetConfigData<Post_LegendBuilding_Config>(selectItemPostID).price;
+                            if (legendPrice <= rolecoin)
                             {
                                 if (selectLegendType == item.Key)
                                 {
@@ -1433,8 +1433,8 @@ namespace HotFix_Project
                         else
                         {
                             selectItemPostID = legendSevenPostId + itemLevel + 1;
-                            int legendPricePrice = ManagerBase<XmlManager>.instance.GetConfigData<Post_LegendBuilding_Config>(selectItemPostID).price;
-                            if (legendPricePrice <= rolecoin)
+                            int legendPrice = ManagerBase<XmlManager>.instance.GetConfigData<Post_LegendBuilding_Config>(selectItemPostID).price;
+                            if (legendPrice <= rolecoin)
                             {
                                 if (selectLegendType == item.Key)
                                 {
@@ -1473,8 +1473,8 @@ namespace HotFix_Project
                         else
                         {
                             selectItemPostID = legendEightPostId + itemLevel + 1;
-                            int legendPricePrice = ManagerBase<XmlManager>.instance.GetConfigData<Post_LegendBuilding_Config>(selectItemPostID).price;
-                            if (legendPricePrice <= rolecoin)
+                            int legendPrice = ManagerBase<XmlManager>.instance.GetConfigData<Post_LegendBuilding_Config>(selectItemPostID).price;
+                            if (legendPrice <= rolecoin)
                             {
                                 if (selectLegendType == item.Key)
                                 {
@@ -1513,8 +1513,8 @@ namespace HotFix_Project
                         else
                         {
                             selectItemPostID = legendNightPostId + itemLevel + 1;
-                            int legendPricePrice = ManagerBase<XmlManager>.instance.GetConfigData<Post_LegendBuilding_Config>(selectItemPostID).price;
-                            if (legendPricePrice <= rolecoin)
+                            int legendPrice = ManagerBase<XmlManager>.instance.GetConfigData<Post_LegendBuilding_Config>(selectItemPostID).price;
+                            if (legendPrice <= rolecoin)
                             {
                                 if (selectLegendType == item.Key)
                                 {
@@ -1553,8 +1553,8 @@ namespace HotFix_Project
                         else
                         {
                             selectItemPostID = legendTenAddOnePostId + itemLevel + 1;
-                            int legendPricePrice = ManagerBase<XmlManager>.instance.GetConfigData<Post_LegendBuilding_Config>(selectItemPostID).price;
-                            if (legendPricePrice <= rolecoin)
+                            int legendPrice = ManagerBase<XmlManager>.instance.GetConfigData<Post_LegendBuilding_Config>(selectItemPostID).price;
+                            if (legendPrice <= rolecoin)
                             {
                                 if (selectLegendType == item.Key)
                                 {
@@ -1592,8 +1592,8 @@ namespace HotFix_Project
                         else
                         {
                             selectItemPostID = legendTenAddTwoPostId + itemLevel + 1;
-                            int legendPricePrice = ManagerBase<XmlManager>.instance.GetConfigData<Post_LegendBuilding_Config>(selectItemPostID).price;
-                            if (legendPricePrice <= rolecoin)
+                            int legendPrice = ManagerBase<XmlManager>.instance.GetConfigData<Post_LegendBuilding_Config>(selectItemPostID).price;
+                            if (legendPrice <= rolecoin)
                             {
                                 if (selectLegendType == item.Key)
                                 {
@@ -1631,8 +1631,8 @@ namespace HotFix_Project
                         else
                         {
                             selectItemPostID = legendTenAddThreePostId + itemLevel + 1;
-                            int legendPricePrice = ManagerBase<XmlManager>.instance.GetConfigData<Post_LegendBuilding_Config>(selectItemPostID).price;
-                            if (legendPricePrice <= rolecoin)
+                            int legendPrice = ManagerBase<XmlManager>.instance.GetConfigData<Post_LegendBuilding_Config>(selectItemPostID).price;
+                            if (legendPrice <= rolecoin)
                             {
                                 if (selectLegendType == item.Key)
                                 {
