@@ -1703,14 +1703,14 @@ namespace HotFix_Project
                         break;
                     case Enum_OperateType.Truck:
                         item.SetLevel(crtBldData.buildingTruck);
-                        needCfgID = crtBldID * 10000 + 2000;
+                        needCfgID = crtBldID * 10000 + (int)Enum_OperateType.Truck;
                         needUnlockBldCount = ManagerBase<XmlManager>.instance.GetConfigData<Post_Config>(needCfgID).unLock;
                         isLock = ManagerBase<StrongholdManager>.instance.GetUnlockStrongholdCount() < needUnlockBldCount;
                         item.LockItem(isLock, needUnlockBldCount);
                         break;
                     case Enum_OperateType.YunHuo:
                         item.SetLevel(crtBldData.buildingYunHuo);
-                        needCfgID = crtBldID * 10000 + 3000;
+                        needCfgID = crtBldID * 10000 + (int)Enum_OperateType.YunHuo;
                         needUnlockBldCount = ManagerBase<XmlManager>.instance.GetConfigData<Post_Config>(needCfgID).unLock;
                         isLock = ManagerBase<StrongholdManager>.instance.GetUnlockStrongholdCount() < needUnlockBldCount;
                         item.LockItem(isLock, needUnlockBldCount);
@@ -1719,13 +1719,13 @@ namespace HotFix_Project
                         Debug.Log($"SetLevel: crtBldData.buildingLv{ crtBldData.buildingLv}");
 
                         item.SetLevel(crtBldData.buildingLv);
-                        needCfgID = crtBldID * 10000 + 4000;
+                        needCfgID = crtBldID * 10000 + (int)Enum_OperateType.FangZi;
                         needUnlockBldCount = ManagerBase<XmlManager>.instance.GetConfigData<Post_Config>(needCfgID).unLock;
                         isLock = ManagerBase<StrongholdManager>.instance.GetUnlockStrongholdCount() < needUnlockBldCount;
                         item.LockItem(isLock, needUnlockBldCount);
                         break;
                     case Enum_OperateType.XiaKe:
-                        needCfgID = crtBldID * 10000 + 5000;
+                        needCfgID = crtBldID * 10000 + (int)Enum_OperateType.XiaKe;
                         needUnlockBldCount = ManagerBase<XmlManager>.instance.GetConfigData<Post_Config>(needCfgID).unLock;
                         isLock = ManagerBase<StrongholdManager>.instance.GetUnlockStrongholdCount() < needUnlockBldCount;
                         item.LockItem(isLock, needUnlockBldCount);
@@ -1739,14 +1739,14 @@ namespace HotFix_Project
                         break;
                     case Enum_OperateType.LuHuo:
                         item.SetLevel(crtBldData.buildingLuHuo);
-                        needCfgID = crtBldID * 10000 + 6100;
+                        needCfgID = crtBldID * 10000 + (int)Enum_OperateType.LuHuo;
                         needUnlockBldCount = ManagerBase<XmlManager>.instance.GetConfigData<Post_Config>(needCfgID).unLock;
                         isLock = ManagerBase<StrongholdManager>.instance.GetUnlockStrongholdCount() < needUnlockBldCount;
                         item.LockItem(isLock, needUnlockBldCount);
                         break;
                     case Enum_OperateType.YaoCai:
                         item.SetLevel(crtBldData.buildingYaoCai);
-                        needCfgID = crtBldID * 10000 + 6200;
+                        needCfgID = crtBldID * 10000 + (int)Enum_OperateType.YaoCai;
                         needUnlockBldCount = ManagerBase<XmlManager>.instance.GetConfigData<Post_Config>(needCfgID).unLock;
                         isLock = ManagerBase<StrongholdManager>.instance.GetUnlockStrongholdCount() < needUnlockBldCount;
                         item.LockItem(isLock, needUnlockBldCount);
@@ -1754,42 +1754,42 @@ namespace HotFix_Project
 
                     case Enum_OperateType.JiuGang:
                         item.SetLevel(crtBldData.buildingJiuGang);
-                        needCfgID = crtBldID * 10000 + 7100;
+                        needCfgID = crtBldID * 10000 + (int)Enum_OperateType.JiuGang;
                         needUnlockBldCount = ManagerBase<XmlManager>.instance.GetConfigData<Post_Config>(needCfgID).unLock;
                         isLock = ManagerBase<StrongholdManager>.instance.GetUnlockStrongholdCount() < needUnlockBldCount;
                         item.LockItem(isLock, needUnlockBldCount);
                         break;
                     case Enum_OperateType.GuWu:
                         item.SetLevel(crtBldData.buildingGuWu);
-                        needCfgID = crtBldID * 10000 + 7200;
+                        needCfgID = crtBldID * 10000 + (int)Enum_OperateType.GuWu;
                         needUnlockBldCount = ManagerBase<XmlManager>.instance.GetConfigData<Post_Config>(needCfgID).unLock;
                         isLock = ManagerBase<StrongholdManager>.instance.GetUnlockStrongholdCount() < needUnlockBldCount;
                         item.LockItem(isLock, needUnlockBldCount);
                         break;
                     case Enum_OperateType.LuoGu:
                         item.SetLevel(crtBldData.buildingLuoGu);
-                        needCfgID = crtBldID * 10000 + 8100;
+                        needCfgID = crtBldID * 10000 + (int)Enum_OperateType.LuoGu;
                         needUnlockBldCount = ManagerBase<XmlManager>.instance.GetConfigData<Post_Config>(needCfgID).unLock;
                         isLock = ManagerBase<StrongholdManager>.instance.GetUnlockStrongholdCount() < needUnlockBldCount;
                         item.LockItem(isLock, needUnlockBldCount);
                         break;
                     case Enum_OperateType.WuQiJia:
                         item.SetLevel(crtBldData.buildingWuQiJia);
-                        needCfgID = crtBldID * 10000 + 8200;
+                        needCfgID = crtBldID * 10000 + (int)Enum_OperateType.WuQiJia;
                         needUnlockBldCount = ManagerBase<XmlManager>.instance.GetConfigData<Post_Config>(needCfgID).unLock;
                         isLock = ManagerBase<StrongholdManager>.instance.GetUnlockStrongholdCount() < needUnlockBldCount;
                         item.LockItem(isLock, needUnlockBldCount);
                         break;
                     case Enum_OperateType.KuangShi:
                         item.SetLevel(crtBldData.buildingKuangShi);
-                        needCfgID = crtBldID * 10000 + 9200;
+                        needCfgID = crtBldID * 10000 + (int)Enum_OperateType.KuangShi;
                         needUnlockBldCount = ManagerBase<XmlManager>.instance.GetConfigData<Post_Config>(needCfgID).unLock;
                         isLock = ManagerBase<StrongholdManager>.instance.GetUnlockStrongholdCount() < needUnlockBldCount;
                         item.LockItem(isLock, needUnlockBldCount);
                         break;
                     case Enum_OperateType.TieZhan:
                         item.SetLevel(crtBldData.buildingTieZhan);
-                        needCfgID = crtBldID * 10000 + 9100;
+                        needCfgID = crtBldID * 10000 + (int)Enum_OperateType.TieZhan;
                         needUnlockBldCount = ManagerBase<XmlManager>.instance.GetConfigData<Post_Config>(needCfgID).unLock;
                         isLock = ManagerBase<StrongholdManager>.instance.GetUnlockStrongholdCount() < needUnlockBldCount;
                         item.LockItem(isLock, needUnlockBldCount);
@@ -1902,7 +1902,7 @@ namespace HotFix_Project
                         if (crtBldID==crtBldID)
                     {
                         Debug.Log($"DiZi_crtBldData.buildingLv_Id{crtBldData.buildingLv}");
-                        int fangziID1 = crtBldID * 10000 + 4000 + crtBldData.buildingLv;
+                        int fangziID1 = crtBldID * 10000 + (int)Enum_OperateType.FangZi + crtBldData.buildingLv;
                         Debug.Log($"DiZi=====>fangziID1{fangziID1}");
                         Post_Config fangzicfg1 = ManagerBase<XmlManager>.instance.GetConfigData<Post_Config>(fangziID1);
                         if (fangzicfg1.attrText == "0")
@@ -1972,7 +1972,7 @@ namespace HotFix_Project
                     if (crtBldID == crtBldID)
                     {
                         Debug.Log($"Truck_crtBldData.buildingLv_Id{crtBldData.buildingLv}");
-                        int fangziID1 = crtBldID * 10000 + 4000 + crtBldData.buildingLv;
+                        int fangziID1 = crtBldID * 10000 + (int)Enum_OperateType.FangZi + crtBldData.buildingLv;
                         Debug.Log($"Truck=====>fangziID1{fangziID1}");
                         Post_Config fangzicfg1 = ManagerBase<XmlManager>.instance.GetConfigData<Post_Config>(fangziID1);
                         if (fangzicfg1.attrText == "0")
@@ -2034,7 +2034,7 @@ namespace HotFix_Project
                     if (crtBldID == crtBldID)
                     {
                         Debug.Log($"YunHuo_crtBldData.buildingLv_Id{crtBldData.buildingLv}");
-                        int fangziID1 = crtBldID * 10000 + 4000 + crtBldData.buildingLv;
+                        int fangziID1 = crtBldID * 10000 + (int)Enum_OperateType.FangZi + crtBldData.buildingLv;
                         Debug.Log($"YunHuo=====>fangziID1{fangziID1}");
                         Post_Config fangzicfg1 = ManagerBase<XmlManager>.instance.GetConfigData<Post_Config>(fangziID1);
                         if (fangzicfg1.attrText == "0")
@@ -2103,7 +2103,7 @@ namespace HotFix_Project
                     if (crtBldID ==crtBldID)
                     {
                         Debug.Log($"FangZi_crtBldData.buildingLv_Id{crtBldData.buildingLv}");
-                        int fangziID1 = crtBldID * 10000 + 4000 + crtBldData.buildingLv;
+                        int fangziID1 = crtBldID * 10000 + (int)Enum_OperateType.FangZi + crtBldData.buildingLv;
                         Debug.Log($"FangZi=====>fangziID1{fangziID1}");
                         Post_Config fangzicfg1 = ManagerBase<XmlManager>.instance.GetConfigData<Post_Config>(fangziID1);
                         if (fangzicfg1.attrText == "0")
@@ -2275,7 +2275,7 @@ namespace HotFix_Project
                     if (crtBldID == crtBldID)
                     {
                         Debug.Log($"LuHuo_crtBldData.buildingLv_Id{crtBldData.buildingLv}");
-                        int fangziID1 = crtBldID * 10000 + 4000 + crtBldData.buildingLv;
+                        int fangziID1 = crtBldID * 10000 + (int)Enum_OperateType.FangZi + crtBldData.buildingLv;
                         Debug.Log($"LuHuo=====>fangziID1{fangziID1}");
                         Post_Config fangzicfg1 = ManagerBase<XmlManager>.instance.GetConfigData<Post_Config>(fangziID1);
                         if (fangzicfg1.attrText == "0")
@@ -2341,7 +2341,7 @@ namespace HotFix_Project
                     if (crtBldID == crtBldID)
                     {
                         Debug.Log($"YaoCai_crtBldData.buildingLv_Id{crtBldData.buildingLv}");
-                        int fangziID1 = crtBldID * 10000 + 4000 + crtBldData.buildingLv;
+                        int fangziID1 = crtBldID * 10000 + (int)Enum_OperateType.FangZi + crtBldData.buildingLv;
                         Debug.Log($"YaoCai=====>fangziID1{fangziID1}");
                         Post_Config fangzicfg1 = ManagerBase<XmlManager>.instance.GetConfigData<Post_Config>(fangziID1);
                         if (fangzicfg1.attrText == "0")
@@ -2408,7 +2408,7 @@ namespace HotFix_Project
                     if (crtBldID == crtBldID)
                     {
                         Debug.Log($"JiuGang_crtBldData.buildingLv_Id{crtBldData.buildingLv}");
-                        int fangziID1 = crtBldID * 10000 + 4000 + crtBldData.buildingLv;
+                        int fangziID1 = crtBldID * 10000 + (int)Enum_OperateType.FangZi + crtBldData.buildingLv;
                         Debug.Log($"JiuGang=====>fangziID1{fangziID1}");
                         Post_Config fangzicfg1 = ManagerBase<XmlManager>.instance.GetConfigData<Post_Config>(fangziID1);
                         if (fangzicfg1.attrText == "0")
@@ -2475,7 +2475,7 @@ namespace HotFix_Project
                     if (crtBldID == crtBldID)
                     {
                         Debug.Log($"GuWu_crtBldData.buildingLv_Id{crtBldData.buildingLv}");
-                        int fangziID1 = crtBldID * 10000 + 4000 + crtBldData.buildingLv;
+                        int fangziID1 = crtBldID * 10000 + (int)Enum_OperateType.FangZi + crtBldData.buildingLv;
                         Debug.Log($"GuWu=====>fangziID1{fangziID1}");
                         Post_Config fangzicfg1 = ManagerBase<XmlManager>.instance.GetConfigData<Post_Config>(fangziID1);
                         if (fangzicfg1.attrText == "0")
@@ -2541,7 +2541,7 @@ namespace HotFix_Project
                     if (crtBldID == crtBldID)
                     {
                         Debug.Log($"LuoGu_crtBldData.buildingLv_Id{crtBldData.buildingLv}");
-                        int fangziID1 = crtBldID * 10000 + 4000 + crtBldData.buildingLv;
+                        int fangziID1 = crtBldID * 10000 + (int)Enum_OperateType.FangZi + crtBldData.buildingLv;
                         Debug.Log($"LuoGu=====>fangziID1{fangziID1}");
                         Post_Config fangzicfg1 = ManagerBase<XmlManager>.instance.GetConfigData<Post_Config>(fangziID1);
                         if (fangzicfg1.attrText == "0")
@@ -2607,7 +2607,7 @@ namespace HotFix_Project
                     if (crtBldID == crtBldID)
                     {
                         Debug.Log($"WuQiJia_crtBldData.buildingLv_Id{crtBldData.buildingLv}");
-                        int fangziID1 = crtBldID * 10000 + 4000 + crtBldData.buildingLv;
+                        int fangziID1 = crtBldID * 10000 + (int)Enum_OperateType.FangZi + crtBldData.buildingLv;
                         Debug.Log($"WuQiJia=====>fangziID1{fangziID1}");
                         Post_Config fangzicfg1 = ManagerBase<XmlManager>.instance.GetConfigData<Post_Config>(fangziID1);
                         if (fangzicfg1.attrText == "0")
@@ -2673,7 +2673,7 @@ namespace HotFix_Project
                     if (crtBldID == crtBldID)
                     {
                         Debug.Log($"KuangShi_crtBldData.buildingLv_Id{crtBldData.buildingLv}");
-                        int fangziID1 = crtBldID * 10000 + 4000 + crtBldData.buildingLv;
+                        int fangziID1 = crtBldID * 10000 + (int)Enum_OperateType.FangZi + crtBldData.buildingLv;
                         Debug.Log($"KuangShi=====>fangziID1{fangziID1}");
                         Post_Config fangzicfg1 = ManagerBase<XmlManager>.instance.GetConfigData<Post_Config>(fangziID1);
                         if (fangzicfg1.attrText == "0")
@@ -2739,7 +2739,7 @@ namespace HotFix_Project
                     if (crtBldID == crtBldID)
                     {
                         Debug.Log($"TieZhan_crtBldData.buildingLv_Id{crtBldData.buildingLv}");
-                        int fangziID1 = crtBldID * 10000 + 4000 + crtBldData.buildingLv;
+                        int fangziID1 = crtBldID * 10000 + (int)Enum_OperateType.FangZi + crtBldData.buildingLv;
                         Debug.Log($"TieZhan=====>fangziID1{fangziID1}");
                         Post_Config fangzicfg1 = ManagerBase<XmlManager>.instance.GetConfigData<Post_Config>(fangziID1);
                         if (fangzicfg1.attrText == "0")
@@ -3088,7 +3088,7 @@ namespace HotFix_Project
                     int yunHuoPrice = nextYunHuoCfg.price;
                     ManagerBase<PropManager>.instance.Add(Enum_Prop.Coin, -yunHuoPrice);
                     int yunhuoVisual = crtBldData.buildingYunHuo;
-                    int yunhuoVis = crtBldID * 10000 + 3000 + yunhuoVisual;
+                    int yunhuoVis = crtBldID * 10000 + (int)Enum_OperateType.YunHuo + yunhuoVisual;
                     CreateDecoration(yunhuoVis);
                     break;
                 case Enum_OperateType.FangZi:
