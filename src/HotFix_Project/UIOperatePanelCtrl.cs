@@ -1823,7 +1823,7 @@ namespace HotFix_Project
             int i = 0;
             foreach (var item in dictType_ItemOperateUI)
             {
-                bool flag = item.Value == itemUI;
+                bool isSelected = item.Value == itemUI;
                 EItemOperateUIPos pos;
                 if (i == 0)
                 {
@@ -1837,8 +1837,8 @@ namespace HotFix_Project
                 {
                     pos = EItemOperateUIPos.Middle;
                 }
-                item.Value.ShowSelectFrame(flag, pos);
-                if (flag)
+                item.Value.ShowSelectFrame(isSelected, pos);
+                if (isSelected)
                 {
                     foreach (var val in dictPostID_SItemOperate)
                     {
@@ -1880,7 +1880,7 @@ namespace HotFix_Project
             string str_describeCoin = "";
             string str_describeZhanLi = "";
             string str_zhaomuCoin = "";
-            string str1 = "";
+            string str_write = "";
             float fillAmount = 0;
             bool isLv = true;
             bool isMax = false;
@@ -1907,13 +1907,13 @@ namespace HotFix_Project
                         Post_Config fangzicfg1 = ManagerBase<XmlManager>.instance.GetConfigData<Post_Config>(fangziID1);
                         if (fangzicfg1.attrText == "0")
                         {
-                            str1 = "";
+                            str_write = "";
                         }
                         else
                         {
-                            str1 = "<size=25>"+fangzicfg1.attrText.Replace("/n", "</size>\n");
+                            str_write = "<size=25>"+fangzicfg1.attrText.Replace("/n", "</size>\n");
                         }
-                        Debug.Log(str1);
+                        Debug.Log(str_write);
                         Debug.Log("DiZi=====>fangzicfg1.attrText: " + fangzicfg1.attrText);
                     }
                     
@@ -1977,11 +1977,11 @@ namespace HotFix_Project
                         Post_Config fangzicfg1 = ManagerBase<XmlManager>.instance.GetConfigData<Post_Config>(fangziID1);
                         if (fangzicfg1.attrText == "0")
                         {
-                            str1 = "";
+                            str_write = "";
                         }
                         else
                         {
-                            str1 = "<size=25>" + fangzicfg1.attrText.Replace("/n", "</size>\n");
+                            str_write = "<size=25>" + fangzicfg1.attrText.Replace("/n", "</size>\n");
                         }
                         Debug.Log("Truck=====>fangzicfg1.attrText: " + fangzicfg1.attrText);
                     }
@@ -2039,11 +2039,11 @@ namespace HotFix_Project
                         Post_Config fangzicfg1 = ManagerBase<XmlManager>.instance.GetConfigData<Post_Config>(fangziID1);
                         if (fangzicfg1.attrText == "0")
                         {
-                            str1 = "";
+                            str_write = "";
                         }
                         else
                         {
-                            str1 = "<size=25>" + fangzicfg1.attrText.Replace("/n", "</size>\n");
+                            str_write = "<size=25>" + fangzicfg1.attrText.Replace("/n", "</size>\n");
                         }
                         Debug.Log("YunHuo=====>fangzicfg1.attrText: " + fangzicfg1.attrText);
                     }
@@ -2108,11 +2108,11 @@ namespace HotFix_Project
                         Post_Config fangzicfg1 = ManagerBase<XmlManager>.instance.GetConfigData<Post_Config>(fangziID1);
                         if (fangzicfg1.attrText == "0")
                         {
-                            str1 = "";
+                            str_write = "";
                         }
                         else
                         {
-                            str1 = "<size=25>" + fangzicfg1.attrText.Replace("/n", "</size>\n");
+                            str_write = "<size=25>" + fangzicfg1.attrText.Replace("/n", "</size>\n");
                         }
                         Debug.Log("FangZi=====>fangzicfg1.attrText: " + fangzicfg1.attrText);
                     }
@@ -2280,11 +2280,11 @@ namespace HotFix_Project
                         Post_Config fangzicfg1 = ManagerBase<XmlManager>.instance.GetConfigData<Post_Config>(fangziID1);
                         if (fangzicfg1.attrText == "0")
                         {
-                            str1 = "";
+                            str_write = "";
                         }
                         else
                         {
-                            str1 = "<size=25>" + fangzicfg1.attrText.Replace("/n", "</size>\n");
+                            str_write = "<size=25>" + fangzicfg1.attrText.Replace("/n", "</size>\n");
                         }
                         Debug.Log("LuHuo=====>fangzicfg1.attrText: " + fangzicfg1.attrText);
                     }
@@ -2346,11 +2346,11 @@ namespace HotFix_Project
                         Post_Config fangzicfg1 = ManagerBase<XmlManager>.instance.GetConfigData<Post_Config>(fangziID1);
                         if (fangzicfg1.attrText == "0")
                         {
-                            str1 = "";
+                            str_write = "";
                         }
                         else
                         {
-                            str1 = "<size=25>" + fangzicfg1.attrText.Replace("/n", "</size>\n");
+                            str_write = "<size=25>" + fangzicfg1.attrText.Replace("/n", "</size>\n");
                         }
                         Debug.Log("YaoCai=====>fangzicfg1.attrText: " + fangzicfg1.attrText);
                     }
@@ -2413,11 +2413,11 @@ namespace HotFix_Project
                         Post_Config fangzicfg1 = ManagerBase<XmlManager>.instance.GetConfigData<Post_Config>(fangziID1);
                         if (fangzicfg1.attrText == "0")
                         {
-                            str1 = "";
+                            str_write = "";
                         }
                         else
                         {
-                            str1 = "<size=25>" + fangzicfg1.attrText.Replace("/n", "</size>\n");
+                            str_write = "<size=25>" + fangzicfg1.attrText.Replace("/n", "</size>\n");
                         }
                         Debug.Log("JiuGang=====>fangzicfg1.attrText: " + fangzicfg1.attrText);
                     }
@@ -2480,11 +2480,11 @@ namespace HotFix_Project
                         Post_Config fangzicfg1 = ManagerBase<XmlManager>.instance.GetConfigData<Post_Config>(fangziID1);
                         if (fangzicfg1.attrText == "0")
                         {
-                            str1 = "";
+                            str_write = "";
                         }
                         else
                         {
-                            str1 = "<size=25>" + fangzicfg1.attrText.Replace("/n", "</size>\n");
+                            str_write = "<size=25>" + fangzicfg1.attrText.Replace("/n", "</size>\n");
                         }
                         Debug.Log("GuWu=====>fangzicfg1.attrText: " + fangzicfg1.attrText);
                     }
@@ -2546,11 +2546,11 @@ namespace HotFix_Project
                         Post_Config fangzicfg1 = ManagerBase<XmlManager>.instance.GetConfigData<Post_Config>(fangziID1);
                         if (fangzicfg1.attrText == "0")
                         {
-                            str1 = "";
+                            str_write = "";
                         }
                         else
                         {
-                            str1 = "<size=25>" + fangzicfg1.attrText.Replace("/n", "</size>\n");
+                            str_write = "<size=25>" + fangzicfg1.attrText.Replace("/n", "</size>\n");
                         }
                         Debug.Log("LuoGu=====>fangzicfg1.attrText: " + fangzicfg1.attrText);
                     }
@@ -2612,11 +2612,11 @@ namespace HotFix_Project
                         Post_Config fangzicfg1 = ManagerBase<XmlManager>.instance.GetConfigData<Post_Config>(fangziID1);
                         if (fangzicfg1.attrText == "0")
                         {
-                            str1 = "";
+                            str_write = "";
                         }
                         else
                         {
-                            str1 = "<size=25>" + fangzicfg1.attrText.Replace("/n", "</size>\n");
+                            str_write = "<size=25>" + fangzicfg1.attrText.Replace("/n", "</size>\n");
                         }
                         Debug.Log("WuQiJia=====>fangzicfg1.attrText: " + fangzicfg1.attrText);
                     }
@@ -2678,11 +2678,11 @@ namespace HotFix_Project
                         Post_Config fangzicfg1 = ManagerBase<XmlManager>.instance.GetConfigData<Post_Config>(fangziID1);
                         if (fangzicfg1.attrText == "0")
                         {
-                            str1 = "";
+                            str_write = "";
                         }
                         else
                         {
-                            str1 = "<size=25>" + fangzicfg1.attrText.Replace("/n", "</size>\n");
+                            str_write = "<size=25>" + fangzicfg1.attrText.Replace("/n", "</size>\n");
                         }
                         Debug.Log("KuangShi=====>fangzicfg1.attrText: " + fangzicfg1.attrText);
                     }
@@ -2744,11 +2744,11 @@ namespace HotFix_Project
                         Post_Config fangzicfg1 = ManagerBase<XmlManager>.instance.GetConfigData<Post_Config>(fangziID1);
                         if (fangzicfg1.attrText == "0")
                         {
-                            str1 = "";
+                            str_write = "";
                         }
                         else
                         {
-                            str1 = "<size=25>" + fangzicfg1.attrText.Replace("/n", "</size>\n");
+                            str_write = "<size=25>" + fangzicfg1.attrText.Replace("/n", "</size>\n");
                         }
                         Debug.Log("TieZhan=====>fangzicfg1.attrText: " + fangzicfg1.attrText);
                     }
@@ -2817,7 +2817,7 @@ namespace HotFix_Project
             panel.text_zhaomu.text = str_zhaomu;
             panel.text_describeDetail.text = str_describeDetail;
             Debug.Log("---->: text_describeDetail"+ str_describeDetail);
-            panel.text_write.text = str1;
+            panel.text_write.text = str_write;
             panel.text_describeCoin.text = str_describeCoin;
             panel.text_describeZhanLi.text = str_describeZhanLi;
             panel.text_zhaomuCoin.text = str_zhaomuCoin;
