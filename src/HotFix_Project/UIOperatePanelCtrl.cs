@@ -3123,9 +3123,9 @@ namespace HotFix_Project
                     Post_Config nextluhuoCfg = ManagerBase<XmlManager>.instance.GetConfigData<Post_Config>(nextluhuoId);
                     crtBldData.AddLuHuo(1);
                     ManagerBase<TaskManager>.instance.AddCurrentTaskProgress(7, 1);
-                    int yunluhuoChangeZhanLi = nextluhuoCfg.zhanli - luhuoCfg.zhanli;
-                    crtBldData.AddZhanLi(yunluhuoChangeZhanLi);
-                    role.roleOperateData.AddBuildingsZhanLi(yunluhuoChangeZhanLi);
+                    int luhuoChangeZhanLi = nextluhuoCfg.zhanli - luhuoCfg.zhanli;
+                    crtBldData.AddZhanLi(luhuoChangeZhanLi);
+                    role.roleOperateData.AddBuildingsZhanLi(luhuoChangeZhanLi);
                     int luhuoChangeEfficiency = nextluhuoCfg.efficiency - luhuoCfg.efficiency;
                     crtBldData.AddCapacity(luhuoChangeEfficiency);
                     int luhuoPrice = nextluhuoCfg.price;
