@@ -2837,19 +2837,19 @@ namespace HotFix_Project
                 panel.btn_Legend.gameObject.SetActive(false);
         }
 
-        public string Maketext_describeCoin(int num1, int num2)
+        public string Maketext_describeCoin(int value, int change)
         {
-            string str1 = GameCommon.IntToString(num1);
-            string str2 = GameCommon.IntToString(num2);
+            string valueStr = GameCommon.IntToString(value);
+            string changeStr = GameCommon.IntToString(change);
                
-            return string.Format("<color=#85550B>{0}</color><color=#0ACC00>+{1}</color>", str1,str2);
+            return string.Format("<color=#85550B>{0}</color><color=#0ACC00>+{1}</color>", valueStr,changeStr);
         }
-        public string Maketext_describeZhanLi(int num1, int num2)
+        public string Maketext_describeZhanLi(int value, int change)
         {
-            string str1 = GameCommon.IntToString(num1);
-            string str2 = GameCommon.IntToString(num2);
+            string valueStr = GameCommon.IntToString(value);
+            string changeStr = GameCommon.IntToString(change);
 
-            return string.Format("<color=#5C0E09>{0}</color><color=#0ACC00>+{1}</color>", str1, str2);
+            return string.Format("<color=#5C0E09>{0}</color><color=#0ACC00>+{1}</color>", valueStr, changeStr);
         }
 
         public override void SetImgContent()
