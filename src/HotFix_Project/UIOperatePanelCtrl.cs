@@ -2968,8 +2968,8 @@ namespace HotFix_Project
                 int endID =lastPair.Value.buildingid;
                 
                 var crtID = crtBldID;
-                bool islean = true;
-                while (islean)
+                bool searching = true;
+                while (searching)
                 {
                     crtID = crtID + 1;
                     if (crtID > endID)
@@ -2979,7 +2979,7 @@ namespace HotFix_Project
                     if (dictionaries[crtID.ToString()].buildingUnlock)
                     {
                         crtBldID = crtID;
-                        islean = false;
+                        searching = false;
                     }
                 }
                 Debuger.Log(this, Color.magenta, $"+++ 当前选中建筑的ID：{crtBldID}" + $"    time: {Time.time}");
@@ -2995,8 +2995,8 @@ namespace HotFix_Project
                 int startID = firstPair.Value.buildingid;
                 int endID = lastPair.Value.buildingid;
                 var crtid = crtBldID;
-                bool islean = true;
-                while (islean)
+                bool searching = true;
+                while (searching)
                 {
                     crtid = crtid - 1;
                     if (crtid < startID)
@@ -3006,7 +3006,7 @@ namespace HotFix_Project
                     if (dictionaries[crtid.ToString()].buildingUnlock)
                     {
                         crtBldID = crtid;
-                        islean = false;
+                        searching = false;
                     }
                 }
                 Debuger.Log(this, Color.magenta, $"+++ 当前选中建筑的ID：{crtBldID}" + $"    time: {Time.time}");
