@@ -13,7 +13,7 @@ namespace HotFix_Project
     public class UIOperatePanelCtrl : CtrlBase
     {
         private UIOperatePanel panel;
-        private bool canZhaomu = true;
+        private bool coinNotEnough = true;
 
         /// <summary>
         /// 当前选择的图纸按键
@@ -477,7 +477,7 @@ namespace HotFix_Project
                 panel.text_zhaomu.text = "升级";
                 Post_LegendBuilding_Config config = ManagerBase<XmlManager>.instance.GetConfigData<Post_LegendBuilding_Config>(nowSelectLegendBtn.config.ID + 1);
                 panel.text_zhaomuCoin.text = GameCommon.IntToString(config.price);
-                canZhaomu = config.price > ManagerBase<PropManager>.instance.GetPropCount(Enum_Prop.Coin);
+                coinNotEnough = config.price > ManagerBase<PropManager>.instance.GetPropCount(Enum_Prop.Coin);
                 panel.text_describeCoin.text = Maketext_describeCoin(nowSelectLegendBtn.config.efficiency, config.efficiency - nowSelectLegendBtn.config.efficiency);
                 panel.text_describeZhanLi.text = Maketext_describeZhanLi(nowSelectLegendBtn.config.zhanli, config.zhanli - nowSelectLegendBtn.config.zhanli);
             }
@@ -1167,11 +1167,11 @@ namespace HotFix_Project
             }
             if (!selectCoinIsEnough)
             {
-                canZhaomu = true;
+                coinNotEnough = true;
             }
             else
             {
-                canZhaomu = false;
+                coinNotEnough = false;
             }
         }
 
@@ -1665,11 +1665,11 @@ namespace HotFix_Project
             }
             if (!selectCoinIsEnough)
             {
-                canZhaomu = true;
+                coinNotEnough = true;
             }
             else
             {
-                canZhaomu = false;
+                coinNotEnough = false;
             }
         }
 
@@ -2805,11 +2805,11 @@ namespace HotFix_Project
             }
             if (!isLv)
             {
-                canZhaomu = true;
+                coinNotEnough = true;
             }
             else
             {
-                canZhaomu = false;
+                coinNotEnough = false;
             }
 
             panel.text_describeGrade.text = str_describeGrade;
@@ -2903,7 +2903,7 @@ namespace HotFix_Project
         {
             panel.btn_zhaoMu.onClick.AddListener(delegate ()
             {
-                if (canZhaomu)
+                if (coinNotEnough)
                 {
                     string str = "铜币不足!";
                     GameCommon.ShowTip(new object[] { 0, str }, null);
