@@ -13,7 +13,7 @@ namespace HotFix_Project
     public class UIOperatePanelCtrl : CtrlBase
     {
         private UIOperatePanel panel;
-        private bool canZhaomu = true;
+        private bool coinNotEnough = true;
 
         /// <summary>
         /// 当前选择的图纸按键
@@ -332,8 +332,8 @@ namespace HotFix_Project
             base.ButtonClose();
             GetUiMainCtrl().SetADParent(true);
             ManagerBase<UIManager>.instance.CloseUI(ManagerBase<CtrlManager>.instance.GetCtrl(Enum_ui.UIMaskPanel));
-            UIMaskPanelCtrl panel = ManagerBase<CtrlManager>.instance.dict_ctrl[Enum_ui.UIMaskPanel] as UIMaskPanelCtrl;
-            panel?.SetMaskColor(Color.white);
+            UIMaskPanelCtrl maskCtrl = ManagerBase<CtrlManager>.instance.dict_ctrl[Enum_ui.UIMaskPanel] as UIMaskPanelCtrl;
+            maskCtrl?.SetMaskColor(Color.white);
             nowSelectLegendBtn = null;
         }
 
@@ -361,13 +361,13 @@ namespace HotFix_Project
         /// </summary>
         public void RefreshLegendBtns()
         {
-            string crtTimeString = crtBldID.ToString();
-            if (role.strongLegendData.dict_strongLegend.ContainsKey(crtTimeString))
+            string crtBldIDStr = crtBldID.ToString();
+            if (role.strongLegendData.dict_strongLegend.ContainsKey(crtBldIDStr))
             {
-                StrongLegendItem strongLengLegendItem = role.strongLegendData.dict_strongLegend[crtTimeString];
-                if (strongLengLegendItem != null)
+                StrongLegendItem strongLegendItem = role.strongLegendData.dict_strongLegend[crtBldIDStr];
+                if (strongLegendItem != null)
                 {
-                    List<int> legendCfgIndexId = role.strongLegendData.dict_strongLegend[crtTimeString].listConfig;
+                    List<int> legendCfgIndexId = role.strongLegendData.dict_strongLegend[crtBldIDStr].listConfig;
 
                     for (int j = listLegendBtns.Count; j < legendCfgIndexId.Count; j++)
                     {
@@ -381,13 +381,12 @@ namespace HotFix_Project
                             OnClickLegendBtn(newBtnClass);
                         });
                     }
-                    LegendBtnClass legendBtnClass = null;
                     for (int i = 0; i < listLegendBtns.Count; i++)
                     {
-                        legendBtnClass = listLegendBtns[i];
+                        LegendBtnClass legendBtnClass = listLegendBtns[i];
                         if (i < legendCfgIndexId.Count)
                         {
-                            LegendBuilding_Config config = ManagerBase<XmlManager>.instance.GetConfigData<LegendBuilding_Config>(strongLengLegendItem.legendBuildID);
+                            LegendBuilding_Config config = ManagerBase<XmlManager>.instance.GetConfigData<LegendBuilding_Config>(strongLegendItem.legendBuildID);
                             legendBtnClass.config = ManagerBase<XmlManager>.instance.GetConfigData<Post_LegendBuilding_Config>(legendCfgIndexId[i]);
                             legendBtnClass.maxLv = int.Parse(config.arr_legpostLv[i]);
                             legendBtnClass.strImg = config.arr_legpostImg[i];
@@ -425,10 +424,10 @@ namespace HotFix_Project
         /// <param name="objs"></param>
         private void DownLegendBtnBack(params System.Object[] objs)
         {
-            GameObject quitObj = objs[0] as GameObject;
+            GameObject btnPrefab = objs[0] as GameObject;
             for (int i = 0; i < 5; i++)
             {
-                GameObject btnObj = UnityEngine.Object.Instantiate(quitObj);
+                GameObject btnObj = UnityEngine.Object.Instantiate(btnPrefab);
                 LegendBtnClass legendBtnClass = new LegendBtnClass(null, btnObj.transform);
                 GameExtra.Identity(btnObj.transform, panel.trs_legends);
                 btnObj.SetActive(false);
@@ -478,7 +477,7 @@ namespace HotFix_Project
                 panel.text_zhaomu.text = "升级";
                 Post_LegendBuilding_Config config = ManagerBase<XmlManager>.instance.GetConfigData<Post_LegendBuilding_Config>(nowSelectLegendBtn.config.ID + 1);
                 panel.text_zhaomuCoin.text = GameCommon.IntToString(config.price);
-                canZhaomu = config.price > ManagerBase<PropManager>.instance.GetPropCount(Enum_Prop.Coin);
+                coinNotEnough = config.price > ManagerBase<PropManager>.instance.GetPropCount(Enum_Prop.Coin);
                 panel.text_describeCoin.text = Maketext_describeCoin(nowSelectLegendBtn.config.efficiency, config.efficiency - nowSelectLegendBtn.config.efficiency);
                 panel.text_describeZhanLi.text = Maketext_describeZhanLi(nowSelectLegendBtn.config.zhanli, config.zhanli - nowSelectLegendBtn.config.zhanli);
             }
@@ -548,12 +547,11 @@ namespace HotFix_Project
         /// <param name="objs"></param>
         private void CreateItem(params System.Object[] obj)
         {
-            GameObject preObj = obj[0] as GameObject;
+            GameObject itemPrefab = obj[0] as GameObject;
             ListItemOperate = new List<ItemOperateUI>();
-            int[] temp = new int[5];
-            for (int n = 0; n < temp.Length; n++)
+            for (int n = 0; n < 5; n++)
             {
-                GameObject itemObj = GameObject.Instantiate(preObj);
+                GameObject itemObj = GameObject.Instantiate(itemPrefab);
                 ItemOperateUI itemOperateUi = itemObj.AddComponent<ItemOperateUI>();
                 Transform _transform = itemOperateUi.transform;
                 GameExtra.Identity(_transform, panel.trs_items);
@@ -663,8 +661,8 @@ namespace HotFix_Project
             }
             OnClickItem(selectedItem);
             OnRoleCoinChanged(ManagerBase<PropManager>.instance.GetPropCount(Enum_Prop.Coin));
-            UIMaskPanelCtrl panel = ManagerBase<CtrlManager>.instance.dict_ctrl[Enum_ui.UIMaskPanel] as UIMaskPanelCtrl;
-            panel?.SetMaskColor(Color.clear);
+            UIMaskPanelCtrl maskCtrl = ManagerBase<CtrlManager>.instance.dict_ctrl[Enum_ui.UIMaskPanel] as UIMaskPanelCtrl;
+            maskCtrl?.SetMaskColor(Color.clear);
         }
 
         public void OnRoleCoinChanged(int coin)
@@ -680,7 +678,7 @@ namespace HotFix_Project
                     //敌资
                     case Enum_OperateType.DiZi:
                         int itemLevel = crtBldData.buildingDiZi;
-                        int diZiPostId = 1000;
+                        int diZiPostId = (int)Enum_OperateType.DiZi;
                         itemPostMaxLv = dictPostID_SItemOperate[diZiPostId].postMaxLv;
                         if (itemLevel >= itemPostMaxLv)//达到该点敌资最大等级
                         {
@@ -719,7 +717,7 @@ namespace HotFix_Project
                         break;
                     case Enum_OperateType.Truck:
                         itemLevel = crtBldData.buildingTruck;
-                        int truckPostId = 2000;
+                        int truckPostId = (int)Enum_OperateType.Truck;
                         itemPostMaxLv = dictPostID_SItemOperate[truckPostId].postMaxLv;
 
                         if (itemLevel >= itemPostMaxLv)//达到该点敌资最大等级
@@ -759,7 +757,7 @@ namespace HotFix_Project
                         break;
                     case Enum_OperateType.YunHuo:
                         itemLevel = crtBldData.buildingYunHuo;
-                        int yunHuoPostId = 3000;
+                        int yunHuoPostId = (int)Enum_OperateType.YunHuo;
                         itemPostMaxLv = dictPostID_SItemOperate[yunHuoPostId].postMaxLv;
 
                         if (itemLevel >= itemPostMaxLv)//达到该点敌资最大等级
@@ -799,7 +797,7 @@ namespace HotFix_Project
                         break;
                     case Enum_OperateType.FangZi:
                         itemLevel = crtBldData.buildingLv;
-                        int roomPostId = 4000;
+                        int roomPostId = (int)Enum_OperateType.FangZi;
                         itemPostMaxLv = dictPostID_SItemOperate[roomPostId].postMaxLv;
 
                         if (itemLevel >= itemPostMaxLv)//达到该点敌资最大等级
@@ -840,7 +838,7 @@ namespace HotFix_Project
                         break;
                     case Enum_OperateType.XiaKe:
                         bool isXiaKe = crtBldData.buildingXiaKe;
-                        int xiakePostId = 5000;
+                        int xiakePostId = (int)Enum_OperateType.XiaKe;
                         itemPostMaxLv = dictPostID_SItemOperate[xiakePostId].postMaxLv;
 
                         if (isXiaKe)
@@ -850,7 +848,7 @@ namespace HotFix_Project
                         break;
                     case Enum_OperateType.LuHuo:
                         itemLevel = crtBldData.buildingLuHuo;
-                        int luhuoPostId = 6100;
+                        int luhuoPostId = (int)Enum_OperateType.LuHuo;
                         itemPostMaxLv = dictPostID_SItemOperate[luhuoPostId].postMaxLv;
 
                         if (itemLevel >= itemPostMaxLv)//达到该点敌资最大等级
@@ -890,7 +888,7 @@ namespace HotFix_Project
                         break;
                     case Enum_OperateType.YaoCai:
                         itemLevel = crtBldData.buildingYaoCai;
-                        int yaocaiPostId = 6200;
+                        int yaocaiPostId = (int)Enum_OperateType.YaoCai;
                         itemPostMaxLv = dictPostID_SItemOperate[yaocaiPostId].postMaxLv;
                         if (itemLevel >= itemPostMaxLv)//达到该点敌资最大等级
                         {
@@ -929,7 +927,7 @@ namespace HotFix_Project
                         break;
                     case Enum_OperateType.JiuGang:
                         itemLevel = crtBldData.buildingJiuGang;
-                        int jiugangPostId = 7100;
+                        int jiugangPostId = (int)Enum_OperateType.JiuGang;
                         itemPostMaxLv = dictPostID_SItemOperate[jiugangPostId].postMaxLv;
 
                         if (itemLevel >= itemPostMaxLv)//达到该点敌资最大等级
@@ -969,7 +967,7 @@ namespace HotFix_Project
                         break;
                     case Enum_OperateType.GuWu:
                         itemLevel = crtBldData.buildingGuWu;
-                        int guwuPostId = 7200;
+                        int guwuPostId = (int)Enum_OperateType.GuWu;
                         itemPostMaxLv = dictPostID_SItemOperate[guwuPostId].postMaxLv;
                         if (itemLevel >= itemPostMaxLv)//达到该点敌资最大等级
                         {
@@ -1008,7 +1006,7 @@ namespace HotFix_Project
                         break;
                     case Enum_OperateType.LuoGu:
                         itemLevel = crtBldData.buildingLuoGu;
-                        int luoguPostId = 8100;
+                        int luoguPostId = (int)Enum_OperateType.LuoGu;
                         itemPostMaxLv = dictPostID_SItemOperate[luoguPostId].postMaxLv;
 
                         if (itemLevel >= itemPostMaxLv)//达到该点敌资最大等级
@@ -1048,7 +1046,7 @@ namespace HotFix_Project
                         break;
                     case Enum_OperateType.WuQiJia:
                         itemLevel = crtBldData.buildingWuQiJia;
-                        int wuqijiaPostId = 8200;
+                        int wuqijiaPostId = (int)Enum_OperateType.WuQiJia;
                         itemPostMaxLv = dictPostID_SItemOperate[wuqijiaPostId].postMaxLv;
                         if (itemLevel >= itemPostMaxLv)//达到该点敌资最大等级
                         {
@@ -1087,7 +1085,7 @@ namespace HotFix_Project
                         break;
                     case Enum_OperateType.TieZhan:
                         itemLevel = crtBldData.buildingTieZhan;
-                        int tiezhanPostId = 9100;
+                        int tiezhanPostId = (int)Enum_OperateType.TieZhan;
                         itemPostMaxLv = dictPostID_SItemOperate[tiezhanPostId].postMaxLv;
                         if (itemLevel >= itemPostMaxLv)//达到该点敌资最大等级
                         {
@@ -1126,7 +1124,7 @@ namespace HotFix_Project
                         break;
                     case Enum_OperateType.KuangShi:
                         itemLevel = crtBldData.buildingKuangShi;
-                        int kuangshiPostId = 9200;
+                        int kuangshiPostId = (int)Enum_OperateType.KuangShi;
                         itemPostMaxLv = dictPostID_SItemOperate[kuangshiPostId].postMaxLv;
                         if (itemLevel >= itemPostMaxLv)//达到该点敌资最大等级
                         {
@@ -1169,11 +1167,11 @@ namespace HotFix_Project
             }
             if (!selectCoinIsEnough)
             {
-                canZhaomu = true;
+                coinNotEnough = true;
             }
             else
             {
-                canZhaomu = false;
+                coinNotEnough = false;
             }
         }
 
@@ -1190,7 +1188,7 @@ namespace HotFix_Project
                     case Enum_LegendType.LegendModuleOne:
                         int itemLevel = crtBldData.buildingLegendOne;
                         Debug.Log("legendOneCount:" + itemLevel);
-                        int legendOnePostId = 1000;
+                        int legendOnePostId = (int)Enum_LegendType.LegendModuleOne;
                         itemPostMaxLv = dicStruct_ItemLegendModuleStruct[legendOnePostId].legendMaxLv;
                         if (itemLevel >= itemPostMaxLv)//达到该点敌资最大等级
                         {
@@ -1229,7 +1227,7 @@ namespace HotFix_Project
                         break;
                     case Enum_LegendType.LegendModuleTwo:
                         itemLevel = crtBldData.buildingLegendTwo;
-                        int legendTwoPostId = 1500;
+                        int legendTwoPostId = (int)Enum_LegendType.LegendModuleTwo;
                         itemPostMaxLv = dicStruct_ItemLegendModuleStruct[legendTwoPostId].legendMaxLv;
 
                         if (itemLevel >= itemPostMaxLv)//达到该点敌资最大等级
@@ -1239,8 +1237,8 @@ namespace HotFix_Project
                         else
                         {
                             selectItemPostID = legendTwoPostId + itemLevel + 1;
-                            int legendPricePrice = ManagerBase<XmlManager>.instance.GetConfigData<Post_LegendBuilding_Config>(selectItemPostID).price;
-                            if (legendPricePrice <= rolecoin)
+                            int legendPrice = ManagerBase<XmlManager>.instance.GetConfigData<Post_LegendBuilding_Config>(selectItemPostID).price;
+                            if (legendPrice <= rolecoin)
                             {
                                 if (selectLegendType == item.Key)
                                 {
@@ -1269,17 +1267,17 @@ namespace HotFix_Project
                         break;
                     case Enum_LegendType.LegendModuleThree:
                         itemLevel = crtBldData.buildingLegendThree;
-                        int legendThreelPostId = 1600;
-                        itemPostMaxLv = dicStruct_ItemLegendModuleStruct[legendThreelPostId].legendMaxLv;
+                        int legendThreePostId = (int)Enum_LegendType.LegendModuleThree;
+                        itemPostMaxLv = dicStruct_ItemLegendModuleStruct[legendThreePostId].legendMaxLv;
                         if (itemLevel >= itemPostMaxLv)//达到该点敌资最大等级
                         {
                             item.Value.HiddenTab();
                         }
                         else
                         {
-                            selectItemPostID = legendThreelPostId + itemLevel + 1;
-                            int legendPricePrice = ManagerBase<XmlManager>.instance.GetConfigData<Post_LegendBuilding_Config>(selectItemPostID).price;
-                            if (legendPricePrice <= rolecoin)
+                            selectItemPostID = legendThreePostId + itemLevel + 1;
+                            int legendPrice = ManagerBase<XmlManager>.instance.GetConfigData<Post_LegendBuilding_Config>(selectItemPostID).price;
+                            if (legendPrice <= rolecoin)
                             {
                                 if (selectLegendType == item.Key)
                                 {
@@ -1308,7 +1306,7 @@ namespace HotFix_Project
                         break;
                     case Enum_LegendType.LegendModuleFour:
                         itemLevel = crtBldData.buildingLegendFour;
-                        int legendFourPostId = 1700;
+                        int legendFourPostId = (int)Enum_LegendType.LegendModuleFour;
                         itemPostMaxLv = dicStruct_ItemLegendModuleStruct[legendFourPostId].legendMaxLv;
                         if (itemLevel >= itemPostMaxLv)//达到该点敌资最大等级
                         {
@@ -1317,8 +1315,8 @@ namespace HotFix_Project
                         else
                         {
                             selectItemPostID = legendFourPostId + itemLevel + 1;
-                            int legendPricePrice = ManagerBase<XmlManager>.instance.GetConfigData<Post_LegendBuilding_Config>(selectItemPostID).price;
-                            if (legendPricePrice <= rolecoin)
+                            int legendPrice = ManagerBase<XmlManager>.instance.GetConfigData<Post_LegendBuilding_Config>(selectItemPostID).price;
+                            if (legendPrice <= rolecoin)
                             {
                                 if (selectLegendType == item.Key)
                                 {
@@ -1347,7 +1345,7 @@ namespace HotFix_Project
                         break;
                     case Enum_LegendType.LegendModuleFive:
                         itemLevel = crtBldData.buildingLegendFive;
-                        int legendFivePostId = 2000;
+                        int legendFivePostId = (int)Enum_LegendType.LegendModuleFive;
                         itemPostMaxLv = dicStruct_ItemLegendModuleStruct[legendFivePostId].legendMaxLv;
                         if (itemLevel >= itemPostMaxLv)//达到该点敌资最大等级
                         {
@@ -1356,8 +1354,8 @@ namespace HotFix_Project
                         else
                         {
                             selectItemPostID = legendFivePostId + itemLevel + 1;
-                            int legendPricePrice = ManagerBase<XmlManager>.instance.GetConfigData<Post_LegendBuilding_Config>(selectItemPostID).price;
-                            if (legendPricePrice <= rolecoin)
+                            int legendPrice = ManagerBase<XmlManager>.instance.GetConfigData<Post_LegendBuilding_Config>(selectItemPostID).price;
+                            if (legendPrice <= rolecoin)
                             {
                                 if (selectLegendType == item.Key)
                                 {
@@ -1386,7 +1384,7 @@ namespace HotFix_Project
                         break;
                     case Enum_LegendType.LegendModuleSix:
                         itemLevel = crtBldData.buildingLegendSix;
-                        int legendSixPostId = 2500;
+                        int legendSixPostId = (int)Enum_LegendType.LegendModuleSix;
                         itemPostMaxLv = dicStruct_ItemLegendModuleStruct[legendSixPostId].legendMaxLv;
                         if (itemLevel >= itemPostMaxLv)//达到该点敌资最大等级
                         {
@@ -1395,8 +1393,8 @@ namespace HotFix_Project
                         else
                         {
                             selectItemPostID = legendSixPostId + itemLevel + 1;
-                            int legendPricePrice = ManagerBase<XmlManager>.instance.GetConfigData<Post_LegendBuilding_Config>(selectItemPostID).price;
-                            if (legendPricePrice <= rolecoin)
+                            int legendPrice = ManagerBase<XmlManager>.instance.GetConfigData<Post_LegendBuilding_Config>(selectItemPostID).price;
+                            if (legendPrice <= rolecoin)
                             {
                                 if (selectLegendType == item.Key)
                                 {
@@ -1425,7 +1423,7 @@ namespace HotFix_Project
                         break;
                     case Enum_LegendType.LegendModuleSeven:
                         itemLevel = crtBldData.buildingLegendSeven;
-                        int legendSevenPostId = 2600;
+                        int legendSevenPostId = (int)Enum_LegendType.LegendModuleSeven;
                         itemPostMaxLv = dicStruct_ItemLegendModuleStruct[legendSevenPostId].legendMaxLv;
 
                         if (itemLevel >= itemPostMaxLv)//达到该点敌资最大等级
@@ -1435,8 +1433,8 @@ namespace HotFix_Project
                         else
                         {
                             selectItemPostID = legendSevenPostId + itemLevel + 1;
-                            int legendPricePrice = ManagerBase<XmlManager>.instance.GetConfigData<Post_LegendBuilding_Config>(selectItemPostID).price;
-                            if (legendPricePrice <= rolecoin)
+                            int legendPrice = ManagerBase<XmlManager>.instance.GetConfigData<Post_LegendBuilding_Config>(selectItemPostID).price;
+                            if (legendPrice <= rolecoin)
                             {
                                 if (selectLegendType == item.Key)
                                 {
@@ -1465,7 +1463,7 @@ namespace HotFix_Project
                         break;
                     case Enum_LegendType.LegendModuleEight:
                         itemLevel = crtBldData.buildingLegendEight;
-                        int legendEightPostId = 2700;
+                        int legendEightPostId = (int)Enum_LegendType.LegendModuleEight;
                         itemPostMaxLv = dicStruct_ItemLegendModuleStruct[legendEightPostId].legendMaxLv;
 
                         if (itemLevel >= itemPostMaxLv)//达到该点敌资最大等级
@@ -1475,8 +1473,8 @@ namespace HotFix_Project
                         else
                         {
                             selectItemPostID = legendEightPostId + itemLevel + 1;
-                            int legendPricePrice = ManagerBase<XmlManager>.instance.GetConfigData<Post_LegendBuilding_Config>(selectItemPostID).price;
-                            if (legendPricePrice <= rolecoin)
+                            int legendPrice = ManagerBase<XmlManager>.instance.GetConfigData<Post_LegendBuilding_Config>(selectItemPostID).price;
+                            if (legendPrice <= rolecoin)
                             {
                                 if (selectLegendType == item.Key)
                                 {
@@ -1505,7 +1503,7 @@ namespace HotFix_Project
                         break;
                     case Enum_LegendType.LegendModuleNight:
                         itemLevel = crtBldData.buildingLegendNight;
-                        int legendNightPostId = 3000;
+                        int legendNightPostId = (int)Enum_LegendType.LegendModuleNight;
                         itemPostMaxLv = dicStruct_ItemLegendModuleStruct[legendNightPostId].legendMaxLv;
 
                         if (itemLevel >= itemPostMaxLv)//达到该点敌资最大等级
@@ -1515,8 +1513,8 @@ namespace HotFix_Project
                         else
                         {
                             selectItemPostID = legendNightPostId + itemLevel + 1;
-                            int legendPricePrice = ManagerBase<XmlManager>.instance.GetConfigData<Post_LegendBuilding_Config>(selectItemPostID).price;
-                            if (legendPricePrice <= rolecoin)
+                            int legendPrice = ManagerBase<XmlManager>.instance.GetConfigData<Post_LegendBuilding_Config>(selectItemPostID).price;
+                            if (legendPrice <= rolecoin)
                             {
                                 if (selectLegendType == item.Key)
                                 {
@@ -1545,7 +1543,7 @@ namespace HotFix_Project
                         break;
                     case Enum_LegendType.LegendModuleTenAddOne:
                         itemLevel = crtBldData.buildingLegendTenAddOne;
-                        int legendTenAddOnePostId = 3500;
+                        int legendTenAddOnePostId = (int)Enum_LegendType.LegendModuleTenAddOne;
                         itemPostMaxLv = dicStruct_ItemLegendModuleStruct[legendTenAddOnePostId].legendMaxLv;
 
                         if (itemLevel >= itemPostMaxLv)//达到该点敌资最大等级
@@ -1555,8 +1553,8 @@ namespace HotFix_Project
                         else
                         {
                             selectItemPostID = legendTenAddOnePostId + itemLevel + 1;
-                            int legendPricePrice = ManagerBase<XmlManager>.instance.GetConfigData<Post_LegendBuilding_Config>(selectItemPostID).price;
-                            if (legendPricePrice <= rolecoin)
+                            int legendPrice = ManagerBase<XmlManager>.instance.GetConfigData<Post_LegendBuilding_Config>(selectItemPostID).price;
+                            if (legendPrice <= rolecoin)
                             {
                                 if (selectLegendType == item.Key)
                                 {
@@ -1585,7 +1583,7 @@ namespace HotFix_Project
                         break;
                     case Enum_LegendType.LegendModuleTenAddTwo:
                         itemLevel = crtBldData.buildingLegendTenAddTwo;
-                        int legendTenAddTwoPostId = 3600;
+                        int legendTenAddTwoPostId = (int)Enum_LegendType.LegendModuleTenAddTwo;
                         itemPostMaxLv = dicStruct_ItemLegendModuleStruct[legendTenAddTwoPostId].legendMaxLv;
                         if (itemLevel >= itemPostMaxLv)//达到该点敌资最大等级
                         {
@@ -1594,8 +1592,8 @@ namespace HotFix_Project
                         else
                         {
                             selectItemPostID = legendTenAddTwoPostId + itemLevel + 1;
-                            int legendPricePrice = ManagerBase<XmlManager>.instance.GetConfigData<Post_LegendBuilding_Config>(selectItemPostID).price;
-                            if (legendPricePrice <= rolecoin)
+                            int legendPrice = ManagerBase<XmlManager>.instance.GetConfigData<Post_LegendBuilding_Config>(selectItemPostID).price;
+                            if (legendPrice <= rolecoin)
                             {
                                 if (selectLegendType == item.Key)
                                 {
@@ -1624,7 +1622,7 @@ namespace HotFix_Project
                         break;
                     case Enum_LegendType.LegendModuleTenAddThree:
                         itemLevel = crtBldData.buildingLegendTenAddThree;
-                        int legendTenAddThreePostId = 3700;
+                        int legendTenAddThreePostId = (int)Enum_LegendType.LegendModuleTenAddThree;
                         itemPostMaxLv = dicStruct_ItemLegendModuleStruct[legendTenAddThreePostId].legendMaxLv;
                         if (itemLevel >= itemPostMaxLv)//达到该点敌资最大等级
                         {
@@ -1633,8 +1631,8 @@ namespace HotFix_Project
                         else
                         {
                             selectItemPostID = legendTenAddThreePostId + itemLevel + 1;
-                            int legendPricePrice = ManagerBase<XmlManager>.instance.GetConfigData<Post_LegendBuilding_Config>(selectItemPostID).price;
-                            if (legendPricePrice <= rolecoin)
+                            int legendPrice = ManagerBase<XmlManager>.instance.GetConfigData<Post_LegendBuilding_Config>(selectItemPostID).price;
+                            if (legendPrice <= rolecoin)
                             {
                                 if (selectLegendType == item.Key)
                                 {
@@ -1667,11 +1665,11 @@ namespace HotFix_Project
             }
             if (!selectCoinIsEnough)
             {
-                canZhaomu = true;
+                coinNotEnough = true;
             }
             else
             {
-                canZhaomu = false;
+                coinNotEnough = false;
             }
         }
 
@@ -1705,14 +1703,14 @@ namespace HotFix_Project
                         break;
                     case Enum_OperateType.Truck:
                         item.SetLevel(crtBldData.buildingTruck);
-                        needCfgID = crtBldID * 10000 + 2000;
+                        needCfgID = crtBldID * 10000 + (int)Enum_OperateType.Truck;
                         needUnlockBldCount = ManagerBase<XmlManager>.instance.GetConfigData<Post_Config>(needCfgID).unLock;
                         isLock = ManagerBase<StrongholdManager>.instance.GetUnlockStrongholdCount() < needUnlockBldCount;
                         item.LockItem(isLock, needUnlockBldCount);
                         break;
                     case Enum_OperateType.YunHuo:
                         item.SetLevel(crtBldData.buildingYunHuo);
-                        needCfgID = crtBldID * 10000 + 3000;
+                        needCfgID = crtBldID * 10000 + (int)Enum_OperateType.YunHuo;
                         needUnlockBldCount = ManagerBase<XmlManager>.instance.GetConfigData<Post_Config>(needCfgID).unLock;
                         isLock = ManagerBase<StrongholdManager>.instance.GetUnlockStrongholdCount() < needUnlockBldCount;
                         item.LockItem(isLock, needUnlockBldCount);
@@ -1721,13 +1719,13 @@ namespace HotFix_Project
                         Debug.Log($"SetLevel: crtBldData.buildingLv{ crtBldData.buildingLv}");
 
                         item.SetLevel(crtBldData.buildingLv);
-                        needCfgID = crtBldID * 10000 + 4000;
+                        needCfgID = crtBldID * 10000 + (int)Enum_OperateType.FangZi;
                         needUnlockBldCount = ManagerBase<XmlManager>.instance.GetConfigData<Post_Config>(needCfgID).unLock;
                         isLock = ManagerBase<StrongholdManager>.instance.GetUnlockStrongholdCount() < needUnlockBldCount;
                         item.LockItem(isLock, needUnlockBldCount);
                         break;
                     case Enum_OperateType.XiaKe:
-                        needCfgID = crtBldID * 10000 + 5000;
+                        needCfgID = crtBldID * 10000 + (int)Enum_OperateType.XiaKe;
                         needUnlockBldCount = ManagerBase<XmlManager>.instance.GetConfigData<Post_Config>(needCfgID).unLock;
                         isLock = ManagerBase<StrongholdManager>.instance.GetUnlockStrongholdCount() < needUnlockBldCount;
                         item.LockItem(isLock, needUnlockBldCount);
@@ -1741,14 +1739,14 @@ namespace HotFix_Project
                         break;
                     case Enum_OperateType.LuHuo:
                         item.SetLevel(crtBldData.buildingLuHuo);
-                        needCfgID = crtBldID * 10000 + 6100;
+                        needCfgID = crtBldID * 10000 + (int)Enum_OperateType.LuHuo;
                         needUnlockBldCount = ManagerBase<XmlManager>.instance.GetConfigData<Post_Config>(needCfgID).unLock;
                         isLock = ManagerBase<StrongholdManager>.instance.GetUnlockStrongholdCount() < needUnlockBldCount;
                         item.LockItem(isLock, needUnlockBldCount);
                         break;
                     case Enum_OperateType.YaoCai:
                         item.SetLevel(crtBldData.buildingYaoCai);
-                        needCfgID = crtBldID * 10000 + 6200;
+                        needCfgID = crtBldID * 10000 + (int)Enum_OperateType.YaoCai;
                         needUnlockBldCount = ManagerBase<XmlManager>.instance.GetConfigData<Post_Config>(needCfgID).unLock;
                         isLock = ManagerBase<StrongholdManager>.instance.GetUnlockStrongholdCount() < needUnlockBldCount;
                         item.LockItem(isLock, needUnlockBldCount);
@@ -1756,42 +1754,42 @@ namespace HotFix_Project
 
                     case Enum_OperateType.JiuGang:
                         item.SetLevel(crtBldData.buildingJiuGang);
-                        needCfgID = crtBldID * 10000 + 7100;
+                        needCfgID = crtBldID * 10000 + (int)Enum_OperateType.JiuGang;
                         needUnlockBldCount = ManagerBase<XmlManager>.instance.GetConfigData<Post_Config>(needCfgID).unLock;
                         isLock = ManagerBase<StrongholdManager>.instance.GetUnlockStrongholdCount() < needUnlockBldCount;
                         item.LockItem(isLock, needUnlockBldCount);
                         break;
                     case Enum_OperateType.GuWu:
                         item.SetLevel(crtBldData.buildingGuWu);
-                        needCfgID = crtBldID * 10000 + 7200;
+                        needCfgID = crtBldID * 10000 + (int)Enum_OperateType.GuWu;
                         needUnlockBldCount = ManagerBase<XmlManager>.instance.GetConfigData<Post_Config>(needCfgID).unLock;
                         isLock = ManagerBase<StrongholdManager>.instance.GetUnlockStrongholdCount() < needUnlockBldCount;
                         item.LockItem(isLock, needUnlockBldCount);
                         break;
                     case Enum_OperateType.LuoGu:
                         item.SetLevel(crtBldData.buildingLuoGu);
-                        needCfgID = crtBldID * 10000 + 8100;
+                        needCfgID = crtBldID * 10000 + (int)Enum_OperateType.LuoGu;
                         needUnlockBldCount = ManagerBase<XmlManager>.instance.GetConfigData<Post_Config>(needCfgID).unLock;
                         isLock = ManagerBase<StrongholdManager>.instance.GetUnlockStrongholdCount() < needUnlockBldCount;
                         item.LockItem(isLock, needUnlockBldCount);
                         break;
                     case Enum_OperateType.WuQiJia:
                         item.SetLevel(crtBldData.buildingWuQiJia);
-                        needCfgID = crtBldID * 10000 + 8200;
+                        needCfgID = crtBldID * 10000 + (int)Enum_OperateType.WuQiJia;
                         needUnlockBldCount = ManagerBase<XmlManager>.instance.GetConfigData<Post_Config>(needCfgID).unLock;
                         isLock = ManagerBase<StrongholdManager>.instance.GetUnlockStrongholdCount() < needUnlockBldCount;
                         item.LockItem(isLock, needUnlockBldCount);
                         break;
                     case Enum_OperateType.KuangShi:
                         item.SetLevel(crtBldData.buildingKuangShi);
-                        needCfgID = crtBldID * 10000 + 9200;
+                        needCfgID = crtBldID * 10000 + (int)Enum_OperateType.KuangShi;
                         needUnlockBldCount = ManagerBase<XmlManager>.instance.GetConfigData<Post_Config>(needCfgID).unLock;
                         isLock = ManagerBase<StrongholdManager>.instance.GetUnlockStrongholdCount() < needUnlockBldCount;
                         item.LockItem(isLock, needUnlockBldCount);
                         break;
                     case Enum_OperateType.TieZhan:
                         item.SetLevel(crtBldData.buildingTieZhan);
-                        needCfgID = crtBldID * 10000 + 9100;
+                        needCfgID = crtBldID * 10000 + (int)Enum_OperateType.TieZhan;
                         needUnlockBldCount = ManagerBase<XmlManager>.instance.GetConfigData<Post_Config>(needCfgID).unLock;
                         isLock = ManagerBase<StrongholdManager>.instance.GetUnlockStrongholdCount() < needUnlockBldCount;
                         item.LockItem(isLock, needUnlockBldCount);
@@ -1825,7 +1823,7 @@ namespace HotFix_Project
             int i = 0;
             foreach (var item in dictType_ItemOperateUI)
             {
-                bool flag = item.Value == itemUI;
+                bool isSelected = item.Value == itemUI;
                 EItemOperateUIPos pos;
                 if (i == 0)
                 {
@@ -1839,8 +1837,8 @@ namespace HotFix_Project
                 {
                     pos = EItemOperateUIPos.Middle;
                 }
-                item.Value.ShowSelectFrame(flag, pos);
-                if (flag)
+                item.Value.ShowSelectFrame(isSelected, pos);
+                if (isSelected)
                 {
                     foreach (var val in dictPostID_SItemOperate)
                     {
@@ -1882,7 +1880,7 @@ namespace HotFix_Project
             string str_describeCoin = "";
             string str_describeZhanLi = "";
             string str_zhaomuCoin = "";
-            string str1 = "";
+            string str_write = "";
             float fillAmount = 0;
             bool isLv = true;
             bool isMax = false;
@@ -1904,18 +1902,18 @@ namespace HotFix_Project
                         if (crtBldID==crtBldID)
                     {
                         Debug.Log($"DiZi_crtBldData.buildingLv_Id{crtBldData.buildingLv}");
-                        int fangziID1 = crtBldID * 10000 + 4000 + crtBldData.buildingLv;
+                        int fangziID1 = crtBldID * 10000 + (int)Enum_OperateType.FangZi + crtBldData.buildingLv;
                         Debug.Log($"DiZi=====>fangziID1{fangziID1}");
                         Post_Config fangzicfg1 = ManagerBase<XmlManager>.instance.GetConfigData<Post_Config>(fangziID1);
                         if (fangzicfg1.attrText == "0")
                         {
-                            str1 = "";
+                            str_write = "";
                         }
                         else
                         {
-                            str1 = "<size=25>"+fangzicfg1.attrText.Replace("/n", "</size>\n");
+                            str_write = "<size=25>"+fangzicfg1.attrText.Replace("/n", "</size>\n");
                         }
-                        Debug.Log(str1);
+                        Debug.Log(str_write);
                         Debug.Log("DiZi=====>fangzicfg1.attrText: " + fangzicfg1.attrText);
                     }
                     
@@ -1974,16 +1972,16 @@ namespace HotFix_Project
                     if (crtBldID == crtBldID)
                     {
                         Debug.Log($"Truck_crtBldData.buildingLv_Id{crtBldData.buildingLv}");
-                        int fangziID1 = crtBldID * 10000 + 4000 + crtBldData.buildingLv;
+                        int fangziID1 = crtBldID * 10000 + (int)Enum_OperateType.FangZi + crtBldData.buildingLv;
                         Debug.Log($"Truck=====>fangziID1{fangziID1}");
                         Post_Config fangzicfg1 = ManagerBase<XmlManager>.instance.GetConfigData<Post_Config>(fangziID1);
                         if (fangzicfg1.attrText == "0")
                         {
-                            str1 = "";
+                            str_write = "";
                         }
                         else
                         {
-                            str1 = "<size=25>" + fangzicfg1.attrText.Replace("/n", "</size>\n");
+                            str_write = "<size=25>" + fangzicfg1.attrText.Replace("/n", "</size>\n");
                         }
                         Debug.Log("Truck=====>fangzicfg1.attrText: " + fangzicfg1.attrText);
                     }
@@ -2036,16 +2034,16 @@ namespace HotFix_Project
                     if (crtBldID == crtBldID)
                     {
                         Debug.Log($"YunHuo_crtBldData.buildingLv_Id{crtBldData.buildingLv}");
-                        int fangziID1 = crtBldID * 10000 + 4000 + crtBldData.buildingLv;
+                        int fangziID1 = crtBldID * 10000 + (int)Enum_OperateType.FangZi + crtBldData.buildingLv;
                         Debug.Log($"YunHuo=====>fangziID1{fangziID1}");
                         Post_Config fangzicfg1 = ManagerBase<XmlManager>.instance.GetConfigData<Post_Config>(fangziID1);
                         if (fangzicfg1.attrText == "0")
                         {
-                            str1 = "";
+                            str_write = "";
                         }
                         else
                         {
-                            str1 = "<size=25>" + fangzicfg1.attrText.Replace("/n", "</size>\n");
+                            str_write = "<size=25>" + fangzicfg1.attrText.Replace("/n", "</size>\n");
                         }
                         Debug.Log("YunHuo=====>fangzicfg1.attrText: " + fangzicfg1.attrText);
                     }
@@ -2105,16 +2103,16 @@ namespace HotFix_Project
                     if (crtBldID ==crtBldID)
                     {
                         Debug.Log($"FangZi_crtBldData.buildingLv_Id{crtBldData.buildingLv}");
-                        int fangziID1 = crtBldID * 10000 + 4000 + crtBldData.buildingLv;
+                        int fangziID1 = crtBldID * 10000 + (int)Enum_OperateType.FangZi + crtBldData.buildingLv;
                         Debug.Log($"FangZi=====>fangziID1{fangziID1}");
                         Post_Config fangzicfg1 = ManagerBase<XmlManager>.instance.GetConfigData<Post_Config>(fangziID1);
                         if (fangzicfg1.attrText == "0")
                         {
-                            str1 = "";
+                            str_write = "";
                         }
                         else
                         {
-                            str1 = "<size=25>" + fangzicfg1.attrText.Replace("/n", "</size>\n");
+                            str_write = "<size=25>" + fangzicfg1.attrText.Replace("/n", "</size>\n");
                         }
                         Debug.Log("FangZi=====>fangzicfg1.attrText: " + fangzicfg1.attrText);
                     }
@@ -2277,16 +2275,16 @@ namespace HotFix_Project
                     if (crtBldID == crtBldID)
                     {
                         Debug.Log($"LuHuo_crtBldData.buildingLv_Id{crtBldData.buildingLv}");
-                        int fangziID1 = crtBldID * 10000 + 4000 + crtBldData.buildingLv;
+                        int fangziID1 = crtBldID * 10000 + (int)Enum_OperateType.FangZi + crtBldData.buildingLv;
                         Debug.Log($"LuHuo=====>fangziID1{fangziID1}");
                         Post_Config fangzicfg1 = ManagerBase<XmlManager>.instance.GetConfigData<Post_Config>(fangziID1);
                         if (fangzicfg1.attrText == "0")
                         {
-                            str1 = "";
+                            str_write = "";
                         }
                         else
                         {
-                            str1 = "<size=25>" + fangzicfg1.attrText.Replace("/n", "</size>\n");
+                            str_write = "<size=25>" + fangzicfg1.attrText.Replace("/n", "</size>\n");
                         }
                         Debug.Log("LuHuo=====>fangzicfg1.attrText: " + fangzicfg1.attrText);
                     }
@@ -2343,16 +2341,16 @@ namespace HotFix_Project
                     if (crtBldID == crtBldID)
                     {
                         Debug.Log($"YaoCai_crtBldData.buildingLv_Id{crtBldData.buildingLv}");
-                        int fangziID1 = crtBldID * 10000 + 4000 + crtBldData.buildingLv;
+                        int fangziID1 = crtBldID * 10000 + (int)Enum_OperateType.FangZi + crtBldData.buildingLv;
                         Debug.Log($"YaoCai=====>fangziID1{fangziID1}");
                         Post_Config fangzicfg1 = ManagerBase<XmlManager>.instance.GetConfigData<Post_Config>(fangziID1);
                         if (fangzicfg1.attrText == "0")
                         {
-                            str1 = "";
+                            str_write = "";
                         }
                         else
                         {
-                            str1 = "<size=25>" + fangzicfg1.attrText.Replace("/n", "</size>\n");
+                            str_write = "<size=25>" + fangzicfg1.attrText.Replace("/n", "</size>\n");
                         }
                         Debug.Log("YaoCai=====>fangzicfg1.attrText: " + fangzicfg1.attrText);
                     }
@@ -2410,16 +2408,16 @@ namespace HotFix_Project
                     if (crtBldID == crtBldID)
                     {
                         Debug.Log($"JiuGang_crtBldData.buildingLv_Id{crtBldData.buildingLv}");
-                        int fangziID1 = crtBldID * 10000 + 4000 + crtBldData.buildingLv;
+                        int fangziID1 = crtBldID * 10000 + (int)Enum_OperateType.FangZi + crtBldData.buildingLv;
                         Debug.Log($"JiuGang=====>fangziID1{fangziID1}");
                         Post_Config fangzicfg1 = ManagerBase<XmlManager>.instance.GetConfigData<Post_Config>(fangziID1);
                         if (fangzicfg1.attrText == "0")
                         {
-                            str1 = "";
+                            str_write = "";
                         }
                         else
                         {
-                            str1 = "<size=25>" + fangzicfg1.attrText.Replace("/n", "</size>\n");
+                            str_write = "<size=25>" + fangzicfg1.attrText.Replace("/n", "</size>\n");
                         }
                         Debug.Log("JiuGang=====>fangzicfg1.attrText: " + fangzicfg1.attrText);
                     }
@@ -2477,16 +2475,16 @@ namespace HotFix_Project
                     if (crtBldID == crtBldID)
                     {
                         Debug.Log($"GuWu_crtBldData.buildingLv_Id{crtBldData.buildingLv}");
-                        int fangziID1 = crtBldID * 10000 + 4000 + crtBldData.buildingLv;
+                        int fangziID1 = crtBldID * 10000 + (int)Enum_OperateType.FangZi + crtBldData.buildingLv;
                         Debug.Log($"GuWu=====>fangziID1{fangziID1}");
                         Post_Config fangzicfg1 = ManagerBase<XmlManager>.instance.GetConfigData<Post_Config>(fangziID1);
                         if (fangzicfg1.attrText == "0")
                         {
-                            str1 = "";
+                            str_write = "";
                         }
                         else
                         {
-                            str1 = "<size=25>" + fangzicfg1.attrText.Replace("/n", "</size>\n");
+                            str_write = "<size=25>" + fangzicfg1.attrText.Replace("/n", "</size>\n");
                         }
                         Debug.Log("GuWu=====>fangzicfg1.attrText: " + fangzicfg1.attrText);
                     }
@@ -2543,16 +2541,16 @@ namespace HotFix_Project
                     if (crtBldID == crtBldID)
                     {
                         Debug.Log($"LuoGu_crtBldData.buildingLv_Id{crtBldData.buildingLv}");
-                        int fangziID1 = crtBldID * 10000 + 4000 + crtBldData.buildingLv;
+                        int fangziID1 = crtBldID * 10000 + (int)Enum_OperateType.FangZi + crtBldData.buildingLv;
                         Debug.Log($"LuoGu=====>fangziID1{fangziID1}");
                         Post_Config fangzicfg1 = ManagerBase<XmlManager>.instance.GetConfigData<Post_Config>(fangziID1);
                         if (fangzicfg1.attrText == "0")
                         {
-                            str1 = "";
+                            str_write = "";
                         }
                         else
                         {
-                            str1 = "<size=25>" + fangzicfg1.attrText.Replace("/n", "</size>\n");
+                            str_write = "<size=25>" + fangzicfg1.attrText.Replace("/n", "</size>\n");
                         }
                         Debug.Log("LuoGu=====>fangzicfg1.attrText: " + fangzicfg1.attrText);
                     }
@@ -2609,16 +2607,16 @@ namespace HotFix_Project
                     if (crtBldID == crtBldID)
                     {
                         Debug.Log($"WuQiJia_crtBldData.buildingLv_Id{crtBldData.buildingLv}");
-                        int fangziID1 = crtBldID * 10000 + 4000 + crtBldData.buildingLv;
+                        int fangziID1 = crtBldID * 10000 + (int)Enum_OperateType.FangZi + crtBldData.buildingLv;
                         Debug.Log($"WuQiJia=====>fangziID1{fangziID1}");
                         Post_Config fangzicfg1 = ManagerBase<XmlManager>.instance.GetConfigData<Post_Config>(fangziID1);
                         if (fangzicfg1.attrText == "0")
                         {
-                            str1 = "";
+                            str_write = "";
                         }
                         else
                         {
-                            str1 = "<size=25>" + fangzicfg1.attrText.Replace("/n", "</size>\n");
+                            str_write = "<size=25>" + fangzicfg1.attrText.Replace("/n", "</size>\n");
                         }
                         Debug.Log("WuQiJia=====>fangzicfg1.attrText: " + fangzicfg1.attrText);
                     }
@@ -2675,16 +2673,16 @@ namespace HotFix_Project
                     if (crtBldID == crtBldID)
                     {
                         Debug.Log($"KuangShi_crtBldData.buildingLv_Id{crtBldData.buildingLv}");
-                        int fangziID1 = crtBldID * 10000 + 4000 + crtBldData.buildingLv;
+                        int fangziID1 = crtBldID * 10000 + (int)Enum_OperateType.FangZi + crtBldData.buildingLv;
                         Debug.Log($"KuangShi=====>fangziID1{fangziID1}");
                         Post_Config fangzicfg1 = ManagerBase<XmlManager>.instance.GetConfigData<Post_Config>(fangziID1);
                         if (fangzicfg1.attrText == "0")
                         {
-                            str1 = "";
+                            str_write = "";
                         }
                         else
                         {
-                            str1 = "<size=25>" + fangzicfg1.attrText.Replace("/n", "</size>\n");
+                            str_write = "<size=25>" + fangzicfg1.attrText.Replace("/n", "</size>\n");
                         }
                         Debug.Log("KuangShi=====>fangzicfg1.attrText: " + fangzicfg1.attrText);
                     }
@@ -2741,16 +2739,16 @@ namespace HotFix_Project
                     if (crtBldID == crtBldID)
                     {
                         Debug.Log($"TieZhan_crtBldData.buildingLv_Id{crtBldData.buildingLv}");
-                        int fangziID1 = crtBldID * 10000 + 4000 + crtBldData.buildingLv;
+                        int fangziID1 = crtBldID * 10000 + (int)Enum_OperateType.FangZi + crtBldData.buildingLv;
                         Debug.Log($"TieZhan=====>fangziID1{fangziID1}");
                         Post_Config fangzicfg1 = ManagerBase<XmlManager>.instance.GetConfigData<Post_Config>(fangziID1);
                         if (fangzicfg1.attrText == "0")
                         {
-                            str1 = "";
+                            str_write = "";
                         }
                         else
                         {
-                            str1 = "<size=25>" + fangzicfg1.attrText.Replace("/n", "</size>\n");
+                            str_write = "<size=25>" + fangzicfg1.attrText.Replace("/n", "</size>\n");
                         }
                         Debug.Log("TieZhan=====>fangzicfg1.attrText: " + fangzicfg1.attrText);
                     }
@@ -2807,11 +2805,11 @@ namespace HotFix_Project
             }
             if (!isLv)
             {
-                canZhaomu = true;
+                coinNotEnough = true;
             }
             else
             {
-                canZhaomu = false;
+                coinNotEnough = false;
             }
 
             panel.text_describeGrade.text = str_describeGrade;
@@ -2819,7 +2817,7 @@ namespace HotFix_Project
             panel.text_zhaomu.text = str_zhaomu;
             panel.text_describeDetail.text = str_describeDetail;
             Debug.Log("---->: text_describeDetail"+ str_describeDetail);
-            panel.text_write.text = str1;
+            panel.text_write.text = str_write;
             panel.text_describeCoin.text = str_describeCoin;
             panel.text_describeZhanLi.text = str_describeZhanLi;
             panel.text_zhaomuCoin.text = str_zhaomuCoin;
@@ -2839,19 +2837,19 @@ namespace HotFix_Project
                 panel.btn_Legend.gameObject.SetActive(false);
         }
 
-        public string Maketext_describeCoin(int num1, int num2)
+        public string Maketext_describeCoin(int value, int change)
         {
-            string str1 = GameCommon.IntToString(num1);
-            string str2 = GameCommon.IntToString(num2);
+            string valueStr = GameCommon.IntToString(value);
+            string changeStr = GameCommon.IntToString(change);
                
-            return string.Format("<color=#85550B>{0}</color><color=#0ACC00>+{1}</color>", str1,str2);
+            return string.Format("<color=#85550B>{0}</color><color=#0ACC00>+{1}</color>", valueStr,changeStr);
         }
-        public string Maketext_describeZhanLi(int num1, int num2)
+        public string Maketext_describeZhanLi(int value, int change)
         {
-            string str1 = GameCommon.IntToString(num1);
-            string str2 = GameCommon.IntToString(num2);
+            string valueStr = GameCommon.IntToString(value);
+            string changeStr = GameCommon.IntToString(change);
 
-            return string.Format("<color=#5C0E09>{0}</color><color=#0ACC00>+{1}</color>", str1, str2);
+            return string.Format("<color=#5C0E09>{0}</color><color=#0ACC00>+{1}</color>", valueStr, changeStr);
         }
 
         public override void SetImgContent()
@@ -2905,7 +2903,7 @@ namespace HotFix_Project
         {
             panel.btn_zhaoMu.onClick.AddListener(delegate ()
             {
-                if (canZhaomu)
+                if (coinNotEnough)
                 {
                     string str = "铜币不足!";
                     GameCommon.ShowTip(new object[] { 0, str }, null);
@@ -2970,8 +2968,8 @@ namespace HotFix_Project
                 int endID =lastPair.Value.buildingid;
                 
                 var crtID = crtBldID;
-                bool islean = true;
-                while (islean)
+                bool searching = true;
+                while (searching)
                 {
                     crtID = crtID + 1;
                     if (crtID > endID)
@@ -2981,7 +2979,7 @@ namespace HotFix_Project
                     if (dictionaries[crtID.ToString()].buildingUnlock)
                     {
                         crtBldID = crtID;
-                        islean = false;
+                        searching = false;
                     }
                 }
                 Debuger.Log(this, Color.magenta, $"+++ 当前选中建筑的ID：{crtBldID}" + $"    time: {Time.time}");
@@ -2997,8 +2995,8 @@ namespace HotFix_Project
                 int startID = firstPair.Value.buildingid;
                 int endID = lastPair.Value.buildingid;
                 var crtid = crtBldID;
-                bool islean = true;
-                while (islean)
+                bool searching = true;
+                while (searching)
                 {
                     crtid = crtid - 1;
                     if (crtid < startID)
@@ -3008,7 +3006,7 @@ namespace HotFix_Project
                     if (dictionaries[crtid.ToString()].buildingUnlock)
                     {
                         crtBldID = crtid;
-                        islean = false;
+                        searching = false;
                     }
                 }
                 Debuger.Log(this, Color.magenta, $"+++ 当前选中建筑的ID：{crtBldID}" + $"    time: {Time.time}");
@@ -3090,7 +3088,7 @@ namespace HotFix_Project
                     int yunHuoPrice = nextYunHuoCfg.price;
                     ManagerBase<PropManager>.instance.Add(Enum_Prop.Coin, -yunHuoPrice);
                     int yunhuoVisual = crtBldData.buildingYunHuo;
-                    int yunhuoVis = crtBldID * 10000 + 3000 + yunhuoVisual;
+                    int yunhuoVis = crtBldID * 10000 + (int)Enum_OperateType.YunHuo + yunhuoVisual;
                     CreateDecoration(yunhuoVis);
                     break;
                 case Enum_OperateType.FangZi:
@@ -3125,9 +3123,9 @@ namespace HotFix_Project
                     Post_Config nextluhuoCfg = ManagerBase<XmlManager>.instance.GetConfigData<Post_Config>(nextluhuoId);
                     crtBldData.AddLuHuo(1);
                     ManagerBase<TaskManager>.instance.AddCurrentTaskProgress(7, 1);
-                    int yunluhuoChangeZhanLi = nextluhuoCfg.zhanli - luhuoCfg.zhanli;
-                    crtBldData.AddZhanLi(yunluhuoChangeZhanLi);
-                    role.roleOperateData.AddBuildingsZhanLi(yunluhuoChangeZhanLi);
+                    int luhuoChangeZhanLi = nextluhuoCfg.zhanli - luhuoCfg.zhanli;
+                    crtBldData.AddZhanLi(luhuoChangeZhanLi);
+                    role.roleOperateData.AddBuildingsZhanLi(luhuoChangeZhanLi);
                     int luhuoChangeEfficiency = nextluhuoCfg.efficiency - luhuoCfg.efficiency;
                     crtBldData.AddCapacity(luhuoChangeEfficiency);
                     int luhuoPrice = nextluhuoCfg.price;
@@ -3360,8 +3358,8 @@ namespace HotFix_Project
                 return;
             panel.btn_select.onClick.AddListener(delegate ()
             {
-                UIMaskPanelCtrl panel = ManagerBase<CtrlManager>.instance.dict_ctrl[Enum_ui.UIMaskPanel] as UIMaskPanelCtrl;
-                panel?.SetMaskColor(Color.black);
+                UIMaskPanelCtrl maskCtrl = ManagerBase<CtrlManager>.instance.dict_ctrl[Enum_ui.UIMaskPanel] as UIMaskPanelCtrl;
+                maskCtrl?.SetMaskColor(Color.black);
                 ManagerBase<UIManager>.instance.OpenUI(ManagerBase<CtrlManager>.instance.GetCtrl(Enum_ui.UIStrongLegendPanel),
                    new object[] { this }, null, false);
 

@@ -91,7 +91,7 @@ namespace HotFix_Project
         public override void InitLogic()
         {
             posY = -81.5f;
-            ManagerBase<DownLoadManager>.instance.AddDown("ItemLegend", Enum_abType.Item, CreateRankItemObj);
+            ManagerBase<DownLoadManager>.instance.AddDown("ItemLegend", Enum_abType.Item, CreateLegendItemObjs);
             panel.btn_close.onClick.RemoveAllListeners();
             panel.btn_close.onClick.AddListener(() =>
             {
@@ -121,21 +121,19 @@ namespace HotFix_Project
         public override void SetInfo(object[] objs = null, Action<object[]> callBack = null)
         {
             base.SetInfo(objs, callBack);
-            var uiOperatePanelCtrl = (UIOperatePanelCtrl)objs[0];
-
-            _uiOperatePanelCtrl = uiOperatePanelCtrl;
+            _uiOperatePanelCtrl = (UIOperatePanelCtrl)objs[0];
 
         }
 
 
-        public void CreateRankItemObj(object[] objs)
+        public void CreateLegendItemObjs(object[] objs)
         {
             _itemLegends = new List<ItemLegend>();
-            GameObject go = objs[0] as GameObject;
+            GameObject itemPrefab = objs[0] as GameObject;
             var list = ManagerBase<XmlManager>.instance.GetConfigList<LegendBuilding_Config>();
             for (int i = 0; i < list.Count; i++)
             {
-                gameObject = GameObjectUtils.Instantiate(go);
+                gameObject = GameObjectUtils.Instantiate(itemPrefab);
                 transform = gameObject.transform;
                 transform.position = new Vector3(pos.x, pos.y, 0);
                 transform.parent = panel.trs_legend;
@@ -167,7 +165,7 @@ namespace HotFix_Project
                         return;
                     }
 
-                    int cost = (int)(ManagerBase<XmlManager>.instance.GetConfigData<LegendBuilding_Config>(legendClick.CrtLegendID).cost);
+                    int cost = ManagerBase<XmlManager>.instance.GetConfigData<LegendBuilding_Config>(legendClick.CrtLegendID).cost;
                     ManagerBase<PropManager>.instance.Add(Enum_Prop.Coin, -cost);
                     
                     ManagerBase<UIManager>.instance.CloseUI(ManagerBase<CtrlManager>.instance.GetCtrl(Enum_ui.UIMaskPanel));
