@@ -13,7 +13,7 @@ namespace HotFix_Project
     {
         public FSMSystem m_FSM;
         public int carriageID;
-        public Vector3 stratPos;
+        public Vector3 startPos;
         public Vector3 endPos;
         private float _alpha = 1;
         private int navStatus;
@@ -96,7 +96,7 @@ namespace HotFix_Project
             m_FSM.AddState(Enum_StateID.DeathCar, new DeadCarState(m_FSM));
             #endregion
 
-            stratPos = transform.localPosition;
+            startPos = transform.localPosition;
 
             skeletonAnimation.disableRenderingOnOverride = false;
             skeletonAnimation.fixDrawOrder = false;

@@ -47,7 +47,7 @@ namespace HotFix_Project
                 }
             }
         }
-        public Vector3 stratPos;
+        public Vector3 startPos;
         public Vector3 endPos;
         public Vector3 birthPoint;
         Action<int, int, DiscipleController> DiscipleStateDoneEvent;
@@ -194,7 +194,7 @@ namespace HotFix_Project
         {
             speed = runSpeed;
             PlayAnim(Enum_anim.Run);
-            PlayerNavigate(stratPos);
+            PlayerNavigate(startPos);
             navStatus = 1;
             DiscipleStateDoneEvent = CallBack;
         }
@@ -206,7 +206,7 @@ namespace HotFix_Project
         {
             speed = unSpeed;
             PlayAnim(Enum_anim.Walk);
-            PlayerNavigate(stratPos);
+            PlayerNavigate(startPos);
             navStatus = 1;
 
             CarryDoneEvent = carryDone;
@@ -337,7 +337,7 @@ namespace HotFix_Project
                         jgCount++;
                         speed = unSpeed;
                         navStatus = 1;
-                        PlayerNavigate(stratPos);
+                        PlayerNavigate(startPos);
                         break;
                 }
             }
@@ -405,7 +405,7 @@ namespace HotFix_Project
             isStop = false;
             PlayAnim(Enum_anim.Run);
             speed = runSpeed;
-            PlayerNavigate(stratPos);
+            PlayerNavigate(startPos);
             navStatus = 1;
 
             CarryDoneEvent = carryDone;

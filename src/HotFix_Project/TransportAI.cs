@@ -243,7 +243,7 @@ namespace HotFix_Project
                 }
                 else if(discipleController.State == Enum_DiscipleState.Carry)
                 {
-                    discipleController.Continue(discipleController.stratPos, CarryDone);
+                    discipleController.Continue(discipleController.startPos, CarryDone);
                 }
                 else if (discipleController.State == Enum_DiscipleState.Idle)
                 {
@@ -298,7 +298,7 @@ namespace HotFix_Project
                 {
                     discipleController.bhSpeed = moveGoodsConfig.bhSpeed;
                     discipleController.unSpeed = moveGoodsConfig.unbhSpeed;
-                    discipleController.stratPos = StringUtils.ParsePos(moveGoodsConfig.startPos);
+                    discipleController.startPos = StringUtils.ParsePos(moveGoodsConfig.startPos);
                     discipleController.endPos = StringUtils.ParsePos(moveGoodsConfig.endPos);
                     discipleController.State = Enum_DiscipleState.Carry;
                     discipleController.carryTimer = moveGoodsConfig.hideTime;
@@ -446,7 +446,7 @@ namespace HotFix_Project
                 for (int i = 0; i < int.Parse(str[0]); i++)
                 {
                     DiscipleController discipleController = DiscipleControllers[i];
-                    discipleController.stratPos = startPos;
+                    discipleController.startPos = startPos;
                     discipleController.endPos = endPos;
                     discipleController.State = Enum_DiscipleState.Freight;
                     discipleController.GoCarriage(DiscipleStateDone);
