@@ -74,7 +74,7 @@ namespace HotFix_Project
         public bool isIncludeEnd = false;//是否包含搜索的最后一个节点
 
         //默认方向
-        public Vector3 defaultDrrection;
+        public Vector3 defaultDirection;
 
         private int crtBldID = 0;
         private Enum_OperateType selectedType = 0;
@@ -96,14 +96,14 @@ namespace HotFix_Project
                 if ((characterController as DiscipleController).discipleID == 0 || (characterController as DiscipleController).ccType == Enum_CCType.hero)
                 {
                     defaultAnim = Enum_anim.Stand;
-                    defaultDrrection = new Vector3(0, 0, 0);
+                    defaultDirection = new Vector3(0, 0, 0);
                     characterController.transform.rotation = Quaternion.Euler(0, 0, 0);
                 }
                 else
                 {
                     Post_Config post_Config = ManagerBase<XmlManager>.instance.GetConfigData<Post_Config>((characterController as DiscipleController).discipleID);
                     defaultAnim = (Enum_anim)Enum.Parse(typeof(Enum_anim), GetRandomStr(post_Config.action));
-                    defaultDrrection = new Vector3(0, post_Config.RotationY, 0);
+                    defaultDirection = new Vector3(0, post_Config.RotationY, 0);
                     characterController.transform.rotation = Quaternion.Euler(0, post_Config.RotationY, 0);
                 }
                 camp = (characterController as DiscipleController).strongID;
@@ -935,7 +935,7 @@ namespace HotFix_Project
                         ManagerBase<GameManager>.instance._transportAis[discipleController.m_FSM.camp].DiscipleControllers.Add(discipleController);
                     }
                     discipleController.alpha = 1;
-                    discipleController.m_FSM.OwnerGo.transform.localEulerAngles = discipleController.m_FSM.defaultDrrection;
+                    discipleController.m_FSM.OwnerGo.transform.localEulerAngles = discipleController.m_FSM.defaultDirection;
                 }
 
                 //我方状态修改
@@ -1048,7 +1048,7 @@ namespace HotFix_Project
                         ManagerBase<GameManager>.instance._transportAis[discipleController.m_FSM.camp].DiscipleControllers.Add(discipleController);
                     }
                     discipleController.alpha = 1;
-                    discipleController.m_FSM.OwnerGo.transform.localEulerAngles = discipleController.m_FSM.defaultDrrection;
+                    discipleController.m_FSM.OwnerGo.transform.localEulerAngles = discipleController.m_FSM.defaultDirection;
                 }
 
 
