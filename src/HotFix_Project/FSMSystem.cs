@@ -149,7 +149,7 @@ namespace HotFix_Project
         public void UpdateATKandHP()
         {           
             int addAtk = 0;
-            int addConstition = 0;
+            int addConstitution = 0;
             int addSpeed = 0;
             if (!isEnemy)
             {
@@ -164,7 +164,7 @@ namespace HotFix_Project
                             addAtk = int.Parse(addAttrArray[1]);
                             break;
                         case "constitution":
-                            addConstition = int.Parse(addAttrArray[1]);
+                            addConstitution = int.Parse(addAttrArray[1]);
                             break;
                         case "atkSpeed":
                             addSpeed = int.Parse(addAttrArray[1].Replace("%",""));
@@ -173,7 +173,7 @@ namespace HotFix_Project
                 }                
             }
             atkVal = CalculateAtk(addAtk);
-            hp = CalculateHP(addConstition);
+            hp = CalculateHP(addConstitution);
             atkSpeed = CalculateSpeed(addSpeed);
             Debuger.Log(this, Color.yellow, string.Format("攻击力:{0},血量:{1},攻速:{2}", atkVal, hp, atkSpeed));
         }
