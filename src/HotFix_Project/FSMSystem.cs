@@ -212,7 +212,7 @@ namespace HotFix_Project
                 return (int)((float)(attribute_Config.atk + addAtk) 
                     * (float)(totalPower + 1000)         
                     * (1 + GetAtkJCAll())                       
-                    * (float)(powerCo));                               
+                    * powerCo);                               
             }
             return ManagerBase<RoleManager>.instance.role.roleOperateData.GetDiziHp();
         }
@@ -242,7 +242,7 @@ namespace HotFix_Project
                 return (int)((float)(attribute_Config.constitution + addHp)
                     * (float)(totalPower + 1000)
                     * (1 + GetHPJCAll())
-                    * (float)(powerCo));
+                    * powerCo);
             }
             return ManagerBase<RoleManager>.instance.role.roleOperateData.GetDiziHp();
         }
