@@ -329,9 +329,8 @@ namespace HotFix_Project
         private string GetRandomStr(string _str)
         {
             string[] strArr = _str.Split(',');
-            int tempI = UnityEngine.Random.Range(0, strArr.Length);
-            string tempStr = strArr[tempI];
-            return tempStr;
+            int index = UnityEngine.Random.Range(0, strArr.Length);
+            return strArr[index];
         }
 
         /// <summary>
