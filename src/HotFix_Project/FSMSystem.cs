@@ -600,7 +600,7 @@ namespace HotFix_Project
             float x = 0, y = 0;
             //随机找角度只要找到方向就行
             float tempAngle = GetAngle(_v3B, _v3A);
-            float _round = 0;
+            float _centerY = 0;
             //半径
             float _radius = 1;
 
@@ -608,7 +608,7 @@ namespace HotFix_Project
             while (tempB)
             {
                 float _centerX = _v3B.x;
-                _round = _v3B.y;
+                _centerY = _v3B.y;
 
                 float angle = GetAngle(_v3B, _v3A);
 
@@ -616,7 +616,7 @@ namespace HotFix_Project
 
                 x = _centerX + _radius * Mathf.Sin(angle * 3.14f / 180);
 
-                y = _round + _radius * Mathf.Cos(angle * 3.14f / 180);
+                y = _centerY + _radius * Mathf.Cos(angle * 3.14f / 180);
                 tempV3 = new Vector3(x, y, 0);
 
                 //检查该点：如果有障碍，或过渡点，则无需前进
