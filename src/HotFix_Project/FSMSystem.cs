@@ -977,8 +977,8 @@ namespace HotFix_Project
                 }
 
                 GameData.isFire = false;
-                int tempInt2 = ManagerBase<StrongholdManager>.instance.GetBuildingAtkType(camp);
-                switch (tempInt2)
+                int buildingAtkType = ManagerBase<StrongholdManager>.instance.GetBuildingAtkType(camp);
+                switch (buildingAtkType)
                 {
                     //占领升级点
                     case 0:
