@@ -27,18 +27,18 @@ namespace HotFix_Project
 
             if(m_FSM.deathAnim == Enum_anim.Jifei && m_FSM.killMeCC != null && m_FSM.killMeCC.m_FSM.OwnerGo != null)
             {
-                float dixtanceY = m_FSM.OwnerGo.transform.localPosition.y - m_FSM.killMeCC.m_FSM.OwnerGo.transform.localPosition.y;
+                float distanceY = m_FSM.OwnerGo.transform.localPosition.y - m_FSM.killMeCC.m_FSM.OwnerGo.transform.localPosition.y;
                 if (m_FSM.OwnerGo.transform.localEulerAngles.y == 0)
                 {
                     Vector3 vecStart = m_FSM.OwnerGo.transform.localPosition;
                     Vector3 vecEnd01 = vecStart + new Vector3(0.5f, 3, 0);
                     Vector3 vecEnd02 = vecStart + new Vector3(1f, 0, 0);
-                    if(dixtanceY < 0)
+                    if(distanceY < 0)
                     {
                         vecEnd01 += new Vector3(0, -1, 0);
                         vecEnd02 += new Vector3(0, -1, 0);
                     }
-                    else if(dixtanceY > 0)
+                    else if(distanceY > 0)
                     {
                         vecEnd01 += new Vector3(0, 1, 0);
                         vecEnd02 += new Vector3(0, 1, 0);
@@ -51,12 +51,12 @@ namespace HotFix_Project
                     Vector3 vecStart = m_FSM.OwnerGo.transform.localPosition;
                     Vector3 vecEnd01 = vecStart + new Vector3(-0.5f, 3, 0);
                     Vector3 vecEnd02 = vecStart + new Vector3(-1f, 0, 0);
-                    if(dixtanceY < 0)
+                    if(distanceY < 0)
                     {
                         vecEnd01 += new Vector3(0, -1, 0);
                         vecEnd02 += new Vector3(0, -1, 0);
                     }
-                    else if(dixtanceY > 0)
+                    else if(distanceY > 0)
                     {
                         vecEnd01 += new Vector3(0, 1, 0);
                         vecEnd02 += new Vector3(0, 1, 0);
