@@ -82,12 +82,12 @@ namespace HotFix_Project
                     ManagerBase<GameManager>.instance._transportAis[m_FSM.camp].DiscipleControllers.Remove(m_FSM.characterController as DiscipleController);
                 }
             }
-            var temp = m_FSM.OwnerGo.GetComponent<BloodFollow>();
-            if(temp != null && temp.bloodUI != null)
+            var bloodFollow = m_FSM.OwnerGo.GetComponent<BloodFollow>();
+            if(bloodFollow != null && bloodFollow.bloodUI != null)
             {
                 if (m_FSM.isEnemy)
                 {
-                    UnityEngine.Object.Destroy(temp.bloodUI.transform.parent.gameObject, duration + 1f);
+                    UnityEngine.Object.Destroy(bloodFollow.bloodUI.transform.parent.gameObject, duration + 1f);
                 }
                 else
                 {
