@@ -11,7 +11,7 @@ namespace HotFix_Project
         public MapClick_Config cfg;
         protected override Enum_Altas enumAltas => Enum_Altas.altas_Building;
         private int clickNum;
-        private bool isCilck = true;
+        private bool isClick = true;
         private EffectController _effectController;
         public float alpha
         {
@@ -38,18 +38,18 @@ namespace HotFix_Project
             skeletonAnimation = transform.GetChild(0).GetComponent<SkeletonAnimation>();
             clickNum = 0;
             gameObject.layer = 10;
-            isCilck = false;
+            isClick = false;
             skeletonAnimation.state.SetAnimation(0, "3", true);
             ManagerBase<TimerManager>.instance.AddTimer(cfg.showTime, () =>
             {
                 _effectController = ManagerBase<EffectManager>.instance.PlayEffect(cfg.effectName, transform.position);
-                isCilck = true;
+                isClick = true;
                 skeletonAnimation.state.SetAnimation(0, "1", true);
             });
         }
         public void OnClick()
         {
-            if (!isCilck)
+            if (!isClick)
             {
                 return;
             }
@@ -69,14 +69,14 @@ namespace HotFix_Project
 
             if (clickNum >= cfg.clickNum)
             {
-                isCilck = false;
+                isClick = false;
                 if (_effectController != null)
                 {
                     _effectController.gameObject.SetActive(false);
                 }
                 ManagerBase<TimerManager>.instance.AddTimer(cfg.intervalTime, () =>
                 {
-                    isCilck = true;
+                    isClick = true;
                     clickNum = 0;
                     if (_effectController != null)
                     {
