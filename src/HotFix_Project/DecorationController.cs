@@ -62,9 +62,9 @@ namespace HotFix_Project
             }
             else if (cfg.type == 2)
             {
-                float num = ManagerBase<StrongholdManager>.instance.GetAllBuildingCapacity() * cfg.num;
-                ManagerBase<PropManager>.instance.Add(cfg.money, (int)num);
-                ManagerBase<UIManager>.instance.Show3DTip(string.Format("+{0}", (int)num), tipTarget);
+                float amount = ManagerBase<StrongholdManager>.instance.GetAllBuildingCapacity() * cfg.num;
+                ManagerBase<PropManager>.instance.Add(cfg.money, (int)amount);
+                ManagerBase<UIManager>.instance.Show3DTip(string.Format("+{0}", (int)amount), tipTarget);
             }
 
             if (clickNum >= cfg.clickNum)
