@@ -44,9 +44,9 @@ namespace HotFix_Project
             
            // Timed effects are not added to effectControllerList, so Release never sees them. The
            // timer callback is the only thing that releases them.
-           var transform = TimerManager.instance.AddTimer(timer, ()=> effectController.ReleaseInFactory() );
+           var releaseTimer = TimerManager.instance.AddTimer(timer, ()=> effectController.ReleaseInFactory() );
             // The progress callback only logs each value it receives.
-            transform.OnProgress = (f)=> Debuger.Log(this, Color.yellow, f.ToString());
+            releaseTimer.OnProgress = (f)=> Debuger.Log(this, Color.yellow, f.ToString());
 
             return effectController;
         }
