@@ -92,12 +92,12 @@ namespace HotFix_Project
 
         protected override void Init()
         {
-            var dApop = (Resources.LoadAll(Path.Combine("Spine", model)));
-            for (int i = 0; i < dApop.Length; i++)
+            var assets = (Resources.LoadAll(Path.Combine("Spine", model)));
+            for (int i = 0; i < assets.Length; i++)
             {
-                if (dApop[i].name.Contains("SkeletonData"))
+                if (assets[i].name.Contains("SkeletonData"))
                 {
-                    skeletonAnimation.skeletonDataAsset = dApop[i] as SkeletonDataAsset;
+                    skeletonAnimation.skeletonDataAsset = assets[i] as SkeletonDataAsset;
                     skeletonAnimation.Initialize(true, false);
                     break;
                 }
