@@ -101,8 +101,8 @@ namespace HotFix_Project
             skeletonAnimation.disableRenderingOnOverride = false;
             skeletonAnimation.fixDrawOrder = false;
             skeletonAnimation.skeleton.SetSkin(string.Format("carriage_down_lv{0}", level));
-            string tmp = string.Format("addbox_lv{0}_0", level);
-            PlayAnim(tmp);
+            string animName = string.Format("addbox_lv{0}_0", level);
+            PlayAnim(animName);
             if (isAlphaPrefab)
             {
                 alpha = 0.5f;
@@ -146,8 +146,8 @@ namespace HotFix_Project
             ManagerBase<UIManager>.instance.Show3DTip(string.Format("+{0}", num), new Vector2(transform.position.x, transform.position.y + 2.5f));
             ManagerBase<TimerManager>.instance.AddTimer(3, () =>
             {
-                string tmp = string.Format("addbox_lv{0}_{1}", level, 0);
-                PlayAnim(tmp);
+                string animName = string.Format("addbox_lv{0}_{1}", level, 0);
+                PlayAnim(animName);
             }).OnProgress = (f) =>
             {
                 alpha = 1 - f;
@@ -212,8 +212,8 @@ namespace HotFix_Project
             {
                 lv = 3;
             }
-            string tmp = string.Format("addbox_lv{0}_{1}", lv, carNum);
-            PlayAnim(tmp);
+            string animName = string.Format("addbox_lv{0}_{1}", lv, carNum);
+            PlayAnim(animName);
         }
 
         protected override void OnLeftAndRight(int obj)
