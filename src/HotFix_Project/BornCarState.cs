@@ -31,14 +31,14 @@ namespace HotFix_Project
 
             m_Timer = 0;
             int childrenCount = m_FSM.characterController.transform.childCount;
-            SpriteRenderer go = null;
+            SpriteRenderer spriteRenderer = null;
             for (int i = 0; i < childrenCount; i++)
             {
-                go = m_FSM.characterController.transform.GetChild(i).GetComponent<SpriteRenderer>();
-                if (go != null)
+                spriteRenderer = m_FSM.characterController.transform.GetChild(i).GetComponent<SpriteRenderer>();
+                if (spriteRenderer != null)
                 {
 
-                    go.color = new Color(1, 1, 1, 0);
+                    spriteRenderer.color = new Color(1, 1, 1, 0);
                 }
             }
         }
@@ -48,14 +48,14 @@ namespace HotFix_Project
             m_Timer += Time.deltaTime;
 
             int childrenCount = m_FSM.characterController.transform.childCount;
-            SpriteRenderer go = null;
+            SpriteRenderer spriteRenderer = null;
             for (int i = 0; i < childrenCount; i++)
             {
-                go = m_FSM.characterController.transform.GetChild(i).GetComponent<SpriteRenderer>();
-                if (go != null)
+                spriteRenderer = m_FSM.characterController.transform.GetChild(i).GetComponent<SpriteRenderer>();
+                if (spriteRenderer != null)
                 {
 
-                    go.color = new Color(1, 1, 1, m_Timer / 3);
+                    spriteRenderer.color = new Color(1, 1, 1, m_Timer / 3);
                 }
             }
         }
