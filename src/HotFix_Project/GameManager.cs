@@ -1229,13 +1229,13 @@ namespace HotFix_Project
         public IEnumerator OneMinuteProtect()
         {
             int timer = 0;
-            bool bo = true;
-            while (bo)
+            bool keepWaiting = true;
+            while (keepWaiting)
             {
                 yield return new WaitForSeconds(1.0f);
                 if (!GameData.isFire || (++timer) >= GameRoot.uiroot.battleProtectTime)
                 {
-                    bo = false;
+                    keepWaiting = false;
                 }
             }
 
