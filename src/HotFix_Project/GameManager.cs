@@ -304,7 +304,7 @@ namespace HotFix_Project
             }
         }
 
-        public void SetActiveItemStrongholds(bool b)
+        public void SetActiveItemStrongholds(bool active)
         {
             if (_strongholdItems == null)
             {
@@ -313,7 +313,7 @@ namespace HotFix_Project
             for (int i = 0; i < _strongholdItems.Count; i++)
             {
                 if (_strongholdItems[i].tf != null)
-                    _strongholdItems[i].tf.gameObject.SetActive(b);
+                    _strongholdItems[i].tf.gameObject.SetActive(active);
             }
         }
 
