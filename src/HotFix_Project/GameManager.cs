@@ -581,16 +581,16 @@ namespace HotFix_Project
             foreach (var map in enemyMaskMap)
             {
                 string[] ids = ManagerBase<XmlManager>.instance.GetConfigData<Mask_Config>(map.Key).Strongholds.Split(',');
-                bool b = true;
+                bool noneLocked = true;
                 for (int i = 0; i < ids.Length; i++)
                 {
                     if (buildingData.ContainsKey(ids[i]) && !buildingData[ids[i]].buildingUnlock)
                     {
-                        b = false;
+                        noneLocked = false;
                         break;
                     }
                 }
-                if (b)
+                if (noneLocked)
                 {
                     map.Value.ReleaseInFactory();
                     continue;
