@@ -794,23 +794,23 @@ namespace HotFix_Project
         public void CreateCarriage(int nexttruckID)
         {
             Debuger.Log(this, nexttruckID, Color.green);
-            Post_Config nextdizicfg = ManagerBase<XmlManager>.instance.GetConfigData<Post_Config>(nexttruckID);
-            Vector2 pos = StringUtils.ParsePos(nextdizicfg.nameCoordinate);
+            Post_Config nexttruckcfg = ManagerBase<XmlManager>.instance.GetConfigData<Post_Config>(nexttruckID);
+            Vector2 pos = StringUtils.ParsePos(nexttruckcfg.nameCoordinate);
             if (pos == Vector2.zero)
             {
                 return;
             }
             CarriageController nextcc = EntityFactory.InstanceEntity<CarriageController>(Enum_Entity.CARRIAGE.ToString());
             nextcc.carriageID = nexttruckID;
-            nextcc.level = nextdizicfg.level;
-            nextcc.Create(Enum_CCType.biaoche, pos, null, nextdizicfg);
-            nextcc.anim = nextdizicfg.action;
-            nextcc.speed = nextdizicfg.speed;
+            nextcc.level = nexttruckcfg.level;
+            nextcc.Create(Enum_CCType.biaoche, pos, null, nexttruckcfg);
+            nextcc.anim = nexttruckcfg.action;
+            nextcc.speed = nexttruckcfg.speed;
             _gameDynamicPlayer.Add(nextcc);
             AddCarriageController(nexttruckID, nextcc);
-            if (!string.IsNullOrEmpty(nextdizicfg.decorateId))
+            if (!string.IsNullOrEmpty(nexttruckcfg.decorateId))
             {
-                string[] decorateIds = nextdizicfg.decorateId.Split(',');
+                string[] decorateIds = nexttruckcfg.decorateId.Split(',');
                 for (int i = 0; i < decorateIds.Length; i++)
                 {
                     CreateDecoration(int.Parse(decorateIds[i]), nexttruckID + "");
@@ -837,11 +837,11 @@ namespace HotFix_Project
             }
         }
 
-        public void ChangeCarriage(Post_Config nextdizicfg, CarriageController cc)
+        public void ChangeCarriage(Post_Config nexttruckcfg, CarriageController cc)
         {
             if (cc != null)
             {
-                cc.level = nextdizicfg.level;
+                cc.level = nexttruckcfg.level;
                 cc.ChangeModel();
             }
         }
@@ -920,11 +920,11 @@ namespace HotFix_Project
         {
             CheckAlphaOthers();
             Debuger.Log(this, nexttruckID, Color.green);
-            Post_Config nextdizicfg = ManagerBase<XmlManager>.instance.GetConfigData<Post_Config>(nexttruckID);
+            Post_Config nexttruckcfg = ManagerBase<XmlManager>.instance.GetConfigData<Post_Config>(nexttruckID);
 
-            if (_transportAis.ContainsKey(nextdizicfg.buildingId))
+            if (_transportAis.ContainsKey(nexttruckcfg.buildingId))
             {
-                CarriageController controller = _transportAis[nextdizicfg.buildingId].CarriageController;
+                CarriageController controller = _transportAis[nexttruckcfg.buildingId].CarriageController;
                 if (controller != null)
                 {
                     LookAtPos(controller.transform);
@@ -932,7 +932,7 @@ namespace HotFix_Project
                 }
             }
 
-            Vector2 pos = StringUtils.ParsePos(nextdizicfg.nameCoordinate);
+            Vector2 pos = StringUtils.ParsePos(nexttruckcfg.nameCoordinate);
             if (pos == Vector2.zero)
             {
                 return;
@@ -941,13 +941,13 @@ namespace HotFix_Project
 
             CarriageController nextcc = EntityFactory.InstanceEntity<CarriageController>(Enum_Entity.ALPHADCARRIAGE.ToString());
             nextcc.isAlphaPrefab = true;
-            nextcc.anim = nextdizicfg.action;
-            nextcc.Create(Enum_CCType.biaoche, pos, null, nextdizicfg);
+            nextcc.anim = nexttruckcfg.action;
+            nextcc.Create(Enum_CCType.biaoche, pos, null, nexttruckcfg);
             _gameDynamicPlayer.Add(nextcc);
 
-            if (!string.IsNullOrEmpty(nextdizicfg.decorateId))
+            if (!string.IsNullOrEmpty(nexttruckcfg.decorateId))
             {
-                string[] decorateIds = nextdizicfg.decorateId.Split(',');
+                string[] decorateIds = nexttruckcfg.decorateId.Split(',');
                 for (int i = 0; i < decorateIds.Length; i++)
                 {
                     CreateAlphaDecoration(int.Parse(decorateIds[i]));
