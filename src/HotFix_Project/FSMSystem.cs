@@ -430,8 +430,8 @@ namespace HotFix_Project
                 if (isEnemy)
                 {
                     //遍历己方
-                    int tempInt = transportAIPair.Value.DiscipleControllers.Count;
-                    for (int i = 0; i < tempInt; i++)
+                    int count = transportAIPair.Value.DiscipleControllers.Count;
+                    for (int i = 0; i < count; i++)
                     {
                         tempcc = transportAIPair.Value.DiscipleControllers[i];
                         if (tempcc.m_FSM.enum_FightOrWork == Enum_FightOrWork.fight)
@@ -446,8 +446,8 @@ namespace HotFix_Project
                 else
                 {
                     //遍历敌方
-                    int tempInt = transportAIPair.Value.EnemyControllers.Count;
-                    for (int i = 0; i < tempInt; i++)
+                    int count = transportAIPair.Value.EnemyControllers.Count;
+                    for (int i = 0; i < count; i++)
                     {
                         tempcc = transportAIPair.Value.EnemyControllers[i];
                         if (tempcc.m_FSM.enum_FightOrWork == Enum_FightOrWork.fight)
@@ -487,8 +487,8 @@ namespace HotFix_Project
                 if (isEnemy)
                 {
                     //遍历己方
-                    int tempInt = transportAIPair.Value.DiscipleControllers.Count;
-                    for (int i = 0; i < tempInt; i++)
+                    int count = transportAIPair.Value.DiscipleControllers.Count;
+                    for (int i = 0; i < count; i++)
                     {
                         tempcc = transportAIPair.Value.DiscipleControllers[i];
                         if (tempcc.m_FSM.enum_FightOrWork == Enum_FightOrWork.fight)
@@ -503,8 +503,8 @@ namespace HotFix_Project
                 else
                 {
                     //遍历敌方
-                    int tempInt = transportAIPair.Value.EnemyControllers.Count;
-                    for (int i = 0; i < tempInt; i++)
+                    int count = transportAIPair.Value.EnemyControllers.Count;
+                    for (int i = 0; i < count; i++)
                     {
                         tempcc = transportAIPair.Value.EnemyControllers[i];
                         if (tempcc.m_FSM.enum_FightOrWork == Enum_FightOrWork.fight)
@@ -544,8 +544,8 @@ namespace HotFix_Project
                 foreach (KeyValuePair<int, TransportAI> transportAIPair in ManagerBase<GameManager>.instance._transportAis)
                 {
                     //遍历敌方
-                    int tempInt = transportAIPair.Value.EnemyControllers.Count;
-                    for (int i = 0; i < tempInt; i++)
+                    int count = transportAIPair.Value.EnemyControllers.Count;
+                    for (int i = 0; i < count; i++)
                     {
                         tempcc = transportAIPair.Value.EnemyControllers[i];
                         if (tempcc != (characterController as DiscipleController))
@@ -568,8 +568,8 @@ namespace HotFix_Project
                 foreach (KeyValuePair<int, TransportAI> transportAIPair in ManagerBase<GameManager>.instance._transportAis)
                 {
                     //遍历己方
-                    int tempInt = transportAIPair.Value.DiscipleControllers.Count;
-                    for (int i = 0; i < tempInt; i++)
+                    int count = transportAIPair.Value.DiscipleControllers.Count;
+                    for (int i = 0; i < count; i++)
                     {
                         tempcc = transportAIPair.Value.DiscipleControllers[i];
                         if (tempcc != (characterController as DiscipleController))
@@ -849,8 +849,8 @@ namespace HotFix_Project
 
                 foreach (KeyValuePair<int, TransportAI> transportAIPair in ManagerBase<GameManager>.instance._transportAis)
                 {
-                    int tempInt = transportAIPair.Value.DiscipleControllers.Count;
-                    for (int i = 0; i < tempInt; i++)
+                    int count = transportAIPair.Value.DiscipleControllers.Count;
+                    for (int i = 0; i < count; i++)
                     {
                         transportAIPair.Value.DiscipleControllers[i].m_FSM.ChangeState(Enum_StateID.Victory);
                     }
@@ -866,8 +866,8 @@ namespace HotFix_Project
             {
                 foreach (KeyValuePair<int, TransportAI> transportAIPair in ManagerBase<GameManager>.instance._transportAis)
                 {
-                    int tempInt = transportAIPair.Value.DiscipleControllers.Count;
-                    for (int i = 0; i < tempInt; i++)
+                    int count = transportAIPair.Value.DiscipleControllers.Count;
+                    for (int i = 0; i < count; i++)
                     {
                         if (transportAIPair.Value.DiscipleControllers[i].m_FSM.enum_FightOrWork == Enum_FightOrWork.fight)
                         {
@@ -940,8 +940,8 @@ namespace HotFix_Project
                 //我方状态修改
                 foreach (KeyValuePair<int, TransportAI> transportAIPair in ManagerBase<GameManager>.instance._transportAis)
                 {
-                    int tempInt = transportAIPair.Value.DiscipleControllers.Count;
-                    for (int i = 0; i < tempInt; i++)
+                    int count = transportAIPair.Value.DiscipleControllers.Count;
+                    for (int i = 0; i < count; i++)
                     {
                         discipleController = transportAIPair.Value.DiscipleControllers[i];
                         discipleController.m_FSM.hp = discipleController.m_FSM.CalculateHP();
@@ -968,8 +968,8 @@ namespace HotFix_Project
                 //AI状态修改（这儿将进行页面加载来进行延时操作，防止直接进行行走动画过快导致画面不友好）
                 foreach (KeyValuePair<int, TransportAI> transportAIPair in ManagerBase<GameManager>.instance._transportAis)
                 {
-                    int tempInt = transportAIPair.Value.DiscipleControllers.Count;
-                    for (int i = 0; i < tempInt; i++)
+                    int count = transportAIPair.Value.DiscipleControllers.Count;
+                    for (int i = 0; i < count; i++)
                     {
                         discipleController = transportAIPair.Value.DiscipleControllers[i];
                         ManagerBase<GameManager>.instance.ContinueAction(discipleController.m_FSM.camp);
@@ -1054,8 +1054,8 @@ namespace HotFix_Project
                 //我方状态修改
                 foreach (KeyValuePair<int, TransportAI> transportAIPair in ManagerBase<GameManager>.instance._transportAis)
                 {
-                    int tempInt = transportAIPair.Value.DiscipleControllers.Count;
-                    for (int i = 0; i < tempInt; i++)
+                    int count = transportAIPair.Value.DiscipleControllers.Count;
+                    for (int i = 0; i < count; i++)
                     {
                         discipleController = transportAIPair.Value.DiscipleControllers[i];
                         discipleController.m_FSM.hp = discipleController.m_FSM.CalculateHP();
@@ -1083,8 +1083,8 @@ namespace HotFix_Project
                 //AI状态修改（这儿将进行页面加载来进行延时操作，防止直接进行行走动画过快导致画面不友好）
                 foreach (KeyValuePair<int, TransportAI> transportAIPair in ManagerBase<GameManager>.instance._transportAis)
                 {
-                    int tempInt = transportAIPair.Value.DiscipleControllers.Count;
-                    for (int i = 0; i < tempInt; i++)
+                    int count = transportAIPair.Value.DiscipleControllers.Count;
+                    for (int i = 0; i < count; i++)
                     {
                         discipleController = transportAIPair.Value.DiscipleControllers[i];
                         ManagerBase<GameManager>.instance.ContinueAction(discipleController.m_FSM.camp);
