@@ -595,8 +595,8 @@ namespace HotFix_Project
         /// <returns></returns>
         public Vector3 GetRangePos(Vector3 _v3A, Vector3 _v3B)
         {
-            int tempI = 0;
-            bool tempB = true;
+            int tries = 0;
+            bool searching = true;
             float x = 0, y = 0;
             //随机找角度只要找到方向就行
             float tempAngle = GetAngle(_v3B, _v3A);
@@ -605,7 +605,7 @@ namespace HotFix_Project
             float _radius = 1;
 
             Vector3 tempV3 = new Vector3();
-            while (tempB)
+            while (searching)
             {
                 float _centerX = _v3B.x;
                 _centerY = _v3B.y;
@@ -622,13 +622,13 @@ namespace HotFix_Project
                 //检查该点：如果有障碍，或过渡点，则无需前进
                 if (AstarPath.active.GetNearest(tempV3).node.Walkable)
                 {
-                    tempB = false;
+                    searching = false;
                     return tempV3;
                 }
-                tempI++;
-                if (tempI >= 10)
+                tries++;
+                if (tries >= 10)
                 {
-                    tempB = false;
+                    searching = false;
                     return _v3B;
                 }
             }
