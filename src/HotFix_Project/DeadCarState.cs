@@ -26,9 +26,9 @@ namespace HotFix_Project
             m_Timer += Time.deltaTime;
             if(m_Timer>=1f && m_Timer <= 4)
             {
-                int child = m_FSM.characterController.transform.childCount;
+                int childrenCount = m_FSM.characterController.transform.childCount;
                 SpriteRenderer _spriteRenderer = null;
-                for (int i = 0; i < child; i++)
+                for (int i = 0; i < childrenCount; i++)
                 {
                     _spriteRenderer = m_FSM.characterController.transform.GetChild(i).GetComponent<SpriteRenderer>();
                     if (_spriteRenderer != null)
