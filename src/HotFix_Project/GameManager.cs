@@ -1104,46 +1104,46 @@ namespace HotFix_Project
             EntityFactory.ReleaseEntity(Enum_Entity.ALPHADECRATION.ToString());
         }
 
-        void AddEnemyController(int strongID, DiscipleController obj)
+        void AddEnemyController(int strongID, DiscipleController controller)
         {
             if (_transportAis.ContainsKey(strongID))
             {
-                _transportAis[strongID].EnemyControllers.Add(obj);
+                _transportAis[strongID].EnemyControllers.Add(controller);
             }
             else
             {
                 TransportAI _ai = EntityFactory.InstanceEntity<TransportAI>(Enum_Entity.AI.ToString());
-                _ai.EnemyControllers.Add(obj);
+                _ai.EnemyControllers.Add(controller);
                 _transportAis.Add(strongID, _ai);
             }
         }
 
-        void AddDiscipleController(int id, DiscipleController obj)
+        void AddDiscipleController(int id, DiscipleController controller)
         {
             int strongID = ManagerBase<StrongholdManager>.instance.DiscipleIDToStrongholdID(id);
             if (_transportAis.ContainsKey(strongID))
             {
-                _transportAis[strongID].DiscipleControllers.Add(obj);
+                _transportAis[strongID].DiscipleControllers.Add(controller);
             }
             else
             {
                 TransportAI _ai = EntityFactory.InstanceEntity<TransportAI>(Enum_Entity.AI.ToString());
-                _ai.DiscipleControllers.Add(obj);
+                _ai.DiscipleControllers.Add(controller);
                 _transportAis.Add(strongID, _ai);
             }
         }
 
-        void AddCarriageController(int id, CarriageController obj)
+        void AddCarriageController(int id, CarriageController controller)
         {
             int strongID = ManagerBase<StrongholdManager>.instance.CarriageIDToStrongholdID(id);
             if (_transportAis.ContainsKey(strongID))
             {
-                _transportAis[strongID].CarriageController = obj;
+                _transportAis[strongID].CarriageController = controller;
             }
             else
             {
                 TransportAI _ai = EntityFactory.InstanceEntity<TransportAI>(Enum_Entity.AI.ToString());
-                _ai.CarriageController = obj;
+                _ai.CarriageController = controller;
                 _transportAis.Add(strongID, _ai);
             }
         }
