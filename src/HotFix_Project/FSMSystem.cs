@@ -74,7 +74,7 @@ namespace HotFix_Project
         public bool isIncludeEnd = false;//是否包含搜索的最后一个节点
 
         //默认方向
-        public Vector3 defaultDrrection;
+        public Vector3 defaultDirection;
 
         private int crtBldID = 0;
         private Enum_OperateType selectedType = 0;
@@ -96,14 +96,14 @@ namespace HotFix_Project
                 if ((characterController as DiscipleController).discipleID == 0 || (characterController as DiscipleController).ccType == Enum_CCType.hero)
                 {
                     defaultAnim = Enum_anim.Stand;
-                    defaultDrrection = new Vector3(0, 0, 0);
+                    defaultDirection = new Vector3(0, 0, 0);
                     characterController.transform.rotation = Quaternion.Euler(0, 0, 0);
                 }
                 else
                 {
                     Post_Config post_Config = ManagerBase<XmlManager>.instance.GetConfigData<Post_Config>((characterController as DiscipleController).discipleID);
                     defaultAnim = (Enum_anim)Enum.Parse(typeof(Enum_anim), GetRandomStr(post_Config.action));
-                    defaultDrrection = new Vector3(0, post_Config.RotationY, 0);
+                    defaultDirection = new Vector3(0, post_Config.RotationY, 0);
                     characterController.transform.rotation = Quaternion.Euler(0, post_Config.RotationY, 0);
                 }
                 camp = (characterController as DiscipleController).strongID;
@@ -149,7 +149,7 @@ namespace HotFix_Project
         public void UpdateATKandHP()
         {           
             int addAtk = 0;
-            int addConstition = 0;
+            int addConstitution = 0;
             int addSpeed = 0;
             if (!isEnemy)
             {
@@ -164,7 +164,7 @@ namespace HotFix_Project
                             addAtk = int.Parse(addAttrArray[1]);
                             break;
                         case "constitution":
-                            addConstition = int.Parse(addAttrArray[1]);
+                            addConstitution = int.Parse(addAttrArray[1]);
                             break;
                         case "atkSpeed":
                             addSpeed = int.Parse(addAttrArray[1].Replace("%",""));
@@ -173,7 +173,7 @@ namespace HotFix_Project
                 }                
             }
             atkVal = CalculateAtk(addAtk);
-            hp = CalculateHP(addConstition);
+            hp = CalculateHP(addConstitution);
             atkSpeed = CalculateSpeed(addSpeed);
             Debuger.Log(this, Color.yellow, string.Format("攻击力:{0},血量:{1},攻速:{2}", atkVal, hp, atkSpeed));
         }
@@ -212,7 +212,7 @@ namespace HotFix_Project
                 return (int)((float)(attribute_Config.atk + addAtk) 
                     * (float)(totalPower + 1000)         
                     * (1 + GetAtkJCAll())                       
-                    * (float)(powerCo));                               
+                    * powerCo);                               
             }
             return ManagerBase<RoleManager>.instance.role.roleOperateData.GetDiziHp();
         }
@@ -242,7 +242,7 @@ namespace HotFix_Project
                 return (int)((float)(attribute_Config.constitution + addHp)
                     * (float)(totalPower + 1000)
                     * (1 + GetHPJCAll())
-                    * (float)(powerCo));
+                    * powerCo);
             }
             return ManagerBase<RoleManager>.instance.role.roleOperateData.GetDiziHp();
         }
@@ -329,9 +329,8 @@ namespace HotFix_Project
         private string GetRandomStr(string _str)
         {
             string[] strArr = _str.Split(',');
-            int tempI = UnityEngine.Random.Range(0, strArr.Length);
-            string tempStr = strArr[tempI];
-            return tempStr;
+            int index = UnityEngine.Random.Range(0, strArr.Length);
+            return strArr[index];
         }
 
         /// <summary>
@@ -431,8 +430,8 @@ namespace HotFix_Project
                 if (isEnemy)
                 {
                     //遍历己方
-                    int tempInt = transportAIPair.Value.DiscipleControllers.Count;
-                    for (int i = 0; i < tempInt; i++)
+                    int count = transportAIPair.Value.DiscipleControllers.Count;
+                    for (int i = 0; i < count; i++)
                     {
                         tempcc = transportAIPair.Value.DiscipleControllers[i];
                         if (tempcc.m_FSM.enum_FightOrWork == Enum_FightOrWork.fight)
@@ -447,8 +446,8 @@ namespace HotFix_Project
                 else
                 {
                     //遍历敌方
-                    int tempInt = transportAIPair.Value.EnemyControllers.Count;
-                    for (int i = 0; i < tempInt; i++)
+                    int count = transportAIPair.Value.EnemyControllers.Count;
+                    for (int i = 0; i < count; i++)
                     {
                         tempcc = transportAIPair.Value.EnemyControllers[i];
                         if (tempcc.m_FSM.enum_FightOrWork == Enum_FightOrWork.fight)
@@ -488,8 +487,8 @@ namespace HotFix_Project
                 if (isEnemy)
                 {
                     //遍历己方
-                    int tempInt = transportAIPair.Value.DiscipleControllers.Count;
-                    for (int i = 0; i < tempInt; i++)
+                    int count = transportAIPair.Value.DiscipleControllers.Count;
+                    for (int i = 0; i < count; i++)
                     {
                         tempcc = transportAIPair.Value.DiscipleControllers[i];
                         if (tempcc.m_FSM.enum_FightOrWork == Enum_FightOrWork.fight)
@@ -504,8 +503,8 @@ namespace HotFix_Project
                 else
                 {
                     //遍历敌方
-                    int tempInt = transportAIPair.Value.EnemyControllers.Count;
-                    for (int i = 0; i < tempInt; i++)
+                    int count = transportAIPair.Value.EnemyControllers.Count;
+                    for (int i = 0; i < count; i++)
                     {
                         tempcc = transportAIPair.Value.EnemyControllers[i];
                         if (tempcc.m_FSM.enum_FightOrWork == Enum_FightOrWork.fight)
@@ -545,8 +544,8 @@ namespace HotFix_Project
                 foreach (KeyValuePair<int, TransportAI> transportAIPair in ManagerBase<GameManager>.instance._transportAis)
                 {
                     //遍历敌方
-                    int tempInt = transportAIPair.Value.EnemyControllers.Count;
-                    for (int i = 0; i < tempInt; i++)
+                    int count = transportAIPair.Value.EnemyControllers.Count;
+                    for (int i = 0; i < count; i++)
                     {
                         tempcc = transportAIPair.Value.EnemyControllers[i];
                         if (tempcc != (characterController as DiscipleController))
@@ -569,8 +568,8 @@ namespace HotFix_Project
                 foreach (KeyValuePair<int, TransportAI> transportAIPair in ManagerBase<GameManager>.instance._transportAis)
                 {
                     //遍历己方
-                    int tempInt = transportAIPair.Value.DiscipleControllers.Count;
-                    for (int i = 0; i < tempInt; i++)
+                    int count = transportAIPair.Value.DiscipleControllers.Count;
+                    for (int i = 0; i < count; i++)
                     {
                         tempcc = transportAIPair.Value.DiscipleControllers[i];
                         if (tempcc != (characterController as DiscipleController))
@@ -596,20 +595,20 @@ namespace HotFix_Project
         /// <returns></returns>
         public Vector3 GetRangePos(Vector3 _v3A, Vector3 _v3B)
         {
-            int tempI = 0;
-            bool tempB = true;
+            int tries = 0;
+            bool searching = true;
             float x = 0, y = 0;
             //随机找角度只要找到方向就行
             float tempAngle = GetAngle(_v3B, _v3A);
-            float _round = 0;
+            float _centerY = 0;
             //半径
             float _radius = 1;
 
             Vector3 tempV3 = new Vector3();
-            while (tempB)
+            while (searching)
             {
                 float _centerX = _v3B.x;
-                _round = _v3B.y;
+                _centerY = _v3B.y;
 
                 float angle = GetAngle(_v3B, _v3A);
 
@@ -617,19 +616,19 @@ namespace HotFix_Project
 
                 x = _centerX + _radius * Mathf.Sin(angle * 3.14f / 180);
 
-                y = _round + _radius * Mathf.Cos(angle * 3.14f / 180);
+                y = _centerY + _radius * Mathf.Cos(angle * 3.14f / 180);
                 tempV3 = new Vector3(x, y, 0);
 
                 //检查该点：如果有障碍，或过渡点，则无需前进
                 if (AstarPath.active.GetNearest(tempV3).node.Walkable)
                 {
-                    tempB = false;
+                    searching = false;
                     return tempV3;
                 }
-                tempI++;
-                if (tempI >= 10)
+                tries++;
+                if (tries >= 10)
                 {
-                    tempB = false;
+                    searching = false;
                     return _v3B;
                 }
             }
@@ -850,8 +849,8 @@ namespace HotFix_Project
 
                 foreach (KeyValuePair<int, TransportAI> transportAIPair in ManagerBase<GameManager>.instance._transportAis)
                 {
-                    int tempInt = transportAIPair.Value.DiscipleControllers.Count;
-                    for (int i = 0; i < tempInt; i++)
+                    int count = transportAIPair.Value.DiscipleControllers.Count;
+                    for (int i = 0; i < count; i++)
                     {
                         transportAIPair.Value.DiscipleControllers[i].m_FSM.ChangeState(Enum_StateID.Victory);
                     }
@@ -867,8 +866,8 @@ namespace HotFix_Project
             {
                 foreach (KeyValuePair<int, TransportAI> transportAIPair in ManagerBase<GameManager>.instance._transportAis)
                 {
-                    int tempInt = transportAIPair.Value.DiscipleControllers.Count;
-                    for (int i = 0; i < tempInt; i++)
+                    int count = transportAIPair.Value.DiscipleControllers.Count;
+                    for (int i = 0; i < count; i++)
                     {
                         if (transportAIPair.Value.DiscipleControllers[i].m_FSM.enum_FightOrWork == Enum_FightOrWork.fight)
                         {
@@ -935,14 +934,14 @@ namespace HotFix_Project
                         ManagerBase<GameManager>.instance._transportAis[discipleController.m_FSM.camp].DiscipleControllers.Add(discipleController);
                     }
                     discipleController.alpha = 1;
-                    discipleController.m_FSM.OwnerGo.transform.localEulerAngles = discipleController.m_FSM.defaultDrrection;
+                    discipleController.m_FSM.OwnerGo.transform.localEulerAngles = discipleController.m_FSM.defaultDirection;
                 }
 
                 //我方状态修改
                 foreach (KeyValuePair<int, TransportAI> transportAIPair in ManagerBase<GameManager>.instance._transportAis)
                 {
-                    int tempInt = transportAIPair.Value.DiscipleControllers.Count;
-                    for (int i = 0; i < tempInt; i++)
+                    int count = transportAIPair.Value.DiscipleControllers.Count;
+                    for (int i = 0; i < count; i++)
                     {
                         discipleController = transportAIPair.Value.DiscipleControllers[i];
                         discipleController.m_FSM.hp = discipleController.m_FSM.CalculateHP();
@@ -969,8 +968,8 @@ namespace HotFix_Project
                 //AI状态修改（这儿将进行页面加载来进行延时操作，防止直接进行行走动画过快导致画面不友好）
                 foreach (KeyValuePair<int, TransportAI> transportAIPair in ManagerBase<GameManager>.instance._transportAis)
                 {
-                    int tempInt = transportAIPair.Value.DiscipleControllers.Count;
-                    for (int i = 0; i < tempInt; i++)
+                    int count = transportAIPair.Value.DiscipleControllers.Count;
+                    for (int i = 0; i < count; i++)
                     {
                         discipleController = transportAIPair.Value.DiscipleControllers[i];
                         ManagerBase<GameManager>.instance.ContinueAction(discipleController.m_FSM.camp);
@@ -978,8 +977,8 @@ namespace HotFix_Project
                 }
 
                 GameData.isFire = false;
-                int tempInt2 = ManagerBase<StrongholdManager>.instance.GetBuildingAtkType(camp);
-                switch (tempInt2)
+                int buildingAtkType = ManagerBase<StrongholdManager>.instance.GetBuildingAtkType(camp);
+                switch (buildingAtkType)
                 {
                     //占领升级点
                     case 0:
@@ -1048,15 +1047,15 @@ namespace HotFix_Project
                         ManagerBase<GameManager>.instance._transportAis[discipleController.m_FSM.camp].DiscipleControllers.Add(discipleController);
                     }
                     discipleController.alpha = 1;
-                    discipleController.m_FSM.OwnerGo.transform.localEulerAngles = discipleController.m_FSM.defaultDrrection;
+                    discipleController.m_FSM.OwnerGo.transform.localEulerAngles = discipleController.m_FSM.defaultDirection;
                 }
 
 
                 //我方状态修改
                 foreach (KeyValuePair<int, TransportAI> transportAIPair in ManagerBase<GameManager>.instance._transportAis)
                 {
-                    int tempInt = transportAIPair.Value.DiscipleControllers.Count;
-                    for (int i = 0; i < tempInt; i++)
+                    int count = transportAIPair.Value.DiscipleControllers.Count;
+                    for (int i = 0; i < count; i++)
                     {
                         discipleController = transportAIPair.Value.DiscipleControllers[i];
                         discipleController.m_FSM.hp = discipleController.m_FSM.CalculateHP();
@@ -1084,8 +1083,8 @@ namespace HotFix_Project
                 //AI状态修改（这儿将进行页面加载来进行延时操作，防止直接进行行走动画过快导致画面不友好）
                 foreach (KeyValuePair<int, TransportAI> transportAIPair in ManagerBase<GameManager>.instance._transportAis)
                 {
-                    int tempInt = transportAIPair.Value.DiscipleControllers.Count;
-                    for (int i = 0; i < tempInt; i++)
+                    int count = transportAIPair.Value.DiscipleControllers.Count;
+                    for (int i = 0; i < count; i++)
                     {
                         discipleController = transportAIPair.Value.DiscipleControllers[i];
                         ManagerBase<GameManager>.instance.ContinueAction(discipleController.m_FSM.camp);

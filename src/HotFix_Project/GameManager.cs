@@ -304,7 +304,7 @@ namespace HotFix_Project
             }
         }
 
-        public void SetActiveItemStrongholds(bool b)
+        public void SetActiveItemStrongholds(bool active)
         {
             if (_strongholdItems == null)
             {
@@ -313,7 +313,7 @@ namespace HotFix_Project
             for (int i = 0; i < _strongholdItems.Count; i++)
             {
                 if (_strongholdItems[i].tf != null)
-                    _strongholdItems[i].tf.gameObject.SetActive(b);
+                    _strongholdItems[i].tf.gameObject.SetActive(active);
             }
         }
 
@@ -581,16 +581,16 @@ namespace HotFix_Project
             foreach (var map in enemyMaskMap)
             {
                 string[] ids = ManagerBase<XmlManager>.instance.GetConfigData<Mask_Config>(map.Key).Strongholds.Split(',');
-                bool b = true;
+                bool noneLocked = true;
                 for (int i = 0; i < ids.Length; i++)
                 {
                     if (buildingData.ContainsKey(ids[i]) && !buildingData[ids[i]].buildingUnlock)
                     {
-                        b = false;
+                        noneLocked = false;
                         break;
                     }
                 }
-                if (b)
+                if (noneLocked)
                 {
                     map.Value.ReleaseInFactory();
                     continue;
@@ -794,23 +794,23 @@ namespace HotFix_Project
         public void CreateCarriage(int nexttruckID)
         {
             Debuger.Log(this, nexttruckID, Color.green);
-            Post_Config nextdizicfg = ManagerBase<XmlManager>.instance.GetConfigData<Post_Config>(nexttruckID);
-            Vector2 pos = StringUtils.ParsePos(nextdizicfg.nameCoordinate);
+            Post_Config nexttruckcfg = ManagerBase<XmlManager>.instance.GetConfigData<Post_Config>(nexttruckID);
+            Vector2 pos = StringUtils.ParsePos(nexttruckcfg.nameCoordinate);
             if (pos == Vector2.zero)
             {
                 return;
             }
             CarriageController nextcc = EntityFactory.InstanceEntity<CarriageController>(Enum_Entity.CARRIAGE.ToString());
             nextcc.carriageID = nexttruckID;
-            nextcc.level = nextdizicfg.level;
-            nextcc.Create(Enum_CCType.biaoche, pos, null, nextdizicfg);
-            nextcc.anim = nextdizicfg.action;
-            nextcc.speed = nextdizicfg.speed;
+            nextcc.level = nexttruckcfg.level;
+            nextcc.Create(Enum_CCType.biaoche, pos, null, nexttruckcfg);
+            nextcc.anim = nexttruckcfg.action;
+            nextcc.speed = nexttruckcfg.speed;
             _gameDynamicPlayer.Add(nextcc);
             AddCarriageController(nexttruckID, nextcc);
-            if (!string.IsNullOrEmpty(nextdizicfg.decorateId))
+            if (!string.IsNullOrEmpty(nexttruckcfg.decorateId))
             {
-                string[] decorateIds = nextdizicfg.decorateId.Split(',');
+                string[] decorateIds = nexttruckcfg.decorateId.Split(',');
                 for (int i = 0; i < decorateIds.Length; i++)
                 {
                     CreateDecoration(int.Parse(decorateIds[i]), nexttruckID + "");
@@ -837,11 +837,11 @@ namespace HotFix_Project
             }
         }
 
-        public void ChangeCarriage(Post_Config nextdizicfg, CarriageController cc)
+        public void ChangeCarriage(Post_Config nexttruckcfg, CarriageController cc)
         {
             if (cc != null)
             {
-                cc.level = nextdizicfg.level;
+                cc.level = nexttruckcfg.level;
                 cc.ChangeModel();
             }
         }
@@ -920,11 +920,11 @@ namespace HotFix_Project
         {
             CheckAlphaOthers();
             Debuger.Log(this, nexttruckID, Color.green);
-            Post_Config nextdizicfg = ManagerBase<XmlManager>.instance.GetConfigData<Post_Config>(nexttruckID);
+            Post_Config nexttruckcfg = ManagerBase<XmlManager>.instance.GetConfigData<Post_Config>(nexttruckID);
 
-            if (_transportAis.ContainsKey(nextdizicfg.buildingId))
+            if (_transportAis.ContainsKey(nexttruckcfg.buildingId))
             {
-                CarriageController controller = _transportAis[nextdizicfg.buildingId].CarriageController;
+                CarriageController controller = _transportAis[nexttruckcfg.buildingId].CarriageController;
                 if (controller != null)
                 {
                     LookAtPos(controller.transform);
@@ -932,7 +932,7 @@ namespace HotFix_Project
                 }
             }
 
-            Vector2 pos = StringUtils.ParsePos(nextdizicfg.nameCoordinate);
+            Vector2 pos = StringUtils.ParsePos(nexttruckcfg.nameCoordinate);
             if (pos == Vector2.zero)
             {
                 return;
@@ -941,13 +941,13 @@ namespace HotFix_Project
 
             CarriageController nextcc = EntityFactory.InstanceEntity<CarriageController>(Enum_Entity.ALPHADCARRIAGE.ToString());
             nextcc.isAlphaPrefab = true;
-            nextcc.anim = nextdizicfg.action;
-            nextcc.Create(Enum_CCType.biaoche, pos, null, nextdizicfg);
+            nextcc.anim = nexttruckcfg.action;
+            nextcc.Create(Enum_CCType.biaoche, pos, null, nexttruckcfg);
             _gameDynamicPlayer.Add(nextcc);
 
-            if (!string.IsNullOrEmpty(nextdizicfg.decorateId))
+            if (!string.IsNullOrEmpty(nexttruckcfg.decorateId))
             {
-                string[] decorateIds = nextdizicfg.decorateId.Split(',');
+                string[] decorateIds = nexttruckcfg.decorateId.Split(',');
                 for (int i = 0; i < decorateIds.Length; i++)
                 {
                     CreateAlphaDecoration(int.Parse(decorateIds[i]));
@@ -1104,46 +1104,46 @@ namespace HotFix_Project
             EntityFactory.ReleaseEntity(Enum_Entity.ALPHADECRATION.ToString());
         }
 
-        void AddEnemyController(int strongID, DiscipleController obj)
+        void AddEnemyController(int strongID, DiscipleController controller)
         {
             if (_transportAis.ContainsKey(strongID))
             {
-                _transportAis[strongID].EnemyControllers.Add(obj);
+                _transportAis[strongID].EnemyControllers.Add(controller);
             }
             else
             {
                 TransportAI _ai = EntityFactory.InstanceEntity<TransportAI>(Enum_Entity.AI.ToString());
-                _ai.EnemyControllers.Add(obj);
+                _ai.EnemyControllers.Add(controller);
                 _transportAis.Add(strongID, _ai);
             }
         }
 
-        void AddDiscipleController(int id, DiscipleController obj)
+        void AddDiscipleController(int id, DiscipleController controller)
         {
             int strongID = ManagerBase<StrongholdManager>.instance.DiscipleIDToStrongholdID(id);
             if (_transportAis.ContainsKey(strongID))
             {
-                _transportAis[strongID].DiscipleControllers.Add(obj);
+                _transportAis[strongID].DiscipleControllers.Add(controller);
             }
             else
             {
                 TransportAI _ai = EntityFactory.InstanceEntity<TransportAI>(Enum_Entity.AI.ToString());
-                _ai.DiscipleControllers.Add(obj);
+                _ai.DiscipleControllers.Add(controller);
                 _transportAis.Add(strongID, _ai);
             }
         }
 
-        void AddCarriageController(int id, CarriageController obj)
+        void AddCarriageController(int id, CarriageController controller)
         {
             int strongID = ManagerBase<StrongholdManager>.instance.CarriageIDToStrongholdID(id);
             if (_transportAis.ContainsKey(strongID))
             {
-                _transportAis[strongID].CarriageController = obj;
+                _transportAis[strongID].CarriageController = controller;
             }
             else
             {
                 TransportAI _ai = EntityFactory.InstanceEntity<TransportAI>(Enum_Entity.AI.ToString());
-                _ai.CarriageController = obj;
+                _ai.CarriageController = controller;
                 _transportAis.Add(strongID, _ai);
             }
         }
@@ -1229,13 +1229,13 @@ namespace HotFix_Project
         public IEnumerator OneMinuteProtect()
         {
             int timer = 0;
-            bool bo = true;
-            while (bo)
+            bool keepWaiting = true;
+            while (keepWaiting)
             {
                 yield return new WaitForSeconds(1.0f);
                 if (!GameData.isFire || (++timer) >= GameRoot.uiroot.battleProtectTime)
                 {
-                    bo = false;
+                    keepWaiting = false;
                 }
             }
 
