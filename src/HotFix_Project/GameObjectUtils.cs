@@ -5,7 +5,7 @@ namespace HotFix_Project
 {
 	public class GameObjectUtils
 	{
-		private static readonly float m_tan30 = Mathf.Tan(36 * Mathf.Deg2Rad);
+		private static readonly float m_tan36 = Mathf.Tan(36 * Mathf.Deg2Rad);
 		
 		public static T CreatGameObject<T>(string name, Vector2 v2) where T : UnityEngine.Component
 		{
@@ -78,7 +78,7 @@ namespace HotFix_Project
 			if (_spriteRenderer != null && transform != null)
 			{
 				var h = _spriteRenderer.bounds.size.y * 0.5f;
-				transform.position = new Vector3(transform.position.x, transform.position.y, (transform.position.y - h) * m_tan30);
+				transform.position = new Vector3(transform.position.x, transform.position.y, (transform.position.y - h) * m_tan36);
 			}
 		}
 		public static void RefreshPos(Transform transform, SpriteRenderer _spriteRenderer, float y)
@@ -86,7 +86,7 @@ namespace HotFix_Project
 			if (transform != null)
 			{
 				var h = _spriteRenderer.bounds.size.y * 0.5f;
-				transform.position = new Vector3(transform.position.x, transform.position.y, (y - h) * m_tan30);
+				transform.position = new Vector3(transform.position.x, transform.position.y, (y - h) * m_tan36);
 			}
 		}
 
@@ -99,7 +99,7 @@ namespace HotFix_Project
 			if (_spriteRenderer != null && transform != null)
 			{
 				var h = _spriteRenderer.bounds.size.y * 0.5f;
-				transform.position = new Vector3(transform.position.x, transform.position.y, (transform.position.y + y - h) * m_tan30);
+				transform.position = new Vector3(transform.position.x, transform.position.y, (transform.position.y + y - h) * m_tan36);
 			}
 		}
 
@@ -112,7 +112,7 @@ namespace HotFix_Project
 			if (meshFilter != null && transform != null)
 			{
 				var h = meshFilter.mesh.bounds.size.y * 0.5f;
-				transform.position = new Vector3(transform.position.x, transform.position.y, (transform.position.y - h) *m_tan30);
+				transform.position = new Vector3(transform.position.x, transform.position.y, (transform.position.y - h) *m_tan36);
 			}
 		}
 
