@@ -235,7 +235,7 @@ namespace HotFix_Project
             GameExtra.Identity(trs, ManagerBase<UIManager>.instance.UIParent);
             if (adaptiveNotch)
             {
-                rectTransform.sizeDelta = new Vector2(GameRoot.uiroot.showWidth, ManagerBase<UIManager>.instance.notchHeight);
+                rectTransform.sizeDelta = new Vector2(GameRoot.uiroot.showWidth, ManagerBase<UIManager>.instance.safeAreaHeight);
             }
             else
             {

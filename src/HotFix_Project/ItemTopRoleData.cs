@@ -39,10 +39,10 @@ namespace HotFix_Project
         public void Start()
         {
           
-            float notchHeight = Screen.height - UIManager.instance.notchHeight;
+            float notchHeight = Screen.height - UIManager.instance.safeAreaHeight;
             if(notchHeight != 0)
             {
-                transform.rectTransform().sizeDelta = new Vector2(GameRoot.uiroot.showWidth, UIManager.instance.notchHeight);
+                transform.rectTransform().sizeDelta = new Vector2(GameRoot.uiroot.showWidth, UIManager.instance.safeAreaHeight);
                 transform.rectTransform().anchoredPosition = new Vector2(transform.rectTransform().anchoredPosition.x, -notchHeight / 2);
             }
             role = RoleManager.instance.localData.dictRole[RoleManager.instance.localData.lastUserName];

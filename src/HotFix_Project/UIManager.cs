@@ -21,7 +21,7 @@ namespace HotFix_Project
         public Transform tempTrs;
         private Camera _cam2D;
         private bool isCloseLoading = true;
-        public float notchHeight = 0;
+        public float safeAreaHeight = 0;
         GameObject pauseClickMask;
         public override void Init()
         {
@@ -37,9 +37,9 @@ namespace HotFix_Project
 
             Debuger.Log(this, Color.magenta, Screen.safeArea);
             {
-                notchHeight = Screen.safeArea.height;
+                safeAreaHeight = Screen.safeArea.height;
             }
-            Debuger.Log(this, Color.magenta, notchHeight);
+            Debuger.Log(this, Color.magenta, safeAreaHeight);
         }
         public void Add2ExceptList(string fullABName)
         {
